@@ -2,14 +2,11 @@ using System;
 using System.Collections.Generic;
 using MoreSlugcats;
 using QuasaRen;
-using WeakTables;
 using System.Security.Cryptography;
 using System.Text.RegularExpressions;
 using System.Linq;
-using static UnityEngine.RectTransform;
 using Mono.Cecil;
 using UnityEngine;
-using static ScugParasiteMod.OverArms;
 using static QuasaRen.Main;
 
 public class DenData

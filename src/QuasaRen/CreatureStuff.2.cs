@@ -9,7 +9,7 @@ using UnityEngine;
 
 namespace QuasaRen
 {
-    static class CreatureStuff
+    static partial class CreatureStuff
     {
         public static void DLLTouch(On.DaddyTentacle.orig_Touch orig, DaddyTentacle self)
         {

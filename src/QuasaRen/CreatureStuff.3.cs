@@ -1,7 +1,6 @@
 using Mono.Cecil.Cil;
 using MonoMod.Cil;
 using RWCustom;
-using MelnozoParasite;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,7 +9,7 @@ using UnityEngine;
 
 namespace QuasaRen
 {
-    internal static class CreatureStuff
+    internal static partial class CreatureStuff
     {
         /// <summary>
         /// Player update: removes a parasitizing player from its room, lets controlled creatures hold slugpups,

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using static QuasaRen.PlayerStuff;
 using System.Linq;
 using Watcher;
 using RWCustom;
@@ -9,7 +8,7 @@ using static QuasaRen.Extensions;
 
 namespace QuasaRen
 {
-	static class CreatureStuff { //Functions concerning everything that is not the player
+	static partial class CreatureStuff { //Functions concerning everything that is not the player
 		
 		public static void ParasiticStowawayUpdate(MoreSlugcats.StowawayBug self, bool eu) {
 			if (self.room != null) {

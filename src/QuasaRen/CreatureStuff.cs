@@ -6,7 +6,7 @@ namespace QuasaRen
 	/// Hook bodies for the parasite mod: each method wraps the game's original and either calls it,
 	/// skips it, or adds behaviour before or after it.
 	/// </summary>
-	internal static class CreatureStuff
+	internal static partial class CreatureStuff
 	{
 		public static void PlyDestroy(On.Player.orig_Destroy orig, Player self)
 		{

@@ -15,12 +15,9 @@ using System.Security.Cryptography;
 using Pom;
 using Mono.Cecil.Cil;
 using System.Linq.Expressions;
-using PracticeScavs;
-using TheMarbleMuncher.Walkable;
 using Smoke;
 using SlugBase.Features;
 using static SlugBase.Features.FeatureTypes;
-using Unity.Mathematics;
 
 namespace QuasaRen
 {

@@ -8,14 +8,12 @@ using HUD;
 using Debug = UnityEngine.Debug;
 using Random = UnityEngine.Random;
 using RWCustom;
-using static QuasaRen.ParasiteStuff;
 using Mono.Cecil.Cil;
 using MonoMod.Cil;
 using On.Expedition;
 using Expedition;
 using MonoMod.RuntimeDetour;
 using VoidSea;
-using DevInterface;
 
 namespace QuasaRen;
 

@@ -1,7 +1,6 @@
 using BepInEx;
 using DressMySlugcat;
 using HUD;
-using IL.JollyCoop;
 using Menu.Remix.MixedUI;
 using MonoMod.RuntimeDetour;
 using RWCustom;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using BepInEx;
-using DevInterface;
 using MoreSlugcats;
 using On.Menu;
 using RWCustom;

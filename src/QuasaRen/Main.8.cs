@@ -12,7 +12,6 @@ using IL;
 using On;
 using Mono;
 using Pom;
-using DevConsole;
 
 namespace QuasaRen
 {

@@ -10,18 +10,13 @@ using Noise;
 using MoreSlugcats;
 using Debug = UnityEngine.Debug;
 using HUD;
-using slime_cubed.slugbase.modules;
 using SlugBase;
 using System.Linq;
 using System.Security.Permissions;
 using System.Security;
-using IL.Menu.Remix.MixedUI;
 using MonoMod.Cil;
 using Mono.Cecil.Cil;
 using Pom;
-using UnityEngine.Rendering.PostProcessing;
-using System.Runtime.CompilerServices;
-using IL.Menu;
 using BepInEx.Logging;
 using static QuasaRen.Extras;
 

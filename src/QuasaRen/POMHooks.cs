@@ -2,18 +2,15 @@ using System;
 using System.Reflection;
 using MonoMod.RuntimeDetour;
 using On;
-using LOE;
 using RWCustom;
 using UnityEngine;
 using Noise;
-using DevInterface;
 using MoreSlugcats;
 using BepInEx;
 using System.Security.Permissions;
 using SlugBase.Features;
 using static SlugBase.Features.FeatureTypes;
 using UnityEngine.SceneManagement;
-using UnityEngine.Assertions.Must;
 using Hailstorm;
 
 using Debug = UnityEngine.Debug;
@@ -23,7 +20,6 @@ using static Room;
 using static System.Net.Mime.MediaTypeNames;
 using Application = UnityEngine.Application;
 using MonoMod.RuntimeDetour.HookGen;
-using static MonoMod.InlineRT.MonoModRule;
 using Pom;
 
 namespace QuasaRen

@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using MonoMod.RuntimeDetour;
 using On;
-using LOE;
 using RWCustom;
 using UnityEngine;
 using Noise;
-using DevInterface;
 using MoreSlugcats;
 using BepInEx;
 using System.Security.Permissions;
@@ -15,7 +13,6 @@ using SlugBase.Features;
 using static SlugBase.Features.FeatureTypes;
 using System.IO;
 using UnityEngine.SceneManagement;
-using UnityEngine.Assertions.Must;
 using Hailstorm;
 
 using Debug = UnityEngine.Debug;
@@ -25,7 +22,6 @@ using static Room;
 using static System.Net.Mime.MediaTypeNames;
 using Application = UnityEngine.Application;
 using MonoMod.RuntimeDetour.HookGen;
-using static MonoMod.InlineRT.MonoModRule;
 
 namespace QuasaRen
 {

@@ -7,7 +7,6 @@ using Mono.Cecil.Cil;
 using MonoMod.Cil;
 using Mono.Cecil;
 using MonoMod.RuntimeDetour;
-using MonoMod.Utils;
 using UnityEngine;
 using BepInEx;
 using BepInEx.Logging;
@@ -20,7 +19,6 @@ using System.Runtime.CompilerServices;
 using RWCustom;
 using DressMySlugcat;
 using IL;
-using Kittehface.Framework20;
 using Random = UnityEngine.Random;
 
 namespace QuasaRen

@@ -12,12 +12,9 @@ using RWCustom;
 using SlugBase.DataTypes;
 using SlugBase.Features;
 using SlugBase;
-using Unity.Mathematics;
 using MoreSlugcats;
 using Expedition;
 using System.Security;
-using UnityEngine.Windows;
-using UnityEngine.Assertions.Must;
 using System.Runtime.CompilerServices;
 
 #pragma warning disable CS0618 // Type or member is obsolete

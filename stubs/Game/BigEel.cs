@@ -1,0 +1,14 @@
+// Stand-in for the host game: only the members this plug-in uses; not the real game.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using RWCustom;
+using MonoMod.RuntimeDetour.HookGen;
+
+public partial class BigEel : Creature
+{
+    public virtual void Swallow() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (BigEel self) => { }, this);
+    public virtual void JawsSnap() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (BigEel self) => { }, this);
+    public override void Update(bool eu) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (BigEel self, bool eu) => { }, this, eu);
+}

@@ -1,0 +1,12 @@
+// Stand-in for the host game: only the members this plug-in uses; not the real game.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using RWCustom;
+using MonoMod.RuntimeDetour.HookGen;
+
+public partial class BigNeedleWorm : Creature
+{
+    public virtual void Swish() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (BigNeedleWorm self) => { }, this);
+}

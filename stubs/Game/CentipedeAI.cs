@@ -1,0 +1,13 @@
+// Stand-in for the host game: only the members this plug-in uses; not the real game.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using RWCustom;
+using MonoMod.RuntimeDetour.HookGen;
+
+public partial class CentipedeAI : ArtificialIntelligence
+{
+    public virtual bool DoIWantToShockCreature(AbstractCreature critter) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (CentipedeAI self, AbstractCreature critter) => false, this, critter);
+    public virtual CreatureTemplate.Relationship UpdateDynamicRelationship(RelationshipTracker.DynamicRelationship dRelation) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (CentipedeAI self, RelationshipTracker.DynamicRelationship dRelation) => default, this, dRelation);
+}

@@ -1,0 +1,8 @@
+// Stand-in for the host game: only the members this plug-in uses; not the real game.
+namespace Expedition
+{
+    public partial class Challenge
+    {
+        public virtual void Update() { }
+    }
+}

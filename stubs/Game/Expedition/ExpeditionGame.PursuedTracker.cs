@@ -1,0 +1,18 @@
+// Stand-in for the host game: only the members this plug-in uses; not the real game.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using RWCustom;
+using MonoMod.RuntimeDetour.HookGen;
+
+namespace Expedition
+{
+    public partial class ExpeditionGame
+    {
+        public partial class PursuedTracker
+        {
+            public virtual void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (PursuedTracker self) => { }, this);
+        }
+    }
+}

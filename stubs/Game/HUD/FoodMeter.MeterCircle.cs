@@ -1,0 +1,18 @@
+// Stand-in for the host game: only the members this plug-in uses; not the real game.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using RWCustom;
+using MonoMod.RuntimeDetour.HookGen;
+
+namespace HUD
+{
+    public partial class FoodMeter
+    {
+        public partial class MeterCircle
+        {
+            public virtual void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (MeterCircle self) => { }, this);
+        }
+    }
+}

@@ -1,0 +1,16 @@
+// Stand-in for the host game: only the members this plug-in uses; not the real game.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using RWCustom;
+using MonoMod.RuntimeDetour.HookGen;
+
+public partial class KingTusks
+{
+    public partial class Tusk
+    {
+        public virtual void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Tusk self) => { }, this);
+        public virtual void ShootUpdate(float speed) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Tusk self, float speed) => { }, this, speed);
+    }
+}

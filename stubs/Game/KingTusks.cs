@@ -1,0 +1,13 @@
+// Stand-in for the host game: only the members this plug-in uses; not the real game.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using RWCustom;
+using MonoMod.RuntimeDetour.HookGen;
+
+public partial class KingTusks
+{
+    public virtual void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (KingTusks self) => { }, this);
+    public virtual void TryToShoot() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (KingTusks self) => { }, this);
+}

@@ -1,0 +1,17 @@
+// Stand-in for the host game: only the members this plug-in uses; not the real game.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using RWCustom;
+using MonoMod.RuntimeDetour.HookGen;
+
+public partial class LizardAI : ArtificialIntelligence
+{
+    public override float CurrentPlayerAggression(AbstractCreature player) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (LizardAI self, AbstractCreature player) => 0, this, player);
+    public virtual bool DoIWantToBiteThisCreature(Tracker.CreatureRepresentation target) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (LizardAI self, Tracker.CreatureRepresentation target) => false, this, target);
+    public virtual CreatureTemplate.Relationship UpdateDynamicRelationship(RelationshipTracker.DynamicRelationship dRelation) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (LizardAI self, RelationshipTracker.DynamicRelationship dRelation) => default, this, dRelation);
+    public virtual void AggressiveBehavior(Tracker.CreatureRepresentation target, float tongueChance) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (LizardAI self, Tracker.CreatureRepresentation target, float tongueChance) => { }, this, target, tongueChance);
+    public virtual void SocialEvent(SocialEventRecognizer.EventID ID, Creature subjectCrit, Creature objectCrit, PhysicalObject involvedItem) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (LizardAI self, SocialEventRecognizer.EventID ID, Creature subjectCrit, Creature objectCrit, PhysicalObject involvedItem) => { }, this, ID, subjectCrit, objectCrit, involvedItem);
+    public virtual bool DoIWantToHoldThisWithMyTongue(BodyChunk chunk) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (LizardAI self, BodyChunk chunk) => false, this, chunk);
+}

@@ -1,0 +1,15 @@
+// Stand-in for the host game: only the members this plug-in uses; not the real game.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using RWCustom;
+using MonoMod.RuntimeDetour.HookGen;
+
+namespace MoreSlugcats
+{
+    public partial class HypothermiaMeter : HUD.HudPart
+    {
+        public override void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (HypothermiaMeter self) => { }, this);
+    }
+}

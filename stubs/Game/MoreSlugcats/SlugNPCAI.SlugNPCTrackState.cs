@@ -1,0 +1,10 @@
+// Stand-in for the host game: only the members this plug-in uses; not the real game.
+namespace MoreSlugcats
+{
+    public partial class SlugNPCAI
+    {
+        public partial class SlugNPCTrackState
+        {
+        }
+    }
+}

@@ -1,0 +1,6 @@
+// Stand-in for the host game: only the members this plug-in uses; not the real game.
+public partial class OptionInterface
+{
+    public virtual void Initialize() { }
+    public virtual void Update() { }
+}

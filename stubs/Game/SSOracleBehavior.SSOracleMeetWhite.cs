@@ -1,0 +1,16 @@
+// Stand-in for the host game: only the members this plug-in uses; not the real game.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using RWCustom;
+using MonoMod.RuntimeDetour.HookGen;
+
+public partial class SSOracleBehavior
+{
+    public partial class SSOracleMeetWhite : SubBehavior
+    {
+        public virtual void NextCommunication() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (SSOracleMeetWhite self) => { }, this);
+        public override void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (SSOracleMeetWhite self) => { }, this);
+    }
+}

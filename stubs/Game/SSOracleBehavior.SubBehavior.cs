@@ -1,0 +1,8 @@
+// Stand-in for the host game: only the members this plug-in uses; not the real game.
+public partial class SSOracleBehavior
+{
+    public partial class SubBehavior
+    {
+        public virtual void Update() { }
+    }
+}

@@ -1,0 +1,15 @@
+// Stand-in for the host game: only the members this plug-in uses; not the real game.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using RWCustom;
+using MonoMod.RuntimeDetour.HookGen;
+
+public partial class SSOracleBehavior
+{
+    public partial class ThrowOutBehavior : SubBehavior
+    {
+        public override void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (ThrowOutBehavior self) => { }, this);
+    }
+}

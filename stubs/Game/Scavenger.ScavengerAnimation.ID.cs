@@ -1,0 +1,10 @@
+// Stand-in for the host game: only the members this plug-in uses; not the real game.
+public partial class Scavenger : Creature
+{
+    public partial class ScavengerAnimation
+    {
+        public partial class ID
+        {
+        }
+    }
+}

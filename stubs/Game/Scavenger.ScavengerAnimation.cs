@@ -1,0 +1,9 @@
+// Stand-in for the host game: only the members this plug-in uses; not the real game.
+public partial class Scavenger : Creature
+{
+    public partial class ScavengerAnimation
+    {
+        public virtual void Update() { }
+        public virtual bool Continue => false;
+    }
+}

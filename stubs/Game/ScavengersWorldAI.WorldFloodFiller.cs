@@ -1,0 +1,16 @@
+// Stand-in for the host game: only the members this plug-in uses; not the real game.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using RWCustom;
+using MonoMod.RuntimeDetour.HookGen;
+
+public partial class ScavengersWorldAI
+{
+    public partial class WorldFloodFiller
+    {
+        public virtual bool IsNodeAccessible(int room, int node) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (WorldFloodFiller self, int room, int node) => false, this, room, node);
+        public virtual bool IsRoomAccessible(int room) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (WorldFloodFiller self, int room) => false, this, room);
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for the host game: only the members this plug-in uses; not the real game.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using RWCustom;
+using MonoMod.RuntimeDetour.HookGen;
+
+public partial class Tracker
+{
+    public virtual void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Tracker self) => { }, this);
+}

@@ -1,0 +1,14 @@
+// Stand-in for the host game: only the members this plug-in uses; not the real game.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using RWCustom;
+using MonoMod.RuntimeDetour.HookGen;
+
+public partial class VultureAI : ArtificialIntelligence
+{
+    public virtual bool OnlyHurtDontGrab(PhysicalObject testObj) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (VultureAI self, PhysicalObject testObj) => false, this, testObj);
+    public virtual CreatureTemplate.Relationship UpdateDynamicRelationship(RelationshipTracker.DynamicRelationship dRelation) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (VultureAI self, RelationshipTracker.DynamicRelationship dRelation) => default, this, dRelation);
+    public virtual AIModule ModuleToTrackRelationship(CreatureTemplate.Relationship relationship) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (VultureAI self, CreatureTemplate.Relationship relationship) => default, this, relationship);
+}

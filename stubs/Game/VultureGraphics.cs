@@ -1,0 +1,15 @@
+// Stand-in for the host game: only the members this plug-in uses; not the real game.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using RWCustom;
+using MonoMod.RuntimeDetour.HookGen;
+
+public partial class VultureGraphics : GraphicsModule
+{
+    public virtual void ExitShadowMode(RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam, bool changeContainer) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (VultureGraphics self, RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam, bool changeContainer) => { }, this, sLeaser, rCam, changeContainer);
+    public override void DrawSprites(RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam, float timeStacker, UnityEngine.Vector2 camPos) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (VultureGraphics self, RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam, float timeStacker, UnityEngine.Vector2 camPos) => { }, this, sLeaser, rCam, timeStacker, camPos);
+    public override void InitiateSprites(RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (VultureGraphics self, RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam) => { }, this, sLeaser, rCam);
+    public override void ApplyPalette(RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam, RoomPalette palette) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (VultureGraphics self, RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam, RoomPalette palette) => { }, this, sLeaser, rCam, palette);
+}

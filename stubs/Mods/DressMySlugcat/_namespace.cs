@@ -1,0 +1,2 @@
+// Stand-in for DressMySlugcat: only the members this plug-in uses; not the real DressMySlugcat.
+namespace DressMySlugcat { }

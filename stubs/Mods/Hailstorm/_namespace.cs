@@ -1,0 +1,2 @@
+// Stand-in for Hailstorm: only the members this plug-in uses; not the real Hailstorm.
+namespace Hailstorm { }

@@ -1,0 +1,7 @@
+// Stand-in for LineOfSight: only the members this plug-in uses; not the real LineOfSight.
+namespace LineOfSight
+{
+    public partial class LOSController
+    {
+    }
+}

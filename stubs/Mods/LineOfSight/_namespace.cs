@@ -1,0 +1,2 @@
+// Stand-in for LineOfSight: only the members this plug-in uses; not the real LineOfSight.
+namespace LineOfSight { }

@@ -1,0 +1,2 @@
+// Stand-in for Pom: only the members this plug-in uses; not the real Pom.
+namespace Pom { }
