@@ -3,7 +3,6 @@ using RWCustom;
 using System.Linq;
 using System;
 using MoreSlugcats;
-using static SlugBase.Features.FeatureTypes;
 using Mono.Cecil.Cil;
 using MonoMod.Cil;
 using System.Runtime.CompilerServices;

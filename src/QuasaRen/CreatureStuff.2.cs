@@ -1,6 +1,4 @@
 using RWCustom;
-using SlugBase.Features;
-using SlugBase.SaveData;
 using System;
 using System.Collections.Generic;
 using System.Linq;

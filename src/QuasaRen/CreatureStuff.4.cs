@@ -140,7 +140,7 @@ namespace QuasaRen
             vars.ateFood = false;
             // A controlled creature or parasite player that leaves a room with no bottomless pit
             // is put back through its last shortcut instead of falling out.
-            if ((vars != null || (self is Player && (self as Player).isParasite())) && isOutOfRoom(self))
+            if ((vars != null || (self is Player && (self as Player).isParasite())) && self.isOutOfRoom())
             {
                 if (!self.room.HasBottomlessPit())
                 {
@@ -440,9 +440,9 @@ namespace QuasaRen
                             }
                             vars.takefood = 0;
                         }
-                        if (myFoodMeter(self) != null)
+                        if (self.myFoodMeter() != null)
                         {
-                            myFoodMeter(self)!.visibleCounter = 80;
+                            self.myFoodMeter()!.visibleCounter = 80;
                         }
                     }
                     else
@@ -461,9 +461,9 @@ namespace QuasaRen
                             if (vars.mpheld != 0)
                             {
                                 ((Player)c).abstractCreature.world.game.cameras[0].hud.foodMeter.visibleCounter = 80;
-                                if (myFoodMeter(self) != null)
+                                if (self.myFoodMeter() != null)
                                 {
-                                    myFoodMeter(self)!.visibleCounter = 80;
+                                    self.myFoodMeter()!.visibleCounter = 80;
                                 }
                             }
 

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SlugBase.Features;
-using SlugBase;
 using System.Runtime.Remoting;
 using Mono.Cecil.Cil;
 using MonoMod.Cil;

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using System.Linq;
-using Watcher;
 using RWCustom;
 using static QuasaRen.Extensions;
 
@@ -256,8 +255,8 @@ namespace QuasaRen
 											// The controller's HUD is only told about the contact
 											// on eu ticks, so it is sent at most once per such
 											// tick.
-											if (eu && GetHudStuff(self.vars().controller) != null) {
-												GetHudStuff(self.vars().controller).HeardSound(self.room, self.room.abstractRoom.creatures[num7].realizedCreature.bodyChunks[num8].pos, self.room.abstractRoom.creatures[num7].realizedCreature.bodyChunks[num8]);
+											if (eu && self.vars().controller.GetHudStuff() != null) {
+												self.vars().controller.GetHudStuff().HeardSound(self.room, self.room.abstractRoom.creatures[num7].realizedCreature.bodyChunks[num8].pos, self.room.abstractRoom.creatures[num7].realizedCreature.bodyChunks[num8]);
 											}
 											self.anyTentaclePulled = true;
 										}

@@ -15,11 +15,6 @@ using MonoMod.RuntimeDetour;
 using Noise;
 using Pom;
 using HUD;
-using Watcher;
-using SlugBase;
-using SlugBase.Features;
-using SlugBase.SaveData;
-using static SlugBase.Features.FeatureTypes;
 using System.Security;
 using System.Runtime.Remoting.Contexts;
 using Color = UnityEngine.Color;
@@ -32,7 +27,6 @@ using System.Linq.Expressions;
 using System.Runtime;
 using static QuasaRen.Extensions;
 using SBCameraScroll;
-using SlugBase.Assets;
 using SlugBase.DataTypes;
 using static System.Net.Mime.MediaTypeNames;
 using IL;
@@ -494,7 +488,7 @@ namespace QuasaRen
                                 variables.pckpheld = 0;
                                 self.ReleaseGrasp(grasp.graspUsed);
                                 
-                                if(!(self is Centipede) && prey.State.meatLeft <= 0 && (self.room.abstractRoom is RoomStuff.TemporaryRooms.AbstractDenRoom || arenasession) && RadiusFromChunkConnections(prey) < RadiusFromChunkConnections(self) && prey.TotalMass < self.TotalMass){
+                                if(!(self is Centipede) && prey.State.meatLeft <= 0 && (self.room.abstractRoom is RoomStuff.TemporaryRooms.AbstractDenRoom || arenasession) && prey.RadiusFromChunkConnections() < self.RadiusFromChunkConnections() && prey.TotalMass < self.TotalMass){
                                     variables.Swallow(prey);
                                     
 
@@ -563,7 +557,7 @@ namespace QuasaRen
                         // or is sick, or force parasitizing is allowed. The burst then completes
                         // after more than 240 frames of holding, or sooner when the host is
                         // grabbed, since bursttime then goes up by 3 per frame.
-                        if(!(variables.controller.FoodInStomach < variables.controller.slugcatStats.foodToHibernate && !variables.sick) || canForceParasitize(self)){
+                        if(!(variables.controller.FoodInStomach < variables.controller.slugcatStats.foodToHibernate && !variables.sick) || self.canForceParasitize()){
                             try{
                             // Drip count grows with progress: one drip per 120 frames already
                             // held, so 0 at the start and 2 near the end.
@@ -573,7 +567,7 @@ namespace QuasaRen
                             }
                             }
                             catch{}
-                            variables.bursttime+= isGrabbed(self, true) ? 3 : 1;
+                            variables.bursttime+= self.isGrabbed(true) ? 3 : 1;
                             foreach(var j in self.bodyChunks){
                                 // The main chunk is left still so the host is pulled apart around
                                 // it. Centipedes have no single core chunk, so all their chunks
@@ -587,7 +581,7 @@ namespace QuasaRen
                                 // Without force parasitizing, a burst kills the host. With it, the
                                 // host survives: it is stunned, hurt, left spasming, and now knows
                                 // about the parasite.
-                                if(!canForceParasitize(self))self.Die();
+                                if(!self.canForceParasitize())self.Die();
                                 else{
                                     self.Stun(240);
                                     self.Violence(null, null, self.mainBodyChunk, null, Creature.DamageType.Bite, 2.5f, 0f);

@@ -16,8 +16,6 @@ using Pom;
 using Mono.Cecil.Cil;
 using System.Linq.Expressions;
 using Smoke;
-using SlugBase.Features;
-using static SlugBase.Features.FeatureTypes;
 
 namespace QuasaRen
 {
@@ -278,7 +276,7 @@ namespace QuasaRen
         {
             foreach (object value in values)
             {
-                if (value == hasvalue)
+                if (object.Equals(value, hasvalue))
                 {
                     return true;
                 }
@@ -592,7 +590,7 @@ namespace QuasaRen
             }
             return -1;
         }
-        public static bool SlugNPCUsedtoParasite(this Player slug, Creature creature) {
+        public static bool SlugNPCUsedtoParasite(this Player slug, Creature creature = null) {
             
             // The check fails only for an AI slug that knows nothing about the parasite, is not a
             // friend of one, and is not yet used to it. Even then, it passes when the slug is not
@@ -634,7 +632,7 @@ namespace QuasaRen
                 camera.MoveObjectToContainer(stupid, game.cameras[i].ReturnFContainer(down ? "Background" : "Midground"));
             }
         }
-        public static bool isGrabbed(this Creature self, bool pacified)
+        public static bool isGrabbed(this Creature self, bool pacified = false)
         {
             foreach (Creature.Grasp possibleGrasp in self.grabbedBy)
             {
@@ -659,7 +657,7 @@ namespace QuasaRen
         /// <summary>
         /// Counts only grasps that are not non-exclusive, even though the name says otherwise.
         /// </summary>
-        public static bool isGrabbedNonExclusive(this Creature self, bool pacified)
+        public static bool isGrabbedNonExclusive(this Creature self, bool pacified = false)
         {
             foreach (Creature.Grasp possibleGrasp in self.grabbedBy)
             {
@@ -1218,6 +1216,40 @@ namespace QuasaRen
             }
         }
 
+        // Extension forms of Main's parasite checks, so that callers can write
+        // self.isParasiteControlled() and the like. Each one only forwards to Main.
+        public static bool isParasiteControlled(this AbstractCreature creature)
+        {
+            return Main.isParasiteControlled(creature);
+        }
+        public static bool isParasiteControlled(this Creature creature)
+        {
+            return Main.isParasiteControlled(creature);
+        }
+        public static bool isParasitizing(this AbstractCreature creature)
+        {
+            return Main.isParasitizing(creature);
+        }
+        public static bool isParasitizing(this Player player)
+        {
+            return Main.isParasitizing(player);
+        }
+        public static bool isParasite(this Player player)
+        {
+            return Main.isParasite(player);
+        }
+        public static bool isParasite(this SlugcatStats.Name name)
+        {
+            return Main.isParasite(name);
+        }
+        public static bool isUnPossessableThroughDeath(this AbstractCreature creature)
+        {
+            return Main.isUnPossessableThroughDeath(creature);
+        }
+        public static BodyChunk getNearestCreatureBodyChunkTo(this Room room, BodyChunk from, float radius, bool mainChunkOnly, bool skipHeld, Vector2 offset, bool skipSameType = false, Vector2? aim = null, bool aimAhead = false)
+        {
+            return Main.getNearestCreatureBodyChunkTo(room, from, radius, mainChunkOnly, skipHeld, offset, skipSameType, aim, aimAhead);
+        }
         // methods to avoid NRE errors
         public static ParasiteVariables vars(this AbstractCreature creature)
         {

@@ -2,8 +2,6 @@ using System;
 using System.Security.Permissions;
 using BepInEx;
 using UnityEngine;
-using SlugBase.Features;
-using static SlugBase.Features.FeatureTypes;
 using HUD;
 using Debug = UnityEngine.Debug;
 using Random = UnityEngine.Random;

@@ -30,11 +30,6 @@ public partial class Main : BaseUnityPlugin
     public static void OnModInit(On.RainWorld.orig_OnModsInit orig, RainWorld self)
     {
         orig.Invoke(self);
-        try
-        {
-            DebugCommands();
-        }
-        catch { }
 
         ApplyHooks();
         MachineConnector.SetRegisteredOI(MOD_ID, config);

@@ -42,9 +42,139 @@ namespace QuasaRen
             return mul;
         }
 
+        /// <summary>
+        /// Food a host gains per point eaten, also the scale of how long it stays healthy (see
+        /// randomSick). The host's food meter is weighed against the 7 pips of lizards, scavengers
+        /// and Miros birds: a green lizard (13) gives about 1.86, a big spider (5) about 0.71. A host
+        /// without a stomach counts as one pip, and a null host gets 1. The eaten object does not
+        /// change the rate; its own food (meat or FoodPoints) is counted by the caller.
+        /// </summary>
+        public static float getCreatureNutrition(Creature controlled, PhysicalObject eaten)
+        {
+            if (controlled == null)
+                return 1f;
+            return Mathf.Max(Extensions.getFoodMeterLimits(controlled)[0], 1) / 7f;
+        }
+
+        /// <summary>
+        /// True while a parasite player controls this creature: setController links the player and
+        /// clearController unlinks it. Creatures that never got parasite variables, and null, are
+        /// not controlled.
+        /// </summary>
+        public static bool isParasiteControlled(AbstractCreature creature)
+        {
+            return creature != null && vars.TryGetValue(creature, out ParasiteVariables v) && v.controller != null;
+        }
+        public static bool isParasiteControlled(Creature creature)
+        {
+            return creature != null && isParasiteControlled(creature.abstractCreature);
+        }
+
+        /// <summary>
+        /// True while this slugcat is inside a host: setControlled sets the host and
+        /// clearControlled removes it.
+        /// </summary>
+        public static bool isParasitizing(AbstractCreature creature)
+        {
+            return creature != null && vars.TryGetValue(creature, out ParasiteVariables v) && v.controlling != null;
+        }
+        public static bool isParasitizing(Player player)
+        {
+            return player != null && isParasitizing(player.abstractCreature);
+        }
+
+        /// <summary>
+        /// True for a player of this mod's slugcat. A null player is not a parasite.
+        /// </summary>
+        public static bool isParasite(Player player)
+        {
+            return player != null && player.slugcatStats != null && isParasite(player.slugcatStats.name);
+        }
+        /// <summary>
+        /// True when the name is this mod's slugcat. parasitename is only set in PostModInit, so
+        /// before that nothing is a parasite.
+        /// </summary>
+        public static bool isParasite(SlugcatStats.Name name)
+        {
+            return name != null && parasitename != null && name == parasitename;
+        }
+
+        /// <summary>
+        /// The creature's own knowledge of parasites, rolled once in ParasiteVariables.Update or
+        /// loaded from its save string.
+        /// </summary>
+        public static bool knowsAboutParasite(AbstractCreature creature)
+        {
+            return creature != null && vars.TryGetValue(creature, out ParasiteVariables v) && v.knowsAboutParasite;
+        }
+
+        /// <summary>
+        /// True for the creature types listed in unrevivable, which a parasite cannot revive into.
+        /// </summary>
+        public static bool isUnRevivable(AbstractCreature creature)
+        {
+            return creature != null && unrevivable != null && unrevivable.ContainsAlt(creature.creatureTemplate.type);
+        }
+
+        /// <summary>
+        /// True when a parasite killed by this creature cannot take it over. Taking over a killer
+        /// needs the "Control on death" option; the unrevivable types can never be taken over; and
+        /// the restricted daddy long legs and leviathans also need "Restricted creatures can be
+        /// controlled". A missing killer cannot be taken over.
+        /// </summary>
+        public static bool isUnPossessableThroughDeath(AbstractCreature creature)
+        {
+            if (creature == null || !controlondeath || isUnRevivable(creature))
+                return true;
+            var type = creature.creatureTemplate.type;
+            bool restricted = type == CreatureTemplate.Type.DaddyLongLegs || type == CreatureTemplate.Type.BrotherLongLegs || type == DLCSharedEnums.CreatureTemplateType.TerrorLongLegs || type == MoreSlugcats.MoreSlugcatsEnums.CreatureTemplateType.HunterDaddy || type == CreatureTemplate.Type.BigEel;
+            return restricted && !config.dllCanBePossessed.Value;
+        }
+
+        /// <summary>
+        /// The creature lock is on when the "Creature Lock" option names a creature template.
+        /// </summary>
+        public static bool hasCreatureLock()
+        {
+            return getCreatureLock() != null;
+        }
+        /// <summary>
+        /// The template type named by the "Creature Lock" option, matched by exact type name as in
+        /// getCreatureTemplate; null when the option is empty or names no template.
+        /// </summary>
+        public static CreatureTemplate.Type getCreatureLock()
+        {
+            if (config == null || string.IsNullOrEmpty(config.creatureLock.Value) || StaticWorld.creatureTemplates == null)
+                return null;
+            CreatureTemplate template = getCreatureTemplate(config.creatureLock.Value);
+            return template != null ? template.type : null;
+        }
+
+        /// <summary>
+        /// The slugcat stats of a player creature: its own once realized, otherwise those of the
+        /// session's slugcat.
+        /// </summary>
+        public static SlugcatStats SlugClassOf(AbstractCreature player)
+        {
+            if (player.realizedCreature is Player realized && realized.slugcatStats != null)
+                return realized.slugcatStats;
+            return new SlugcatStats(game.StoryCharacter, false);
+        }
+
+        /// <summary>
+        /// The host's counterpart of the player's map discovery: a controlled host uncovers the map
+        /// while it is conscious in a room of a story world, but not inside a temporary den room,
+        /// which is not on the map.
+        /// </summary>
+        public static bool CreatureMapDiscoveryActive(Creature creature)
+        {
+            return creature != null && storysession && creature.Consious && creature.room != null
+                && !(creature.room.abstractRoom is RoomStuff.TemporaryRooms.AbstractDenRoom);
+        }
+
         #endregion
         #region food and eating
-        public static void CreatureConsumed(Creature controlled, PhysicalObject eaten, Player ply, bool onebyone)
+        public static void CreatureConsumed(Creature controlled, PhysicalObject eaten, Player ply, bool onebyone = false)
         {
             float food = 0;//doesnt include multis
             // Edible items are only handled here when eating all at once. In one-by-one mode they

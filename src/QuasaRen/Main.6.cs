@@ -5,8 +5,6 @@ using BepInEx;
 using MoreSlugcats;
 using On.Menu;
 using RWCustom;
-using SlugBase.Features;
-using SlugBase.SaveData;
 using UnityEngine;
 using Random = UnityEngine.Random;
 using Color = UnityEngine.Color;
@@ -233,6 +231,160 @@ namespace QuasaRen
         public static Vector2 Vector2Clamp(Vector2 value, Vector2 min, Vector2 max)
         {
             return new Vector2(Mathf.Clamp(value.x, min.x, max.x), Mathf.Clamp(value.y, min.y, max.y));
+        }
+
+        /// <summary>
+        /// Grab and bite target search of the controlled lizards, vultures, Miros birds,
+        /// scavengers and spiders: the chunk of another creature in the room nearest to
+        /// from.pos + offset (the offset moves the search ahead of a head or beak), counting
+        /// chunks whose edge lies within radius. mainChunkOnly looks at each creature's main chunk
+        /// only; skipHeld skips creatures in the searcher's own grasps (a scavenger striking with a
+        /// weapon does not hit what it carries); skipSameType skips creatures of the searcher's
+        /// type (a spider swarm does not pick its own spiders). With an aim, the chunk whose
+        /// direction from the search point is closest to the aim wins instead of the nearest one;
+        /// with aimAhead as well, only chunks ahead of the aim count and the nearest of them wins.
+        /// </summary>
+        public static BodyChunk getNearestCreatureBodyChunkTo(Room room, BodyChunk from, float radius, bool mainChunkOnly, bool skipHeld, Vector2 offset, bool skipSameType = false, Vector2? aim = null, bool aimAhead = false)
+        {
+            if (room == null || from == null)
+                return null;
+            Vector2 searchPos = from.pos + offset;
+            Creature searcher = from.owner as Creature;
+            BodyChunk best = null;
+            float bestDist = float.MaxValue;
+            foreach (AbstractCreature abstractCreature in room.abstractRoom.creatures)
+            {
+                Creature creature = abstractCreature.realizedCreature;
+                if (!IsSearchTarget(searcher, creature, room, skipHeld) || (skipSameType && searcher != null && creature.Template.type == searcher.Template.type))
+                    continue;
+                foreach (BodyChunk chunk in creature.bodyChunks)
+                {
+                    if (mainChunkOnly && chunk != creature.mainBodyChunk)
+                        continue;
+                    float dist = Vector2.Distance(searchPos, chunk.pos) - chunk.rad;
+                    if (dist > radius || (aim != null && aimAhead && !Extensions.posInAngle(searchPos, aim.Value.normalized, 90f, chunk.pos)))
+                        continue;
+                    if (best == null || (aim != null && !aimAhead ? CloserToVectorAngle(aim.Value, chunk.pos - searchPos, best.pos - searchPos) : dist < bestDist))
+                    {
+                        best = chunk;
+                        bestDist = dist;
+                    }
+                }
+            }
+            return best;
+        }
+
+        /// <summary>
+        /// Item counterpart of getNearestCreatureBodyChunkTo: the nearest object that a player could
+        /// carry or eat (creatures excluded) whose first chunk's edge lies within radius of
+        /// from.pos + offset. skipHeld skips items already in the searcher's grasps; with an aim,
+        /// the item whose direction is closest to the aim wins instead of the nearest one.
+        /// </summary>
+        public static PhysicalObject getNearestPlayerItemToChunk(Room room, BodyChunk from, float radius, Vector2 offset, bool skipHeld = false, Vector2? aim = null)
+        {
+            if (room == null || from == null)
+                return null;
+            Vector2 searchPos = from.pos + offset;
+            Creature searcher = from.owner as Creature;
+            PhysicalObject best = null;
+            float bestDist = float.MaxValue;
+            foreach (List<PhysicalObject> layer in room.physicalObjects)
+            {
+                foreach (PhysicalObject obj in layer)
+                {
+                    if (obj is Creature || !(obj is PlayerCarryableItem || obj is IPlayerEdible) || !IsSearchTarget(searcher, obj, room, skipHeld))
+                        continue;
+                    float dist = Vector2.Distance(searchPos, obj.firstChunk.pos) - obj.firstChunk.rad;
+                    if (dist > radius)
+                        continue;
+                    if (best == null || (aim != null ? CloserToVectorAngle(aim.Value, obj.firstChunk.pos - searchPos, best.firstChunk.pos - searchPos) : dist < bestDist))
+                    {
+                        best = obj;
+                        bestDist = dist;
+                    }
+                }
+            }
+            return best;
+        }
+
+        /// <summary>
+        /// Fallback bite of a controlled lizard whose aimed bite found nothing: the chunk of
+        /// another creature nearest to the lizard's head chunk among those inside its bite reach
+        /// (ChunkInBiteRadius). Creatures the lizard already holds are skipped. Null when the chunk
+        /// is not a lizard's.
+        /// </summary>
+        public static BodyChunk getNearestCreatureBodyChunkToLizard(Room room, BodyChunk chunk)
+        {
+            Lizard lizard = chunk != null ? chunk.owner as Lizard : null;
+            if (room == null || lizard == null)
+                return null;
+            BodyChunk best = null;
+            float bestDist = float.MaxValue;
+            foreach (AbstractCreature abstractCreature in room.abstractRoom.creatures)
+            {
+                Creature creature = abstractCreature.realizedCreature;
+                if (!IsSearchTarget(lizard, creature, room, true))
+                    continue;
+                foreach (BodyChunk target in creature.bodyChunks)
+                {
+                    float dist = Vector2.Distance(chunk.pos, target.pos) - target.rad;
+                    if (dist < bestDist && lizard.ChunkInBiteRadius(target))
+                    {
+                        best = target;
+                        bestDist = dist;
+                    }
+                }
+            }
+            return best;
+        }
+
+        /// <summary>
+        /// The chunk of this creature nearest to pos + offset, measured to the chunk's edge, or
+        /// its main chunk with mainChunkOnly. Null for a null creature.
+        /// </summary>
+        public static BodyChunk getNearestBodyChunk(Creature creature, Vector2 pos, bool mainChunkOnly, Vector2 offset)
+        {
+            if (creature == null)
+                return null;
+            if (mainChunkOnly)
+                return creature.mainBodyChunk;
+            Vector2 searchPos = pos + offset;
+            BodyChunk best = null;
+            float bestDist = float.MaxValue;
+            foreach (BodyChunk chunk in creature.bodyChunks)
+            {
+                float dist = Vector2.Distance(searchPos, chunk.pos) - chunk.rad;
+                if (dist < bestDist)
+                {
+                    best = chunk;
+                    bestDist = dist;
+                }
+            }
+            return best;
+        }
+
+        /// <summary>
+        /// True when direction a lies at a smaller angle from aim than direction b.
+        /// </summary>
+        public static bool CloserToVectorAngle(Vector2 aim, Vector2 a, Vector2 b)
+        {
+            return Vector2.Angle(aim, a) < Vector2.Angle(aim, b);
+        }
+
+        /// <summary>
+        /// What the target searches may pick: an object realized in this room that is not the
+        /// searcher, not about to be deleted, not carried on a creature's back, not being
+        /// swallowed by the searcher and, with skipHeld, not in the searcher's grasps.
+        /// </summary>
+        private static bool IsSearchTarget(Creature searcher, PhysicalObject obj, Room room, bool skipHeld)
+        {
+            if (obj == null || obj == searcher || obj.room != room || obj.slatedForDeletetion)
+                return false;
+            if (obj is Creature creature && vars.TryGetValue(creature.abstractCreature, out ParasiteVariables v) && v.carrier != null)
+                return false;
+            if (searcher != null && (searcher.vars().IsSwallowing(obj) || (skipHeld && searcher.grasps != null && searcher.grasps.GraspContains(obj))))
+                return false;
+            return true;
         }
 
         /// <summary>

@@ -9,7 +9,6 @@ using Random = UnityEngine.Random;
 using System.Text.RegularExpressions;
 using System.Collections.Generic;
 using MoreSlugcats;
-using SlugBase;
 using MonoMod.Cil;
 using Mono.Cecil.Cil;
 using On;
@@ -17,7 +16,6 @@ using On.MoreSlugcats;
 using System.Security.Permissions;
 using System.Security;
 using SlugBase.DataTypes;
-using SlugBase.SaveData;
 using Action = System.Action;
 
 namespace QuasaRen;

@@ -6,7 +6,6 @@ using RWCustom;
 using static QuasaRen.Main;
 using MonoMod.RuntimeDetour;
 using LineOfSight;
-using SlugBase.SaveData;
 using Pom;
 using System.Runtime.CompilerServices;
 
@@ -18,7 +17,6 @@ using Expedition;
 using Hailstorm;
 using System.Text.RegularExpressions;
 using BepInEx;
-using Menu.Remix;
 using Menu.Remix.MixedUI;
 
 namespace QuasaRen

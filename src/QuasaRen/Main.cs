@@ -10,7 +10,6 @@ using Noise;
 using MoreSlugcats;
 using Debug = UnityEngine.Debug;
 using HUD;
-using SlugBase;
 using System.Linq;
 using System.Security.Permissions;
 using System.Security;

@@ -8,8 +8,6 @@ using Noise;
 using MoreSlugcats;
 using BepInEx;
 using System.Security.Permissions;
-using SlugBase.Features;
-using static SlugBase.Features.FeatureTypes;
 using UnityEngine.SceneManagement;
 using Hailstorm;
 

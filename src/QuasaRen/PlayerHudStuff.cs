@@ -3,14 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using RWCustom;
-using Menu.Remix;
 using MoreSlugcats;
 using Music;
 using Random = UnityEngine.Random;
 using Menu;
 using Smoke;
-using SlugBase.Features;
-using SlugBase;
 using System.Runtime.CompilerServices;
 
 namespace QuasaRen

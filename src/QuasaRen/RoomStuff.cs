@@ -9,8 +9,6 @@ using Noise;
 using MoreSlugcats;
 using BepInEx;
 using System.Security.Permissions;
-using SlugBase.Features;
-using static SlugBase.Features.FeatureTypes;
 using System.IO;
 using UnityEngine.SceneManagement;
 using Hailstorm;

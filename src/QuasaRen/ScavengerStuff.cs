@@ -906,7 +906,7 @@ namespace QuasaRen
                                     {
                                         if (self.room.GetTile(vector3.Value + new Vector2(0f, -10f)).Solid)
                                         {
-                                            self.room.PlaySound(((self.graphicsModule as ScavengerGraphics).spearSound && self.graphicsModule != null && (float)(self.graphicsModule as ScavengerGraphics).hands[0].spearPosAdd.magnitude() > 1f) ? SoundID.Scavenger_Spear_Blunt_Hit_Ground : SoundID.Scavenger_Knuckle_Hit_Ground, vector3.Value);
+                                            self.room.PlaySound(((self.graphicsModule as ScavengerGraphics).spearSound && self.graphicsModule != null && (float)(self.graphicsModule as ScavengerGraphics).hands[0].spearPosAdd.magnitude > 1f) ? SoundID.Scavenger_Spear_Blunt_Hit_Ground : SoundID.Scavenger_Knuckle_Hit_Ground, vector3.Value);
                                         }
                                         else
                                         {
@@ -1432,7 +1432,7 @@ namespace QuasaRen
                             // "Nearby" means within 50 of the first chunk. For a seed cob, either
                             // of its first two chunks may count instead.
                             if((!(physicalObject is Creature) || (physicalObject is Player && !config.creaturesHarmPlayers.Value && !self.vars().carrying.Contains(physicalObject as Player))
-                                || physicalObject is IPlayerEdible && EdibleOverride(physicalObject as IPlayerEdible))
+                                || physicalObject is IPlayerEdible && (physicalObject as IPlayerEdible).EdibleOverride())
                                 && (Custom.DistLess(self.mainBodyChunk.pos, physicalObject.firstChunk.pos, 50f)
                                 || (physicalObject is SeedCob && 
                                 (Custom.DistLess(self.mainBodyChunk.pos, physicalObject.bodyChunks[0].pos, 50f) ||
@@ -1750,7 +1750,7 @@ namespace QuasaRen
             }
             // This reset runs on the normal path. The catch block runs it on the failure path, so
             // it happens exactly once per update either way.
-            simulatePlayerReset(self, flag);
+            self.simulatePlayerReset(flag);
         }
 
         /// <summary>
@@ -1894,7 +1894,7 @@ namespace QuasaRen
                     // pulled to 40 units from the body. The item takes the share of the correction
                     // given by the body's mass fraction, and the body takes the item's share times
                     // 0.45.
-                    if (item is Creature && ( !(item is IPlayerEdible) || !EdibleOverride(item as IPlayerEdible) ) && !(item as Creature).Template.smallCreature)
+                    if (item is Creature && ( !(item is IPlayerEdible) || !(item as IPlayerEdible).EdibleOverride() ) && !(item as Creature).Template.smallCreature)
                     {
                         self.swingArm = 0;
                         if (i != 0 && !(item is Player))

@@ -12,8 +12,6 @@ using BepInEx;
 using BepInEx.Logging;
 using System.Security.Permissions;
 using System.Security;
-using SlugBase.Features;
-using SlugBase;
 using JollyCoop;
 using System.Runtime.CompilerServices;
 using RWCustom;

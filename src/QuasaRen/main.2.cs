@@ -10,8 +10,6 @@ using System.Reflection.Emit;
 using Mono.Cecil;
 using RWCustom;
 using SlugBase.DataTypes;
-using SlugBase.Features;
-using SlugBase;
 using MoreSlugcats;
 using Expedition;
 using System.Security;

@@ -1,4 +1,8 @@
 // Stand-in for the host game: only the members this plug-in uses; not the real game.
-public partial class AdrenalineEffect
+/// <summary>The on-screen effect of a player's adrenaline: drawing only, nothing here.</summary>
+public partial class AdrenalineEffect : UpdatableAndDeletable
 {
+    public AdrenalineEffect(Player player)
+    {
+    }
 }

@@ -8,5 +8,14 @@ using MonoMod.RuntimeDetour.HookGen;
 
 public partial class AirBreatherCreature : Creature
 {
-    public override void Update(bool eu) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (AirBreatherCreature self, bool eu) => { }, this, eu);
+    /// <summary>Air left: 1 is full lungs, below 0 the creature is drowning.</summary>
+    public float lungs = 1f;
+
+    public AirBreatherCreature(AbstractCreature abstractCreature, World world) : base(abstractCreature, world) { }
+
+    protected AirBreatherCreature() : this(null, null) { }
+
+    public override void Update(bool eu) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (AirBreatherCreature self, bool eu) => { self.BaseCreatureUpdate(eu); }, this, eu);
+
+    void BaseCreatureUpdate(bool eu) => base.Update(eu);
 }

@@ -6,7 +6,20 @@ using UnityEngine;
 using RWCustom;
 using MonoMod.RuntimeDetour.HookGen;
 
+/// <summary>An arena session: the sitting it belongs to and, for challenges, the challenge rules.</summary>
 public partial class ArenaGameSession : GameSession
 {
-    public virtual int PlayersStillActive(bool addToAliveTime, bool dontCountSandboxLosers) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (ArenaGameSession self, bool addToAliveTime, bool dontCountSandboxLosers) => 0, this, addToAliveTime, dontCountSandboxLosers);
+    public ArenaSitting arenaSitting;
+    public MoreSlugcats.ChallengeInformation.ChallengeMeta chMeta;
+
+    public ArenaGameSession(RainWorldGame game) : base(game) { }
+
+    /// <summary>How many players are still alive.</summary>
+    public virtual int PlayersStillActive(bool addToAliveTime, bool dontCountSandboxLosers) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (ArenaGameSession self, bool addToAliveTime, bool dontCountSandboxLosers) =>
+    {
+        int n = 0;
+        foreach (AbstractCreature p in self.Players)
+            if (p.state != null && p.state.alive) n++;
+        return n;
+    }, this, addToAliveTime, dontCountSandboxLosers);
 }

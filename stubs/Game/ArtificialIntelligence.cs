@@ -10,4 +10,24 @@ public partial class ArtificialIntelligence
 {
     public virtual float CurrentPlayerAggression(AbstractCreature player) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (ArtificialIntelligence self, AbstractCreature player) => 0, this, player);
     public virtual void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (ArtificialIntelligence self) => { }, this);
+
+    /// <summary>The creature this AI runs.</summary>
+    public AbstractCreature creature;
+    public Tracker tracker;
+    public PathFinder pathFinder;
+    public NoiseTracker noiseTracker;
+    public DenFinder denFinder;
+
+    /// <summary>How this AI relates to a tracked creature now (plain: the stored relationship, else none).</summary>
+    public virtual CreatureTemplate.Relationship DynamicRelationship(Tracker.CreatureRepresentation rep)
+    {
+        if (rep != null && rep.dynamicRelationship != null) return rep.dynamicRelationship.currentRelationship;
+        return default(CreatureTemplate.Relationship);
+    }
+
+    /// <summary>How this AI relates to a creature now, through the tracker's representation of it.</summary>
+    public virtual CreatureTemplate.Relationship DynamicRelationship(AbstractCreature crit)
+    {
+        return DynamicRelationship(tracker != null ? tracker.RepresentationForCreature(crit, false) : null);
+    }
 }

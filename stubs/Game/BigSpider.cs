@@ -1,4 +1,5 @@
 // Stand-in for the host game: only the members this plug-in uses; not the real game.
-public partial class BigSpider
+public partial class BigSpider : InsectoidCreature
 {
+    public BigSpider(AbstractCreature abstractCreature, World world) : base(abstractCreature, world) { }
 }

@@ -1,7 +1,14 @@
 // Stand-in for the host game: only the members this plug-in uses; not the real game.
 public partial class Conversation
 {
-    public partial class SpecialEvent
+    /// <summary>A named cue ("panic", "maskoff", ...) for whoever handles it.</summary>
+    public partial class SpecialEvent : DialogueEvent
     {
+        public string eventName;
+
+        public SpecialEvent(Conversation owner, int initialWait, string eventName) : base(owner, initialWait)
+        {
+            this.eventName = eventName;
+        }
     }
 }

@@ -8,6 +8,51 @@ using MonoMod.RuntimeDetour.HookGen;
 
 public partial class DaddyLongLegs : Creature
 {
+    public DaddyLongLegs(AbstractCreature abstractCreature, World world) : base(abstractCreature, world) { }
+
+    public DaddyAI AI;
+    public DaddyTentacle[] tentacles = new DaddyTentacle[0];
+    /// <summary>Things being pulled into the body and eaten.</summary>
+    public List<EatObject> eatObjects = new List<EatObject>();
+    public int digestingCounter;
+    public int eyesClosed;
+    public Vector2 moveDirection;
+    public bool moving;
+    public bool squeeze;
+    public float squeezeFac;
+    public float unconditionalSupport;
+    public int stuckCounter;
+    public IntVector2? stuckPos;
+    public int notFollowingPathToCurrentGoalCounter;
+    public List<IntVector2> pastPositions = new List<IntVector2>();
+    /// <summary>Whether this is the large kind (daddy rather than brother).</summary>
+    public bool SizeClass;
+    public bool HDmode;
+
+    public bool isHD => Template != null && Template.type == MoreSlugcats.MoreSlugcatsEnums.CreatureTemplateType.HunterDaddy;
+
+    /// <summary>Average position of the body chunks.</summary>
+    public Vector2 MiddleOfBody
+    {
+        get
+        {
+            Vector2 sum = new Vector2(0f, 0f);
+            if (bodyChunks == null || bodyChunks.Length == 0) return sum;
+            for (int i = 0; i < bodyChunks.Length; i++)
+            {
+                sum += bodyChunks[i].pos;
+            }
+            return sum / bodyChunks.Length;
+        }
+    }
+
     public virtual void Eat(bool eu) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (DaddyLongLegs self, bool eu) => { }, this, eu);
     public virtual void Act(int legsGrabbing) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (DaddyLongLegs self, int legsGrabbing) => { }, this, legsGrabbing);
+
+    public partial class EatObject
+    {
+        public BodyChunk chunk;
+        /// <summary>0 when caught, above 1 when fully eaten.</summary>
+        public float progression;
+    }
 }

@@ -3,5 +3,12 @@ public partial class Deer
 {
     public partial class PlayerInAntlers
     {
+        public Player player;
+        public bool playerDisconnected;
+
+        public PlayerInAntlers(Player player, Deer deer)
+        {
+            this.player = player;
+        }
     }
 }

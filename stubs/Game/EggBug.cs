@@ -8,5 +8,7 @@ using MonoMod.RuntimeDetour.HookGen;
 
 public partial class EggBug : InsectoidCreature
 {
+    public EggBug(AbstractCreature abstractCreature, World world) : base(abstractCreature, world) { }
+
     public virtual void DropEggs() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (EggBug self) => { }, this);
 }

@@ -1,7 +1,15 @@
 // Stand-in for the host game: only the members this plug-in uses; not the real game.
+using UnityEngine;
+
 public partial class Explosion
 {
-    public partial class FlashingSmoke
+    public partial class FlashingSmoke : CosmeticSprite
     {
+        public FlashingSmoke(Vector2 pos, Vector2 vel, float size, Color litColor, Color shadedColor, int lifeTime)
+        {
+            this.pos = pos;
+            lastPos = pos;
+            this.vel = vel;
+        }
     }
 }

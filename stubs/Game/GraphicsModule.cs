@@ -15,6 +15,20 @@ public partial class GraphicsModule : IDrawable
     public virtual void ApplyPalette(RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam, RoomPalette palette) { }
     public GraphicsModule(PhysicalObject ow, bool internalContainers)
     {
-        HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (GraphicsModule self, PhysicalObject ow, bool internalContainers) => { }, this, ow, internalContainers);
+        HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (GraphicsModule self, PhysicalObject ow, bool internalContainers) => { self.owner = ow; }, this, ow, internalContainers);
     }
+
+    /// <summary>The object this module draws.</summary>
+    public PhysicalObject owner;
+    /// <summary>The drawn body parts that move on their own (head, tail, ...).</summary>
+    public BodyPart[] bodyParts;
+
+    /// <summary>The sprite leasers currently drawing this module; the stand-in keeps none.</summary>
+    public virtual List<RoomCamera.SpriteLeaser> GetSpriteLeasers() => new List<RoomCamera.SpriteLeaser>();
+    /// <summary>Draws another drawable inside this module's containers: nothing is drawn here.</summary>
+    public virtual void AddObjectToInternalContainer(IDrawable obj, int container) { }
+    /// <summary>Moves this module's sprites to the front: nothing is drawn here.</summary>
+    public virtual void BringSpritesToFront() { }
+    /// <summary>Puts the body parts back onto the owner: graphics are not simulated here.</summary>
+    public virtual void Reset() { }
 }

@@ -1,4 +1,5 @@
 // Stand-in for the host game: only the members this plug-in uses; not the real game.
-public partial class InsectCoordinator
+/// <summary>Keeps a room's swarms of small insects.</summary>
+public partial class InsectCoordinator : UpdatableAndDeletable
 {
 }

@@ -1,4 +1,20 @@
 // Stand-in for the host game: only the members this plug-in uses; not the real game.
-public partial class KarmaFlower
+/// <summary>A flower that keeps the eater's karma.</summary>
+public partial class KarmaFlower : PlayerCarryableItem, IDrawable, IPlayerEdible
 {
+    public bool Edible => true;
+
+    /// <summary>It fills no food pips.</summary>
+    public int FoodPoints => 0;
+
+    /// <summary>Eaten in one bite: the eater's ObjectEaten runs, the grasp ends and the object is gone.</summary>
+    public void BitByPlayer(Creature.Grasp grasp, bool eu)
+    {
+        if (grasp != null && grasp.grabber is Player player)
+        {
+            player.ObjectEaten(this);
+        }
+        grasp?.Release();
+        Destroy();
+    }
 }

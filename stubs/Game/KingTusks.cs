@@ -8,6 +8,25 @@ using MonoMod.RuntimeDetour.HookGen;
 
 public partial class KingTusks
 {
+    public Vulture vulture;
+    public Tusk[] tusks = new Tusk[0];
+    public float headRot;
+    public Smoke.NewVultureSmoke smoke;
+    public Tracker.CreatureRepresentation targetRep;
+    public float eyesHomeIn;
+    public int noShootDelay;
+    public Vector2 preyPos;
+    public Vector2 preyVelEstimate;
+    public Vector2[] targetTrail = new Vector2[0];
+    /// <summary>Whether the target is close by.</summary>
+    public bool CloseQuarters { get; set; }
+
+    /// <summary>Rating the aim of a tusk is AI work: neutral 0.</summary>
+    public float GoodShootAngle(int side, bool checkMinDistance) => 0f;
+
+    /// <summary>Line-of-sight test to the target: not simulated.</summary>
+    public bool VisualOnAnyTargetChunk() => false;
+
     public virtual void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (KingTusks self) => { }, this);
     public virtual void TryToShoot() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (KingTusks self) => { }, this);
 }

@@ -10,8 +10,30 @@ public partial class LizardAI : ArtificialIntelligence
 {
     public override float CurrentPlayerAggression(AbstractCreature player) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (LizardAI self, AbstractCreature player) => 0, this, player);
     public virtual bool DoIWantToBiteThisCreature(Tracker.CreatureRepresentation target) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (LizardAI self, Tracker.CreatureRepresentation target) => false, this, target);
-    public virtual CreatureTemplate.Relationship UpdateDynamicRelationship(RelationshipTracker.DynamicRelationship dRelation) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (LizardAI self, RelationshipTracker.DynamicRelationship dRelation) => default, this, dRelation);
+    public virtual CreatureTemplate.Relationship UpdateDynamicRelationship(RelationshipTracker.DynamicRelationship dRelation) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (LizardAI self, RelationshipTracker.DynamicRelationship dRelation) => default(CreatureTemplate.Relationship), this, dRelation);
     public virtual void AggressiveBehavior(Tracker.CreatureRepresentation target, float tongueChance) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (LizardAI self, Tracker.CreatureRepresentation target, float tongueChance) => { }, this, target, tongueChance);
     public virtual void SocialEvent(SocialEventRecognizer.EventID ID, Creature subjectCrit, Creature objectCrit, PhysicalObject involvedItem) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (LizardAI self, SocialEventRecognizer.EventID ID, Creature subjectCrit, Creature objectCrit, PhysicalObject involvedItem) => { }, this, ID, subjectCrit, objectCrit, involvedItem);
     public virtual bool DoIWantToHoldThisWithMyTongue(BodyChunk chunk) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (LizardAI self, BodyChunk chunk) => false, this, chunk);
+
+    public Lizard lizard;
+    public float runSpeed;
+    public Tracker.CreatureRepresentation casualAggressionTarget;
+    public Tracker.CreatureRepresentation focusCreature;
+    public LizardAI.LizardSpitTracker redSpitAI;
+    public YellowAI yellowAI;
+    public StuckTracker stuckTracker;
+
+    // Judgements of the real AI: not rebuilt here.
+    public virtual bool UnpleasantFallRisk(IntVector2 tile) => false;
+    public virtual void BitCreature(BodyChunk chunk) { }
+
+    /// <summary>Spit state of a spitting lizard's AI: plain fields.</summary>
+    public partial class LizardSpitTracker
+    {
+        public bool spitting;
+        public bool wantToSpit;
+        public WorldCoordinate spitFromPos;
+        public int delay;
+        public bool AtSpitPos { get; set; }
+    }
 }

@@ -1,4 +1,5 @@
 // Stand-in for the host game: only the members this plug-in uses; not the real game.
-public partial class LizardBubble
+public partial class LizardBubble : CosmeticSprite
 {
+    public LizardBubble(LizardGraphics lizardGraphics, float intensity, float stickiness, float extraSpeed) { }
 }

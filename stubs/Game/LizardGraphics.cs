@@ -9,4 +9,31 @@ using MonoMod.RuntimeDetour.HookGen;
 public partial class LizardGraphics : GraphicsModule
 {
     public override void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (LizardGraphics self) => { }, this);
+
+    public Lizard lizard;
+    public GenericBodyPart head;
+    public LizardLimb[] limbs = new LizardLimb[0];
+    public Vector2[,] drawPositions = new Vector2[0, 2];
+    public float breath;
+    public Vector2 lookPos;
+    public float showDominance;
+
+    public LizardGraphics(PhysicalObject ow) : base(ow, false)
+    {
+        lizard = ow as Lizard;
+        // One [current, last] draw position per body chunk, starting where the chunks are.
+        if (ow != null && ow.bodyChunks != null)
+        {
+            drawPositions = new Vector2[ow.bodyChunks.Length, 2];
+            for (int i = 0; i < ow.bodyChunks.Length; i++)
+            {
+                if (ow.bodyChunks[i] == null) continue;
+                drawPositions[i, 0] = ow.bodyChunks[i].pos;
+                drawPositions[i, 1] = ow.bodyChunks[i].pos;
+            }
+        }
+    }
+
+    // The stun twitch of the drawn body is not rebuilt here.
+    public virtual void Stun(int st) { }
 }

@@ -1,4 +1,7 @@
 // Stand-in for the host game: only the members this plug-in uses; not the real game.
-public partial class LizardSpit
+using UnityEngine;
+
+public partial class LizardSpit : UpdatableAndDeletable
 {
+    public LizardSpit(Vector2 pos, Vector2 vel, Lizard lizard) { }
 }

@@ -6,7 +6,12 @@ using UnityEngine;
 using RWCustom;
 using MonoMod.RuntimeDetour.HookGen;
 
-public partial class LizardState : CreatureState
+public partial class LizardState : HealthState
 {
     public virtual void LoadFromString(string[] s) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (LizardState self, string[] s) => { }, this, s);
+
+    public LizardState(AbstractCreature creature) : base(creature) { }
+
+    /// <summary>Health of each of the four legs, 0..1 (1 = unhurt).</summary>
+    public float[] limbHealth = new float[] { 1f, 1f, 1f, 1f };
 }

@@ -1,4 +1,15 @@
 // Stand-in for the host game: only the members this plug-in uses; not the real game.
-public partial class MirosBirdAbstractAI
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public partial class MirosBirdAbstractAI : AbstractCreatureAI
 {
+    public MirosBirdAbstractAI(World world, AbstractCreature parent) : base(world, parent) { }
+
+    /// <summary>Names of the rooms a Miros bird may always enter (none in the stand-in).</summary>
+    public static List<string> UGLYHARDCODEDALLOWEDROOMS = new List<string>();
+
+    /// <summary>Rooms the region data allows for Miros birds: the stand-in world lists none.</summary>
+    public List<string> GetDehardcodedRooms() => new List<string>();
 }

@@ -1,4 +1,6 @@
 // Stand-in for the host game: only the members this plug-in uses; not the real game.
-public partial class NeedleWorm
+/// <summary>Base of the needle worms (big and small).</summary>
+public partial class NeedleWorm : Creature
 {
+    public NeedleWorm(AbstractCreature abstractCreature, World world) : base(abstractCreature, world) { }
 }

@@ -3,8 +3,11 @@ public partial class Options
 {
     public partial class ControlSetup
     {
-        public partial class Preset
+        /// <summary>A controller layout.</summary>
+        public partial class Preset : ExtEnum<Preset>
         {
+            public Preset(string value, bool register = false) : base(value, register) { }
+            public static readonly Preset KeyboardSinglePlayer = new Preset("KeyboardSinglePlayer", true);
         }
     }
 }

@@ -1,4 +1,5 @@
 // Stand-in for the host game: only the members this plug-in uses; not the real game.
-public partial class OracleSwarmer
+public partial class OracleSwarmer : PlayerCarryableItem, IDrawable
 {
+    public OracleSwarmer(AbstractPhysicalObject abstractPhysicalObject, World world) : base(abstractPhysicalObject) { }
 }

@@ -11,4 +11,13 @@ public partial class PlayerGraphics : GraphicsModule
     public override void InitiateSprites(RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (PlayerGraphics self, RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam) => { }, this, sLeaser, rCam);
     public override void DrawSprites(RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam, float timeStacker, Vector2 camPos) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (PlayerGraphics self, RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam, float timeStacker, Vector2 camPos) => { }, this, sLeaser, rCam, timeStacker, camPos);
     public override void AddToContainer(RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam, FContainer newContatiner) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (PlayerGraphics self, RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam, FContainer newContatiner) => { }, this, sLeaser, rCam, newContatiner);
+
+    public PlayerGraphics(PhysicalObject ow) : base(ow, false) { }
+
+    public Player player => owner as Player;
+    public GenericBodyPart head;
+    public int blink;
+
+    /// <summary>Name of the face sprite to draw; sprite choice is drawing, not rebuilt here.</summary>
+    public virtual string DefaultFaceSprite(float eyeScale, int imgIndex) => "Face";
 }

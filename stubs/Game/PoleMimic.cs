@@ -9,5 +9,45 @@ using MonoMod.RuntimeDetour.HookGen;
 public partial class PoleMimic : Creature
 {
     public virtual void Act() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (PoleMimic self) => { }, this);
-    public override void Update(bool eu) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (PoleMimic self, bool eu) => { }, this, eu);
+    public override void Update(bool eu) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (PoleMimic self, bool eu) => { self.BaseUpdate(eu); }, this, eu);
+
+    // State the plug-in reads and writes back: plain fields.
+    public PoleMimic.ControlRegion controlRegion = new PoleMimic.ControlRegion();
+    public Tentacle tentacle;
+    public IntVector2[] tilePositions = new IntVector2[0];
+    public Vector2 stickOutDir;
+    public Vector2 tipPos;
+    public bool tipAttached;
+    public bool freeStanding;
+    public BodyChunk huntChunk;
+    public int huntCounter;
+    public int wakeUpCounter;
+    public bool wantToWakeUp;
+    public float getToGoalForce;
+    public int angeredAndAggressive;
+    public int mimicDelayCounter;
+    public float mimic;
+    public float extended;
+    public IntVector2 shortCutPos;
+
+    /// <summary>How far the mimic has woken up, 0..1: holds what was last set.</summary>
+    public float WakeUp { get; set; }
+
+    /// <summary>The point a controlling player steers the mimic's tip towards.</summary>
+    public partial class ControlRegion
+    {
+        public Vector2 pos;
+        public Vector2 drawDebugPos;
+
+        // Moving the point from the input is the real game's work: not rebuilt here.
+        public void Update(Player.InputPackage? input) { }
+    }
+
+    /// <summary>Two chunks: the tip (0, the main chunk) and the base on the pole (1). Sizes are placeholders.</summary>
+    public PoleMimic(AbstractCreature abstractCreature, World world) : base(abstractCreature, world)
+    {
+        bodyChunks = new BodyChunk[] { new BodyChunk(this, 0, default(Vector2), 5f, 0.1f), new BodyChunk(this, 1, default(Vector2), 5f, 0.1f) };
+    }
+
+    void BaseUpdate(bool eu) => base.Update(eu);
 }

@@ -1,12 +1,32 @@
 // Stand-in for the host game: only the members this plug-in uses; not the real game.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using RWCustom;
 using MonoMod.RuntimeDetour.HookGen;
 
-public partial class RegionGate
+/// <summary>A karma gate between two regions, in its gate room.</summary>
+public partial class RegionGate : UpdatableAndDeletable
 {
+    public RegionGate(Room room)
+    {
+        this.room = room;
+    }
+
+    /// <summary>Extra requirements of the Outer Expanse gate: none are met here.</summary>
     public virtual bool customOEGateRequirements() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (RegionGate self) => false, this);
+
+    /// <summary>Whether every player in the gate room stands still (a realized player with no input counts as still).</summary>
+    public bool PlayersStandingStill()
+    {
+        List<AbstractCreature> players = room.game.Players.Where(p => p.Room == room.abstractRoom).ToList();
+        for (int i = 0; i < players.Count; i++)
+        {
+            Player p = players[i].realizedCreature as Player;
+            if (p == null || p.input[0].x != 0 || p.input[0].y != 0) return false;
+        }
+        return true;
+    }
 }

@@ -8,8 +8,27 @@ using MonoMod.RuntimeDetour.HookGen;
 
 public partial class RoomCamera
 {
+    /// <summary>The sprites a camera lends a drawable object.</summary>
     public partial class SpriteLeaser
     {
+        public IDrawable drawableObject;
+        public FSprite[] sprites;
+        public bool deleteMeNextFrame;
+
+        public SpriteLeaser(IDrawable obj, RoomCamera rCam)
+        {
+            drawableObject = obj;
+        }
+
+        /// <summary>Takes every sprite out of its layer and marks the leaser for removal.</summary>
+        public void CleanSpritesAndRemove()
+        {
+            deleteMeNextFrame = true;
+            if (sprites == null) return;
+            foreach (FSprite s in sprites)
+                if (s != null) s.RemoveFromContainer();
+        }
+
         public virtual void Update(float timeStacker, RoomCamera rCam, Vector2 camPos) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (SpriteLeaser self, float timeStacker, RoomCamera rCam, Vector2 camPos) => { }, this, timeStacker, rCam, camPos);
     }
 }

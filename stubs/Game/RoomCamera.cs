@@ -6,9 +6,97 @@ using UnityEngine;
 using RWCustom;
 using MonoMod.RuntimeDetour.HookGen;
 
+/// <summary>
+/// A camera: which room and camera position it shows, which creature it follows, its HUD, and the
+/// sprite layers (named containers). Nothing is drawn.
+/// </summary>
 public partial class RoomCamera
 {
-    public virtual void ChangeCameraToPlayer(AbstractCreature cameraTarget) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (RoomCamera self, AbstractCreature cameraTarget) => { }, this, cameraTarget);
+    public RainWorldGame game;
+    public int cameraNumber;
+    public Room room;
+    /// <summary>Bottom-left corner of the view, in room pixels.</summary>
+    public Vector2 pos;
+    /// <summary>Index into the room's camera positions.</summary>
+    public int currentCameraPosition;
+    /// <summary>Camera position asked for while a room change loads.</summary>
+    public int loadingCameraPos;
+    /// <summary>The camera position expected next in the room.</summary>
+    public int mostLikelyNextCamPos;
+    public AbstractCreature followAbstractCreature;
+    public global::HUD.HUD hud;
+    public Texture2D paletteTexture;
+    public List<SpriteLeaser> spriteLeasers = new List<SpriteLeaser>();
+    readonly Dictionary<string, FContainer> containers = new Dictionary<string, FContainer>();
+
+    public RoomCamera(RainWorldGame game, int cameraNumber)
+    {
+        this.game = game;
+        this.cameraNumber = cameraNumber;
+    }
+
+    /// <summary>The sprite layer of this name ("Background", "Midground", "Items", "HUD", ...).</summary>
+    public FContainer ReturnFContainer(string layerName)
+    {
+        if (!containers.TryGetValue(layerName, out FContainer c))
+        {
+            c = new FContainer();
+            containers[layerName] = c;
+        }
+        return c;
+    }
+
+    /// <summary>Moves every sprite of the object to another layer.</summary>
+    public void MoveObjectToContainer(IDrawable obj, FContainer container)
+    {
+        foreach (SpriteLeaser s in spriteLeasers)
+        {
+            if (s.drawableObject != obj || s.sprites == null) continue;
+            foreach (FSprite sprite in s.sprites)
+                if (sprite != null) container.AddChild(sprite);
+        }
+    }
+
+    /// <summary>Makes the single-player HUD for its owner (the player this camera follows).</summary>
+    public void FireUpSinglePlayerHUD(IOwnAHUD owner)
+    {
+        hud = new global::HUD.HUD(new FContainer[] { ReturnFContainer("HUD"), ReturnFContainer("HUD2") }, game.rainWorld, owner);
+        hud.InitSinglePlayerHud(this);
+    }
+
+    /// <summary>Shows a room at one of its camera positions.</summary>
+    public void MoveCamera(Room newRoom, int camPos)
+    {
+        if (newRoom != room) ChangeRoom(newRoom, camPos);
+        else MoveCamera(camPos);
+    }
+
+    /// <summary>Shows another camera position of the current room.</summary>
+    public void MoveCamera(int camPos)
+    {
+        currentCameraPosition = camPos;
+        if (room != null && camPos >= 0 && camPos < room.cameraPositions.Length) pos = room.cameraPositions[camPos];
+    }
+
+    public virtual void ChangeRoom(Room newRoom, int cameraPosition) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (RoomCamera self, Room newRoom, int cameraPosition) =>
+    {
+        self.room = newRoom;
+        self.loadingCameraPos = cameraPosition;
+        self.MoveCamera(cameraPosition);
+    }, this, newRoom, cameraPosition);
+
+    /// <summary>Follows another creature; the camera moves to its room when that room is realized.</summary>
+    public virtual void ChangeCameraToPlayer(AbstractCreature cameraTarget) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (RoomCamera self, AbstractCreature cameraTarget) =>
+    {
+        self.followAbstractCreature = cameraTarget;
+        AbstractRoom target = cameraTarget != null ? cameraTarget.Room : null;
+        if (target != null && target.realizedRoom != null && target.realizedRoom != self.room)
+            self.MoveCamera(target.realizedRoom, 0);
+    }, this, cameraTarget);
+
+    /// <summary>Finishes a camera position change (redrawing only).</summary>
     public virtual void ApplyPositionChange() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (RoomCamera self) => { }, this);
-    public virtual void ChangeRoom(Room newRoom, int cameraPosition) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (RoomCamera self, Room newRoom, int cameraPosition) => { }, this, newRoom, cameraPosition);
+
+    /// <summary>Re-colours the room (drawing only).</summary>
+    public void ApplyPalette() { }
 }

@@ -6,7 +6,20 @@ using UnityEngine;
 using RWCustom;
 using MonoMod.RuntimeDetour.HookGen;
 
+/// <summary>Decides which rooms around the followed creature stay realized. The rooms it keeps are tracked; choosing them is not rebuilt.</summary>
 public partial class RoomRealizer
 {
-    public virtual bool CanAbstractizeRoom(RoomRealizer.RealizedRoomTracker tracker) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (RoomRealizer self, RoomRealizer.RealizedRoomTracker tracker) => false, this, tracker);
+    public World world;
+    public AbstractCreature followCreature;
+    public List<RealizedRoomTracker> realizedRooms = new List<RealizedRoomTracker>();
+
+    public RoomRealizer(AbstractCreature followCreature, World world)
+    {
+        this.followCreature = followCreature;
+        this.world = world;
+    }
+
+    /// <summary>A realized room may go back to abstract unless the followed creature is in it.</summary>
+    public virtual bool CanAbstractizeRoom(RoomRealizer.RealizedRoomTracker tracker) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (RoomRealizer self, RoomRealizer.RealizedRoomTracker tracker) =>
+        self.followCreature == null || self.followCreature.Room != tracker.room, this, tracker);
 }

@@ -8,8 +8,14 @@ using MonoMod.RuntimeDetour.HookGen;
 
 public partial class SSOracleBehavior
 {
+    /// <summary>The iterator makes the player leave, or kills it; the throwing is not rebuilt.</summary>
     public partial class ThrowOutBehavior : SubBehavior
     {
-        public override void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (ThrowOutBehavior self) => { }, this);
+        public ThrowOutBehavior(SSOracleBehavior owner) : base(owner, SubBehavID.ThrowOut) { }
+
+        public override void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (ThrowOutBehavior self) =>
+        {
+            self.owner.throwOutCounter++;
+        }, this);
     }
 }

@@ -8,8 +8,20 @@ using MonoMod.RuntimeDetour.HookGen;
 
 public partial class Scavenger : Creature
 {
+    /// <summary>Crouching before a jump: lasts animationLength ticks unless cancelled.</summary>
     public partial class PrepareToJumpAnimation : ScavengerAnimation
     {
+        public int animationLength;
+        public int cycleTime;
+        public bool cancelAnimation;
+
+        public PrepareToJumpAnimation(Scavenger scavenger, int animationLength) : base(scavenger, DLCSharedEnums.ScavengerAnimationID.PrepareToJump)
+        {
+            this.animationLength = animationLength;
+        }
+
+        public override bool Continue => !cancelAnimation && age <= animationLength;
+
         public override void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (PrepareToJumpAnimation self) => { }, this);
     }
 }

@@ -1,7 +1,12 @@
 // Stand-in for the host game: only the members this plug-in uses; not the real game.
-public partial class SharedPhysics
+using UnityEngine;
+
+public static partial class SharedPhysics
 {
-    public partial class CollisionResult
+    /// <summary>What a projectile trace hit: the chunk (null for none) and where.</summary>
+    public partial struct CollisionResult
     {
+        public BodyChunk chunk;
+        public Vector2 collisionPoint;
     }
 }

@@ -6,7 +6,18 @@ using UnityEngine;
 using RWCustom;
 using MonoMod.RuntimeDetour.HookGen;
 
-public partial class ShortcutHelper
+/// <summary>Keeps objects out of shortcut entrances; the pushing itself is physics and is not rebuilt.</summary>
+public partial class ShortcutHelper : UpdatableAndDeletable
 {
-    public virtual void AddPushOutObject(PhysicalObject obj) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (ShortcutHelper self, PhysicalObject obj) => { }, this, obj);
+    public List<PhysicalObject> pushOutObjects = new List<PhysicalObject>();
+
+    public ShortcutHelper(Room room)
+    {
+        this.room = room;
+    }
+
+    public virtual void AddPushOutObject(PhysicalObject obj) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (ShortcutHelper self, PhysicalObject obj) =>
+    {
+        if (!self.pushOutObjects.Contains(obj)) self.pushOutObjects.Add(obj);
+    }, this, obj);
 }

@@ -1,4 +1,5 @@
 // Stand-in for the host game: only the members this plug-in uses; not the real game.
-public partial class SmallNeedleWorm
+public partial class SmallNeedleWorm : NeedleWorm
 {
+    public SmallNeedleWorm(AbstractCreature abstractCreature, World world) : base(abstractCreature, world) { }
 }

@@ -9,4 +9,10 @@ using MonoMod.RuntimeDetour.HookGen;
 public partial class SocialEventRecognizer
 {
     public virtual void SocialEvent(SocialEventRecognizer.EventID ID, Creature subjectCreature, Creature objectCreature, PhysicalObject involvedItem) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (SocialEventRecognizer self, SocialEventRecognizer.EventID ID, Creature subjectCreature, Creature objectCreature, PhysicalObject involvedItem) => { }, this, ID, subjectCreature, objectCreature, involvedItem);
+
+    /// <summary>The room whose social events this recognizer sees.</summary>
+    public Room room;
+
+    /// <summary>A creature put an item down: the stand-in has no onlookers to tell.</summary>
+    public virtual void CreaturePutItemOnGround(PhysicalObject item, Creature creature) { }
 }

@@ -1,4 +1,68 @@
 // Stand-in for the host game: only the members this plug-in uses; not the real game.
-public partial class SoundID
+public partial class SoundID : ExtEnum<SoundID>
 {
+    public SoundID(string value, bool register = false) : base(value, register) { }
+
+    public static readonly SoundID Big_Spider_Spit = new SoundID("Big_Spider_Spit", true);
+    public static readonly SoundID Bomb_Explode = new SoundID("Bomb_Explode", true);
+    public static readonly SoundID Bro_Digestion_Init = new SoundID("Bro_Digestion_Init", true);
+    public static readonly SoundID Centipede_Attach = new SoundID("Centipede_Attach", true);
+    public static readonly SoundID Cyan_Lizard_Gas_Leak_LOOP = new SoundID("Cyan_Lizard_Gas_Leak_LOOP", true);
+    public static readonly SoundID Cyan_Lizard_Medium_Jump = new SoundID("Cyan_Lizard_Medium_Jump", true);
+    public static readonly SoundID Cyan_Lizard_Powerful_Jump = new SoundID("Cyan_Lizard_Powerful_Jump", true);
+    public static readonly SoundID Cyan_Lizard_Prepare_Powerful_Jump = new SoundID("Cyan_Lizard_Prepare_Powerful_Jump", true);
+    public static readonly SoundID Cyan_Lizard_Small_Jump = new SoundID("Cyan_Lizard_Small_Jump", true);
+    public static readonly SoundID Daddy_And_Bro_Tentacle_Grab_Creature = new SoundID("Daddy_And_Bro_Tentacle_Grab_Creature", true);
+    public static readonly SoundID Daddy_Digestion_Init = new SoundID("Daddy_Digestion_Init", true);
+    public static readonly SoundID Dart_Maggot_Stick_In_Creature = new SoundID("Dart_Maggot_Stick_In_Creature", true);
+    public static readonly SoundID Drop_Bug_Grab_Creature = new SoundID("Drop_Bug_Grab_Creature", true);
+    public static readonly SoundID Fire_Spear_Ignite = new SoundID("Fire_Spear_Ignite", true);
+    public static readonly SoundID Grab_Coral_Stem = new SoundID("Grab_Coral_Stem", true);
+    public static readonly SoundID Grab_Corruption_Tube = new SoundID("Grab_Corruption_Tube", true);
+    public static readonly SoundID Grab_Neuron = new SoundID("Grab_Neuron", true);
+    public static readonly SoundID HUD_Pause_Game = new SoundID("HUD_Pause_Game", true);
+    public static readonly SoundID In_Room_Deer_Summoned = new SoundID("In_Room_Deer_Summoned", true);
+    public static readonly SoundID King_Vulture_Tusk_Aim_Beep = new SoundID("King_Vulture_Tusk_Aim_Beep", true);
+    public static readonly SoundID King_Vulture_Tusk_Bounce_Off_Terrain = new SoundID("King_Vulture_Tusk_Bounce_Off_Terrain", true);
+    public static readonly SoundID King_Vulture_Tusk_Cancel_Shot = new SoundID("King_Vulture_Tusk_Cancel_Shot", true);
+    public static readonly SoundID King_Vulture_Tusk_Impale_Creature = new SoundID("King_Vulture_Tusk_Impale_Creature", true);
+    public static readonly SoundID King_Vulture_Tusk_Out_Of_Terrain = new SoundID("King_Vulture_Tusk_Out_Of_Terrain", true);
+    public static readonly SoundID King_Vulture_Tusk_Reattach = new SoundID("King_Vulture_Tusk_Reattach", true);
+    public static readonly SoundID King_Vulture_Tusk_Stick_In_Terrain = new SoundID("King_Vulture_Tusk_Stick_In_Terrain", true);
+    public static readonly SoundID King_Vulture_Tusk_Wire_End = new SoundID("King_Vulture_Tusk_Wire_End", true);
+    public static readonly SoundID Leaves = new SoundID("Leaves", true);
+    public static readonly SoundID Lizard_Jaws_Grab_NPC = new SoundID("Lizard_Jaws_Grab_NPC", true);
+    public static readonly SoundID Lizard_Jaws_Grab_Player = new SoundID("Lizard_Jaws_Grab_Player", true);
+    public static readonly SoundID Lizard_Jaws_Shut_Miss_Creature = new SoundID("Lizard_Jaws_Shut_Miss_Creature", true);
+    public static readonly SoundID Lizard_Lunge_Attack_Init = new SoundID("Lizard_Lunge_Attack_Init", true);
+    public static readonly SoundID Lizard_Prepare_Lunge_Attack_Init = new SoundID("Lizard_Prepare_Lunge_Attack_Init", true);
+    public static readonly SoundID Lizard_Tongue_Go_Back_In_Mouth = new SoundID("Lizard_Tongue_Go_Back_In_Mouth", true);
+    public static readonly SoundID Miros_Beak_Snap_Hit_Other = new SoundID("Miros_Beak_Snap_Hit_Other", true);
+    public static readonly SoundID Miros_Beak_Snap_Hit_Slugcat = new SoundID("Miros_Beak_Snap_Hit_Slugcat", true);
+    public static readonly SoundID Miros_Beak_Snap_Miss = new SoundID("Miros_Beak_Snap_Miss", true);
+    public static readonly SoundID Moon_Wake_Up_Swarmer_Ping = new SoundID("Moon_Wake_Up_Swarmer_Ping", true);
+    public static readonly SoundID Puffball_Eaten_By_Deer = new SoundID("Puffball_Eaten_By_Deer", true);
+    public static readonly SoundID Red_Lizard_Spit = new SoundID("Red_Lizard_Spit", true);
+    public static readonly SoundID Red_Lizard_Spit_Hit_NPC = new SoundID("Red_Lizard_Spit_Hit_NPC", true);
+    public static readonly SoundID SL_AI_Talk_1 = new SoundID("SL_AI_Talk_1", true);
+    public static readonly SoundID SL_AI_Talk_2 = new SoundID("SL_AI_Talk_2", true);
+    public static readonly SoundID SL_AI_Talk_3 = new SoundID("SL_AI_Talk_3", true);
+    public static readonly SoundID SL_AI_Talk_4 = new SoundID("SL_AI_Talk_4", true);
+    public static readonly SoundID SL_AI_Talk_5 = new SoundID("SL_AI_Talk_5", true);
+    public static readonly SoundID Scavenger_Grab_Terrain = new SoundID("Scavenger_Grab_Terrain", true);
+    public static readonly SoundID Scavenger_Knuckle_Hit_Ground = new SoundID("Scavenger_Knuckle_Hit_Ground", true);
+    public static readonly SoundID Scavenger_Spear_Blunt_Hit_Ground = new SoundID("Scavenger_Spear_Blunt_Hit_Ground", true);
+    public static readonly SoundID Slugcat_Eat_Meat_A = new SoundID("Slugcat_Eat_Meat_A", true);
+    public static readonly SoundID Slugcat_Eat_Meat_B = new SoundID("Slugcat_Eat_Meat_B", true);
+    public static readonly SoundID Slugcat_Normal_Jump = new SoundID("Slugcat_Normal_Jump", true);
+    public static readonly SoundID Slugcat_Super_Jump = new SoundID("Slugcat_Super_Jump", true);
+    public static readonly SoundID Slugcat_Throw_Bomb = new SoundID("Slugcat_Throw_Bomb", true);
+    public static readonly SoundID Slugcat_Throw_Creature = new SoundID("Slugcat_Throw_Creature", true);
+    public static readonly SoundID Spear_Bounce_Off_Creauture_Shell = new SoundID("Spear_Bounce_Off_Creauture_Shell", true);
+    public static readonly SoundID Spear_Dislodged_From_Creature = new SoundID("Spear_Dislodged_From_Creature", true);
+    public static readonly SoundID Spear_Fragment_Bounce = new SoundID("Spear_Fragment_Bounce", true);
+    public static readonly SoundID Vulture_Grab_NPC = new SoundID("Vulture_Grab_NPC", true);
+    public static readonly SoundID Vulture_Grab_Player = new SoundID("Vulture_Grab_Player", true);
+    public static readonly SoundID Vulture_Tentacle_Collide_Terrain = new SoundID("Vulture_Tentacle_Collide_Terrain", true);
+    public static readonly SoundID Vulture_Tentacle_Grab_Terrain = new SoundID("Vulture_Tentacle_Grab_Terrain", true);
 }

@@ -8,9 +8,33 @@ using MonoMod.RuntimeDetour.HookGen;
 
 public partial class Tentacle
 {
-    public virtual void Update() { }
     public partial class TentacleChunk
     {
         public virtual void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (TentacleChunk self) => { }, this);
+
+        public Tentacle tentacle;
+        public int index;
+        public Vector2 pos;
+        public Vector2 lastPos;
+        public Vector2 vel;
+        public float rad;
+        /// <summary>Position along the tentacle, 0 at the base and 1 at the tip.</summary>
+        public float tPos;
+        public IntVector2 contactPoint;
+        public IntVector2 lastContactPoint;
+        public bool collideWithTerrain;
+        public float phase;
+        public int phaseAttempts;
+
+        public TentacleChunk(Tentacle tentacle, int index, float tPos, float rad)
+        {
+            this.tentacle = tentacle;
+            this.index = index;
+            this.tPos = tPos;
+            this.rad = rad;
+        }
+
+        /// <summary>The owning tentacle's properties.</summary>
+        public Tentacle.TentacleProps tp => tentacle.tProps;
     }
 }

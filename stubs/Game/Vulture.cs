@@ -8,7 +8,116 @@ using MonoMod.RuntimeDetour.HookGen;
 
 public partial class Vulture : Creature
 {
-    public override void Violence(BodyChunk source, Vector2? directionAndMomentum, BodyChunk hitChunk, PhysicalObject.Appendage.Pos hitAppendage, Creature.DamageType type, float damage, float stunBonus) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Vulture self, BodyChunk source, Vector2? directionAndMomentum, BodyChunk hitChunk, PhysicalObject.Appendage.Pos hitAppendage, Creature.DamageType type, float damage, float stunBonus) => { }, this, source, directionAndMomentum, hitChunk, hitAppendage, type, damage, stunBonus);
+    // Snap timeline of the stand-in: Snap/SnapTowards start the counter at SnapStartFrames and the
+    // callers count it down to 0; above SnapChargeEndFrames the vulture is charging, below it snaps.
+    public const int SnapStartFrames = 40;
+    public const int SnapChargeEndFrames = 20;
+
+    public Vulture(AbstractCreature abstractCreature, World world) : base(abstractCreature, world) { }
+
+    public VultureAI AI;
+    public Tentacle neck;
+    public VultureTentacle[] tentacles = new VultureTentacle[0];
+    public Thruster[] thrusters = new Thruster[0];
+    public KingTusks kingTusks;
+
+    public bool AirBorne;
+    public bool hoverStill;
+    public bool lastHoverStill;
+    public IntVector2 hoverPos;
+    public bool hangingInTentacle;
+    public int releaseGrippingTentacle;
+    public int dontSwitchModesCounter;
+    public int timeSinceLastTakeoff;
+    public int landingBrake;
+    public MovementConnection lastConnection;
+    public Vector2 moveDirection;
+    public float wingFlap;
+    public float wingFlapAmplitude;
+    public float jetFuel;
+    public float tuskCharge;
+
+    public float jawOpen;
+    public float lastJawOpen;
+    public float jawVel;
+    public int jawSlamPause;
+    public int jawKeepOpenPause;
+    public float keepJawOpenPos;
+    public bool controlledJawSnap;
+
+    public int snapFrames;
+    public BodyChunk snapAt;
+    public Vector2 snapAtPos;
+
+    public bool IsKing => Template != null && Template.type == CreatureTemplate.Type.KingVulture;
+    public bool IsMiros => Template != null && Template.type == DLCSharedEnums.CreatureTemplateType.MirosVulture;
+
+    public bool ChargingSnap
+    {
+        get => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Vulture self) => self.snapFrames > SnapChargeEndFrames, this);
+    }
+
+    public bool Snapping
+    {
+        get => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Vulture self) => self.snapFrames > 0 && self.snapFrames <= SnapChargeEndFrames, this);
+    }
+
+    /// <summary>The head is body chunk 4 (the chunk the neck ends in).</summary>
+    public BodyChunk Head() => bodyChunks[4];
+
+    public void Snap(BodyChunk snapAt)
+    {
+        this.snapAt = snapAt;
+        if (snapAt != null) snapAtPos = snapAt.pos;
+        snapFrames = SnapStartFrames;
+    }
+
+    public void SnapTowards(Vector2 pos)
+    {
+        snapAt = null;
+        snapAtPos = pos;
+        snapFrames = SnapStartFrames;
+    }
+
+    public void TakeOff()
+    {
+        for (int i = 0; i < tentacles.Length; i++)
+        {
+            tentacles[i].SwitchMode(VultureTentacle.Mode.Fly);
+        }
+        timeSinceLastTakeoff = 0;
+    }
+
+    public void AirBrake(int frames)
+    {
+        landingBrake = frames;
+    }
+
+    public bool CheckTentacleModeAnd(VultureTentacle.Mode mode)
+    {
+        for (int i = 0; i < tentacles.Length; i++)
+        {
+            if (tentacles[i].mode != mode) return false;
+        }
+        return true;
+    }
+
+    public bool CheckTentacleModeOr(VultureTentacle.Mode mode)
+    {
+        for (int i = 0; i < tentacles.Length; i++)
+        {
+            if (tentacles[i].mode == mode) return true;
+        }
+        return false;
+    }
+
+    /// <summary>Which tentacle lets go; choosing it is AI work, so the stand-in names the first.</summary>
+    public int TentacleMaxReleaseInd() => 0;
+
+    /// <summary>The Miros laser is not simulated.</summary>
+    public bool isLaserActive() => false;
+
+    public override void Violence(BodyChunk source, Vector2? directionAndMomentum, BodyChunk hitChunk, PhysicalObject.Appendage.Pos hitAppendage, Creature.DamageType type, float damage, float stunBonus) => HookEndpointManager.Invoke(MethodBase.GetCurrentMethod(), a => null, new object[] { this, source, directionAndMomentum, hitChunk, hitAppendage, type, damage, stunBonus });
     public override void Collide(PhysicalObject otherObject, int myChunk, int otherChunk) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Vulture self, PhysicalObject otherObject, int myChunk, int otherChunk) => { }, this, otherObject, myChunk, otherChunk);
     public virtual void AccessSkyGate(WorldCoordinate start, WorldCoordinate dest) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Vulture self, WorldCoordinate start, WorldCoordinate dest) => { }, this, start, dest);
     public virtual void Act(bool eu) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Vulture self, bool eu) => { }, this, eu);
@@ -19,4 +128,13 @@ public partial class Vulture : Creature
     public virtual void DropMask(Vector2 violenceDir) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Vulture self, Vector2 violenceDir) => { }, this, violenceDir);
     public virtual void JawSlamShut() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Vulture self) => { }, this);
     public virtual void FireLaser() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Vulture self) => { }, this);
+
+    public partial class Thruster
+    {
+        /// <summary>Thrust is physics: firing is not simulated.</summary>
+        public void Activate(int frames) { }
+
+        /// <summary>How useful firing would be is AI work: neutral 0.</summary>
+        public float Utility() => 0f;
+    }
 }

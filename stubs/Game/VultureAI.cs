@@ -8,7 +8,15 @@ using MonoMod.RuntimeDetour.HookGen;
 
 public partial class VultureAI : ArtificialIntelligence
 {
+    public Vulture vulture;
+    public Behavior behavior = Behavior.Idle;
+    public Tracker.CreatureRepresentation focusCreature;
+    public bool preyInTuskChargeRange;
+    public CreatureLooker creatureLooker;
+    public StuckTracker stuckTracker;
+    public AIModule disencouragedTracker;
+
     public virtual bool OnlyHurtDontGrab(PhysicalObject testObj) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (VultureAI self, PhysicalObject testObj) => false, this, testObj);
-    public virtual CreatureTemplate.Relationship UpdateDynamicRelationship(RelationshipTracker.DynamicRelationship dRelation) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (VultureAI self, RelationshipTracker.DynamicRelationship dRelation) => default, this, dRelation);
-    public virtual AIModule ModuleToTrackRelationship(CreatureTemplate.Relationship relationship) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (VultureAI self, CreatureTemplate.Relationship relationship) => default, this, relationship);
+    public virtual CreatureTemplate.Relationship UpdateDynamicRelationship(RelationshipTracker.DynamicRelationship dRelation) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (VultureAI self, RelationshipTracker.DynamicRelationship dRelation) => default(CreatureTemplate.Relationship), this, dRelation);
+    public virtual AIModule ModuleToTrackRelationship(CreatureTemplate.Relationship relationship) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (VultureAI self, CreatureTemplate.Relationship relationship) => default(AIModule), this, relationship);
 }

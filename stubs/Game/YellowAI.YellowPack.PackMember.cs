@@ -5,6 +5,7 @@ public partial class YellowAI
     {
         public partial class PackMember
         {
+            public AbstractCreature lizard;
         }
     }
 }

@@ -130,5 +130,13 @@ namespace MonoMod.RuntimeDetour.HookGen
         { if (!detours.ContainsKey(m) || detours[m].Count == 0) body(a1, a2, a3, a4, a5, a6); else Invoke(m, a => { body((T1)a[0], (T2)a[1], (T3)a[2], (T4)a[3], (T5)a[4], (T6)a[5]); return null; }, new object[] { a1, a2, a3, a4, a5, a6 }); }
         internal static TR Run<T1, T2, T3, T4, T5, T6, TR>(MethodBase m, Func<T1, T2, T3, T4, T5, T6, TR> body, T1 a1, T2 a2, T3 a3, T4 a4, T5 a5, T6 a6)
         { if (!detours.ContainsKey(m) || detours[m].Count == 0) return body(a1, a2, a3, a4, a5, a6); return (TR)Invoke(m, a => body((T1)a[0], (T2)a[1], (T3)a[2], (T4)a[3], (T5)a[4], (T6)a[5]), new object[] { a1, a2, a3, a4, a5, a6 }); }
+        internal static void Run<T1, T2, T3, T4, T5, T6, T7>(MethodBase m, Action<T1, T2, T3, T4, T5, T6, T7> body, T1 a1, T2 a2, T3 a3, T4 a4, T5 a5, T6 a6, T7 a7)
+        { if (!detours.ContainsKey(m) || detours[m].Count == 0) body(a1, a2, a3, a4, a5, a6, a7); else Invoke(m, a => { body((T1)a[0], (T2)a[1], (T3)a[2], (T4)a[3], (T5)a[4], (T6)a[5], (T7)a[6]); return null; }, new object[] { a1, a2, a3, a4, a5, a6, a7 }); }
+        internal static TR Run<T1, T2, T3, T4, T5, T6, T7, TR>(MethodBase m, Func<T1, T2, T3, T4, T5, T6, T7, TR> body, T1 a1, T2 a2, T3 a3, T4 a4, T5 a5, T6 a6, T7 a7)
+        { if (!detours.ContainsKey(m) || detours[m].Count == 0) return body(a1, a2, a3, a4, a5, a6, a7); return (TR)Invoke(m, a => body((T1)a[0], (T2)a[1], (T3)a[2], (T4)a[3], (T5)a[4], (T6)a[5], (T7)a[6]), new object[] { a1, a2, a3, a4, a5, a6, a7 }); }
+        internal static void Run<T1, T2, T3, T4, T5, T6, T7, T8>(MethodBase m, Action<T1, T2, T3, T4, T5, T6, T7, T8> body, T1 a1, T2 a2, T3 a3, T4 a4, T5 a5, T6 a6, T7 a7, T8 a8)
+        { if (!detours.ContainsKey(m) || detours[m].Count == 0) body(a1, a2, a3, a4, a5, a6, a7, a8); else Invoke(m, a => { body((T1)a[0], (T2)a[1], (T3)a[2], (T4)a[3], (T5)a[4], (T6)a[5], (T7)a[6], (T8)a[7]); return null; }, new object[] { a1, a2, a3, a4, a5, a6, a7, a8 }); }
+        internal static TR Run<T1, T2, T3, T4, T5, T6, T7, T8, TR>(MethodBase m, Func<T1, T2, T3, T4, T5, T6, T7, T8, TR> body, T1 a1, T2 a2, T3 a3, T4 a4, T5 a5, T6 a6, T7 a7, T8 a8)
+        { if (!detours.ContainsKey(m) || detours[m].Count == 0) return body(a1, a2, a3, a4, a5, a6, a7, a8); return (TR)Invoke(m, a => body((T1)a[0], (T2)a[1], (T3)a[2], (T4)a[3], (T5)a[4], (T6)a[5], (T7)a[6], (T8)a[7]), new object[] { a1, a2, a3, a4, a5, a6, a7, a8 }); }
     }
 }

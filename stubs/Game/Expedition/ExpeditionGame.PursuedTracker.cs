@@ -10,9 +10,15 @@ namespace Expedition
 {
     public partial class ExpeditionGame
     {
-        public partial class PursuedTracker
+        /// <summary>The "hunted" burden: a creature that pursues a player. Choosing and steering the pursuer is AI and is not rebuilt.</summary>
+        public partial class PursuedTracker : BurdenTracker
         {
-            public virtual void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (PursuedTracker self) => { }, this);
+            public AbstractCreature pursuer;
+            public AbstractCreature targetPlayer;
+
+            public PursuedTracker(RainWorldGame game) : base(game) { }
+
+            public override void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (PursuedTracker self) => { }, this);
         }
     }
 }

@@ -10,9 +10,27 @@ namespace HUD
 {
     public partial class FoodMeter
     {
+        /// <summary>One pip: an outer and an inner circle, with their radii [circle, current/last].</summary>
         public partial class MeterCircle
         {
-            public virtual void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (MeterCircle self) => { }, this);
+            public FoodMeter meter;
+            public int number;
+            public HUDCircle[] circles;
+            public float[,] rads = new float[2, 2];
+            /// <summary>Whether the pip has popped in.</summary>
+            public bool plopped;
+
+            public MeterCircle(FoodMeter meter, int number)
+            {
+                this.meter = meter;
+                this.number = number;
+                circles = new HUDCircle[] { new HUDCircle(meter.hud, HUDCircle.SnapToGraphic.None), new HUDCircle(meter.hud, HUDCircle.SnapToGraphic.None) };
+            }
+
+            public virtual void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (MeterCircle self) =>
+            {
+                foreach (HUDCircle c in self.circles) c.Update();
+            }, this);
         }
     }
 }

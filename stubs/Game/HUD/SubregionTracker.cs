@@ -10,6 +10,9 @@ namespace HUD
 {
     public partial class SubregionTracker : HudPart
     {
+        /// <summary>Shows the name of the subregion the player enters; nothing is drawn.</summary>
+        public SubregionTracker(HUD hud) : base(hud) { }
+
         public override void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (SubregionTracker self) => { }, this);
     }
 }

@@ -8,11 +8,29 @@ using MonoMod.RuntimeDetour.HookGen;
 
 namespace Menu
 {
-    public partial class ControlMap
+    /// <summary>The controls overview shown in the pause menu, with the pick-up/eat tips when asked for.</summary>
+    public partial class ControlMap : MenuObject
     {
-        public ControlMap(global::Menu.Menu menu, global::Menu.MenuObject owner, Vector2 pos, Options.ControlSetup.Preset preset, bool showPickupInstructions)
+        public Vector2 pos;
+        public Options.ControlSetup.Preset preset;
+        /// <summary>The pick-up/eat tips, or null when not shown.</summary>
+        public MenuLabel pickupButtonInstructions;
+
+        public ControlMap(global::Menu.Menu menu, global::Menu.MenuObject owner, Vector2 pos, Options.ControlSetup.Preset preset, bool showPickupInstructions) : base(menu, owner)
         {
-            HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (ControlMap self, global::Menu.Menu menu, global::Menu.MenuObject owner, Vector2 pos, Options.ControlSetup.Preset preset, bool showPickupInstructions) => { }, this, menu, owner, pos, preset, showPickupInstructions);
+            HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (ControlMap self, global::Menu.Menu menu, global::Menu.MenuObject owner, Vector2 pos, Options.ControlSetup.Preset preset, bool showPickupInstructions) =>
+            {
+                self.pos = pos;
+                self.preset = preset;
+                if (showPickupInstructions)
+                    self.pickupButtonInstructions = new MenuLabel(menu, self, ParseLineBreaks(menu.Translate("Pick up / Eat button interactions:")) + "\r\n\r\n", pos);
+            }, this, menu, owner, pos, preset, showPickupInstructions);
         }
+
+        /// <summary>Turns the "&lt;LINE&gt;" marks of translated text into line breaks.</summary>
+        public static string ParseLineBreaks(string s) => s.Replace("<LINE>", "\r\n");
+
+        /// <summary>The name of a safari-control action (such as a creature's pick-up action) as the menu shows it.</summary>
+        public string TranslateSafariAction(string action) => menu.Translate(action);
     }
 }

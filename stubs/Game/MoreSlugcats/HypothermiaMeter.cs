@@ -10,6 +10,9 @@ namespace MoreSlugcats
 {
     public partial class HypothermiaMeter : HUD.HudPart
     {
+        /// <summary>The cold meter; nothing is drawn.</summary>
+        public HypothermiaMeter(global::HUD.HUD hud) : base(hud) { }
+
         public override void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (HypothermiaMeter self) => { }, this);
     }
 }

@@ -3,8 +3,9 @@ namespace MoreSlugcats
 {
     public partial class SlugNPCAI
     {
-        public partial class SlugNPCTrackState
+        public partial class SlugNPCTrackState : RelationshipTracker.TrackedCreatureState
         {
+            public float annoyingThreat;
         }
     }
 }

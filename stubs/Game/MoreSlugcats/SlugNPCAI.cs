@@ -14,6 +14,23 @@ namespace MoreSlugcats
         public virtual void Move() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (SlugNPCAI self) => { }, this);
         public virtual void DecideBehavior() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (SlugNPCAI self) => { }, this);
         public virtual void Communicate(Player player) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (SlugNPCAI self, Player player) => { }, this, player);
-        public virtual CreatureTemplate.Relationship UpdateDynamicRelationship(RelationshipTracker.DynamicRelationship dRelation) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (SlugNPCAI self, RelationshipTracker.DynamicRelationship dRelation) => default, this, dRelation);
+        public virtual CreatureTemplate.Relationship UpdateDynamicRelationship(RelationshipTracker.DynamicRelationship dRelation) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (SlugNPCAI self, RelationshipTracker.DynamicRelationship dRelation) => default(CreatureTemplate.Relationship), this, dRelation);
+    
+
+        /// <summary>The slugpup this AI runs.</summary>
+        public Player cat => creature != null ? creature.realizedCreature as Player : null;
+        public SlugNPCAI.BehaviorType behaviorType;
+        public FriendTracker friendTracker;
+        public bool catchPoles;
+        public PhysicalObject grabTarget;
+        public int heldWiggle;
+
+        /// <summary>What the pup is doing.</summary>
+        public partial class BehaviorType : ExtEnum<BehaviorType>
+        {
+            public BehaviorType(string value, bool register = false) : base(value, register) { }
+            public static readonly BehaviorType BeingHeld = new BehaviorType("BeingHeld", true);
+            public static readonly BehaviorType OnHead = new BehaviorType("OnHead", true);
+        }
     }
 }

@@ -10,6 +10,11 @@ namespace JollyCoop.JollyHUD
 {
     public partial class JollyMeter : HUD.HudPart
     {
+        /// <summary>The co-op player the camera focuses on, shown by the meter.</summary>
+        public PlayerState playerStateFocusedByCamera;
+
+        public JollyMeter(global::HUD.HUD hud) : base(hud) { }
+
         public override void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (JollyMeter self) => { }, this);
     }
 }

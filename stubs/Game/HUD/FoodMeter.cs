@@ -1,0 +1,42 @@
+// Stand-in for the host game: only the members this plug-in uses; not the real game.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace HUD
+{
+    /// <summary>The food pips: one circle per pip, the survival (hibernation) limit, and how visible.</summary>
+    public partial class FoodMeter : HudPart
+    {
+        public int maxFood;
+        /// <summary>Pips needed to hibernate.</summary>
+        public int survivalLimit;
+        public Vector2 pos;
+        public float fade;
+        public int visibleCounter;
+        /// <summary>Ticks counted while the meter is updated.</summary>
+        public int timeCounter;
+        public List<MeterCircle> circles = new List<MeterCircle>();
+
+        public FoodMeter(HUD hud, int maxFood, int survivalLimit) : base(hud)
+        {
+            this.maxFood = maxFood;
+            this.survivalLimit = survivalLimit;
+            for (int i = 0; i < maxFood; i++) circles.Add(new MeterCircle(this, i));
+        }
+
+        public int ShowSurvivalLimit => survivalLimit;
+
+        /// <summary>The "no" shake when food is refused is drawing only; the meter shows for a while.</summary>
+        public void RefuseFood()
+        {
+            visibleCounter = System.Math.Max(visibleCounter, 40);
+        }
+
+        public override void Update()
+        {
+            timeCounter++;
+            if (visibleCounter > 0) visibleCounter--;
+            foreach (MeterCircle c in circles) c.Update();
+        }
+    }
+}

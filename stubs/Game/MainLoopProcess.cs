@@ -1,0 +1,10 @@
+// Stand-in for the host game: only the members this plug-in uses; not the real game.
+public partial class MainLoopProcess
+{
+    public ProcessManager manager;
+
+    public MainLoopProcess(ProcessManager manager)
+    {
+        this.manager = manager;
+    }
+}

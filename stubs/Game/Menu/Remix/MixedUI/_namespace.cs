@@ -1,2 +1,0 @@
-// Stand-in for the host game: only the members this plug-in uses; not the real game.
-namespace Menu.Remix.MixedUI { }

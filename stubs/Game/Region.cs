@@ -1,0 +1,11 @@
+// Stand-in for the host game: only the members this plug-in uses; not the real game.
+/// <summary>A region of the world, known by its short name (e.g. "SU").</summary>
+public partial class Region
+{
+    public string name;
+
+    public Region(string name)
+    {
+        this.name = name;
+    }
+}

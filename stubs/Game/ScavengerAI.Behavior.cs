@@ -1,0 +1,9 @@
+// Stand-in for the host game: only the members this plug-in uses; not the real game.
+public partial class ScavengerAI : ArtificialIntelligence
+{
+    public partial class Behavior : ExtEnum<Behavior>
+    {
+        public Behavior(string value, bool register = false) : base(value, register) { }
+        public static readonly Behavior Idle = new Behavior("Idle", true);
+    }
+}

@@ -1,0 +1,5 @@
+// Stand-in for the host game: only the members this plug-in uses; not the real game.
+public partial class TentaclePlantAI : ArtificialIntelligence
+{
+    public PreyTracker preyTracker = new PreyTracker();
+}

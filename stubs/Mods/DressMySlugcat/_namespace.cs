@@ -1,2 +1,0 @@
-// Stand-in for DressMySlugcat: only the members this plug-in uses; not the real DressMySlugcat.
-namespace DressMySlugcat { }

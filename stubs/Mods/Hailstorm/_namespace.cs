@@ -1,2 +1,0 @@
-// Stand-in for Hailstorm: only the members this plug-in uses; not the real Hailstorm.
-namespace Hailstorm { }

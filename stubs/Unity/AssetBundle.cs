@@ -1,0 +1,54 @@
+// Stand-in for UnityEngine: only the members this plug-in uses; not the real UnityEngine.
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+    /// <summary>
+    /// A bundle of assets loaded from a file. Nothing in the file is read: the bundle remembers its path
+    /// and hands out one named object per asset name asked for.
+    /// </summary>
+    public partial class AssetBundle
+    {
+        static readonly Dictionary<string, AssetBundle> loaded = new Dictionary<string, AssetBundle>();
+
+        public string name;
+        public string path;
+        readonly Dictionary<string, object> assets = new Dictionary<string, object>();
+
+        AssetBundle(string path)
+        {
+            this.path = path;
+            name = Path.GetFileName(path);
+        }
+
+        /// <summary>The bundle at path (the same object when loaded twice), or null when there is no such file.</summary>
+        public static AssetBundle LoadFromFile(string path)
+        {
+            if (path == null || !File.Exists(path))
+                return null;
+            string full = Path.GetFullPath(path);
+            if (!loaded.TryGetValue(full, out AssetBundle bundle))
+            {
+                bundle = new AssetBundle(full);
+                loaded[full] = bundle;
+            }
+            return bundle;
+        }
+
+        /// <summary>The asset of that name (a Shader named after it, without its extension); null for other kinds of asset.</summary>
+        public T LoadAsset<T>(string name) where T : class
+        {
+            string key = typeof(T).FullName + ":" + name;
+            if (!assets.TryGetValue(key, out object asset))
+            {
+                if (typeof(T) == typeof(Shader))
+                    asset = new Shader(Path.GetFileNameWithoutExtension(name));
+                if (asset == null)
+                    return null;
+                assets[key] = asset;
+            }
+            return asset as T;
+        }
+    }
+}
