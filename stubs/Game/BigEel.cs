@@ -18,7 +18,7 @@ public partial class BigEel : Creature
 
     public virtual void Swallow() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (BigEel self) => { }, this);
     public virtual void JawsSnap() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (BigEel self) => { }, this);
-    public override void Update(bool eu) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (BigEel self, bool eu) => { }, this, eu);
+    public override void Update(bool eu) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (BigEel self, bool eu) => base.Update(eu), this, eu);
 
     public partial class ClampedObject
     {

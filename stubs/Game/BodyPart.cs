@@ -5,6 +5,5 @@ using UnityEngine;
 public partial class BodyPart
 {
     public Vector2 pos;
-    public Vector2 lastPos;
     public Vector2 vel;
 }

@@ -33,6 +33,6 @@ public partial class Deer : Creature
     public float CloseToEdge { get; set; }
     public float GetUnstuckForce { get; set; }
 
-    public override void Update(bool eu) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Deer self, bool eu) => { }, this, eu);
+    public override void Update(bool eu) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Deer self, bool eu) => base.Update(eu), this, eu);
     public virtual void Act(bool eu, float support, float forwardPower) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Deer self, bool eu, float support, float forwardPower) => { }, this, eu, support, forwardPower);
 }

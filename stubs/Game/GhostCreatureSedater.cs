@@ -8,5 +8,5 @@ using MonoMod.RuntimeDetour.HookGen;
 
 public partial class GhostCreatureSedater : UpdatableAndDeletable
 {
-    public override void Update(bool eu) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (GhostCreatureSedater self, bool eu) => { }, this, eu);
+    public override void Update(bool eu) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (GhostCreatureSedater self, bool eu) => base.Update(eu), this, eu);
 }

@@ -12,7 +12,7 @@ public partial class Lizard : AirBreatherCreature
     {
         HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Lizard self, AbstractCreature abstractCreature, World world) => { self.MakeLizardBody(); }, this, abstractCreature, world);
     }
-    public override void Violence(BodyChunk source, Vector2? directionAndMomentum, BodyChunk hitChunk, PhysicalObject.Appendage.Pos hitAppendage, Creature.DamageType type, float damage, float stunBonus) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Lizard self, BodyChunk source, Vector2? directionAndMomentum, BodyChunk hitChunk, PhysicalObject.Appendage.Pos hitAppendage, Creature.DamageType type, float damage, float stunBonus) => { }, this, source, directionAndMomentum, hitChunk, hitAppendage, type, damage, stunBonus);
+    public override void Violence(BodyChunk source, Vector2? directionAndMomentum, BodyChunk hitChunk, PhysicalObject.Appendage.Pos hitAppendage, Creature.DamageType type, float damage, float stunBonus) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Lizard self, BodyChunk source, Vector2? directionAndMomentum, BodyChunk hitChunk, PhysicalObject.Appendage.Pos hitAppendage, Creature.DamageType type, float damage, float stunBonus) => base.Violence(source, directionAndMomentum, hitChunk, hitAppendage, type, damage, stunBonus), this, source, directionAndMomentum, hitChunk, hitAppendage, type, damage, stunBonus);
     public virtual void Bite(BodyChunk chunk) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Lizard self, BodyChunk chunk) => { }, this, chunk);
     public virtual void AttemptBite(Creature creature) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Lizard self, Creature creature) => { }, this, creature);
     public virtual float ActAnimation() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Lizard self) => 0, this);
@@ -22,7 +22,7 @@ public partial class Lizard : AirBreatherCreature
     public override void Stun(int st) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Lizard self, int st) => { self.BaseStun(st); }, this, st);
     public virtual float GetFrameSpeed(float runSpeed) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Lizard self, float runSpeed) => 0, this, runSpeed);
     public virtual void SwimBehavior() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Lizard self) => { }, this);
-    public override void TerrainImpact(int chunk, IntVector2 direction, float speed, bool firstContact) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Lizard self, int chunk, IntVector2 direction, float speed, bool firstContact) => { }, this, chunk, direction, speed, firstContact);
+    public override void TerrainImpact(int chunk, IntVector2 direction, float speed, bool firstContact) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Lizard self, int chunk, IntVector2 direction, float speed, bool firstContact) => base.TerrainImpact(chunk, direction, speed, firstContact), this, chunk, direction, speed, firstContact);
     public virtual void EnterAnimation(Lizard.Animation anim, bool forceAnimationChange) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Lizard self, Lizard.Animation anim, bool forceAnimationChange) => { self.animation = anim; self.timeInAnimation = 0; self.timeToRemainInAnimation = -1; }, this, anim, forceAnimationChange);
 
     // State the plug-in reads and writes back: plain fields.

@@ -8,7 +8,7 @@ using MonoMod.RuntimeDetour.HookGen;
 
 public partial class LizardAI : ArtificialIntelligence
 {
-    public override float CurrentPlayerAggression(AbstractCreature player) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (LizardAI self, AbstractCreature player) => 0, this, player);
+    public override float CurrentPlayerAggression(AbstractCreature player) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (LizardAI self, AbstractCreature player) => base.CurrentPlayerAggression(player), this, player);
     public virtual bool DoIWantToBiteThisCreature(Tracker.CreatureRepresentation target) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (LizardAI self, Tracker.CreatureRepresentation target) => false, this, target);
     public virtual CreatureTemplate.Relationship UpdateDynamicRelationship(RelationshipTracker.DynamicRelationship dRelation) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (LizardAI self, RelationshipTracker.DynamicRelationship dRelation) => default(CreatureTemplate.Relationship), this, dRelation);
     public virtual void AggressiveBehavior(Tracker.CreatureRepresentation target, float tongueChance) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (LizardAI self, Tracker.CreatureRepresentation target, float tongueChance) => { }, this, target, tongueChance);

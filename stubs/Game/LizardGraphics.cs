@@ -8,7 +8,7 @@ using MonoMod.RuntimeDetour.HookGen;
 
 public partial class LizardGraphics : GraphicsModule
 {
-    public override void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (LizardGraphics self) => { }, this);
+    public override void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (LizardGraphics self) => base.Update(), this);
 
     public Lizard lizard;
     public GenericBodyPart head;

@@ -21,7 +21,7 @@ public partial class MirosBird : Creature
     /// <summary>The head is body chunk 4 (the chunk the neck ends in).</summary>
     public BodyChunk Head => bodyChunks[4];
 
-    public override void Update(bool eu) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (MirosBird self, bool eu) => { }, this, eu);
+    public override void Update(bool eu) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (MirosBird self, bool eu) => base.Update(eu), this, eu);
     public virtual void Act() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (MirosBird self) => { }, this);
     public virtual void JawSlamShut() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (MirosBird self) => { }, this);
     public virtual void UpdateNeck() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (MirosBird self) => { }, this);

@@ -6,7 +6,7 @@ using UnityEngine;
 using RWCustom;
 using MonoMod.RuntimeDetour.HookGen;
 
-public partial class Player : Creature
+public partial class Player : Creature, IOwnAHUD
 {
     public Player(AbstractCreature abstractCreature, World world) : base(abstractCreature, world)
     {

@@ -8,9 +8,9 @@ using MonoMod.RuntimeDetour.HookGen;
 
 public partial class PlayerGraphics : GraphicsModule
 {
-    public override void InitiateSprites(RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (PlayerGraphics self, RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam) => { }, this, sLeaser, rCam);
-    public override void DrawSprites(RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam, float timeStacker, Vector2 camPos) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (PlayerGraphics self, RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam, float timeStacker, Vector2 camPos) => { }, this, sLeaser, rCam, timeStacker, camPos);
-    public override void AddToContainer(RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam, FContainer newContatiner) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (PlayerGraphics self, RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam, FContainer newContatiner) => { }, this, sLeaser, rCam, newContatiner);
+    public override void InitiateSprites(RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (PlayerGraphics self, RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam) => base.InitiateSprites(sLeaser, rCam), this, sLeaser, rCam);
+    public override void DrawSprites(RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam, float timeStacker, Vector2 camPos) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (PlayerGraphics self, RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam, float timeStacker, Vector2 camPos) => base.DrawSprites(sLeaser, rCam, timeStacker, camPos), this, sLeaser, rCam, timeStacker, camPos);
+    public override void AddToContainer(RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam, FContainer newContatiner) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (PlayerGraphics self, RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam, FContainer newContatiner) => base.AddToContainer(sLeaser, rCam, newContatiner), this, sLeaser, rCam, newContatiner);
 
     public PlayerGraphics(PhysicalObject ow) : base(ow, false) { }
 

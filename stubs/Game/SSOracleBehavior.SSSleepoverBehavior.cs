@@ -37,6 +37,6 @@ public partial class SSOracleBehavior
             timeUntilNextPanic = UnityEngine.Random.Range(800, 2400);
         }
 
-        public override void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (SSSleepoverBehavior self) => { }, this);
+        public override void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (SSSleepoverBehavior self) => base.Update(), this);
     }
 }

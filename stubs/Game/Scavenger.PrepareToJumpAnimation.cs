@@ -22,6 +22,6 @@ public partial class Scavenger : Creature
 
         public override bool Continue => !cancelAnimation && age <= animationLength;
 
-        public override void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (PrepareToJumpAnimation self) => { }, this);
+        public override void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (PrepareToJumpAnimation self) => base.Update(), this);
     }
 }

@@ -48,6 +48,6 @@ public partial class ScavengerAI : ArtificialIntelligence
 
     public virtual void ControlledBehavior() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (ScavengerAI self) => { }, this);
     public virtual CreatureTemplate.Relationship UpdateDynamicRelationship(RelationshipTracker.DynamicRelationship dRelation) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (ScavengerAI self, RelationshipTracker.DynamicRelationship dRelation) => default(CreatureTemplate.Relationship), this, dRelation);
-    public override void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (ScavengerAI self) => { }, this);
+    public override void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (ScavengerAI self) => base.Update(), this);
     public virtual void SocialEvent(SocialEventRecognizer.EventID ID, Creature subjectCrit, Creature objectCrit, PhysicalObject involvedItem) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (ScavengerAI self, SocialEventRecognizer.EventID ID, Creature subjectCrit, Creature objectCrit, PhysicalObject involvedItem) => { }, this, ID, subjectCrit, objectCrit, involvedItem);
 }

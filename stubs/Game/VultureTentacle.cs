@@ -69,7 +69,7 @@ public partial class VultureTentacle : Tentacle
     /// <summary>Thickness of the wing along its length is drawing detail: neutral 0.</summary>
     public float TentacleContour(float x) => 0f;
 
-    public override void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (VultureTentacle self) => { }, this);
+    public override void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (VultureTentacle self) => base.Update(), this);
     public virtual void FindGrabPos(ref List<IntVector2>? path)
     {
         object[] args = new object[] { this, path };

@@ -43,7 +43,7 @@ namespace MonoMod.RuntimeDetour.HookGen
         public static void Unmodify(MethodBase method, Delegate callback)
         {
             if (manipulators.TryGetValue(method, out var list))
-                list.RemoveAll(m => m == callback || (m.Method == callback.Method && m.Target == callback.Target));
+                list.RemoveAll(m => Equals(m, callback) || (m.Method == callback.Method && Equals(m.Target, callback.Target)));
         }
 
         /// <summary>The detours on a method, oldest first.</summary>

@@ -18,7 +18,7 @@ namespace Expedition
 
             public PursuedTracker(RainWorldGame game) : base(game) { }
 
-            public override void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (PursuedTracker self) => { }, this);
+            public override void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (PursuedTracker self) => base.Update(), this);
         }
     }
 }

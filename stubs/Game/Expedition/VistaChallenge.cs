@@ -10,6 +10,6 @@ namespace Expedition
 {
     public partial class VistaChallenge : Challenge
     {
-        public override void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (VistaChallenge self) => { }, this);
+        public override void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (VistaChallenge self) => base.Update(), this);
     }
 }

@@ -22,6 +22,6 @@ namespace HUD
         public void ExternalOnePixelDiscover(Vector2 pos, int room) { }
         public void ExternalSmallDiscover(Vector2 pos, int room) { }
 
-        public override void Draw(float timeStacker) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Map self, float timeStacker) => { }, this, timeStacker);
+        public override void Draw(float timeStacker) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Map self, float timeStacker) => base.Draw(timeStacker), this, timeStacker);
     }
 }

@@ -13,6 +13,6 @@ namespace HUD
         /// <summary>Shows the name of the subregion the player enters; nothing is drawn.</summary>
         public SubregionTracker(HUD hud) : base(hud) { }
 
-        public override void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (SubregionTracker self) => { }, this);
+        public override void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (SubregionTracker self) => base.Update(), this);
     }
 }

@@ -13,6 +13,6 @@ namespace MoreSlugcats
         /// <summary>The cold meter; nothing is drawn.</summary>
         public HypothermiaMeter(global::HUD.HUD hud) : base(hud) { }
 
-        public override void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (HypothermiaMeter self) => { }, this);
+        public override void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (HypothermiaMeter self) => base.Update(), this);
     }
 }

@@ -10,7 +10,7 @@ namespace MoreSlugcats
 {
     public partial class SlugNPCAI : ArtificialIntelligence
     {
-        public override void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (SlugNPCAI self) => { }, this);
+        public override void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (SlugNPCAI self) => base.Update(), this);
         public virtual void Move() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (SlugNPCAI self) => { }, this);
         public virtual void DecideBehavior() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (SlugNPCAI self) => { }, this);
         public virtual void Communicate(Player player) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (SlugNPCAI self, Player player) => { }, this, player);

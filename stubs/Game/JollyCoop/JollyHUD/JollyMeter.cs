@@ -15,6 +15,6 @@ namespace JollyCoop.JollyHUD
 
         public JollyMeter(global::HUD.HUD hud) : base(hud) { }
 
-        public override void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (JollyMeter self) => { }, this);
+        public override void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (JollyMeter self) => base.Update(), this);
     }
 }
