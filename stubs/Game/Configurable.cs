@@ -11,5 +11,9 @@ public partial class Configurable<T> : ConfigurableBase
         Value = defaultValue;
     }
 
-    public override object BoxedValue => Value;
+    public override object BoxedValue
+    {
+        get => Value;
+        set => Value = (T)System.Convert.ChangeType(value, typeof(T), System.Globalization.CultureInfo.InvariantCulture);
+    }
 }

@@ -17,5 +17,5 @@ public abstract partial class ConfigurableBase
     }
 
     /// <summary>The current value, boxed.</summary>
-    public abstract object BoxedValue { get; }
+    public abstract object BoxedValue { get; set; }
 }

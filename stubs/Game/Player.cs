@@ -10,6 +10,12 @@ public partial class Player : Creature, IOwnAHUD
 {
     public Player(AbstractCreature abstractCreature, World world) : base(abstractCreature, world)
     {
+        // Two chunks, body (0, the main chunk) and hips (1), joined; sizes are placeholders.
+        bodyChunks = new BodyChunk[] { new BodyChunk(this, 0, default(Vector2), 9f, 0.35f), new BodyChunk(this, 1, default(Vector2), 8f, 0.35f) };
+        bodyChunkConnections = new PhysicalObject.BodyChunkConnection[]
+        {
+            new PhysicalObject.BodyChunkConnection { chunk1 = bodyChunks[0], chunk2 = bodyChunks[1], distance = 17f, elasticity = 1f, type = PhysicalObject.BodyChunkConnection.Type.Normal },
+        };
         slugcatStats = new SlugcatStats(playerState != null ? playerState.slugcatCharacter : null, false);
     }
 

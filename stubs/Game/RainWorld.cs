@@ -28,6 +28,9 @@ public partial class RainWorld
         progression = new PlayerProgression(this);
         inGameTranslator = new InGameTranslator();
         processManager = new ProcessManager(this);
+        // The game's own shaders that plug-ins look up by name.
+        foreach (string name in new[] { "Basic", "FlatLight" })
+            Shaders[name] = FShader.CreateShader(name, new Shader(name));
     }
 
     public virtual void OnModsInit() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (RainWorld self) => { }, this);

@@ -33,6 +33,7 @@ public partial class RoomCamera
     {
         this.game = game;
         this.cameraNumber = cameraNumber;
+        paletteTexture = new Texture2D(32, 16);
     }
 
     /// <summary>The sprite layer of this name ("Background", "Midground", "Items", "HUD", ...).</summary>

@@ -5,8 +5,8 @@ using System.IO;
 namespace UnityEngine
 {
     /// <summary>
-    /// A bundle of assets loaded from a file. Nothing in the file is read: the bundle remembers its path
-    /// and hands out one named object per asset name asked for.
+    /// A bundle of assets loaded from a file. The stand-in's bundle file lists its asset names, one per
+    /// line; the bundle hands out one named object per listed asset.
     /// </summary>
     public partial class AssetBundle
     {
@@ -15,11 +15,13 @@ namespace UnityEngine
         public string name;
         public string path;
         readonly Dictionary<string, object> assets = new Dictionary<string, object>();
+        readonly HashSet<string> assetNames;
 
         AssetBundle(string path)
         {
             this.path = path;
             name = Path.GetFileName(path);
+            assetNames = new HashSet<string>(File.ReadAllLines(path));
         }
 
         /// <summary>The bundle at path (the same object when loaded twice), or null when there is no such file.</summary>
@@ -36,12 +38,14 @@ namespace UnityEngine
             return bundle;
         }
 
-        /// <summary>The asset of that name (a Shader named after it, without its extension); null for other kinds of asset.</summary>
+        /// <summary>The listed asset of that name (a Shader named after it, without its extension); null for an unlisted name or another kind of asset.</summary>
         public T LoadAsset<T>(string name) where T : class
         {
             string key = typeof(T).FullName + ":" + name;
             if (!assets.TryGetValue(key, out object asset))
             {
+                if (!assetNames.Contains(name))
+                    return null;
                 if (typeof(T) == typeof(Shader))
                     asset = new Shader(Path.GetFileNameWithoutExtension(name));
                 if (asset == null)

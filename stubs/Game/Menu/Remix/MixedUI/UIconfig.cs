@@ -12,5 +12,12 @@ namespace Menu.Remix.MixedUI
         {
             cfgEntry = config;
         }
+
+        /// <summary>The control's value as the menu shows it; setting it writes the configurable.</summary>
+        public string value
+        {
+            get => cfgEntry.BoxedValue == null ? "" : System.Convert.ToString(cfgEntry.BoxedValue, System.Globalization.CultureInfo.InvariantCulture);
+            set => cfgEntry.BoxedValue = value;
+        }
     }
 }
