@@ -98,13 +98,13 @@ public partial class Room
     {
         if (obj == null) return;
         obj.room = self;
-        if (!self.updateList.Contains(obj)) self.updateList.Add(obj);
+        self.updateList.Add(obj);
         if (obj is PhysicalObject po)
         {
             int layer = Math.Max(0, Math.Min(self.physicalObjects.Length - 1, po.collisionLayer));
-            if (!self.physicalObjects[layer].Contains(po)) self.physicalObjects[layer].Add(po);
+            self.physicalObjects[layer].Add(po);
         }
-        if (obj is IDrawable d && !self.drawableObjects.Contains(d)) self.drawableObjects.Add(d);
+        if (obj is IDrawable d) self.drawableObjects.Add(d);
     }, this, obj);
 
     public void RemoveObject(UpdatableAndDeletable obj)

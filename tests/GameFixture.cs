@@ -1,0 +1,45 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using Example;
+using MonoMod.RuntimeDetour.HookGen;
+using QuasaRen;
+using Xunit;
+
+namespace QuasaRen.Tests
+{
+    /// <summary>
+    /// Starts the plug-in once through the example's host, with the other plug-ins it works with
+    /// active (their hooks are set up once per process), and opens its options menu.
+    /// </summary>
+    public class GameFixture
+    {
+        public static readonly string[] OtherMods = { "SBCameraScroll", "theincandescent", "pom", "LineOfSight" };
+
+        public GameHost Host { get; } = new GameHost();
+
+        public GameFixture()
+        {
+            Host.Start(OtherMods);
+            Host.OpenOptions();
+        }
+
+        /// <summary>
+        /// How many detours the plug-in has on the stand-in game's methods and getters (the other
+        /// plug-ins' methods, which it hooks once per process, are not counted).
+        /// </summary>
+        public static int PluginDetoursOnGame()
+        {
+            const BindingFlags all = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static | BindingFlags.DeclaredOnly;
+            Assembly plugin = typeof(Main).Assembly;
+            return typeof(RainWorld).Assembly.GetTypes()
+                .Where(t => !new[] { "On", "IL", "SBCameraScroll", "Hailstorm", "Pom", "LineOfSight" }.Contains((t.Namespace ?? "").Split('.')[0]))
+                .SelectMany(t => t.GetMethods(all).Cast<MethodBase>().Concat(t.GetConstructors(all)))
+                .Sum(m => HookEndpointManager.GetHooks(m).Count(h => h.Method.DeclaringType.Assembly == plugin
+                    || h.Target != null && h.Target.GetType().Assembly == plugin));
+        }
+    }
+
+    [CollectionDefinition("game")]
+    public class GameCollection : ICollectionFixture<GameFixture> { }
+}

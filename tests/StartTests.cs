@@ -1,0 +1,121 @@
+using System;
+using Example;
+using Hailstorm;
+using Menu.Remix.MixedUI;
+using QuasaRen;
+using SBCameraScroll;
+using UnityEngine;
+using Xunit;
+
+namespace QuasaRen.Tests
+{
+    [Collection("game")]
+    public class StartTests
+    {
+        readonly GameHost host;
+
+        public StartTests(GameFixture fixture) { host = fixture.Host; }
+
+        [Fact]
+        public void J1_LoadRegistersHooksResourcesAndOptions_AndDisableRemovesThem()
+        {
+            Assert.True(host.RainWorld.Shaders.ContainsKey("BlindSilhouette"));
+            Assert.True(host.RainWorld.Shaders.ContainsKey("MovementVision"));
+            Assert.NotNull(Futile.atlasManager.GetElementWithName("HeadA3ParasiteMask"));
+            Assert.IsType<ConfigStuff>(MachineConnector.GetRegisteredOI(GameHost.ModId));
+            Assert.Equal("MelnozoParasite", Main.parasitename.value);
+            Assert.True(GameFixture.PluginDetoursOnGame() >= 234 + 14);
+
+            var game = new RainWorldGame(host.RainWorld.processManager);
+            Assert.Same(game, Main.game);
+
+            host.Stop();
+            try
+            {
+                Assert.Equal(0, GameFixture.PluginDetoursOnGame());
+                new RainWorldGame(host.RainWorld.processManager);
+                Assert.Same(game, Main.game);
+            }
+            finally
+            {
+                host.Start(GameFixture.OtherMods);
+                host.OpenOptions();
+            }
+        }
+
+        [Fact]
+        public void J2_OptionsMenuHasBothTabsAndAChangedValueIsReadBack()
+        {
+            Assert.Equal(new[] { "Options", "Red Options" }, Array.ConvertAll(host.Options.Tabs, t => t.name));
+            Assert.Contains("OpCheckBox noBlindness2 = False", host.DescribeOptions());
+            try
+            {
+                host.SetOption("noBlindness2", "true");
+                host.SetOption("creatureLock", "CyanLizard");
+                Assert.True(Main.config.noBlindness2.Value);
+                Assert.True(Main.hasCreatureLock());
+                Assert.Equal(CreatureTemplate.Type.CyanLizard, Main.getCreatureLock());
+            }
+            finally
+            {
+                host.SetOption("noBlindness2", "false");
+                host.SetOption("creatureLock", "");
+            }
+            Assert.False(Main.hasCreatureLock());
+        }
+
+        [Fact]
+        public void J3_OtherPluginsAreSeenAndTheirTargetsChanged()
+        {
+            Assert.True(Main.cameraScroll && Main.theIncandescent && Main.POMmod && Main.lineOfSightmod);
+            host.StartStory();
+            host.Tick(default(Player.InputPackage));
+
+            // The fade is skipped for a camera position out of the room's fades.
+            RoomCamera camera = host.Game.cameras[0];
+            camera.room.roomSettings.fadePalette = new RoomSettings.FadePalette(0, 2);
+            camera.currentCameraPosition = 5;
+            RoomCameraMod.AddFadeTransition(camera);
+            camera.currentCameraPosition = 1;
+            RoomCameraMod.AddFadeTransition(camera);
+
+            // A controlled cold lizard never wants to spit; a free one does at its prey.
+            AbstractCreature abstractLizard = new AbstractCreature(host.Game.world, StaticWorld.GetCreatureTemplate(CreatureTemplate.Type.BlueLizard), null, host.Player1.pos, host.Game.GetNewID());
+            var cold = new ColdLizard(abstractLizard, host.Game.world);
+            abstractLizard.realizedCreature = cold;
+            var prey = new Tracker.CreatureRepresentation(null, host.Player1);
+            Assert.True(cold.WantsToSpit(prey));
+            host.Player1.vars().setControlled(abstractLizard);
+            Assert.False(cold.WantsToSpit(prey));
+
+            // No shelter behaviour manager is made inside a temporary den room.
+            var manager = new Pom.Pom.ManagedObjectType();
+            var shelterManager = new PlacedObject(new PlacedObject.Type("ShelterBhvrManager"), Vector2.zero);
+            Assert.NotNull(manager.MakeObject(shelterManager, camera.room));
+            Main.validShelterDens.AddRange(new[] { "EX_S01", "EX_S02" });
+            var denRoom = new RoomStuff.TemporaryRooms.AbstractDenRoom("EX_A01_DEN", new[] { 0 }, 1, -1, -1, -1, 0) { world = host.Game.world };
+            Assert.Null(manager.MakeObject(shelterManager, new Room(host.Game, host.Game.world, denRoom, false)));
+        }
+
+        [Fact]
+        public void J4_NewSessionResetsStateAndRoomRefusesDuplicates()
+        {
+            host.StartStory();
+            host.Tick(default(Player.InputPackage));
+            Assert.Contains(host.Player1, Main.hasStartedFirstCycle);
+            Assert.True(Main.gameStarted);
+
+            host.StartStory();
+            Assert.Empty(Main.hasStartedFirstCycle);
+            Assert.False(Main.gameStarted);
+            Assert.Same(host.Game, Main.game);
+
+            Room room = host.Player1.Room.realizedRoom;
+            Creature creature = host.Player1.realizedCreature;
+            int before = room.updateList.Count;
+            room.AddObject(creature);
+            Assert.Equal(before, room.updateList.Count);
+            Assert.Single(room.physicalObjects[creature.collisionLayer], o => o == creature);
+        }
+    }
+}
