@@ -82,7 +82,7 @@ public partial class Creature : PhysicalObject
     /// <summary>Kept on the abstract creature.</summary>
     public float Hypothermia
     {
-        get => abstractCreature != null ? abstractCreature.Hypothermia : 0f;
+        get => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Creature self) => self.abstractCreature != null ? self.abstractCreature.Hypothermia : 0f, this);
         set
         {
             if (abstractCreature != null)

@@ -9,7 +9,7 @@ using MonoMod.RuntimeDetour.HookGen;
 /// <summary>
 /// The running game: its session (story or arena), world, cameras and shortcut traffic. Each
 /// <see cref="Update"/> is one tick: the rain timer, every abstract room, every realized room,
-/// then the shortcuts.
+/// then the shortcuts and the cameras (with their HUDs).
 /// </summary>
 public partial class RainWorldGame : MainLoopProcess
 {
@@ -116,6 +116,8 @@ public partial class RainWorldGame : MainLoopProcess
                 if (room != null && room.realizedRoom != null) room.realizedRoom.Update();
         }
         if (self.shortcuts != null) self.shortcuts.Update();
+        if (self.cameras != null)
+            foreach (RoomCamera cam in self.cameras) cam.Update();
     }, this);
 
     /// <summary>The cycle is won: the save is brought up to date and the sleep screen is asked for.</summary>

@@ -100,4 +100,10 @@ public partial class RoomCamera
 
     /// <summary>Re-colours the room (drawing only).</summary>
     public void ApplyPalette() { }
+
+    /// <summary>One tick of the camera: its HUD is updated (following and drawing are not rebuilt).</summary>
+    public void Update()
+    {
+        if (hud != null) hud.Update();
+    }
 }

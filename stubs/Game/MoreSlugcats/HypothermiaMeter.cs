@@ -10,9 +10,15 @@ namespace MoreSlugcats
 {
     public partial class HypothermiaMeter : HUD.HudPart
     {
+        /// <summary>The cold shown: the owner's hypothermia, read each update.</summary>
+        public float hypothermia;
+
         /// <summary>The cold meter; nothing is drawn.</summary>
         public HypothermiaMeter(global::HUD.HUD hud) : base(hud) { }
 
-        public override void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (HypothermiaMeter self) => base.Update(), this);
+        public override void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (HypothermiaMeter self) =>
+        {
+            if (self.hud.owner is Creature owner) self.hypothermia = owner.Hypothermia;
+        }, this);
     }
 }
