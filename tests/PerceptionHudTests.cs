@@ -101,5 +101,187 @@ namespace QuasaRen.Tests
                 Assert.False(Part<FSprite>("hologram").isVisible);
             });
         }
+
+        [Fact]
+        public void J29_NoBlindness2OrASeeingHostLeavesThePalette()
+        {
+            try
+            {
+                host.SetOption("noBlindness2", "true");
+                InHost(CreatureTemplate.Type.DaddyLongLegs, 0f, 0f, daddy =>
+                {
+                    Tick(times: 3);
+                    Assert.False(Main.canApplyBlindness);
+                    Assert.Equal(0, host.Game.cameras[0].paletteTexture.appliedCount);
+                });
+            }
+            finally { host.SetOption("noBlindness2", "false"); }
+            InHost(CreatureTemplate.Type.BlueLizard, 1f, 0f, lizard =>
+            {
+                Tick(times: 3);
+                Assert.False(Main.canApplyBlindness);
+                Assert.Equal(0, host.Game.cameras[0].paletteTexture.appliedCount);
+                Assert.False(Part<FSprite>("hologram").isVisible);
+                Assert.False(Part<FSprite>("movementvisionbackground").isVisible);
+            });
+        }
+
+        [Fact]
+        public void J30_BlindHearingHostSeesSoundsAndFeelsGrabs()
+        {
+            InHost(CreatureTemplate.Type.DaddyLongLegs, 0f, 0f, daddy =>
+            {
+                GiveAI(daddy, hears: true);
+                Tick();
+                daddy.room.PlaySound(SoundID.Bomb_Explode, new Vector2(600f, 300f));
+                var sounds = Part<List<PlayerHudStuff.VisualHeardSound>>("visualizeSounds");
+                PlayerHudStuff.VisualHeardSound mark = Assert.Single(sounds);
+                Assert.Equal(new Vector2(600f, 300f), mark.position);
+                Assert.Same(Shader("BlindSilhouette"), mark.sprite.shader);
+                Assert.Same(Hud.fContainers[1], mark.sprite.container);
+                Tick(times: 10);
+                Assert.Equal(14.5f, mark.lifetime, 3);
+                Assert.Equal(1f - mark.lifetime / 40f, mark.sprite.alpha);
+                Assert.Equal(18f * (1f - Mathf.Pow(0.925f, 10f)), mark.sprite.scale, 3);
+                Tick(times: 19);
+                Assert.Empty(sounds);
+                Assert.Null(mark.sprite.container);
+
+                daddy.room.PlaySound(SoundID.Bomb_Explode, daddy.mainBodyChunk, false, 1f, 1f, false);
+                Assert.Same(daddy.mainBodyChunk, Assert.Single(sounds).source);
+
+                var touch = Part<PlayerHudStuff.BlindCreatureTouchSensation>("touchSensation");
+                Assert.Same(daddy, touch.creature);
+                AbstractCreature abstractLizard = new AbstractCreature(host.Game.world, StaticWorld.GetCreatureTemplate(CreatureTemplate.Type.BlueLizard), null, daddy.abstractCreature.pos, host.Game.GetNewID());
+                daddy.room.abstractRoom.AddEntity(abstractLizard);
+                abstractLizard.RealizeInRoom();
+                Creature lizard = abstractLizard.realizedCreature;
+                lizard.Grab(daddy, 0, 0, Creature.Grasp.Shareability.CanOnlyShareWithNonExclusive, 1f, false, false);
+                Tick();
+                PlayerHudStuff.BlindCreatureTouchSensation.GrabbedSensation felt = Assert.Single(touch.grabbedSensations);
+                Assert.Same(lizard.grasps[0], felt.grasp);
+                Assert.Equal(Vector2.Lerp(daddy.mainBodyChunk.pos, Main.AveragePos(lizard), 0.415f), felt.pos);
+            });
+        }
+
+        [Fact]
+        public void J30_HostThatCannotHearIsDeafUnlessNodeaf_AndSeesNoSounds()
+        {
+            foreach (bool nodeaf in new[] { false, true })
+            {
+                try
+                {
+                    host.SetOption("nodeaf", nodeaf ? "true" : "false");
+                    InHost(CreatureTemplate.Type.DaddyLongLegs, 0f, 0f, daddy =>
+                    {
+                        GiveAI(daddy, hears: false);
+                        Tick();
+                        Assert.Equal(nodeaf ? 0 : 49, daddy.deaf);
+                        daddy.room.PlaySound(SoundID.Bomb_Explode, new Vector2(600f, 300f));
+                        Assert.Empty(Part<List<PlayerHudStuff.VisualHeardSound>>("visualizeSounds"));
+                    });
+                }
+                finally { host.SetOption("nodeaf", "false"); }
+            }
+            InHost(CreatureTemplate.Type.DaddyLongLegs, 0f, 0f, daddy =>
+            {
+                GiveAI(daddy, hears: true);
+                Tick();
+                Assert.Equal(0, daddy.deaf);
+                daddy.room.PlaySound(SoundID.Bomb_Explode, new Vector2(-10f, 300f));
+                Assert.Empty(Part<List<PlayerHudStuff.VisualHeardSound>>("visualizeSounds"));
+            });
+        }
+
+        [Fact]
+        public void J31_ArrowPointsAtTheHostAndMetersFollowIt()
+        {
+            InHost(CreatureTemplate.Type.BlueLizard, 1f, 0f, lizard =>
+            {
+                var cold = new HypothermiaMeter(Hud);
+                Hud.AddPart(cold);
+                lizard.abstractCreature.Hypothermia = 0.6f;
+                Player player = host.Player1.realizedCreature as Player;
+                Tick("M");
+                FSprite arrow = Part<FSprite>("arrow");
+                Assert.True(arrow.isVisible);
+                Assert.Equal(0f, arrow.rotation);
+                Assert.Equal(lizard.mainBodyChunk.pos - host.Game.cameras[0].pos + new Vector2(0f, 45f), arrow.GetPosition());
+                Assert.Equal(player.ShortCutColor(), arrow.color);
+                Assert.True(Part<FSprite>("gradient").isVisible);
+                Assert.Null(player.room);
+                Assert.Equal(host.Game.world.rainCycle.AmountLeft, Hud.rainMeter.fRain);
+                Assert.Equal(0.6f, cold.hypothermia);
+                Assert.Equal(0f, player.Hypothermia);
+                Assert.True(player.RevealMap);
+                Assert.True(player.MapDiscoveryActive);
+                Tick("M J P");
+                Assert.False(player.RevealMap);
+            });
+        }
+
+        [Fact]
+        public void J31_NoPlayerArrowsOrNoHostHidesTheArrow()
+        {
+            try
+            {
+                host.SetOption("noPlayerArrows", "true");
+                InHost(CreatureTemplate.Type.BlueLizard, 1f, 0f, lizard =>
+                {
+                    Tick(times: 2);
+                    Assert.False(Part<FSprite>("arrow").isVisible);
+                });
+            }
+            finally { host.SetOption("noPlayerArrows", "false"); }
+            host.StartStory(cycle: 1);
+            Tick("M", 2);
+            Assert.False(Main.isParasitizing(host.Player1));
+            Assert.False(Part<FSprite>("arrow").isVisible);
+
+            var arenaHud = new HUD.HUD(new[] { new FContainer(), new FContainer() }, host.RainWorld, host.Player1.realizedCreature as Player);
+            arenaHud.InitMultiplayerHud(null);
+            Assert.Same(host.Player1, arenaHud.parts.OfType<PlayerHudStuff>().Single().player);
+        }
+
+        [Fact]
+        public void J32_CameraFollowsTheHostForItsParasite()
+        {
+            InHost(CreatureTemplate.Type.BlueLizard, 1f, 0f, lizard =>
+            {
+                RoomCamera camera = host.Game.cameras[0];
+                Player player = host.Player1.realizedCreature as Player;
+                AbstractCreature other = new AbstractCreature(host.Game.world, StaticWorld.GetCreatureTemplate(CreatureTemplate.Type.BlueLizard), null, lizard.abstractCreature.pos, host.Game.GetNewID());
+                Assert.Same(lizard.abstractCreature, camera.followAbstractCreature);
+                Assert.Same(player, host.Game.RealizedPlayerFollowedByCamera);
+                Assert.Same(camera, Main.GetMyCameraOrUnused(lizard.abstractCreature));
+                Assert.Null(Main.GetMyCameraOrUnused(other));
+
+                camera.ChangeCameraToPlayer(host.Player1);
+                Assert.Same(lizard.abstractCreature, camera.followAbstractCreature);
+                Assert.Same(player, camera.hud.owner);
+
+                camera.followAbstractCreature = host.Player1;
+                Assert.Same(camera, Main.GetMyCameraOrUnused(lizard.abstractCreature));
+                camera.followAbstractCreature = other;
+                other.state.alive = false;
+                Assert.Same(camera, Main.GetMyCameraOrUnused(lizard.abstractCreature));
+                Assert.Null(host.Game.RealizedPlayerFollowedByCamera);
+            });
+        }
+
+        [Fact]
+        public void J33_PauseMenuControlTextDescribesTheHost()
+        {
+            string Text(Menu.Menu menu = null) => new Menu.ControlMap(menu ?? new Menu.Menu(host.RainWorld.processManager), null, Vector2.zero, Options.ControlSetup.Preset.KeyboardSinglePlayer, true).pickupButtonInstructions.text;
+            const string title = "Pick up / Eat button interactions:\r\n\r\n";
+            const string head = title + "  - Tap to pick up objects\r\n";
+            const string tail = "  - Hold with Jump and Map to exit current creature\r\n";
+            InHost(CreatureTemplate.Type.BlueLizard, 1f, 0f, lizard =>
+                Assert.Equal(head + "  - Hold to eat\r\n  - Hold with item in grasp to break it\r\n" + tail, Text()));
+            InHost(CreatureTemplate.Type.DaddyLongLegs, 0f, 0f, daddy => Assert.Equal(head + tail, Text()));
+            host.StartStory(cycle: 1);
+            Assert.Equal(title + "  - Hold to revive dead creatures\r\n", Text());
+            Assert.Equal(title, Text(new Menu.ModdingMenu(host.RainWorld.processManager)));
+        }
     }
 }
