@@ -57,8 +57,8 @@ public partial class Creature : PhysicalObject
 
     public bool Blinded => blind > 0;
 
-    /// <summary>True when the creature's abstract creature is controlled by a player.</summary>
-    public bool safariControlled => abstractCreature != null && abstractCreature.controlled;
+    /// <summary>True when a player steers the creature in safari mode, which the game has only with the MSC content.</summary>
+    public bool safariControlled => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Creature self) => ModManager.MSC && self.abstractCreature != null && self.abstractCreature.controlled, this);
 
     public bool GrabbedByDaddyCorruption { get; set; }
 
@@ -132,8 +132,8 @@ public partial class Creature : PhysicalObject
     }
 
     public virtual void Grabbed(Creature.Grasp grasp) { }
-    public virtual void SafariControlInputUpdate(int playerIndex) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Creature self, int playerIndex) => { }, this, playerIndex);
-    public override void Update(bool eu) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Creature self, bool eu) => { self.CreatureCountersUpdate(eu); }, this, eu);
+    public virtual void SafariControlInputUpdate(int playerIndex) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Creature self, int playerIndex) => { self.ReadSafariInput(playerIndex); }, this, playerIndex);
+    public override void Update(bool eu) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Creature self, bool eu) => { self.CreatureCountersUpdate(eu); if (self.safariControlled) self.SafariControlInputUpdate(0); }, this, eu);
     public virtual void Die() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Creature self) => { self.CreatureDie(); }, this);
     public override void NewRoom(Room newRoom) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Creature self, Room newRoom) => base.NewRoom(newRoom), this, newRoom);
     public virtual void Violence(BodyChunk source, Vector2? directionAndMomentum, BodyChunk hitChunk, PhysicalObject.Appendage.Pos hitAppendage, Creature.DamageType type, float damage, float stunBonus) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Creature self, BodyChunk source, Vector2? directionAndMomentum, BodyChunk hitChunk, PhysicalObject.Appendage.Pos hitAppendage, Creature.DamageType type, float damage, float stunBonus) => { self.CreatureViolence(source, damage); }, this, source, directionAndMomentum, hitChunk, hitAppendage, type, damage, stunBonus);
@@ -154,6 +154,15 @@ public partial class Creature : PhysicalObject
         if (shortcutDelay > 0) shortcutDelay--;
         if (newToRoomInvinsibility > 0) newToRoomInvinsibility--;
         if (killTag != null) killTagCounter++;
+    }
+
+    /// <summary>A safari-steered creature takes that player's controller input as its own; last tick's input is kept.</summary>
+    void ReadSafariInput(int playerIndex)
+    {
+        lastInputWithDiagonals = inputWithDiagonals;
+        lastInputWithoutDiagonals = inputWithoutDiagonals;
+        inputWithDiagonals = RWInput.PlayerInput(playerIndex);
+        inputWithoutDiagonals = inputWithDiagonals;
     }
 
     void CreatureDie()

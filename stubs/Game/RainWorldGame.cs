@@ -116,6 +116,8 @@ public partial class RainWorldGame : MainLoopProcess
                 if (room != null && room.realizedRoom != null) room.realizedRoom.Update();
         }
         if (self.shortcuts != null) self.shortcuts.Update();
+        foreach (RoomCamera camera in self.cameras ?? new RoomCamera[0])
+            if (camera != null && camera.hud != null) camera.hud.Update();
     }, this);
 
     /// <summary>The cycle is won: the save is brought up to date and the sleep screen is asked for.</summary>

@@ -54,5 +54,6 @@ public partial class Weapon : PlayerCarryableItem, IDrawable, SharedPhysics.IPro
         ChangeMode(Weapon.Mode.Free);
     }
 
-    public virtual bool HitThisObject(PhysicalObject obj) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Weapon self, PhysicalObject obj) => false, this, obj);
+    /// <summary>Whether the flying weapon may hit the object: anything but its thrower.</summary>
+    public virtual bool HitThisObject(PhysicalObject obj) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Weapon self, PhysicalObject obj) => obj != null && obj != self.thrownBy, this, obj);
 }

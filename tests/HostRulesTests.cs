@@ -1,0 +1,343 @@
+using System;
+using System.Linq;
+using Example;
+using QuasaRen;
+using RWCustom;
+using UnityEngine;
+using Xunit;
+using Xunit.Abstractions;
+
+namespace QuasaRen.Tests
+{
+    [Collection("game")]
+    public class HostRulesTests
+    {
+        readonly GameHost host;
+        readonly ITestOutputHelper o;
+        public HostRulesTests(GameFixture fixture, ITestOutputHelper o) { host = fixture.Host; this.o = o; }
+
+        Player Parasite => (Player)host.Player1.realizedCreature;
+        Room Room => host.Game.world.abstractRooms[0].realizedRoom;
+
+        void Tick(string keys = "", int n = 1)
+        {
+            for (int i = 0; i < n; i++) host.Tick(GameHost.ParseInput(keys));
+        }
+
+        /// <summary>A story session at that cycle, one tick run: on cycle 0 the parasite is in its first host.</summary>
+        Creature Start(int cycle = 0)
+        {
+            host.StartStory(cycle);
+            Tick();
+            return host.Host?.realizedCreature;
+        }
+
+        Creature Place(CreatureTemplate.Type type, Room room, Vector2 pos)
+        {
+            var a = new AbstractCreature(host.Game.world, StaticWorld.GetCreatureTemplate(type), null, room.GetWorldCoordinate(pos), host.Game.GetNewID());
+            room.abstractRoom.AddEntity(a);
+            a.RealizeInRoom();
+            foreach (BodyChunk c in a.realizedCreature.bodyChunks) c.pos = c.lastPos = pos;
+            return a.realizedCreature;
+        }
+
+        void WithOptions(Action body, params string[] keyValues)
+        {
+            try
+            {
+                for (int i = 0; i < keyValues.Length; i += 2) host.SetOption(keyValues[i], keyValues[i + 1]);
+                body();
+            }
+            finally
+            {
+                for (int i = 0; i < keyValues.Length; i += 2)
+                    host.SetOption(keyValues[i], keyValues[i] == "creatureLock" ? "" : keyValues[i] == "creatureLockID" ? "-1" : "false");
+            }
+        }
+
+        /// <summary>Ends the cycle in a region and gives back the saved host's "sick next cycle" field.</summary>
+        string WinAndReadSickNext(int cycle)
+        {
+            host.Game.world.region = new Region("EX");
+            host.Game.manager.upcomingProcess = null;
+            host.Game.GetStorySession.saveState.cycleNumber = cycle;
+            host.Game.Win(false, false);
+            string entry = host.Game.GetStorySession.saveState.unrecognizedSaveStrings.Single(e => e.StartsWith("PARASITIZEDENTITY"));
+            return entry.Split(new[] { "<svB>" }, StringSplitOptions.None)[13];
+        }
+
+        [Fact]
+        public void J8_ControllerInputSteersTheHost_WithItsAiMuted()
+        {
+            Creature lizard = Start(0);
+            Assert.False(ModManager.MSC);
+            Assert.True(lizard.safariControlled);
+
+            Tick("R J");
+            Assert.Equal(1, lizard.inputWithDiagonals.Value.x);
+            Assert.True(lizard.inputWithDiagonals.Value.jmp);
+            Assert.Equal(0, Parasite.touchedNoInputCounter);
+            Tick("", 2);
+            Assert.Equal(2, Parasite.touchedNoInputCounter);
+            Assert.True(lizard.lastInputWithDiagonals.Value.x == 0 && !lizard.inputWithDiagonals.Value.jmp);
+
+            Tick("M");
+            Assert.Equal(Lizard.Animation.FightingStance, ((Lizard)lizard).animation);
+        }
+
+        [Fact]
+        public void J8_MalnourishedParasiteSteersLate_DiagonalsSplitAndFreeCreaturesAreNotSteered()
+        {
+            Creature lizard = Start(0);
+            Parasite.slugcatStats.malnourished = true;
+            Tick("R U");
+            Assert.Equal(0, lizard.inputWithDiagonals.Value.x);
+            Tick("R U", Parasite.input.Length - 1);
+            Assert.Equal(new IntVector2(1, 1), new IntVector2(lizard.inputWithDiagonals.Value.x, lizard.inputWithDiagonals.Value.y));
+            Assert.Equal(1, Math.Abs(lizard.inputWithoutDiagonals.Value.x) + Math.Abs(lizard.inputWithoutDiagonals.Value.y));
+
+            Creature other = Place(CreatureTemplate.Type.GreenLizard, Room, new Vector2(300, 50));
+            other.abstractCreature.controlled = true;
+            Tick("R U");
+            Assert.False(other.safariControlled);
+            Assert.Null(other.inputWithDiagonals);
+        }
+
+        [Fact]
+        public void J10_HostEatsAHeldCorpseBiteByBite_FoodFillsTheParasiteThenTheHostMeter()
+        {
+            Creature lizard = Start(0);
+            Creature corpse = Place(CreatureTemplate.Type.JetFish, Room, lizard.mainBodyChunk.pos);
+            int meatPoints = corpse.Template.meatPoints;
+            try
+            {
+                corpse.Template.meatPoints = corpse.State.meatLeft = 3;
+                corpse.Die();
+                Parasite.playerState.foodInStomach = Parasite.MaxFoodInStomach - 1;
+                (lizard.State as HealthState).health = 0.5f;
+                Assert.True(lizard.Grab(corpse, 0, 0, Creature.Grasp.Shareability.CanNotShare, 1f, true, false));
+
+                Tick("P", 100);
+                Assert.Equal(0, corpse.State.meatLeft);
+                Assert.Equal(Parasite.MaxFoodInStomach, Parasite.FoodInStomach);
+                Assert.Equal(2, lizard.vars().food);
+                Assert.Equal(0.5f + 3 * 0.0416f, (lizard.State as HealthState).health, 3);
+
+                CreatureFoodMeter meter = host.Game.cameras[0].hud.parts.OfType<CreatureFoodMeter>().Single();
+                Assert.Same(lizard, meter.creature);
+                Assert.Equal(lizard.vars().maxFood, meter.pips.Count);
+                Assert.Equal(7, meter.pips.Count);
+                Assert.True(meter.visibleCounter > 0);
+            }
+            finally { corpse.Template.meatPoints = meatPoints; }
+        }
+
+        [Fact]
+        public void J10_MapWithThrowOrJumpMovesFoodBetweenParasiteAndHost_OnlyInADen()
+        {
+            Creature lizard = Start(0);
+            Parasite.playerState.foodInStomach = 3;
+            Tick("M J", 80);
+            Assert.Equal(3, Parasite.FoodInStomach);
+
+            Main.validShelterDens.Add("EX_S01");
+            var den = new RoomStuff.TemporaryRooms.AbstractDenRoom("EX_A01_DEN", new[] { 0 }, 1, -1, -1, -1, 0) { world = host.Game.world, size = new IntVector2(30, 20) };
+            host.Game.world.abstractRooms = host.Game.world.abstractRooms.Concat(new AbstractRoom[] { den }).ToArray();
+            host.Game.world.ActivateRoom(den);
+            lizard.RemoveFromRoom();
+            host.Host.Room.RemoveEntity(host.Host);
+            host.Host.pos = new WorldCoordinate(den.index, 10, 2, -1);
+            den.AddEntity(host.Host);
+            lizard.PlaceInRoom(den.realizedRoom);
+
+            Tick("M J", 60);
+            Assert.Equal((2, 1), (Parasite.FoodInStomach, lizard.vars().food));
+            Tick();
+            Tick("M T", 60);
+            Assert.Equal((3, 0), (Parasite.FoodInStomach, lizard.vars().food));
+        }
+
+        [Fact]
+        public void J11_HostHealsToHalfHealthEvery60Ticks_AndASickHostWastesAway()
+        {
+            Creature lizard = Start(0);
+            var health = (HealthState)lizard.State;
+            health.health = 0.3f;
+            Tick("", 120);
+            int passes = lizard.vars().timeinroom / 60;
+            Assert.Equal(2, passes);
+            Assert.Equal(0.3f + passes * 0.015f, health.health, 4);
+
+            health.health = 0.6f;
+            Tick("", 60);
+            Assert.Equal(0.6f, health.health, 4);
+
+            lizard.vars().sick = true;
+            lizard.vars().sicktime = 4;
+            Tick("", 60);
+            Assert.Equal(0.6f - 4 * 0.0075f, health.health, 4);
+        }
+
+        [Fact]
+        public void J11_HostGrowsSickAfterEnoughCycles_UnlessControlTimeIsInfinite_AndSicknessTints()
+        {
+            Start(0);
+            Assert.Equal("False", WinAndReadSickNext(11));
+            Start(0);
+            Assert.Equal("True", WinAndReadSickNext(12));
+            WithOptions(() =>
+            {
+                Start(0);
+                Assert.Equal("False", WinAndReadSickNext(12));
+            }, "infiniteControlTime", "true");
+
+            WithOptions(() =>
+            {
+                Creature lizard = Start(0);
+                lizard.vars().sicktime = 3;
+                var sprite = new FSprite("Futile_White") { color = Color.white };
+                var leaser = new RoomCamera.SpriteLeaser(new LizardGraphics(lizard), host.Game.cameras[0]) { sprites = new[] { sprite } };
+                leaser.Update(1f, host.Game.cameras[0], Vector2.zero);
+                Assert.Equal(Color.Lerp(Color.white, Color.Lerp(Color.gray, new Color(0.756f, 0.44f, 0.28f), 2f), 0.375f), sprite.color);
+            }, "noBlindness2", "true");
+        }
+
+        [Fact]
+        public void J12_FreeParasiteSurvivesADeathOnce_ThenTheSpentChanceLetsItDie()
+        {
+            Assert.Null(Start(1));
+            Parasite.Die();
+            Assert.False(Parasite.dead);
+            Assert.Equal(3, Parasite.vars().deathchancecooldown);
+            Tick("", 3);
+            Assert.Equal(0, Parasite.vars().deathchances);
+            Parasite.Die();
+            Assert.True(Parasite.dead);
+            Assert.True(Main.IsTrueGameOver);
+
+            Start(1);
+            Parasite.Die();
+            Tick();
+            Parasite.Die();
+            Assert.True(Parasite.dead);
+        }
+
+        [Fact]
+        public void J12_ParasiteTakesAThirdOfStuns_AndBitesKillItOnlyWithLizardsInstaKill()
+        {
+            Start(1);
+            Parasite.Stun(100);
+            Assert.Equal(35, Parasite.stun);
+            Assert.Equal(0f, Parasite.DeathByBiteMultiplier());
+            WithOptions(() =>
+            {
+                Assert.Equal(100f, Parasite.DeathByBiteMultiplier());
+                Parasite.slugcatStats.malnourished = true;
+                Assert.Equal(0f, Parasite.DeathByBiteMultiplier());
+            }, "lizardsInstaKill", "true");
+        }
+
+        [Fact]
+        public void J12_SpearsMissControlledHostsWithNoFriendlyFire_AndHostsHarmSlugcatsOnlyWhenAllowed()
+        {
+            Creature lizard = Start(0);
+            Creature free = Place(CreatureTemplate.Type.GreenLizard, Room, new Vector2(300, 50));
+            var spear = new AbstractSpear(host.Game.world, null, Room.GetWorldCoordinate(new Vector2(200, 50)), host.Game.GetNewID(), false, false);
+            Room.abstractRoom.AddEntity(spear);
+            spear.RealizeInRoom();
+            var weapon = (Weapon)spear.realizedObject;
+            weapon.Thrown(free, new Vector2(200, 50), null, new IntVector2(1, 0), 1f, false);
+            Assert.True(weapon.HitThisObject(lizard));
+            WithOptions(() =>
+            {
+                Assert.False(weapon.HitThisObject(lizard));
+                Assert.True(weapon.HitThisObject(Parasite));
+            }, "noFriendlyFire", "true");
+
+            Creature pup = Place(MoreSlugcats.MoreSlugcatsEnums.CreatureTemplateType.SlugNPC, Room, lizard.mainBodyChunk.pos);
+            ((Lizard)lizard).Bite(pup.mainBodyChunk);
+            Assert.Null(pup.killTag);
+            WithOptions(() =>
+            {
+                lizard.vars().bitecooldown = 0;
+                lizard.LoseAllGrasps();
+                ((Lizard)lizard).Bite(pup.mainBodyChunk);
+                Assert.Same(lizard.abstractCreature, pup.killTag);
+            }, "creaturesHarmPlayers", "true");
+        }
+
+        [Fact]
+        public void J37_FirstCycleStartsTheParasiteInsideANewBlueLizard()
+        {
+            Creature lizard = Start(0);
+            Assert.Equal(CreatureTemplate.Type.BlueLizard, lizard.Template.type);
+            Assert.Equal(-1, lizard.abstractCreature.ID.number);
+            Assert.True(lizard.abstractCreature.controlled);
+            Assert.Same(Parasite, lizard.vars().controller);
+            Assert.Same(lizard.abstractCreature, host.Game.cameras[0].followAbstractCreature);
+            Assert.DoesNotContain(host.Player1, Room.abstractRoom.creatures);
+            Assert.Contains(lizard.abstractCreature, Room.abstractRoom.creatures);
+
+            Assert.Null(Start(1));
+            Assert.Same(host.Player1, host.Game.cameras[0].followAbstractCreature);
+        }
+
+        [Fact]
+        public void J37_TutorialsAreShownOnceAndTheirFlagsSaved()
+        {
+            var prompt = (Func<HUD.TextPrompt>)(() => host.Game.cameras[0].hud.textPrompt);
+            var flags = (Func<System.Collections.Generic.List<DeathPersistentSaveData.Tutorial>>)(() => host.Game.GetStorySession.saveState.deathPersistentSaveData.tutorialMessages);
+            Start(1);
+            Assert.StartsWith("To control creatures, you must kill them", prompt().messages.Single().text);
+            Assert.Contains(Main.ParasiteControlTutorial, flags());
+
+            WithOptions(() =>
+            {
+                Start(1);
+                Assert.StartsWith("To control creatures, you must be consumed", prompt().messages.Single().text);
+                Assert.DoesNotContain(Main.ParasiteControlTutorial, flags());
+                Tick("", 170 + 220 + 1);
+                Assert.StartsWith("Creatures who wield powerful bite forces", prompt().messages.Single().text);
+                Assert.Contains(Main.ParasiteControlTutorial, flags());
+            }, "controlOnConsumption", "true");
+
+            Start(0);
+            Assert.Empty(prompt().messages);
+            Parasite.playerState.foodInStomach = Parasite.slugcatStats.foodToHibernate;
+            Tick();
+            Assert.StartsWith("Hold Jump, Map and Pick up", prompt().messages.Single().text);
+            Assert.Contains(Main.ParasiteBurstTutorial, flags());
+        }
+
+        [Fact]
+        public void J43_CreatureLockPutsAFreeParasiteIntoTheLockedCreature()
+        {
+            WithOptions(() =>
+            {
+                Assert.Null(Start(1));
+                Tick("", 39);
+                Assert.False(Main.isParasitizing(host.Player1));
+                Tick("", 2);
+                Creature locked = host.Host.realizedCreature;
+                Assert.Equal(CreatureTemplate.Type.CyanLizard, locked.Template.type);
+                Assert.Equal(5, locked.abstractCreature.ID.number);
+                Assert.Same(locked.abstractCreature, host.Game.cameras[0].followAbstractCreature);
+            }, "creatureLock", "CyanLizard", "creatureLockID", "5");
+        }
+
+        [Fact]
+        public void J43_LockedHostsCannotBurstNorGrowSick()
+        {
+            WithOptions(() =>
+            {
+                Creature locked = Start(0);
+                Assert.Equal(CreatureTemplate.Type.CyanLizard, locked.Template.type);
+                Parasite.playerState.foodInStomach = Parasite.MaxFoodInStomach;
+                Tick("J M P", 250);
+                Assert.Equal(0, locked.vars().bursttime);
+                Assert.Same(locked.abstractCreature, host.Host);
+                Assert.Equal("False", WinAndReadSickNext(30));
+            }, "creatureLock", "CyanLizard");
+        }
+    }
+}
