@@ -8,7 +8,7 @@ using MonoMod.RuntimeDetour.HookGen;
 
 public partial class ArtificialIntelligence
 {
-    public virtual float CurrentPlayerAggression(AbstractCreature player) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (ArtificialIntelligence self, AbstractCreature player) => 0, this, player);
+    public virtual float CurrentPlayerAggression(AbstractCreature player) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (ArtificialIntelligence self, AbstractCreature player) => 0f, this, player);
     public virtual void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (ArtificialIntelligence self) => { }, this);
 
     /// <summary>The creature this AI runs.</summary>

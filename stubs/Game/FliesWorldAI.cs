@@ -8,7 +8,7 @@ using MonoMod.RuntimeDetour.HookGen;
 
 public partial class FliesWorldAI
 {
-    public virtual float GetSwarmRoomDistance(WorldCoordinate coord, int swarmRoomIndex) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (FliesWorldAI self, WorldCoordinate coord, int swarmRoomIndex) => 0, this, coord, swarmRoomIndex);
+    public virtual float GetSwarmRoomDistance(WorldCoordinate coord, int swarmRoomIndex) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (FliesWorldAI self, WorldCoordinate coord, int swarmRoomIndex) => 0f, this, coord, swarmRoomIndex);
 
     public World world;
     /// <summary>Per swarm room, the distance of each room to it; null until mapped.</summary>

@@ -14,7 +14,7 @@ namespace RWCustom
     /// </summary>
     public static partial class Custom
     {
-        public static float BetweenRoomsDistance(World world, WorldCoordinate a, WorldCoordinate b) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (World world, WorldCoordinate a, WorldCoordinate b) => 0, world, a, b);
+        public static float BetweenRoomsDistance(World world, WorldCoordinate a, WorldCoordinate b) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (World world, WorldCoordinate a, WorldCoordinate b) => 0f, world, a, b);
 
         /// <summary>The running game's RainWorld object (set by the game at start).</summary>
         public static RainWorld rainWorld;
