@@ -116,6 +116,9 @@ public partial class AbstractCreature : AbstractPhysicalObject
         if (t == CreatureTemplate.Type.CicadaA || t == CreatureTemplate.Type.CicadaB) return typeof(Cicada);
         if (t == CreatureTemplate.Type.BigEel) return typeof(BigEel);
         if (t == DLCSharedEnums.CreatureTemplateType.StowawayBug) return typeof(MoreSlugcats.StowawayBug);
+        if (t == CreatureTemplate.Type.Deer) return typeof(Deer);
+        if (t == CreatureTemplate.Type.DropBug) return typeof(DropBug);
+        if (t == CreatureTemplate.Type.EggBug) return typeof(EggBug);
         return typeof(Creature);
     }
 

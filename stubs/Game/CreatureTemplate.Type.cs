@@ -35,5 +35,8 @@ public partial class CreatureTemplate
         public static readonly CreatureTemplate.Type TubeWorm = new CreatureTemplate.Type("TubeWorm", true);
         public static readonly CreatureTemplate.Type JetFish = new CreatureTemplate.Type("JetFish", true);
         public static readonly CreatureTemplate.Type BigEel = new CreatureTemplate.Type("BigEel", true);
+        public static readonly CreatureTemplate.Type Deer = new CreatureTemplate.Type("Deer", true);
+        public static readonly CreatureTemplate.Type DropBug = new CreatureTemplate.Type("DropBug", true);
+        public static readonly CreatureTemplate.Type EggBug = new CreatureTemplate.Type("EggBug", true);
     }
 }

@@ -8,7 +8,24 @@ using MonoMod.RuntimeDetour.HookGen;
 
 public partial class MirosBird : Creature
 {
-    public MirosBird(AbstractCreature abstractCreature, World world) : base(abstractCreature, world) { }
+    /// <summary>Five chunks: the body (0-3) and the head (4), with a neck from the body to the head, two legs and its AI. Sizes are placeholders.</summary>
+    public MirosBird(AbstractCreature abstractCreature, World world) : base(abstractCreature, world)
+    {
+        bodyChunks = new BodyChunk[5];
+        for (int i = 0; i < bodyChunks.Length; i++) bodyChunks[i] = new BodyChunk(this, i, default(Vector2), 10f, 1f);
+        neck = new Tentacle { owner = this, connectedChunk = bodyChunks[0], tChunks = new Tentacle.TentacleChunk[4] };
+        for (int i = 0; i < neck.tChunks.Length; i++) neck.tChunks[i] = new Tentacle.TentacleChunk(neck, i, (i + 1f) / neck.tChunks.Length, 5f);
+        legs = new BirdLeg[] { new BirdLeg(), new BirdLeg() };
+        AI = new MirosBirdAI { creature = abstractCreature, creatureLooker = new CreatureLooker { creature = this } };
+    }
+
+    /// <summary>The neck starts folded at the head, where the bird is placed.</summary>
+    public override void PlaceInRoom(Room placeRoom)
+    {
+        base.PlaceInRoom(placeRoom);
+        neck.room = placeRoom;
+        foreach (Tentacle.TentacleChunk c in neck.tChunks) c.pos = c.lastPos = Head.pos;
+    }
 
     public MirosBirdAI AI;
     public Tentacle neck;
@@ -21,7 +38,8 @@ public partial class MirosBird : Creature
     /// <summary>The head is body chunk 4 (the chunk the neck ends in).</summary>
     public BodyChunk Head => bodyChunks[4];
 
-    public override void Update(bool eu) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (MirosBird self, bool eu) => base.Update(eu), this, eu);
+    /// <summary>The creature update, then the bird acts while conscious and moves its neck.</summary>
+    public override void Update(bool eu) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (MirosBird self, bool eu) => { base.Update(eu); if (self.Consious) self.Act(); self.UpdateNeck(); }, this, eu);
     public virtual void Act() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (MirosBird self) => { }, this);
     public virtual void JawSlamShut() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (MirosBird self) => { }, this);
     public virtual void UpdateNeck() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (MirosBird self) => { }, this);

@@ -44,6 +44,15 @@ public static partial class StaticWorld
                     {
                         template.grasps = 1;
                     }
+                    // Miros birds, pole mimics, tentacle plants and drop bugs hold with one grasp; a stowaway bug holds with each of its three heads.
+                    else if (type == CreatureTemplate.Type.MirosBird || type == CreatureTemplate.Type.PoleMimic || type == CreatureTemplate.Type.TentaclePlant || type == CreatureTemplate.Type.DropBug)
+                    {
+                        template.grasps = 1;
+                    }
+                    else if (type == DLCSharedEnums.CreatureTemplateType.StowawayBug)
+                    {
+                        template.grasps = 3;
+                    }
                     list.Add(template);
                 }
             }
