@@ -71,5 +71,107 @@ namespace QuasaRen.Tests
                 Assert.Empty(corpse.grabbedBy);
             });
         }
+
+        /// <summary>A normal shortcut at that tile whose only open side is the given direction.</summary>
+        void AddShortcut(IntVector2 tile, IntVector2 open)
+        {
+            foreach (IntVector2 d in Custom.fourDirections)
+                if (d != open) Room.GetTile(tile + d).Terrain = Room.Tile.TerrainType.Solid;
+            Room.GetTile(tile).shortCut = 1;
+            Room.shortcuts = new[] { new ShortcutData(Room, ShortcutData.Type.Normal, -1, tile, tile, new[] { tile }) };
+        }
+
+        [Fact]
+        public void J18_MirosBirdPushesIntoAShortcutOnlyWithRoomTransitionsOn()
+        {
+            AsHost<MirosBird>(CreatureTemplate.Type.MirosBird, bird =>
+            {
+                IntVector2 tile = Room.GetTilePosition(bird.mainBodyChunk.pos) + new IntVector2(-1, 0);
+                AddShortcut(tile, new IntVector2(1, 0));
+                Tick("", 60);
+                Tick("L", 2);
+                Assert.Null(bird.enteringShortCut);
+                try
+                {
+                    host.SetOption("mirosBirdRoomTransition", "true");
+                    Tick("R");
+                    Assert.Null(bird.enteringShortCut);
+                    Tick("L");
+                    Assert.Equal(tile, bird.enteringShortCut);
+                }
+                finally
+                {
+                    host.SetOption("mirosBirdRoomTransition", "false");
+                }
+            });
+        }
+
+        [Fact]
+        public void J19_LeviathanSwallowsWhatItsJawsHoldAndLeavesThroughTheSea()
+        {
+            AsHost<BigEel>(CreatureTemplate.Type.BigEel, eel =>
+            {
+                Creature prey = Place<Creature>(CreatureTemplate.Type.Fly, eel.mainBodyChunk.pos, dead: true);
+                prey.State.meatLeft = 3;
+                eel.clampedObjects.Add(new BigEel.ClampedObject { chunk = prey.mainBodyChunk });
+                eel.Swallow();
+                Assert.True(prey.slatedForDeletetion);
+                Assert.Equal(0, prey.State.meatLeft);
+                Assert.True(eel.vars().ateFood);
+
+                eel.abstractCreature.pos = new WorldCoordinate(Room.abstractRoom.index, -90, 13, -1);
+                Tick("R", 40);
+                Assert.Same(Room, eel.room);
+                Tick("L");
+                Assert.Null(eel.room);
+                Assert.DoesNotContain(eel.abstractCreature, Room.abstractRoom.creatures);
+                Assert.Equal(AbstractRoomNode.Type.SeaExit, eel.vars().creatureFlightType);
+            });
+        }
+
+        [Fact]
+        public void J19_DeerWalksWhereSteeredRoarsOnThrowAndTakesPupsOntoItsAntlers()
+        {
+            AsHost<Deer>(CreatureTemplate.Type.Deer, deer =>
+            {
+                Tick("R", 2);
+                Assert.Equal(1f, deer.moveDirection.x, 3);
+                Assert.Equal(1f, deer.flipDir);
+                Tick("L", 2);
+                Assert.Equal(-1f, deer.moveDirection.x, 3);
+                Assert.Equal(-1f, deer.flipDir);
+                Tick("T");
+                Assert.Equal(119, deer.controlledRoarCounter);
+                Assert.Equal(120, deer.AI.closeEyesCounter);
+                Tick("R");
+                Assert.Equal(-1f, deer.lastControlX);
+
+                deer.graphicsModule = new GraphicsModule(deer, false);
+                Player pup = Place<Player>(MoreSlugcats.MoreSlugcatsEnums.CreatureTemplateType.SlugNPC, deer.antlers.pos);
+                Deer wild = Place<Deer>(CreatureTemplate.Type.Deer, deer.antlers.pos);
+                wild.graphicsModule = new GraphicsModule(wild, false);
+                Tick("", 2);
+                Assert.Single(deer.playersInAntlers, p => p.player == pup);
+                Assert.Empty(wild.playersInAntlers);
+            });
+        }
+
+        [Fact]
+        public void J18_MirosBirdSnappingAtABeamHangsFromItUntilThrow()
+        {
+            AsHost<MirosBird>(CreatureTemplate.Type.MirosBird, bird =>
+            {
+                Tick("U");
+                Assert.Equal(0f, bird.bodyChunks[1].vel.y);
+                Room.GetTile(bird.Head.pos).verticalBeam = true;
+                bird.JawSlamShut();
+                Assert.Equal(Room.MiddleOfTile(bird.Head.pos), bird.vars().mirosbirdGrabbedTerrain);
+                Tick("U");
+                Assert.Equal(0.45f, bird.bodyChunks[1].vel.y, 3);
+                Assert.Equal(5, bird.jawSlamPause);
+                Tick("T");
+                Assert.Null(bird.vars().mirosbirdGrabbedTerrain);
+            });
+        }
     }
 }

@@ -8,7 +8,22 @@ using MonoMod.RuntimeDetour.HookGen;
 
 public partial class Deer : Creature
 {
-    public Deer(AbstractCreature abstractCreature, World world) : base(abstractCreature, world) { }
+    /// <summary>Five body chunks and the antlers, and its AI with a stuck tracker and path finder. Sizes are placeholders.</summary>
+    public Deer(AbstractCreature abstractCreature, World world) : base(abstractCreature, world)
+    {
+        bodyChunks = new BodyChunk[5];
+        for (int i = 0; i < bodyChunks.Length; i++) bodyChunks[i] = new BodyChunk(this, i, default(Vector2), 15f, 2f);
+        antlers = new BodyChunk(this, bodyChunks.Length, default(Vector2), 30f, 0.5f);
+        AI = new DeerAI { creature = abstractCreature, stuckTracker = new StuckTracker() };
+        AI.pathFinder = new DeerPather { AI = AI };
+    }
+
+    /// <summary>The antlers are placed with the body.</summary>
+    public override void PlaceInRoom(Room placeRoom)
+    {
+        base.PlaceInRoom(placeRoom);
+        antlers.HardSetPosition(mainBodyChunk.pos);
+    }
 
     public DeerAI AI;
     /// <summary>The antler chunk players can hold on to.</summary>
@@ -33,6 +48,7 @@ public partial class Deer : Creature
     public float CloseToEdge { get; set; }
     public float GetUnstuckForce { get; set; }
 
-    public override void Update(bool eu) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Deer self, bool eu) => base.Update(eu), this, eu);
+    /// <summary>The creature update, then the deer acts while conscious; the support and forward power its legs give are not simulated (none).</summary>
+    public override void Update(bool eu) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Deer self, bool eu) => { base.Update(eu); if (self.Consious) self.Act(eu, 0f, 0f); }, this, eu);
     public virtual void Act(bool eu, float support, float forwardPower) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Deer self, bool eu, float support, float forwardPower) => { }, this, eu, support, forwardPower);
 }
