@@ -157,6 +157,83 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
+        public void J20_TentaclePlantAimsAndChargesWithPickUpLetsGoWithoutItAndRetractsOnJump()
+        {
+            AsHost<TentaclePlant>(CreatureTemplate.Type.TentaclePlant, plant =>
+            {
+                // The plant's handler runs before the creature update that reads this tick's input, so it acts on the last tick's.
+                Tick("R P", 2);
+                Assert.Equal(new Vector2(1f, 0f), plant.attackDir);
+                Assert.Equal(0.5f, plant.attack, 4);
+                Tick("U P");
+                Assert.Equal(0.5f + 0.015111111f, plant.attack, 4);
+                Tick("");
+                Assert.Equal(new Vector2(0f, 1f), plant.attackDir);
+                Tick("");
+                Assert.Equal(0.5f + 2 * 0.015111111f - 1f / 180f, plant.attack, 4);
+
+                Creature prey = Place<Creature>(CreatureTemplate.Type.Fly, plant.mainBodyChunk.pos);
+                Tick("P");
+                plant.Grab(prey, 0, 0, Creature.Grasp.Shareability.CanNotShare, 1f, true, false);
+                Tick("P");
+                Assert.Same(prey, plant.grasps[0]?.grabbed);
+                Tick("", 2);
+                Assert.Null(plant.grasps[0]);
+
+                plant.extended = 1f;
+                Tick("J", 4);
+                Assert.Equal(1f - 3f / 60f, plant.extended, 4);
+            });
+        }
+
+        [Fact]
+        public void J20_PoleMimicHuntsWhereSteeredSettlesOnJumpAndRetractsIntoItsShortcutOnThrow()
+        {
+            AsHost<PoleMimic>(CreatureTemplate.Type.PoleMimic, mimic =>
+            {
+                Tick("R");
+                Assert.Equal(119, mimic.huntCounter);
+                Assert.True(mimic.wantToWakeUp);
+                Assert.Equal(1, mimic.wakeUpCounter);
+                Assert.NotNull(mimic.huntChunk);
+                Assert.Equal(mimic.huntChunk.pos, mimic.tentacle.floatGrabDest);
+                Tick("J");
+                Assert.Null(mimic.huntChunk);
+                Assert.Equal(0, mimic.wakeUpCounter);
+                Tick("");
+                Assert.Equal(mimic.tipPos, mimic.tentacle.floatGrabDest);
+
+                mimic.shortCutPos = new IntVector2(61, 12);
+                mimic.extended = 1f / 60f;
+                Tick("T", 2);
+                Assert.Equal(0f, mimic.extended);
+                Assert.Equal(mimic.shortCutPos, mimic.enteringShortCut);
+                Assert.Equal(60, mimic.abstractCreature.remainInDenCounter);
+            });
+        }
+
+        [Fact]
+        public void J20_StowawayBugAttacksOnJumpAndHidesWhilePickUpIsHeld()
+        {
+            AsHost<MoreSlugcats.StowawayBug>(DLCSharedEnums.CreatureTemplateType.StowawayBug, bug =>
+            {
+                Tick("J");
+                Assert.Equal(MoreSlugcats.StowawayBugAI.Behavior.Attacking, bug.AI.behavior);
+                Assert.True(bug.mawOpen);
+                Assert.True(bug.AI.activeThisCycle);
+                Tick("");
+                Assert.Equal(MoreSlugcats.StowawayBugAI.Behavior.Idle, bug.AI.behavior);
+                Assert.False(bug.mawOpen);
+                Tick("P", 30);
+                Assert.Equal(MoreSlugcats.StowawayBugAI.Behavior.Idle, bug.AI.behavior);
+                Tick("P");
+                Assert.Equal(MoreSlugcats.StowawayBugAI.Behavior.Hidden, bug.AI.behavior);
+                Assert.Equal(0.09f, bug.tentaclesWithdrawn, 4);
+                Assert.Equal(0.01f, bug.sleepScale, 4);
+            });
+        }
+
+        [Fact]
         public void J18_MirosBirdSnappingAtABeamHangsFromItUntilThrow()
         {
             AsHost<MirosBird>(CreatureTemplate.Type.MirosBird, bird =>

@@ -9,7 +9,8 @@ using MonoMod.RuntimeDetour.HookGen;
 public partial class PoleMimic : Creature
 {
     public virtual void Act() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (PoleMimic self) => { }, this);
-    public override void Update(bool eu) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (PoleMimic self, bool eu) => { self.BaseUpdate(eu); }, this, eu);
+    /// <summary>The creature update, then the mimic acts while conscious.</summary>
+    public override void Update(bool eu) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (PoleMimic self, bool eu) => { self.BaseUpdate(eu); if (self.Consious) self.Act(); }, this, eu);
 
     // State the plug-in reads and writes back: plain fields.
     public PoleMimic.ControlRegion controlRegion = new PoleMimic.ControlRegion();
@@ -43,10 +44,19 @@ public partial class PoleMimic : Creature
         public void Update(Player.InputPackage? input) { }
     }
 
-    /// <summary>Two chunks: the tip (0, the main chunk) and the base on the pole (1). Sizes are placeholders.</summary>
+    /// <summary>Two chunks: the tip (0, the main chunk) and the base on the pole (1), and the tentacle from the base. Sizes are placeholders.</summary>
     public PoleMimic(AbstractCreature abstractCreature, World world) : base(abstractCreature, world)
     {
         bodyChunks = new BodyChunk[] { new BodyChunk(this, 0, default(Vector2), 5f, 0.1f), new BodyChunk(this, 1, default(Vector2), 5f, 0.1f) };
+        tentacle = new Tentacle { owner = this, connectedChunk = bodyChunks[1] };
+        tentacle.tChunks = new[] { new Tentacle.TentacleChunk(tentacle, 0, 1f, 5f) };
+    }
+
+    /// <summary>The tentacle reaches through the room the mimic is placed in.</summary>
+    public override void PlaceInRoom(Room placeRoom)
+    {
+        base.PlaceInRoom(placeRoom);
+        tentacle.room = placeRoom;
     }
 
     void BaseUpdate(bool eu) => base.Update(eu);

@@ -17,10 +17,11 @@ public partial class TentaclePlant : Creature
     public float extended;
     public IntVector2 shortCutPos;
 
-    /// <summary>One chunk: the tip of the plant. Size is a placeholder.</summary>
+    /// <summary>One chunk: the tip of the plant, and its AI. Size is a placeholder.</summary>
     public TentaclePlant(AbstractCreature abstractCreature, World world) : base(abstractCreature, world)
     {
         bodyChunks = new BodyChunk[] { new BodyChunk(this, 0, default(Vector2), 5f, 0.1f) };
+        AI = new TentaclePlantAI { creature = abstractCreature };
     }
 
     void BaseUpdate(bool eu) => base.Update(eu);

@@ -14,10 +14,11 @@ namespace MoreSlugcats
         public virtual bool CanBeGrabbed(Creature grabber) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (StowawayBug self, Creature grabber) => false, this, grabber);
         public virtual void Eat(bool eu) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (StowawayBug self, bool eu) => { }, this, eu);
 
-        // IL-hooked by the plug-in (the IL is only read): plain body.
+        // IL-hooked by the plug-in (the IL is only read): plain body, the creature update, then the bug acts while conscious.
         public override void Update(bool eu)
         {
             base.Update(eu);
+            if (Consious) Act();
         }
 
         // State the plug-in reads and writes back: plain fields.
@@ -46,10 +47,11 @@ namespace MoreSlugcats
         // Pulling a held creature towards the maw is the real game's physics: not rebuilt here.
         public void Carry(bool eu, int grasp) { }
 
-        /// <summary>Two chunks: the root on the ceiling (0) and the maw (1). Sizes are placeholders.</summary>
+        /// <summary>Two chunks: the root on the ceiling (0) and the maw (1), and its AI. Sizes are placeholders.</summary>
         public StowawayBug(AbstractCreature abstractCreature, World world) : base(abstractCreature, world)
         {
             bodyChunks = new BodyChunk[] { new BodyChunk(this, 0, default(Vector2), 10f, 0.5f), new BodyChunk(this, 1, default(Vector2), 10f, 0.5f) };
+            AI = new StowawayBugAI { creature = abstractCreature };
         }
     }
 }
