@@ -234,6 +234,86 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
+        public void J21_SpiderSwarmIsSteeredByItsFirstSpiderIntoAShortcutTogetherAndHuntsWithPickUp()
+        {
+            AsHost<Spider>(CreatureTemplate.Type.Spider, first =>
+            {
+                Spider leader = Place<Spider>(CreatureTemplate.Type.Spider, first.mainBodyChunk.pos + new Vector2(0f, -60f));
+                Spider tail = Place<Spider>(CreatureTemplate.Type.Spider, leader.mainBodyChunk.pos + new Vector2(0f, -60f));
+                Creature fly = Place<Creature>(CreatureTemplate.Type.Fly, leader.mainBodyChunk.pos + new Vector2(30f, 0f));
+                var swarm = new Spider.SpiderCentipede();
+                swarm.body.AddRange(new[] { leader, first, tail });
+                swarm.spiders.AddRange(swarm.body);
+                foreach (Spider spider in swarm.spiders) spider.centipede = swarm;
+
+                Tick("R", 2);
+                Assert.Same(leader.abstractCreature, host.Host);
+                WorldCoordinate at = Room.GetWorldCoordinate(leader.mainBodyChunk.pos);
+                Assert.Equal(MovementConnection.MovementType.Standard, leader.followingConnection.type);
+                Assert.Equal(at.x + 20, leader.followingConnection.destinationCoord.x);
+                Assert.False(leader.TryToAttatch());
+                Assert.Null(swarm.prey);
+                Tick("");
+                Assert.Equal(default(MovementConnection), leader.followingConnection);
+                Tick("P");
+                leader.TryToAttatch();
+                Assert.Same(fly, swarm.prey);
+
+                IntVector2 hole = at.Tile + new IntVector2(-1, 0);
+                AddShortcut(hole, new IntVector2(1, 0));
+                Tick("L");
+                Assert.All(swarm.spiders, spider => Assert.Equal(hole, spider.enteringShortCut));
+            });
+        }
+
+        [Fact]
+        public void J21_DropBugDropsWhatItHoldsOnThrow()
+        {
+            AsHost<DropBug>(CreatureTemplate.Type.DropBug, bug =>
+            {
+                Creature prey = Place<Creature>(CreatureTemplate.Type.Fly, bug.mainBodyChunk.pos, dead: true);
+                bug.Grab(prey, 0, 0, Creature.Grasp.Shareability.CanOnlyShareWithNonExclusive, 1f, true, false);
+                Tick("R");
+                Assert.Same(prey, bug.grasps[0]?.grabbed);
+                Tick("T");
+                Assert.Null(bug.grasps[0]);
+                Assert.Empty(prey.grabbedBy);
+            });
+        }
+
+        [Fact]
+        public void J21_EggBugShowsNoEggsOnceRevived()
+        {
+            AsHost<EggBug>(CreatureTemplate.Type.EggBug, bug =>
+            {
+                var graphics = new EggBugGraphics(bug);
+                Assert.True(graphics.ShowEggs);
+                bug.vars().wasrevived = true;
+                Assert.False(graphics.ShowEggs);
+            });
+        }
+
+        [Fact]
+        public void J21_AirBreatherHostRefillsItsLungsInAirAndDrainsThemUnderWater()
+        {
+            AsHost<Lizard>(CreatureTemplate.Type.CyanLizard, lizard =>
+            {
+                Tick("R");
+                Assert.Equal(1.35f, lizard.lungs);
+                Room.water = true;
+                lizard.mainBodyChunk.submersion = 1f;
+                Tick("R");
+                Assert.Equal(0.35f, lizard.lungs, 4);
+                Tick("R");
+                Assert.Equal(-0.65f, lizard.lungs, 4);
+                lizard.mainBodyChunk.submersion = 0f;
+                Tick("R");
+                Assert.Equal(0.6f, lizard.lungs, 4);
+                Assert.False(lizard.dead);
+            });
+        }
+
+        [Fact]
         public void J18_MirosBirdSnappingAtABeamHangsFromItUntilThrow()
         {
             AsHost<MirosBird>(CreatureTemplate.Type.MirosBird, bird =>

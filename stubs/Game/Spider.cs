@@ -10,6 +10,13 @@ public partial class Spider : InsectoidCreature
 {
     public Spider(AbstractCreature abstractCreature, World world) : base(abstractCreature, world) { }
 
+    /// <summary>The creature update, then the spider crawls while conscious.</summary>
+    public override void Update(bool eu)
+    {
+        base.Update(eu);
+        if (Consious) Crawl();
+    }
+
     public virtual void Crawl() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Spider self) => { }, this);
     public virtual void Attached() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Spider self) => { }, this);
     public virtual bool TryToAttatch() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Spider self) => false, this);
