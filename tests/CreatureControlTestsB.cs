@@ -65,6 +65,7 @@ namespace QuasaRen.Tests
                 bird.JawSlamShut();
                 Assert.Same(corpse, bird.grasps[0].grabbed);
                 Tick("");
+                bird.LoseAllGrasps();
                 Assert.Same(corpse, bird.grasps[0]?.grabbed);
                 Tick("T");
                 Assert.Null(bird.grasps[0]);
@@ -310,6 +311,70 @@ namespace QuasaRen.Tests
                 Tick("R");
                 Assert.Equal(0.6f, lizard.lungs, 4);
                 Assert.False(lizard.dead);
+            });
+        }
+
+        [Fact]
+        public void J22_HostPutsAHeldSlugcatOnItsBackAndLetsItOffAfterHoldingPickUp()
+        {
+            AsHost<Lizard>(CreatureTemplate.Type.CyanLizard, lizard =>
+            {
+                Player pup = Place<Player>(MoreSlugcats.MoreSlugcatsEnums.CreatureTemplateType.SlugNPC, lizard.mainBodyChunk.pos);
+                lizard.Grab(pup, 0, 0, Creature.Grasp.Shareability.CanOnlyShareWithNonExclusive, 1f, true, false);
+                Tick("P", 60);
+                Assert.Null(lizard.vars().carrying[0]);
+                Tick("P");
+                Assert.Same(pup, lizard.vars().carrying[0]);
+                Assert.Same(lizard.abstractCreature, pup.vars().carrier);
+                Assert.Null(lizard.grasps[0]);
+                Tick("");
+                Assert.Equal(lizard.bodyChunks[1].pos + new Vector2(0f, 7f), pup.bodyChunks[1].pos);
+                Tick("P", 60);
+                Assert.Same(pup, lizard.vars().carrying[0]);
+                Tick("P");
+                Assert.Null(lizard.vars().carrying[0]);
+                Assert.Null(pup.vars().carrier);
+            });
+        }
+
+        [Fact]
+        public void J22_HostClimbsAVineItReachesUpForAndLetsGoOnJump()
+        {
+            AsHost<Lizard>(CreatureTemplate.Type.CyanLizard, lizard =>
+            {
+                Vector2 at = lizard.mainBodyChunk.pos;
+                Room.climbableVines = new ClimbableVinesSystem(Room);
+                Room.climbableVines.vines.Add(new MoreSlugcats.ClimbableVine(new[] { at - new Vector2(0f, 100f), at + new Vector2(0f, 100f) }, 3f));
+                Tick("R");
+                Assert.False(lizard.vars().vineGrabbing);
+                Tick("U");
+                Assert.True(lizard.vars().vineGrabbing);
+                Tick("U", 4);
+                Assert.Equal(0.5f + 5 * 1.5f / 200f, lizard.vars().vinePos.floatPos, 4);
+                Tick("J");
+                Assert.False(lizard.vars().vineGrabbing);
+            });
+        }
+
+        [Fact]
+        public void J22_HostBreaksAHeldSpearAfterHoldingPickUpUnbroken()
+        {
+            AsHost<Lizard>(CreatureTemplate.Type.CyanLizard, lizard =>
+            {
+                var abstractSpear = new AbstractSpear(host.Game.world, null, lizard.abstractCreature.pos, host.Game.GetNewID(), false, false);
+                Room.abstractRoom.AddEntity(abstractSpear);
+                abstractSpear.RealizeInRoom();
+                Spear spear = (Spear)abstractSpear.realizedObject;
+                lizard.Grab(spear, 0, 0, Creature.Grasp.Shareability.CanOnlyShareWithNonExclusive, 1f, true, false);
+                // The lizard's handler reads the last tick's input.
+                Tick("P", 21);
+                Tick("");
+                Tick("P", 31);
+                Assert.Same(spear, lizard.grasps[0]?.grabbed);
+                Tick("P");
+                Assert.Null(lizard.grasps[0]);
+                Assert.True(spear.slatedForDeletetion);
+                Assert.Equal(2, Room.updateList.FindAll(o => o is ExplosiveSpear.SpearFragment).Count);
             });
         }
 
