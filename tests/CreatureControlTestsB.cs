@@ -49,6 +49,15 @@ namespace QuasaRen.Tests
             return creature;
         }
 
+        /// <summary>A normal shortcut at that tile whose only open side is the given direction.</summary>
+        void AddShortcut(IntVector2 tile, IntVector2 open)
+        {
+            foreach (IntVector2 d in Custom.fourDirections)
+                if (d != open) Room.GetTile(tile + d).Terrain = Room.Tile.TerrainType.Solid;
+            Room.GetTile(tile).shortCut = 1;
+            Room.shortcuts = new[] { new ShortcutData(Room, ShortcutData.Type.Normal, -1, tile, tile, new[] { tile }) };
+        }
+
         [Fact]
         public void J18_MirosBirdAimsItsHeadSnapsUpACorpseAndDropsItOnThrow()
         {
@@ -73,15 +82,6 @@ namespace QuasaRen.Tests
             });
         }
 
-        /// <summary>A normal shortcut at that tile whose only open side is the given direction.</summary>
-        void AddShortcut(IntVector2 tile, IntVector2 open)
-        {
-            foreach (IntVector2 d in Custom.fourDirections)
-                if (d != open) Room.GetTile(tile + d).Terrain = Room.Tile.TerrainType.Solid;
-            Room.GetTile(tile).shortCut = 1;
-            Room.shortcuts = new[] { new ShortcutData(Room, ShortcutData.Type.Normal, -1, tile, tile, new[] { tile }) };
-        }
-
         [Fact]
         public void J18_MirosBirdPushesIntoAShortcutOnlyWithRoomTransitionsOn()
         {
@@ -104,6 +104,24 @@ namespace QuasaRen.Tests
                 {
                     host.SetOption("mirosBirdRoomTransition", "false");
                 }
+            });
+        }
+
+        [Fact]
+        public void J18_MirosBirdSnappingAtABeamHangsFromItUntilThrow()
+        {
+            AsHost<MirosBird>(CreatureTemplate.Type.MirosBird, bird =>
+            {
+                Tick("U");
+                Assert.Equal(0f, bird.bodyChunks[1].vel.y);
+                Room.GetTile(bird.Head.pos).verticalBeam = true;
+                bird.JawSlamShut();
+                Assert.Equal(Room.MiddleOfTile(bird.Head.pos), bird.vars().mirosbirdGrabbedTerrain);
+                Tick("U");
+                Assert.Equal(0.45f, bird.bodyChunks[1].vel.y, 3);
+                Assert.Equal(5, bird.jawSlamPause);
+                Tick("T");
+                Assert.Null(bird.vars().mirosbirdGrabbedTerrain);
             });
         }
 
@@ -375,24 +393,6 @@ namespace QuasaRen.Tests
                 Assert.Null(lizard.grasps[0]);
                 Assert.True(spear.slatedForDeletetion);
                 Assert.Equal(2, Room.updateList.FindAll(o => o is ExplosiveSpear.SpearFragment).Count);
-            });
-        }
-
-        [Fact]
-        public void J18_MirosBirdSnappingAtABeamHangsFromItUntilThrow()
-        {
-            AsHost<MirosBird>(CreatureTemplate.Type.MirosBird, bird =>
-            {
-                Tick("U");
-                Assert.Equal(0f, bird.bodyChunks[1].vel.y);
-                Room.GetTile(bird.Head.pos).verticalBeam = true;
-                bird.JawSlamShut();
-                Assert.Equal(Room.MiddleOfTile(bird.Head.pos), bird.vars().mirosbirdGrabbedTerrain);
-                Tick("U");
-                Assert.Equal(0.45f, bird.bodyChunks[1].vel.y, 3);
-                Assert.Equal(5, bird.jawSlamPause);
-                Tick("T");
-                Assert.Null(bird.vars().mirosbirdGrabbedTerrain);
             });
         }
     }
