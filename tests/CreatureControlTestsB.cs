@@ -1,0 +1,399 @@
+using System;
+using Example;
+using QuasaRen;
+using RWCustom;
+using UnityEngine;
+using Xunit;
+
+namespace QuasaRen.Tests
+{
+    [Collection("game")]
+    public class CreatureControlTestsB
+    {
+        readonly GameHost host;
+
+        public CreatureControlTestsB(GameFixture fixture) { host = fixture.Host; }
+
+        Room Room => host.Game.world.abstractRooms[0].realizedRoom;
+
+        void Tick(string keys, int times = 1)
+        {
+            for (int i = 0; i < times; i++) host.Tick(GameHost.ParseInput(keys));
+        }
+
+        /// <summary>Starts a story with the creature lock on that type (the plug-in puts the parasite into a new one) and runs the body with the host.</summary>
+        void AsHost<T>(CreatureTemplate.Type type, Action<T> body) where T : Creature
+        {
+            host.SetOption("creatureLock", type.value);
+            try
+            {
+                host.StartStory();
+                Tick("");
+                body(Assert.IsAssignableFrom<T>(host.Host.realizedCreature));
+            }
+            finally
+            {
+                host.SetOption("creatureLock", "");
+            }
+        }
+
+        /// <summary>Puts a new creature of that type into the room at a point, dead if asked.</summary>
+        T Place<T>(CreatureTemplate.Type type, Vector2 pos, bool dead = false) where T : Creature
+        {
+            var abstractCreature = new AbstractCreature(host.Game.world, StaticWorld.GetCreatureTemplate(type), null, Room.GetWorldCoordinate(pos), host.Game.GetNewID());
+            Room.abstractRoom.AddEntity(abstractCreature);
+            abstractCreature.RealizeInRoom();
+            T creature = (T)abstractCreature.realizedCreature;
+            foreach (BodyChunk chunk in creature.bodyChunks) chunk.HardSetPosition(pos);
+            if (dead) creature.Die();
+            return creature;
+        }
+
+        /// <summary>A normal shortcut at that tile whose only open side is the given direction.</summary>
+        void AddShortcut(IntVector2 tile, IntVector2 open)
+        {
+            foreach (IntVector2 d in Custom.fourDirections)
+                if (d != open) Room.GetTile(tile + d).Terrain = Room.Tile.TerrainType.Solid;
+            Room.GetTile(tile).shortCut = 1;
+            Room.shortcuts = new[] { new ShortcutData(Room, ShortcutData.Type.Normal, -1, tile, tile, new[] { tile }) };
+        }
+
+        [Fact]
+        public void J18_MirosBirdAimsItsHeadSnapsUpACorpseAndDropsItOnThrow()
+        {
+            AsHost<MirosBird>(CreatureTemplate.Type.MirosBird, bird =>
+            {
+                Tick("R", 3);
+                float right = bird.Head.vel.x;
+                Assert.True(right > 0f);
+                Tick("L");
+                Assert.True(bird.Head.vel.x < right);
+                Assert.Equal(0.5f, bird.neck.retractFac);
+
+                Creature corpse = Place<Creature>(CreatureTemplate.Type.Fly, bird.Head.pos + new Vector2(15f, 0f), dead: true);
+                bird.JawSlamShut();
+                Assert.Same(corpse, bird.grasps[0].grabbed);
+                Tick("");
+                bird.LoseAllGrasps();
+                Assert.Same(corpse, bird.grasps[0]?.grabbed);
+                Tick("T");
+                Assert.Null(bird.grasps[0]);
+                Assert.Empty(corpse.grabbedBy);
+            });
+        }
+
+        [Fact]
+        public void J18_MirosBirdPushesIntoAShortcutOnlyWithRoomTransitionsOn()
+        {
+            AsHost<MirosBird>(CreatureTemplate.Type.MirosBird, bird =>
+            {
+                IntVector2 tile = Room.GetTilePosition(bird.mainBodyChunk.pos) + new IntVector2(-1, 0);
+                AddShortcut(tile, new IntVector2(1, 0));
+                Tick("", 60);
+                Tick("L", 2);
+                Assert.Null(bird.enteringShortCut);
+                try
+                {
+                    host.SetOption("mirosBirdRoomTransition", "true");
+                    Tick("R");
+                    Assert.Null(bird.enteringShortCut);
+                    Tick("L");
+                    Assert.Equal(tile, bird.enteringShortCut);
+                }
+                finally
+                {
+                    host.SetOption("mirosBirdRoomTransition", "false");
+                }
+            });
+        }
+
+        [Fact]
+        public void J18_MirosBirdSnappingAtABeamHangsFromItUntilThrow()
+        {
+            AsHost<MirosBird>(CreatureTemplate.Type.MirosBird, bird =>
+            {
+                Tick("U");
+                Assert.Equal(0f, bird.bodyChunks[1].vel.y);
+                Room.GetTile(bird.Head.pos).verticalBeam = true;
+                bird.JawSlamShut();
+                Assert.Equal(Room.MiddleOfTile(bird.Head.pos), bird.vars().mirosbirdGrabbedTerrain);
+                Tick("U");
+                Assert.Equal(0.45f, bird.bodyChunks[1].vel.y, 3);
+                Assert.Equal(5, bird.jawSlamPause);
+                Tick("T");
+                Assert.Null(bird.vars().mirosbirdGrabbedTerrain);
+            });
+        }
+
+        [Fact]
+        public void J19_LeviathanSwallowsWhatItsJawsHoldAndLeavesThroughTheSea()
+        {
+            AsHost<BigEel>(CreatureTemplate.Type.BigEel, eel =>
+            {
+                Creature prey = Place<Creature>(CreatureTemplate.Type.Fly, eel.mainBodyChunk.pos, dead: true);
+                prey.State.meatLeft = 3;
+                eel.clampedObjects.Add(new BigEel.ClampedObject { chunk = prey.mainBodyChunk });
+                eel.Swallow();
+                Assert.True(prey.slatedForDeletetion);
+                Assert.Equal(0, prey.State.meatLeft);
+                Assert.True(eel.vars().ateFood);
+
+                eel.abstractCreature.pos = new WorldCoordinate(Room.abstractRoom.index, -90, 13, -1);
+                Tick("R", 40);
+                Assert.Same(Room, eel.room);
+                Tick("L");
+                Assert.Null(eel.room);
+                Assert.DoesNotContain(eel.abstractCreature, Room.abstractRoom.creatures);
+                Assert.Equal(AbstractRoomNode.Type.SeaExit, eel.vars().creatureFlightType);
+            });
+        }
+
+        [Fact]
+        public void J19_DeerWalksWhereSteeredRoarsOnThrowAndTakesPupsOntoItsAntlers()
+        {
+            AsHost<Deer>(CreatureTemplate.Type.Deer, deer =>
+            {
+                Tick("R", 2);
+                Assert.Equal(1f, deer.moveDirection.x, 3);
+                Assert.Equal(1f, deer.flipDir);
+                Tick("L", 2);
+                Assert.Equal(-1f, deer.moveDirection.x, 3);
+                Assert.Equal(-1f, deer.flipDir);
+                Tick("T");
+                Assert.Equal(119, deer.controlledRoarCounter);
+                Assert.Equal(120, deer.AI.closeEyesCounter);
+                Tick("R");
+                Assert.Equal(-1f, deer.lastControlX);
+
+                deer.graphicsModule = new GraphicsModule(deer, false);
+                Player pup = Place<Player>(MoreSlugcats.MoreSlugcatsEnums.CreatureTemplateType.SlugNPC, deer.antlers.pos);
+                Deer wild = Place<Deer>(CreatureTemplate.Type.Deer, deer.antlers.pos);
+                wild.graphicsModule = new GraphicsModule(wild, false);
+                Tick("", 2);
+                Assert.Single(deer.playersInAntlers, p => p.player == pup);
+                Assert.Empty(wild.playersInAntlers);
+            });
+        }
+
+        [Fact]
+        public void J20_TentaclePlantAimsAndChargesWithPickUpLetsGoWithoutItAndRetractsOnJump()
+        {
+            AsHost<TentaclePlant>(CreatureTemplate.Type.TentaclePlant, plant =>
+            {
+                // The plant's handler runs before the creature update that reads this tick's input, so it acts on the last tick's.
+                Tick("R P", 2);
+                Assert.Equal(new Vector2(1f, 0f), plant.attackDir);
+                Assert.Equal(0.5f, plant.attack, 4);
+                Tick("U P");
+                Assert.Equal(0.5f + 0.015111111f, plant.attack, 4);
+                Tick("");
+                Assert.Equal(new Vector2(0f, 1f), plant.attackDir);
+                Tick("");
+                Assert.Equal(0.5f + 2 * 0.015111111f - 1f / 180f, plant.attack, 4);
+
+                Creature prey = Place<Creature>(CreatureTemplate.Type.Fly, plant.mainBodyChunk.pos);
+                Tick("P");
+                plant.Grab(prey, 0, 0, Creature.Grasp.Shareability.CanNotShare, 1f, true, false);
+                Tick("P");
+                Assert.Same(prey, plant.grasps[0]?.grabbed);
+                Tick("", 2);
+                Assert.Null(plant.grasps[0]);
+
+                plant.extended = 1f;
+                Tick("J", 4);
+                Assert.Equal(1f - 3f / 60f, plant.extended, 4);
+            });
+        }
+
+        [Fact]
+        public void J20_PoleMimicHuntsWhereSteeredSettlesOnJumpAndRetractsIntoItsShortcutOnThrow()
+        {
+            AsHost<PoleMimic>(CreatureTemplate.Type.PoleMimic, mimic =>
+            {
+                Tick("R");
+                Assert.Equal(119, mimic.huntCounter);
+                Assert.True(mimic.wantToWakeUp);
+                Assert.Equal(1, mimic.wakeUpCounter);
+                Assert.NotNull(mimic.huntChunk);
+                Assert.Equal(mimic.huntChunk.pos, mimic.tentacle.floatGrabDest);
+                Tick("J");
+                Assert.Null(mimic.huntChunk);
+                Assert.Equal(0, mimic.wakeUpCounter);
+                Tick("");
+                Assert.Equal(mimic.tipPos, mimic.tentacle.floatGrabDest);
+
+                mimic.shortCutPos = new IntVector2(61, 12);
+                mimic.extended = 1f / 60f;
+                Tick("T", 2);
+                Assert.Equal(0f, mimic.extended);
+                Assert.Equal(mimic.shortCutPos, mimic.enteringShortCut);
+                Assert.Equal(60, mimic.abstractCreature.remainInDenCounter);
+            });
+        }
+
+        [Fact]
+        public void J20_StowawayBugAttacksOnJumpAndHidesWhilePickUpIsHeld()
+        {
+            AsHost<MoreSlugcats.StowawayBug>(DLCSharedEnums.CreatureTemplateType.StowawayBug, bug =>
+            {
+                Tick("J");
+                Assert.Equal(MoreSlugcats.StowawayBugAI.Behavior.Attacking, bug.AI.behavior);
+                Assert.True(bug.mawOpen);
+                Assert.True(bug.AI.activeThisCycle);
+                Tick("");
+                Assert.Equal(MoreSlugcats.StowawayBugAI.Behavior.Idle, bug.AI.behavior);
+                Assert.False(bug.mawOpen);
+                Tick("P", 30);
+                Assert.Equal(MoreSlugcats.StowawayBugAI.Behavior.Idle, bug.AI.behavior);
+                Tick("P");
+                Assert.Equal(MoreSlugcats.StowawayBugAI.Behavior.Hidden, bug.AI.behavior);
+                Assert.Equal(0.09f, bug.tentaclesWithdrawn, 4);
+                Assert.Equal(0.01f, bug.sleepScale, 4);
+            });
+        }
+
+        [Fact]
+        public void J21_SpiderSwarmIsSteeredByItsFirstSpiderIntoAShortcutTogetherAndHuntsWithPickUp()
+        {
+            AsHost<Spider>(CreatureTemplate.Type.Spider, first =>
+            {
+                Spider leader = Place<Spider>(CreatureTemplate.Type.Spider, first.mainBodyChunk.pos + new Vector2(0f, -60f));
+                Spider tail = Place<Spider>(CreatureTemplate.Type.Spider, leader.mainBodyChunk.pos + new Vector2(0f, -60f));
+                Creature fly = Place<Creature>(CreatureTemplate.Type.Fly, leader.mainBodyChunk.pos + new Vector2(30f, 0f));
+                var swarm = new Spider.SpiderCentipede();
+                swarm.body.AddRange(new[] { leader, first, tail });
+                swarm.spiders.AddRange(swarm.body);
+                foreach (Spider spider in swarm.spiders) spider.centipede = swarm;
+
+                Tick("R", 2);
+                Assert.Same(leader.abstractCreature, host.Host);
+                WorldCoordinate at = Room.GetWorldCoordinate(leader.mainBodyChunk.pos);
+                Assert.Equal(MovementConnection.MovementType.Standard, leader.followingConnection.type);
+                Assert.Equal(at.x + 20, leader.followingConnection.destinationCoord.x);
+                Assert.False(leader.TryToAttatch());
+                Assert.Null(swarm.prey);
+                Tick("");
+                Assert.Equal(default(MovementConnection), leader.followingConnection);
+                Tick("P");
+                leader.TryToAttatch();
+                Assert.Same(fly, swarm.prey);
+
+                IntVector2 hole = at.Tile + new IntVector2(-1, 0);
+                AddShortcut(hole, new IntVector2(1, 0));
+                Tick("L");
+                Assert.All(swarm.spiders, spider => Assert.Equal(hole, spider.enteringShortCut));
+            });
+        }
+
+        [Fact]
+        public void J21_DropBugDropsWhatItHoldsOnThrow()
+        {
+            AsHost<DropBug>(CreatureTemplate.Type.DropBug, bug =>
+            {
+                Creature prey = Place<Creature>(CreatureTemplate.Type.Fly, bug.mainBodyChunk.pos, dead: true);
+                bug.Grab(prey, 0, 0, Creature.Grasp.Shareability.CanOnlyShareWithNonExclusive, 1f, true, false);
+                Tick("R");
+                Assert.Same(prey, bug.grasps[0]?.grabbed);
+                Tick("T");
+                Assert.Null(bug.grasps[0]);
+                Assert.Empty(prey.grabbedBy);
+            });
+        }
+
+        [Fact]
+        public void J21_EggBugShowsNoEggsOnceRevived()
+        {
+            AsHost<EggBug>(CreatureTemplate.Type.EggBug, bug =>
+            {
+                var graphics = new EggBugGraphics(bug);
+                Assert.True(graphics.ShowEggs);
+                bug.vars().wasrevived = true;
+                Assert.False(graphics.ShowEggs);
+            });
+        }
+
+        [Fact]
+        public void J21_AirBreatherHostRefillsItsLungsInAirAndDrainsThemUnderWater()
+        {
+            AsHost<Lizard>(CreatureTemplate.Type.CyanLizard, lizard =>
+            {
+                Tick("R");
+                Assert.Equal(1.35f, lizard.lungs);
+                Room.water = true;
+                lizard.mainBodyChunk.submersion = 1f;
+                Tick("R");
+                Assert.Equal(0.35f, lizard.lungs, 4);
+                Tick("R");
+                Assert.Equal(-0.65f, lizard.lungs, 4);
+                lizard.mainBodyChunk.submersion = 0f;
+                Tick("R");
+                Assert.Equal(0.6f, lizard.lungs, 4);
+                Assert.False(lizard.dead);
+            });
+        }
+
+        [Fact]
+        public void J22_HostPutsAHeldSlugcatOnItsBackAndLetsItOffAfterHoldingPickUp()
+        {
+            AsHost<Lizard>(CreatureTemplate.Type.CyanLizard, lizard =>
+            {
+                Player pup = Place<Player>(MoreSlugcats.MoreSlugcatsEnums.CreatureTemplateType.SlugNPC, lizard.mainBodyChunk.pos);
+                lizard.Grab(pup, 0, 0, Creature.Grasp.Shareability.CanOnlyShareWithNonExclusive, 1f, true, false);
+                Tick("P", 60);
+                Assert.Null(lizard.vars().carrying[0]);
+                Tick("P");
+                Assert.Same(pup, lizard.vars().carrying[0]);
+                Assert.Same(lizard.abstractCreature, pup.vars().carrier);
+                Assert.Null(lizard.grasps[0]);
+                Tick("");
+                Assert.Equal(lizard.bodyChunks[1].pos + new Vector2(0f, 7f), pup.bodyChunks[1].pos);
+                Tick("P", 60);
+                Assert.Same(pup, lizard.vars().carrying[0]);
+                Tick("P");
+                Assert.Null(lizard.vars().carrying[0]);
+                Assert.Null(pup.vars().carrier);
+            });
+        }
+
+        [Fact]
+        public void J22_HostClimbsAVineItReachesUpForAndLetsGoOnJump()
+        {
+            AsHost<Lizard>(CreatureTemplate.Type.CyanLizard, lizard =>
+            {
+                Vector2 at = lizard.mainBodyChunk.pos;
+                Room.climbableVines = new ClimbableVinesSystem(Room);
+                Room.climbableVines.vines.Add(new MoreSlugcats.ClimbableVine(new[] { at - new Vector2(0f, 100f), at + new Vector2(0f, 100f) }, 3f));
+                Tick("R");
+                Assert.False(lizard.vars().vineGrabbing);
+                Tick("U");
+                Assert.True(lizard.vars().vineGrabbing);
+                Tick("U", 4);
+                Assert.Equal(0.5f + 5 * 1.5f / 200f, lizard.vars().vinePos.floatPos, 4);
+                Tick("J");
+                Assert.False(lizard.vars().vineGrabbing);
+            });
+        }
+
+        [Fact]
+        public void J22_HostBreaksAHeldSpearAfterHoldingPickUpUnbroken()
+        {
+            AsHost<Lizard>(CreatureTemplate.Type.CyanLizard, lizard =>
+            {
+                var abstractSpear = new AbstractSpear(host.Game.world, null, lizard.abstractCreature.pos, host.Game.GetNewID(), false, false);
+                Room.abstractRoom.AddEntity(abstractSpear);
+                abstractSpear.RealizeInRoom();
+                Spear spear = (Spear)abstractSpear.realizedObject;
+                lizard.Grab(spear, 0, 0, Creature.Grasp.Shareability.CanOnlyShareWithNonExclusive, 1f, true, false);
+                // The lizard's handler reads the last tick's input.
+                Tick("P", 21);
+                Tick("");
+                Tick("P", 31);
+                Assert.Same(spear, lizard.grasps[0]?.grabbed);
+                Tick("P");
+                Assert.Null(lizard.grasps[0]);
+                Assert.True(spear.slatedForDeletetion);
+                Assert.Equal(2, Room.updateList.FindAll(o => o is ExplosiveSpear.SpearFragment).Count);
+            });
+        }
+    }
+}
