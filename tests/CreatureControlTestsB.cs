@@ -138,6 +138,12 @@ namespace QuasaRen.Tests
                 Assert.Equal(0, prey.State.meatLeft);
                 Assert.True(eel.vars().ateFood);
 
+                AbstractRoom first = Room.abstractRoom;
+                var second = new AbstractRoom("EX_A02", new[] { first.index }, first.index + 1, -1, -1, -1) { world = host.Game.world };
+                first.connections = new[] { second.index };
+                foreach (AbstractRoom r in new[] { first, second })
+                    r.nodes = new[] { new AbstractRoomNode(AbstractRoomNode.Type.Exit, r == first ? second.index : first.index, 1), new AbstractRoomNode(AbstractRoomNode.Type.SeaExit, -1, 5) };
+                host.Game.world.abstractRooms = new[] { first, second };
                 eel.abstractCreature.pos = new WorldCoordinate(Room.abstractRoom.index, -90, 13, -1);
                 Tick("R", 40);
                 Assert.Same(Room, eel.room);
