@@ -10,7 +10,7 @@ public partial class Centipede : InsectoidCreature
 {
     public virtual void Shock(PhysicalObject shockObj) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Centipede self, PhysicalObject shockObj) => { }, this, shockObj);
     public virtual void Act() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Centipede self) => { }, this);
-    public static float GenerateSize(AbstractCreature abstrCrit) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (AbstractCreature abstrCrit) => 0, abstrCrit);
+    public static float GenerateSize(AbstractCreature abstrCrit) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (AbstractCreature abstrCrit) => 0f, abstrCrit);
     public virtual void UpdateGrasp(int g) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Centipede self, int g) => { }, this, g);
     public override void Stun(int st) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Centipede self, int st) => { self.BaseStun(st); }, this, st);
 

@@ -46,6 +46,13 @@ public partial class DaddyLongLegs : Creature
         }
     }
 
+    /// <summary>Each update the daddy goes on eating what it holds.</summary>
+    public override void Update(bool eu)
+    {
+        base.Update(eu);
+        Eat(eu);
+    }
+
     public virtual void Eat(bool eu) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (DaddyLongLegs self, bool eu) => { }, this, eu);
     public virtual void Act(int legsGrabbing) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (DaddyLongLegs self, int legsGrabbing) => { }, this, legsGrabbing);
 

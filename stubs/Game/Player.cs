@@ -35,7 +35,7 @@ public partial class Player : Creature, IOwnAHUD
     public virtual void ThrowToGetFree(bool eu) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Player self, bool eu) => { }, this, eu);
     public virtual bool IsCreatureLegalToHoldWithoutStun(Creature grabCheck) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Player self, Creature grabCheck) => false, this, grabCheck);
     public virtual bool IsCreatureImmuneToPlayerGrabStun(Creature grabCheck) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Player self, Creature grabCheck) => false, this, grabCheck);
-    public virtual void GrabUpdate(bool eu) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Player self, bool eu) => { }, this, eu);
+    public virtual void GrabUpdate(bool eu) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Player self, bool eu) => { self.PlainGrabUpdate(eu); }, this, eu);
     public virtual bool CanMaulCreature(Creature crit) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Player self, Creature crit) => false, this, crit);
     public override void Stun(int st) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Player self, int st) => { self.PlainStun(st); }, this, st);
 
@@ -49,12 +49,34 @@ public partial class Player : Creature, IOwnAHUD
     {
         base.Update(eu);
         checkInput();
+        GrabUpdate(eu);
+    }
+    /// <summary>Holding Pick up on a held dead creature with meat counts eatMeat up and eats from it; otherwise the count resets.</summary>
+    void PlainGrabUpdate(bool eu)
+    {
+        for (int i = 0; input[0].pckp && i < grasps.Length; i++)
+        {
+            if (grasps[i] != null && grasps[i].grabbed is Creature c && c.dead && c.State != null && c.State.meatLeft > 0)
+            {
+                eatMeat++;
+                EatMeatUpdate(i);
+                return;
+            }
+        }
+        eatMeat = 0;
     }
     /// <summary>Dies for good: the player state is marked permanently dead.</summary>
     void PlainPermaDie()
     {
         if (playerState != null) playerState.permaDead = true;
         Die();
+    }
+
+    /// <summary>Placed in a room, the player gets its graphics module (the drawing itself is not rebuilt).</summary>
+    public override void PlaceInRoom(Room placeRoom)
+    {
+        base.PlaceInRoom(placeRoom);
+        if (graphicsModule == null) graphicsModule = new PlayerGraphics(this);
     }
 
     // ---- Input ----

@@ -12,7 +12,7 @@ public partial class PlayerGraphics : GraphicsModule
     public override void DrawSprites(RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam, float timeStacker, Vector2 camPos) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (PlayerGraphics self, RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam, float timeStacker, Vector2 camPos) => base.DrawSprites(sLeaser, rCam, timeStacker, camPos), this, sLeaser, rCam, timeStacker, camPos);
     public override void AddToContainer(RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam, FContainer newContatiner) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (PlayerGraphics self, RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam, FContainer newContatiner) => base.AddToContainer(sLeaser, rCam, newContatiner), this, sLeaser, rCam, newContatiner);
 
-    public PlayerGraphics(PhysicalObject ow) : base(ow, false) { }
+    public PlayerGraphics(PhysicalObject ow) : base(ow, false) { head = new GenericBodyPart(); }
 
     public Player player => owner as Player;
     public GenericBodyPart head;
