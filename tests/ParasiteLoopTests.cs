@@ -18,12 +18,11 @@ namespace QuasaRen.Tests
         Player Player => (Player)host.Player1.realizedCreature;
         Room Room => host.Game.world.abstractRooms[0].realizedRoom;
 
-        Player StartCycle(bool malnourished = false)
+        void StartCycle(bool malnourished = false)
         {
             host.StartStory(cycle: 1);
             Player.slugcatStats.malnourished = malnourished;
             host.Tick(default(Player.InputPackage));
-            return Player;
         }
 
         Creature Place(CreatureTemplate.Type type, int x = 22)
@@ -134,7 +133,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J6_WithoutControlOnConsumptionTheKillEndsTheGame_WithItGameOverIsSkipped()
+        public void J6_WithoutControlOnConsumptionTheKillerIsNotTakenAndDeathEndsTheGame_WithItGameOverIsSkipped()
         {
             StartCycle();
             Creature lizard = Place(CreatureTemplate.Type.GreenLizard);
