@@ -10,17 +10,17 @@ public partial class Lizard : AirBreatherCreature
 {
     public Lizard(AbstractCreature abstractCreature, World world) : base(abstractCreature, world)
     {
-        HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Lizard self, AbstractCreature abstractCreature, World world) => { self.MakeLizardBody(); }, this, abstractCreature, world);
+        HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Lizard self, AbstractCreature abstractCreature, World world) => { self.MakeLizardBody(); self.AI = new LizardAI(abstractCreature, world); if (self.HasTongue()) self.tongue = new LizardTongue(self); }, this, abstractCreature, world);
     }
     public override void Violence(BodyChunk source, Vector2? directionAndMomentum, BodyChunk hitChunk, PhysicalObject.Appendage.Pos hitAppendage, Creature.DamageType type, float damage, float stunBonus) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Lizard self, BodyChunk source, Vector2? directionAndMomentum, BodyChunk hitChunk, PhysicalObject.Appendage.Pos hitAppendage, Creature.DamageType type, float damage, float stunBonus) => base.Violence(source, directionAndMomentum, hitChunk, hitAppendage, type, damage, stunBonus), this, source, directionAndMomentum, hitChunk, hitAppendage, type, damage, stunBonus);
     public virtual void Bite(BodyChunk chunk) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Lizard self, BodyChunk chunk) => { }, this, chunk);
     public virtual void AttemptBite(Creature creature) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Lizard self, Creature creature) => { }, this, creature);
-    public virtual float ActAnimation() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Lizard self) => 0, this);
-    public override void Update(bool eu) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Lizard self, bool eu) => { self.BaseUpdate(eu); }, this, eu);
+    public virtual float ActAnimation() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Lizard self) => 0f, this);
+    public override void Update(bool eu) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Lizard self, bool eu) => { self.BaseUpdate(eu); self.ActAndCarry(eu); }, this, eu);
     public virtual void CarryObject(bool eu) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Lizard self, bool eu) => { }, this, eu);
     public virtual void Act() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Lizard self) => { }, this);
     public override void Stun(int st) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Lizard self, int st) => { self.BaseStun(st); }, this, st);
-    public virtual float GetFrameSpeed(float runSpeed) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Lizard self, float runSpeed) => 0, this, runSpeed);
+    public virtual float GetFrameSpeed(float runSpeed) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Lizard self, float runSpeed) => 0f, this, runSpeed);
     public virtual void SwimBehavior() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Lizard self) => { }, this);
     public override void TerrainImpact(int chunk, IntVector2 direction, float speed, bool firstContact) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Lizard self, int chunk, IntVector2 direction, float speed, bool firstContact) => base.TerrainImpact(chunk, direction, speed, firstContact), this, chunk, direction, speed, firstContact);
     public virtual void EnterAnimation(Lizard.Animation anim, bool forceAnimationChange) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Lizard self, Lizard.Animation anim, bool forceAnimationChange) => { self.animation = anim; self.timeInAnimation = 0; self.timeToRemainInAnimation = -1; }, this, anim, forceAnimationChange);
@@ -97,5 +97,18 @@ public partial class Lizard : AirBreatherCreature
     }
 
     void BaseUpdate(bool eu) => base.Update(eu);
+
+    /// <summary>A conscious lizard acts and runs its jump module; held Pick up makes a controlled one attempt a bite; a held object is carried.</summary>
+    void ActAndCarry(bool eu)
+    {
+        if (!Consious) return;
+        Act();
+        jumpModule?.Update();
+        if (safariControlled && inputWithDiagonals.HasValue && inputWithDiagonals.Value.pckp) AttemptBite(null);
+        if (grasps.Length > 0 && grasps[0] != null) CarryObject(eu);
+    }
+
+    /// <summary>The breeds that have a tongue.</summary>
+    bool HasTongue() => Template != null && (Template.type == CreatureTemplate.Type.BlueLizard || Template.type == CreatureTemplate.Type.WhiteLizard || Template.type == CreatureTemplate.Type.Salamander || Template.type == CreatureTemplate.Type.RedLizard || Template.type == DLCSharedEnums.CreatureTemplateType.ZoopLizard);
     void BaseStun(int st) => base.Stun(st);
 }

@@ -17,6 +17,16 @@ public partial class LizardAI : ArtificialIntelligence
 
     public Lizard lizard;
     public float runSpeed;
+
+    /// <summary>The AI of a realized lizard, with its stuck tracker; red lizards also get a spit tracker.</summary>
+    public LizardAI(AbstractCreature creature, World world)
+    {
+        this.creature = creature;
+        lizard = creature.realizedCreature as Lizard;
+        stuckTracker = new StuckTracker();
+        if (creature.creatureTemplate.type == CreatureTemplate.Type.RedLizard) redSpitAI = new LizardAI.LizardSpitTracker();
+        if (creature.abstractAI != null) creature.abstractAI.RealAI = this;
+    }
     public Tracker.CreatureRepresentation casualAggressionTarget;
     public Tracker.CreatureRepresentation focusCreature;
     public LizardAI.LizardSpitTracker redSpitAI;

@@ -17,6 +17,12 @@ public partial class LizardTongue
     }
 
     public Lizard lizard;
+
+    public LizardTongue(Lizard lizard)
+    {
+        this.lizard = lizard;
+    }
+
     public State state = State.Hidden;
     public Vector2 pos;
     public Vector2 lastPos;
