@@ -18,16 +18,16 @@ namespace QuasaRen.Tests
         [Fact]
         public void Explore()
         {
-            host.SetOption("creatureLock", "BlueLizard");
+            host.SetOption("creatureLock", "KingVulture");
             try
             {
                 host.StartStory();
                 host.Tick(default(Player.InputPackage));
-                var liz = (Lizard)host.Host.realizedCreature; liz.LegsGripping = 4;
-                foreach (var line in new[] { "R", "R", "J", "J", "", "", "", "", "", "", "", "", "", "", "", "", "", "T", "", "P J", "P", "", "M" })
+                var v = (Vulture)host.Host.realizedCreature;
+                foreach (var line in new[] { "R", "R", "U", "U J", "U", "P", "", "", "", "", "", "", "", "", "", "P", "T", "", "T","T","T","T" })
                 {
                     host.Tick(GameHost.ParseInput(line));
-                    o.WriteLine($"{line}: anim={liz.animation} vel0={liz.bodyChunks[0].vel} jm={liz.jumpModule != null} conn={liz.followingConnection.destinationCoord} grav={liz.applyGravity} aim={liz.vars().aim} tongue={liz.tongue?.state} jc={liz.jumpModule?.jumpCounter} jaw={liz.JawOpen} ttr={liz.timeToRemainInAnimation} jd={liz.vars().jumpdir} lim={liz.limbsAimFor}");
+                    o.WriteLine($"{line}: flap={v.wingFlap} snap={v.snapFrames} cs={v.ChargingSnap} sn={v.Snapping} conn={v.lastConnection.destinationCoord} md={v.moveDirection} t0={v.tentacles[0].mode} hov={v.hoverStill} fuel={v.jetFuel} laser={v.isLaserActive()} tusk={v.kingTusks?.tusks[0].mode} eyes={v.kingTusks?.eyesHomeIn}");
                 }
             }
             finally { host.SetOption("creatureLock", ""); }

@@ -66,7 +66,7 @@ public partial class AbstractCreature : AbstractPhysicalObject
         {
             stateType = typeof(LizardState);
         }
-        else if (t == CreatureTemplate.Type.Vulture || t == CreatureTemplate.Type.KingVulture)
+        else if (creatureTemplate != null && creatureTemplate.IsVulture)
         {
             stateType = typeof(Vulture.VultureState);
         }

@@ -9,6 +9,15 @@ using MonoMod.RuntimeDetour.HookGen;
 public partial class KingTusks
 {
     public Vulture vulture;
+
+    /// <summary>A king's two tusks, wired to its head; the target trail holds a few positions.</summary>
+    public KingTusks(Vulture vulture)
+    {
+        this.vulture = vulture;
+        tusks = new Tusk[2];
+        for (int i = 0; i < 2; i++) tusks[i] = new Tusk { owner = this, vulture = vulture, head = vulture.bodyChunks[4], side = i };
+        targetTrail = new Vector2[10];
+    }
     public Tusk[] tusks = new Tusk[0];
     public float headRot;
     public Smoke.NewVultureSmoke smoke;
@@ -27,6 +36,16 @@ public partial class KingTusks
     /// <summary>Line-of-sight test to the target: not simulated.</summary>
     public bool VisualOnAnyTargetChunk() => false;
 
-    public virtual void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (KingTusks self) => { }, this);
+    public virtual void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (KingTusks self) => { self.UpdateTusks(); }, this);
     public virtual void TryToShoot() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (KingTusks self) => { }, this);
+
+    /// <summary>Each tusk is in the vulture's room and updates.</summary>
+    void UpdateTusks()
+    {
+        foreach (Tusk tusk in tusks)
+        {
+            tusk.room = vulture.room;
+            tusk.Update();
+        }
+    }
 }

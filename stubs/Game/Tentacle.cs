@@ -8,6 +8,16 @@ public partial class Tentacle
 {
     public virtual void Update() { }
 
+    /// <summary>Stand-in helper: gives the tentacle that many chunks, all at its base, tip last.</summary>
+    internal void MakeChunks(int count, float rad)
+    {
+        tChunks = new Tentacle.TentacleChunk[count];
+        for (int i = 0; i < count; i++)
+        {
+            tChunks[i] = new Tentacle.TentacleChunk(this, i, (i + 1f) / count, rad) { pos = FloatBase, lastPos = FloatBase };
+        }
+    }
+
     public PhysicalObject owner;
     public Room room;
     public BodyChunk connectedChunk;

@@ -13,7 +13,33 @@ public partial class Vulture : Creature
     public const int SnapStartFrames = 40;
     public const int SnapChargeEndFrames = 20;
 
-    public Vulture(AbstractCreature abstractCreature, World world) : base(abstractCreature, world) { }
+    public Vulture(AbstractCreature abstractCreature, World world) : base(abstractCreature, world)
+    {
+        MakeVultureBody();
+        AI = new VultureAI(abstractCreature, world);
+    }
+
+    /// <summary>Body chunk 0 (main), 1, 2 and 3 (wing roots) and 4 (head); a neck from chunk 0 to the head, four wings, four thrusters, and tusks on a king. Sizes are placeholders.</summary>
+    void MakeVultureBody()
+    {
+        bodyChunks = new BodyChunk[5];
+        for (int i = 0; i < bodyChunks.Length; i++) bodyChunks[i] = new BodyChunk(this, i, default(Vector2), i == 4 ? 6f : 12f, i == 4 ? 0.2f : 1f);
+        bodyChunkConnections = new PhysicalObject.BodyChunkConnection[0];
+        neck = new Tentacle { owner = this, connectedChunk = bodyChunks[0], idealLength = 90f };
+        neck.MakeChunks(4, 5f);
+        tentacles = new VultureTentacle[4];
+        for (int i = 0; i < tentacles.Length; i++)
+        {
+            tentacles[i] = new VultureTentacle { owner = this, vulture = this, tentacleNumber = i, tentacleDir = i % 2 == 0 ? -1f : 1f, connectedChunk = bodyChunks[i < 2 ? 2 : 3], idealLength = 100f };
+            tentacles[i].MakeChunks(3, 4f);
+        }
+        thrusters = new Thruster[4];
+        for (int i = 0; i < thrusters.Length; i++) thrusters[i] = new Thruster();
+        if (IsKing) kingTusks = new KingTusks(this);
+    }
+
+    /// <summary>Ticks left of the Miros laser.</summary>
+    public int laserCounter;
 
     public VultureAI AI;
     public Tentacle neck;
@@ -114,20 +140,33 @@ public partial class Vulture : Creature
     /// <summary>Which tentacle lets go; choosing it is AI work, so the stand-in names the first.</summary>
     public int TentacleMaxReleaseInd() => 0;
 
-    /// <summary>The Miros laser is not simulated.</summary>
-    public bool isLaserActive() => false;
+    /// <summary>The Miros laser burns while its counter runs.</summary>
+    public bool isLaserActive() => laserCounter > 0;
 
     public override void Violence(BodyChunk source, Vector2? directionAndMomentum, BodyChunk hitChunk, PhysicalObject.Appendage.Pos hitAppendage, Creature.DamageType type, float damage, float stunBonus) => HookEndpointManager.Invoke(MethodBase.GetCurrentMethod(), a => null, new object[] { this, source, directionAndMomentum, hitChunk, hitAppendage, type, damage, stunBonus });
     public override void Collide(PhysicalObject otherObject, int myChunk, int otherChunk) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Vulture self, PhysicalObject otherObject, int myChunk, int otherChunk) => base.Collide(otherObject, myChunk, otherChunk), this, otherObject, myChunk, otherChunk);
     public virtual void AccessSkyGate(WorldCoordinate start, WorldCoordinate dest) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Vulture self, WorldCoordinate start, WorldCoordinate dest) => { }, this, start, dest);
     public virtual void Act(bool eu) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Vulture self, bool eu) => { }, this, eu);
-    public override void Update(bool eu) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Vulture self, bool eu) => base.Update(eu), this, eu);
+    public override void Update(bool eu) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Vulture self, bool eu) => { self.BaseUpdate(eu); self.ActAndCarry(eu); }, this, eu);
     public virtual void UpdateNeck() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Vulture self) => { }, this);
     public virtual void Carry() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Vulture self) => { }, this);
     public override void Stun(int st) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Vulture self, int st) => base.Stun(st), this, st);
     public virtual void DropMask(Vector2 violenceDir) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Vulture self, Vector2 violenceDir) => { }, this, violenceDir);
     public virtual void JawSlamShut() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Vulture self) => { }, this);
-    public virtual void FireLaser() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Vulture self) => { }, this);
+    public virtual void FireLaser() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Vulture self) => { self.laserCounter = 200; }, this);
+
+    void BaseUpdate(bool eu) => base.Update(eu);
+
+    /// <summary>A conscious vulture acts, moves its neck and tusks and carries what it holds; the laser counts down.</summary>
+    void ActAndCarry(bool eu)
+    {
+        if (laserCounter > 0) laserCounter--;
+        if (!Consious) return;
+        Act(eu);
+        UpdateNeck();
+        kingTusks?.Update();
+        if (grasps.Length > 0 && grasps[0] != null) Carry();
+    }
 
     public partial class Thruster
     {

@@ -9,6 +9,17 @@ using MonoMod.RuntimeDetour.HookGen;
 public partial class VultureAI : ArtificialIntelligence
 {
     public Vulture vulture;
+
+    /// <summary>The AI of a realized vulture, with its path finder, stuck tracker and looker.</summary>
+    public VultureAI(AbstractCreature creature, World world)
+    {
+        this.creature = creature;
+        vulture = creature.realizedCreature as Vulture;
+        pathFinder = new VulturePather { AI = this, world = world };
+        stuckTracker = new StuckTracker { AI = this };
+        creatureLooker = new CreatureLooker { creature = vulture };
+        if (creature.abstractAI != null) creature.abstractAI.RealAI = this;
+    }
     public Behavior behavior = Behavior.Idle;
     public Tracker.CreatureRepresentation focusCreature;
     public bool preyInTuskChargeRange;
