@@ -1,36 +1,463 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using Example;
+using Hailstorm;
+using Menu.Remix.MixedUI;
+using MonoMod.RuntimeDetour.HookGen;
 using QuasaRen;
+using RWCustom;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace QuasaRen.Tests
 {
+    /// <summary>Jobs J13-J17: steering lizards, vultures, scavengers, centipedes and daddy-long-legs.</summary>
     [Collection("game")]
-    public class CreatureControlTestsA
+    public class CreatureControlTestsA : IDisposable
     {
         readonly GameHost host;
-        readonly ITestOutputHelper o;
+        readonly Dictionary<string, string> restore = new Dictionary<string, string>();
 
-        public CreatureControlTestsA(GameFixture fixture, ITestOutputHelper o) { host = fixture.Host; this.o = o; }
+        public CreatureControlTestsA(GameFixture fixture) { host = fixture.Host; }
+
+        public void Dispose()
+        {
+            foreach (var option in restore) host.SetOption(option.Key, option.Value);
+        }
+
+        void Set(string key, object value)
+        {
+            if (!restore.ContainsKey(key))
+                restore[key] = host.Options.Tabs.SelectMany(t => t.items).OfType<UIconfig>().First(c => c.cfgEntry.key == key).value;
+            host.SetOption(key, value.ToString());
+        }
+
+        void Tick(params string[] lines)
+        {
+            foreach (string line in lines) host.Tick(GameHost.ParseInput(line));
+        }
+
+        void Hold(string line, int ticks) => Tick(Enumerable.Repeat(line, ticks).ToArray());
+
+        Room Room => host.Game.world.abstractRooms[0].realizedRoom;
+
+        /// <summary>A story whose parasite the plug-in puts into a new creature of the locked type, steered for a tick.</summary>
+        T Start<T>(string type) where T : Creature
+        {
+            Set("creatureLock", type);
+            host.StartStory();
+            Tick("", "");
+            return (T)host.Host.realizedCreature;
+        }
+
+        AbstractCreature New(CreatureTemplate.Type type, Vector2 pos) =>
+            new AbstractCreature(host.Game.world, StaticWorld.GetCreatureTemplate(type), null, Room.GetWorldCoordinate(pos), host.Game.GetNewID());
+
+        PhysicalObject Place(AbstractPhysicalObject obj, Vector2 pos)
+        {
+            Room.abstractRoom.AddEntity(obj);
+            obj.RealizeInRoom();
+            foreach (BodyChunk chunk in obj.realizedObject.bodyChunks) chunk.HardSetPosition(pos);
+            return obj.realizedObject;
+        }
+
+        Creature Spawn(CreatureTemplate.Type type, Vector2 pos) => (Creature)Place(New(type, pos), pos);
+
+        PhysicalObject Item(AbstractPhysicalObject.AbstractObjectType type, Vector2 pos) =>
+            Place(new AbstractPhysicalObject(host.Game.world, type, null, Room.GetWorldCoordinate(pos), host.Game.GetNewID()), pos);
+
+        /// <summary>In a story past its first cycle, the parasite takes over the creature as the plug-in does under a creature lock.</summary>
+        Creature Possess(AbstractCreature creature)
+        {
+            Player player = (Player)host.Player1.realizedCreature;
+            Room.abstractRoom.AddEntity(creature);
+            creature.RealizeInRoom();
+            creature.controlled = true;
+            player.vars().setControlled(creature);
+            host.Game.cameras[0].followAbstractCreature = creature;
+            player.RemoveFromRoom();
+            Room.abstractRoom.RemoveEntity(host.Player1);
+            Tick("", "");
+            return creature.realizedCreature;
+        }
+
+        static Vector2 Tile(Creature c, int dx, int dy) => c.room.MiddleOfTile(c.room.GetTilePosition(c.mainBodyChunk.pos) + new IntVector2(dx, dy));
+
+        // ---- J13 lizards ----
 
         [Fact]
-        public void Explore()
+        public void J13_LizardWalksJumpsLashesItsTongueAndLungesFromInput()
         {
-            host.SetOption("creatureLock", "KingVulture");
-            try
+            var lizard = Start<Lizard>("BlueLizard");
+            var free = (Lizard)Spawn(CreatureTemplate.Type.BlueLizard, Tile(lizard, -10, 0));
+            lizard.LegsGripping = 4; // footing is the game's physics; the stand-in keeps what is set
+
+            Tick("R");
+            Assert.NotNull(lizard.jumpModule);
+            Assert.Equal(Tile(lizard, 2, 0), lizard.room.MiddleOfTile(lizard.followingConnection.DestTile));
+            Assert.Equal(Tile(lizard, 2, 0), lizard.limbsAimFor);
+
+            Tick("J", "");
+            Assert.Equal(Lizard.Animation.PrepareToJump, lizard.animation);
+            Assert.Equal(new Vector2(10f, 0f), lizard.vars().jumpdir);
+            Hold("", 7);
+            Assert.Equal(Lizard.Animation.Jumping, lizard.animation);
+            Assert.Equal(new Vector2(10f, 0f), lizard.bodyChunks[1].vel);
+
+            Tick("T");
+            Assert.Equal(LizardTongue.State.LashingOut, lizard.tongue.state);
+            Tick("", "P J");
+            Assert.Equal(Lizard.Animation.PrepareToLounge, lizard.animation);
+
+            Assert.Null(free.jumpModule);
+            Assert.Equal(default(MovementConnection), free.followingConnection);
+        }
+
+        [Fact]
+        public void J13_ThrowSpitsFromASpittingLizard_OrLashesTheTongueWithPickUpHeld()
+        {
+            var lizard = Start<Lizard>("RedLizard");
+            Tick("T");
+            Assert.Single(lizard.room.updateList.OfType<LizardSpit>());
+            Assert.Equal(12, lizard.AI.redSpitAI.delay);
+            Assert.Equal(Lizard.Animation.Standard, lizard.animation);
+            Assert.True(lizard.tongue.Ready);
+
+            Tick("", "P T");
+            Assert.Equal(LizardTongue.State.LashingOut, lizard.tongue.state);
+            Assert.Single(lizard.room.updateList.OfType<LizardSpit>());
+        }
+
+        [Fact]
+        public void J13_PickUpOpensTheJawThenBitesANearbyItem()
+        {
+            var lizard = Start<Lizard>("PinkLizard");
+            var rock = Item(AbstractPhysicalObject.AbstractObjectType.Rock, lizard.mainBodyChunk.pos + new Vector2(10f, 0f));
+            Tick("P", "P");
+            Assert.Equal(0.3f, lizard.JawOpen, 3);
+            Assert.Null(lizard.grasps[0]);
+
+            lizard.JawReadyForBite = true; // judged by the game from its jaw; the stand-in keeps what is set
+            Tick("", "P");
+            Assert.Same(rock, lizard.grasps[0]?.grabbed);
+        }
+
+        [Fact]
+        public void J13_BiteAttractionHomesOnACreatureInTheAim_UnlessSwitchedOff()
+        {
+            foreach (bool off in new[] { false, true })
             {
-                host.StartStory();
-                host.Tick(default(Player.InputPackage));
-                var v = (Vulture)host.Host.realizedCreature;
-                foreach (var line in new[] { "R", "R", "U", "U J", "U", "P", "", "", "", "", "", "", "", "", "", "P", "T", "", "T","T","T","T" })
-                {
-                    host.Tick(GameHost.ParseInput(line));
-                    o.WriteLine($"{line}: flap={v.wingFlap} snap={v.snapFrames} cs={v.ChargingSnap} sn={v.Snapping} conn={v.lastConnection.destinationCoord} md={v.moveDirection} t0={v.tentacles[0].mode} hov={v.hoverStill} fuel={v.jetFuel} laser={v.isLaserActive()} tusk={v.kingTusks?.tusks[0].mode} eyes={v.kingTusks?.eyesHomeIn}");
-                }
+                Set("noBiteAttraction", off);
+                var lizard = Start<Lizard>("PinkLizard");
+                Spawn(CreatureTemplate.Type.PinkLizard, lizard.mainBodyChunk.pos + new Vector2(50f, 0f));
+                lizard.lizardParams.attemptBiteRadius = 100f; // breed numbers, placeholders here
+                lizard.lizardParams.biteHomingSpeed = 1f;
+                lizard.LegsGripping = 1;
+                lizard.JawReadyForBite = true;
+                Tick("R P");
+                Assert.Equal(off ? 0f : 3f, lizard.mainBodyChunk.vel.x, 3);
             }
-            finally { host.SetOption("creatureLock", ""); }
+        }
+
+        [Fact]
+        public void J13_TweakedMovementLetsALizardWithOnlyItsHeadInTheRoomFall()
+        {
+            foreach (bool tweaked in new[] { false, true })
+            {
+                Set("tweakedLizardMovement", tweaked);
+                var lizard = Start<Lizard>("PinkLizard");
+                lizard.bodyChunks[0].pos = lizard.room.MiddleOfTile(61, 39);
+                lizard.bodyChunks[1].pos = lizard.bodyChunks[2].pos = lizard.room.MiddleOfTile(61, 41); // above the room
+                Tick("R");
+                Assert.Equal(tweaked, lizard.applyGravity);
+            }
+        }
+
+        [Fact]
+        public void J13_ColdLizardBreathesMistWithPickUpAndThrow_AndSpitsIceAfterHoldingThrow()
+        {
+            host.StartStory(cycle: 1);
+            var creature = new AbstractCreature(host.Game.world, new CreatureTemplate(HSEnums.CreatureType.FreezerLizard) { grasps = 1 }, null, Room.GetWorldCoordinate(new IntVector2(61, 13)), host.Game.GetNewID());
+            var cold = new ColdLizard(creature, host.Game.world);
+            cold.graphicsModule = new LizardGraphics(cold); // drawn in view
+            Possess(creature);
+
+            Hold("P T", 6);
+            Assert.NotEmpty(Room.updateList.OfType<FreezerMist>());
+            Assert.True(cold.vars().freezerIceBreath < 1f);
+            Assert.Empty(Room.updateList.OfType<FreezerSpit>());
+
+            Hold("T", 80);
+            Assert.Single(Room.updateList.OfType<FreezerSpit>());
+            Assert.Equal(200, cold.vars().freezerSpitCooldown);
+        }
+
+        // ---- J14 vultures ----
+
+        [Fact]
+        public void J14_VultureFliesSnapsGrabsAndDropsFromInput()
+        {
+            var vulture = Start<Vulture>("Vulture");
+            var free = (Vulture)Spawn(CreatureTemplate.Type.Vulture, Tile(vulture, -15, 0));
+            var rock = Item(AbstractPhysicalObject.AbstractObjectType.Rock, vulture.Head().pos + new Vector2(10f, 0f));
+
+            float flap = vulture.wingFlap;
+            Tick("U J", "U J");
+            Assert.All(vulture.tentacles, t => Assert.Equal(VultureTentacle.Mode.Fly, t.mode));
+            Assert.Equal(flap + 0.09f, vulture.wingFlap, 3);
+            Assert.Equal(Tile(vulture, 0, 2), vulture.room.MiddleOfTile(vulture.lastConnection.DestTile));
+
+            Tick("P", "");
+            Assert.Equal(39, vulture.snapFrames);
+            Assert.True(vulture.ChargingSnap);
+            Hold("", 7);
+            Assert.Equal(32, vulture.snapFrames);
+            Assert.True(vulture.Snapping);
+            Assert.False(vulture.ChargingSnap);
+
+            Tick("P", "");
+            Assert.Equal(0, vulture.snapFrames);
+            Assert.Same(rock, vulture.grasps[0]?.grabbed);
+            Tick("T");
+            Assert.Null(vulture.grasps[0]);
+
+            Assert.True(vulture.jetFuel > 0f);
+            Assert.Equal(0f, free.jetFuel);
+        }
+
+        [Fact]
+        public void J14_HoldingPickUpSixtyTicksWearsTheHeldMask()
+        {
+            var vulture = Start<Vulture>("Vulture");
+            var state = (Vulture.VultureState)vulture.State;
+            state.mask = false; // it has lost its own mask
+            var mask = Place(new VultureMask.AbstractVultureMask(host.Game.world, null, vulture.abstractCreature.pos, host.Game.GetNewID(), 7, false), vulture.Head().pos + new Vector2(10f, 0f));
+
+            Tick("P", "", "P");
+            for (int i = 0; i < 70 && !state.mask; i++) Tick("P");
+            Assert.True(state.mask);
+            Assert.Equal(60, vulture.vars().pckpheld);
+            Assert.True(vulture.vars().vultureOverrideMask);
+            Assert.True(mask.slatedForDeletetion);
+            Assert.Null(vulture.grasps[0]);
+        }
+
+        [Fact]
+        public void J14_KingTusksShootWhileThrowIsHeld_AndMirosFiresItsLaser()
+        {
+            var king = Start<Vulture>("KingVulture");
+            KingTusks.Tusk[] tusks = king.kingTusks.tusks;
+            tusks[0].SwitchMode(KingTusks.Tusk.Mode.Charging); // the game starts the charge
+            Hold("T", 26);
+            Assert.Equal(KingTusks.Tusk.Mode.ShootingOut, tusks[0].mode);
+            Hold("T", 11);
+            Assert.Equal(KingTusks.Tusk.Mode.Dangling, tusks[0].mode);
+            Assert.Equal(1f, king.kingTusks.eyesHomeIn);
+
+            tusks[1].SwitchMode(KingTusks.Tusk.Mode.Charging);
+            Tick("");
+            Assert.Equal(KingTusks.Tusk.Mode.Attached, tusks[1].mode);
+            Assert.Equal(10, king.kingTusks.noShootDelay);
+
+            var miros = Start<Vulture>("MirosVulture");
+            Assert.False(miros.isLaserActive());
+            Tick("T");
+            Assert.True(miros.isLaserActive());
+        }
+
+        [Fact]
+        public void J14_OldVultureFlightFlapsOnItsOwn_NewFlightFollowsTheStick()
+        {
+            foreach (bool old in new[] { false, true })
+            {
+                Set("safariVultureFlight", old);
+                var vulture = Start<Vulture>("Vulture");
+                float flap = vulture.wingFlap;
+                Hold("D", 3);
+                Assert.Equal(old ? flap + 0.1f : 0f, vulture.wingFlap, 3);
+            }
+        }
+
+        [Fact]
+        public void J14_VultureLeavesByARoomExitOnlyWhenRoomExitsOrGatesAllowIt()
+        {
+            foreach (var (roomExits, gates, gateRoom, leaves) in new[] { (false, false, false, false), (true, false, false, true), (false, true, false, false), (false, true, true, true) })
+            {
+                Set("vultureRoomExits", roomExits);
+                Set("vultureGates", gates);
+                var vulture = Start<Vulture>("Vulture");
+                Room room = vulture.room;
+                var next = new AbstractRoom("EX_B01", new[] { 0 }, 1, -1, -1, gateRoom ? 0 : -1) { world = host.Game.world };
+                host.Game.world.abstractRooms = new[] { room.abstractRoom, next };
+                room.abstractRoom.connections = new[] { 1 };
+                var exit = room.GetTilePosition(vulture.mainBodyChunk.pos) + new IntVector2(1, 0);
+                room.GetTile(exit).shortCut = 0;
+                foreach (var wall in new[] { new IntVector2(1, 0), new IntVector2(0, 1), new IntVector2(0, -1) })
+                    room.GetTile(exit + wall).Terrain = Room.Tile.TerrainType.Solid;
+                room.shortcuts = new[] { new ShortcutData(room, ShortcutData.Type.RoomExit, 0, exit, exit, new[] { exit }) };
+
+                Hold("", 61);
+                Tick("R");
+                Assert.Equal(leaves ? exit : (IntVector2?)null, vulture.enteringShortCut);
+            }
+        }
+
+        // ---- J15 scavengers ----
+
+        [Fact]
+        public void J15_ScavengerWalksJumpsPicksUpThrowsAndPoints_AndRaisesKarma()
+        {
+            var scav = Start<Scavenger>("Scavenger");
+            var rock = (Weapon)Item(AbstractPhysicalObject.AbstractObjectType.Rock, scav.mainBodyChunk.pos + new Vector2(5f, 0f));
+
+            Tick("R");
+            Assert.Equal(Tile(scav, 4, 0), scav.room.MiddleOfTile(scav.abstractCreature.abstractAI.destination));
+            Tick("R J", "R");
+            Assert.Equal(new Vector2(2f, 11f), scav.bodyChunks[0].vel);
+            Assert.Equal(30, scav.vars().jumpcooldown);
+
+            Hold("P", 5);
+            Assert.Null(scav.grasps[0]);
+            Tick("P", "");
+            Assert.Same(rock, scav.grasps[0]?.grabbed);
+
+            Tick("T R");
+            for (int i = 0; i < 20 && scav.grasps[0] != null; i++) Tick("T");
+            Assert.Equal(Weapon.Mode.Thrown, rock.mode);
+            Assert.Equal(new Vector2(20f, 0f), rock.firstChunk.vel);
+
+            Tick("J");
+            Assert.False(scav.IsControlPointing);
+            Tick("J P");
+            Assert.True(scav.IsControlPointing);
+
+            var player = (Player)host.Player1.realizedCreature;
+            player.Karma = 2;
+            scav.abstractCreature.karmicPotential = 3;
+            Assert.Equal(5, player.Karma);
+        }
+
+        [Fact]
+        public void J15_PickUpHeldWithDownDropsTheHeldItem_AndOnlyScavengerHostsRaiseKarma()
+        {
+            var scav = Start<Scavenger>("Scavenger");
+            var rock = (Weapon)Item(AbstractPhysicalObject.AbstractObjectType.Rock, scav.mainBodyChunk.pos + new Vector2(5f, 0f));
+            Hold("P", 6);
+            Tick("");
+            Assert.Same(rock, scav.grasps[0]?.grabbed);
+            Hold("P D", 6);
+            Assert.Null(scav.grasps[0]);
+            Assert.Equal(Weapon.Mode.Free, rock.mode);
+
+            var lizard = Start<Lizard>("PinkLizard");
+            var player = (Player)host.Player1.realizedCreature;
+            player.Karma = 2;
+            lizard.abstractCreature.karmicPotential = 3;
+            Assert.Equal(2, player.Karma);
+        }
+
+        // ---- J16 centipedes ----
+
+        [Fact]
+        public void J16_CentipedeCrawlsTurnsGrabsShocksAndDrops_SizedByItsGrowth()
+        {
+            host.StartStory(cycle: 1);
+            var grown = New(CreatureTemplate.Type.Centipede, Room.MiddleOfTile(61, 13));
+            grown.vars().centipedeAddSize = 1f;
+            var centipede = (Centipede)Possess(grown);
+            var free = (Centipede)Spawn(CreatureTemplate.Type.Centipede, Tile(centipede, -20, 0));
+            Assert.Equal(1f, centipede.size);
+            Assert.Equal(0f, free.size);
+            var prey = Spawn(CreatureTemplate.Type.Fly, centipede.mainBodyChunk.pos);
+            prey.bodyChunks[0].mass = 0.1f; // lighter than the centipede
+
+            Tick("R");
+            Assert.Equal(Tile(centipede, 12, 0), centipede.moveToPos);
+            bool direction = centipede.bodyDirection;
+            Tick("R J");
+            Assert.NotEqual(direction, centipede.bodyDirection);
+
+            Tick("P");
+            Assert.Same(prey, centipede.grasps[0]?.grabbed);
+            Assert.Equal(0.2f, centipede.shockCharge, 3);
+            Hold("P", 5);
+            Assert.Same(centipede.abstractCreature, prey.killTag);
+            Tick("", "T");
+            Assert.Null(centipede.grasps[0]);
+        }
+
+        [Fact]
+        public void J16_HeldObjectPulledFarAwayIsLetGo()
+        {
+            var centipede = Start<Centipede>("Centipede");
+            var rock = Item(AbstractPhysicalObject.AbstractObjectType.Rock, centipede.mainBodyChunk.pos);
+            Tick("P", "");
+            Assert.Same(rock, centipede.grasps[0]?.grabbed);
+            rock.firstChunk.pos += new Vector2(100f, 0f);
+            Tick("");
+            Assert.Null(centipede.grasps[0]);
+        }
+
+        // ---- J17 daddy-long-legs ----
+
+        [Fact]
+        public void J17_DaddyWalksAimsATentacleAndLetsGoFromInput()
+        {
+            var daddy = Start<DaddyLongLegs>("DaddyLongLegs");
+            Vector2 direction = daddy.moveDirection;
+            Tick("R");
+            Assert.True(daddy.moving);
+            Assert.Equal((direction + new Vector2(0.2f, 0f)).normalized, daddy.moveDirection);
+
+            Tick("P");
+            DaddyTentacle aimed = daddy.tentacles.Single(t => t.task == Main.TentacleTask_Prehensile);
+            Assert.False(aimed.neededForLocomotion);
+            Tick("P R");
+            Assert.Equal(45f, aimed.Tip.vel.x, 3);
+            Assert.Equal(1f, daddy.unconditionalSupport);
+
+            Tick("T");
+            Assert.All(daddy.tentacles, t => Assert.Equal(DaddyTentacle.Task.Locomotion, t.task));
+            Tick("J");
+            Assert.All(daddy.tentacles, t => Assert.Equal(DaddyTentacle.Task.Hunt, t.task));
+            Assert.Equal(0f, daddy.unconditionalSupport);
+        }
+
+        [Fact]
+        public void J17_TentaclesGrabTouchedPreyOnlyWhilePickUpIsHeld()
+        {
+            var daddy = Start<DaddyLongLegs>("DaddyLongLegs");
+            var prey = Spawn(CreatureTemplate.Type.PinkLizard, daddy.mainBodyChunk.pos);
+            daddy.AI.tracker.SeeCreature(prey.abstractCreature);
+            new RelationshipTracker.DynamicRelationship(null, daddy.AI.tracker.RepresentationForCreature(prey.abstractCreature, false), new CreatureTemplate.Relationship(CreatureTemplate.Relationship.Type.Eats, 1f));
+
+            Tick("", "");
+            Assert.All(daddy.tentacles, t => Assert.Null(t.grabChunk));
+            Tick("P");
+            Assert.Contains(daddy.tentacles, t => t.grabChunk?.owner == prey && t.task == DaddyTentacle.Task.Grabbing);
+        }
+
+        [Fact]
+        public void J17_ControlledDaddySeeksPreyOnlyWhileGrabbing_AndNeverExaminesSounds()
+        {
+            var daddy = Start<DaddyLongLegs>("DaddyLongLegs");
+            var free = (DaddyLongLegs)Spawn(CreatureTemplate.Type.DaddyLongLegs, Tile(daddy, -20, 0));
+            bool Seeks(DaddyTentacle t, string method)
+            {
+                bool ran = false;
+                var hook = HookEndpointManager.GetHooks(typeof(DaddyTentacle).GetMethod(method)).Single(h => h.Method.DeclaringType.Assembly == typeof(Main).Assembly);
+                var orig = Delegate.CreateDelegate(hook.GetType().GetMethod("Invoke").GetParameters()[0].ParameterType, (Action<DaddyTentacle>)(_ => ran = true), "Invoke");
+                hook.DynamicInvoke(orig, t);
+                return ran;
+            }
+            Assert.False(Seeks(daddy.tentacles[0], "LookForCreaturesToHunt"));
+            Assert.False(Seeks(daddy.tentacles[0], "LookForSoundsToExamine"));
+            Assert.True(Seeks(free.tentacles[0], "LookForCreaturesToHunt"));
+            Assert.True(Seeks(free.tentacles[0], "LookForSoundsToExamine"));
+
+            daddy.tentacles[1].SwitchTask(DaddyTentacle.Task.Grabbing);
+            Assert.True(Seeks(daddy.tentacles[0], "LookForCreaturesToHunt"));
         }
     }
 }

@@ -10,7 +10,7 @@ public partial class Centipede : InsectoidCreature
 {
     public virtual void Shock(PhysicalObject shockObj) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Centipede self, PhysicalObject shockObj) => { }, this, shockObj);
     public virtual void Act() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Centipede self) => { }, this);
-    public static float GenerateSize(AbstractCreature abstrCrit) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (AbstractCreature abstrCrit) => 0, abstrCrit);
+    public static float GenerateSize(AbstractCreature abstrCrit) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (AbstractCreature abstrCrit) => 0f, abstrCrit);
     public virtual void UpdateGrasp(int g) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Centipede self, int g) => { }, this, g);
     public override void Stun(int st) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Centipede self, int st) => { self.BaseStun(st); }, this, st);
 
@@ -69,6 +69,19 @@ public partial class Centipede : InsectoidCreature
         for (int i = 0; i < bodyChunkConnections.Length; i++)
         {
             bodyChunkConnections[i] = new PhysicalObject.BodyChunkConnection { chunk1 = bodyChunks[i], chunk2 = bodyChunks[i + 1], distance = 12f, elasticity = 1f, type = PhysicalObject.BodyChunkConnection.Type.Normal };
+        }
+        AI = new CentipedeAI(abstractCreature, world);
+    }
+
+    /// <summary>A conscious centipede acts; each end updates what it holds.</summary>
+    public override void Update(bool eu)
+    {
+        base.Update(eu);
+        if (!Consious) return;
+        Act();
+        for (int g = 0; g < grasps.Length; g++)
+        {
+            if (grasps[g] != null) UpdateGrasp(g);
         }
     }
 

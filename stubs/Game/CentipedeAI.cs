@@ -13,4 +13,12 @@ public partial class CentipedeAI : ArtificialIntelligence
 
     /// <summary>How much the AI wants to move (0 = stay).</summary>
     public float run;
+
+    /// <summary>The AI of a realized centipede, with its path finder.</summary>
+    public CentipedeAI(AbstractCreature creature, World world)
+    {
+        this.creature = creature;
+        pathFinder = new CentipedePather { AI = this, world = world };
+        if (creature.abstractAI != null) creature.abstractAI.RealAI = this;
+    }
 }

@@ -1,4 +1,12 @@
 // Stand-in for the host game: only the members this plug-in uses; not the real game.
 public partial class DaddyAI : ArtificialIntelligence
 {
+    /// <summary>The AI of a realized daddy, with its path finder and tracker.</summary>
+    public DaddyAI(AbstractCreature creature, World world)
+    {
+        this.creature = creature;
+        pathFinder = new StandardPather { AI = this, world = world };
+        tracker = new Tracker { AI = this };
+        if (creature.abstractAI != null) creature.abstractAI.RealAI = this;
+    }
 }

@@ -8,7 +8,47 @@ using MonoMod.RuntimeDetour.HookGen;
 
 public partial class DaddyLongLegs : Creature
 {
-    public DaddyLongLegs(AbstractCreature abstractCreature, World world) : base(abstractCreature, world) { }
+    public DaddyLongLegs(AbstractCreature abstractCreature, World world) : base(abstractCreature, world)
+    {
+        MakeDaddyBody();
+        AI = new DaddyAI(abstractCreature, world);
+    }
+
+    /// <summary>Four body chunks and six legs of fourteen chunks each. Sizes are placeholders.</summary>
+    void MakeDaddyBody()
+    {
+        bodyChunks = new BodyChunk[4];
+        for (int i = 0; i < bodyChunks.Length; i++) bodyChunks[i] = new BodyChunk(this, i, default(Vector2), 15f, 1f);
+        bodyChunkConnections = new PhysicalObject.BodyChunkConnection[0];
+        tentacles = new DaddyTentacle[6];
+        for (int i = 0; i < tentacles.Length; i++)
+        {
+            tentacles[i] = new DaddyTentacle { owner = this, daddy = this, connectedChunk = bodyChunks[i % bodyChunks.Length], idealLength = 300f, neededForLocomotion = true };
+            tentacles[i].MakeChunks(14, 3f);
+        }
+    }
+
+    /// <summary>The legs are placed in the room with the body.</summary>
+    public override void PlaceInRoom(Room placeRoom)
+    {
+        base.PlaceInRoom(placeRoom);
+        foreach (DaddyTentacle t in tentacles) t.PlaceAtBase(placeRoom);
+    }
+
+    /// <summary>A conscious daddy acts with the legs that hold on at their grab points; the legs are in its room and update.</summary>
+    public override void Update(bool eu)
+    {
+        base.Update(eu);
+        if (!Consious) return;
+        int legsGrabbing = 0;
+        foreach (DaddyTentacle t in tentacles) if (t.atGrabDest) legsGrabbing++;
+        Act(legsGrabbing);
+        foreach (DaddyTentacle t in tentacles)
+        {
+            t.room = room;
+            t.Update();
+        }
+    }
 
     public DaddyAI AI;
     public DaddyTentacle[] tentacles = new DaddyTentacle[0];

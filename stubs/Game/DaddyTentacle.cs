@@ -50,6 +50,7 @@ public partial class DaddyTentacle : Tentacle
 
     public virtual void LookForCreaturesToHunt() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (DaddyTentacle self) => { }, this);
     public virtual void LookForSoundsToExamine() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (DaddyTentacle self) => { }, this);
-    public override void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (DaddyTentacle self) => base.Update(), this);
+    public override void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (DaddyTentacle self) => { self.BaseUpdate(); self.Touch(); }, this);
+    void BaseUpdate() => base.Update();
     public virtual void Touch() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (DaddyTentacle self) => { }, this);
 }

@@ -10,12 +10,12 @@ public partial class KingTusks
 {
     public Vulture vulture;
 
-    /// <summary>A king's two tusks, wired to its head; the target trail holds a few positions.</summary>
+    /// <summary>A king's two tusks, each on a wire of ten points (position, last position, velocity and a flag) from its head; the target trail holds ten positions.</summary>
     public KingTusks(Vulture vulture)
     {
         this.vulture = vulture;
         tusks = new Tusk[2];
-        for (int i = 0; i < 2; i++) tusks[i] = new Tusk { owner = this, vulture = vulture, head = vulture.bodyChunks[4], side = i };
+        for (int i = 0; i < 2; i++) tusks[i] = new Tusk { owner = this, vulture = vulture, head = vulture.bodyChunks[4], side = i, wire = new Vector2[10, 4] };
         targetTrail = new Vector2[10];
     }
     public Tusk[] tusks = new Tusk[0];

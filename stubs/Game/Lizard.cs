@@ -23,7 +23,7 @@ public partial class Lizard : AirBreatherCreature
     public virtual float GetFrameSpeed(float runSpeed) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Lizard self, float runSpeed) => 0f, this, runSpeed);
     public virtual void SwimBehavior() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Lizard self) => { }, this);
     public override void TerrainImpact(int chunk, IntVector2 direction, float speed, bool firstContact) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Lizard self, int chunk, IntVector2 direction, float speed, bool firstContact) => base.TerrainImpact(chunk, direction, speed, firstContact), this, chunk, direction, speed, firstContact);
-    public virtual void EnterAnimation(Lizard.Animation anim, bool forceAnimationChange) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Lizard self, Lizard.Animation anim, bool forceAnimationChange) => { self.animation = anim; self.timeInAnimation = 0; self.timeToRemainInAnimation = -1; }, this, anim, forceAnimationChange);
+    public virtual void EnterAnimation(Lizard.Animation anim, bool forceAnimationChange) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Lizard self, Lizard.Animation anim, bool forceAnimationChange) => { self.animation = anim; self.timeInAnimation = 0; self.timeToRemainInAnimation = -1; if (anim == Lizard.Animation.Jumping) self.jumpModule?.Jump(); }, this, anim, forceAnimationChange);
 
     // State the plug-in reads and writes back: plain fields.
     public LizardAI AI;

@@ -21,6 +21,7 @@ public partial class LizardGraphics : GraphicsModule
     public LizardGraphics(PhysicalObject ow) : base(ow, false)
     {
         lizard = ow as Lizard;
+        head = new GenericBodyPart();
         // One [current, last] draw position per body chunk, starting where the chunks are.
         if (ow != null && ow.bodyChunks != null)
         {

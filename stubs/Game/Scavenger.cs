@@ -8,7 +8,19 @@ using MonoMod.RuntimeDetour.HookGen;
 
 public partial class Scavenger : Creature
 {
-    public Scavenger(AbstractCreature abstractCreature, World world) : base(abstractCreature, world) { }
+    public Scavenger(AbstractCreature abstractCreature, World world) : base(abstractCreature, world)
+    {
+        bodyChunks = new BodyChunk[3];
+        for (int i = 0; i < bodyChunks.Length; i++) bodyChunks[i] = new BodyChunk(this, i, default(Vector2), 9f, 0.5f);
+        bodyChunkConnections = new PhysicalObject.BodyChunkConnection[]
+        {
+            new PhysicalObject.BodyChunkConnection { chunk1 = bodyChunks[0], chunk2 = bodyChunks[1], distance = 20f, elasticity = 1f, type = PhysicalObject.BodyChunkConnection.Type.Normal },
+            new PhysicalObject.BodyChunkConnection { chunk1 = bodyChunks[0], chunk2 = bodyChunks[2], distance = 15f, elasticity = 1f, type = PhysicalObject.BodyChunkConnection.Type.Normal },
+        };
+        if (abstractCreature.abstractAI == null) abstractCreature.abstractAI = new ScavengerAbstractAI(world, abstractCreature);
+        AI = new ScavengerAI(abstractCreature, world);
+        occupyTile = new IntVector2(-1, -1);
+    }
 
     // ----- state the plug-in reads and writes (plain fields) -----
     /// <summary>The scavenger's AI: the one set here, else its abstract AI's realized AI.</summary>
@@ -141,7 +153,7 @@ public partial class Scavenger : Creature
     public virtual void LookForItemsToPickUp() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Scavenger self) => { }, this);
     public virtual MovementConnection FollowPath(WorldCoordinate origin, bool actuallyFollowingThisPath) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Scavenger self, WorldCoordinate origin, bool actuallyFollowingThisPath) => default(MovementConnection), this, origin, actuallyFollowingThisPath);
     public virtual void Throw(Vector2 throwDir) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Scavenger self, Vector2 throwDir) => { }, this, throwDir);
-    public override void Update(bool eu) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Scavenger self, bool eu) => base.Update(eu), this, eu);
+    public override void Update(bool eu) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Scavenger self, bool eu) => { self.BaseUpdate(eu); if (self.Consious) self.Act(); }, this, eu);
     public virtual void MoveItemBetweenGrasps(PhysicalObject obj, int fromGrasp, int toGrasp) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Scavenger self, PhysicalObject obj, int fromGrasp, int toGrasp) => self.MoveGraspEntry(fromGrasp, toGrasp), this, obj, fromGrasp, toGrasp);
     /// <summary>A throw with no aim position: the three-argument throw with none.</summary>
     public virtual void TryThrow(BodyChunk aimChunk, ScavengerAI.ViolenceType violenceType) => TryThrow(aimChunk, violenceType, null);
@@ -152,6 +164,8 @@ public partial class Scavenger : Creature
     public virtual void InitiateJump(Scavenger.JumpFinder jump, int jumpTime) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Scavenger self, Scavenger.JumpFinder jump, int jumpTime) => { }, this, jump, jumpTime);
     public virtual void Jump() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Scavenger self) => { }, this);
     public override void Violence(BodyChunk source, Vector2? directionAndMomentum, BodyChunk hitChunk, PhysicalObject.Appendage.Pos hitAppendage, Creature.DamageType type, float damage, float stunBonus) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Scavenger self, BodyChunk source, Vector2? directionAndMomentum, BodyChunk hitChunk, PhysicalObject.Appendage.Pos hitAppendage, Creature.DamageType type, float damage, float stunBonus) => base.Violence(source, directionAndMomentum, hitChunk, hitAppendage, type, damage, stunBonus), this, source, directionAndMomentum, hitChunk, hitAppendage, type, damage, stunBonus);
+
+    void BaseUpdate(bool eu) => base.Update(eu);
 
     /// <summary>Plain body of <see cref="MoveItemBetweenGrasps"/>: the grasp at fromGrasp becomes grasp toGrasp when that one is free.</summary>
     void MoveGraspEntry(int fromGrasp, int toGrasp)

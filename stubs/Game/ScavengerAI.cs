@@ -11,6 +11,16 @@ public partial class ScavengerAI : ArtificialIntelligence
     /// <summary>The scavenger this AI runs: its creature's realized creature.</summary>
     public Scavenger scavenger => creature?.realizedCreature as Scavenger;
 
+    /// <summary>The AI of a realized scavenger, with its path finder, tracker and noise tracker.</summary>
+    public ScavengerAI(AbstractCreature creature, World world)
+    {
+        this.creature = creature;
+        pathFinder = new StandardPather { AI = this, world = world };
+        tracker = new Tracker { AI = this };
+        noiseTracker = new NoiseTracker { AI = this };
+        if (creature.abstractAI != null) creature.abstractAI.RealAI = this;
+    }
+
     public Behavior behavior;
     public float agitation;
     public float scared;
@@ -48,6 +58,7 @@ public partial class ScavengerAI : ArtificialIntelligence
 
     public virtual void ControlledBehavior() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (ScavengerAI self) => { }, this);
     public virtual CreatureTemplate.Relationship UpdateDynamicRelationship(RelationshipTracker.DynamicRelationship dRelation) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (ScavengerAI self, RelationshipTracker.DynamicRelationship dRelation) => default(CreatureTemplate.Relationship), this, dRelation);
-    public override void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (ScavengerAI self) => base.Update(), this);
+    public override void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (ScavengerAI self) => { self.BaseUpdate(); if (self.scavenger != null && self.scavenger.safariControlled) self.ControlledBehavior(); }, this);
+    void BaseUpdate() => base.Update();
     public virtual void SocialEvent(SocialEventRecognizer.EventID ID, Creature subjectCrit, Creature objectCrit, PhysicalObject involvedItem) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (ScavengerAI self, SocialEventRecognizer.EventID ID, Creature subjectCrit, Creature objectCrit, PhysicalObject involvedItem) => { }, this, ID, subjectCrit, objectCrit, involvedItem);
 }

@@ -6,6 +6,8 @@ public partial class ScavengerAbstractAI : AbstractCreatureAI
     public WorldCoordinate longTermMigration;
     public int controlledMigrateTime;
 
+    public ScavengerAbstractAI(World world, AbstractCreature parent) : base(world, parent) { }
+
     // What the real game works out from personality and the world: neutral values here.
     public float Shyness => 0f;
     public bool GhostOutOfCurrentRoom => false;

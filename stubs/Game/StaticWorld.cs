@@ -44,6 +44,15 @@ public static partial class StaticWorld
                     {
                         template.grasps = 1;
                     }
+                    // Centipedes hold with both ends; scavengers carry four items.
+                    else if (type == CreatureTemplate.Type.Centipede)
+                    {
+                        template.grasps = 2;
+                    }
+                    else if (type == CreatureTemplate.Type.Scavenger || type == DLCSharedEnums.CreatureTemplateType.ScavengerElite)
+                    {
+                        template.grasps = 4;
+                    }
                     list.Add(template);
                 }
             }

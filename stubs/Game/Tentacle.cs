@@ -18,6 +18,18 @@ public partial class Tentacle
         }
     }
 
+    /// <summary>Stand-in helper: the tentacle is in that room with all its chunks at rest at its base.</summary>
+    internal void PlaceAtBase(Room placeRoom)
+    {
+        room = placeRoom;
+        foreach (Tentacle.TentacleChunk c in tChunks)
+        {
+            c.pos = FloatBase;
+            c.lastPos = FloatBase;
+            c.vel = default(Vector2);
+        }
+    }
+
     public PhysicalObject owner;
     public Room room;
     public BodyChunk connectedChunk;

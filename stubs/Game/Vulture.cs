@@ -38,8 +38,16 @@ public partial class Vulture : Creature
         if (IsKing) kingTusks = new KingTusks(this);
     }
 
+    /// <summary>The neck and wings are placed in the room with the body.</summary>
+    public override void PlaceInRoom(Room placeRoom)
+    {
+        base.PlaceInRoom(placeRoom);
+        neck.PlaceAtBase(placeRoom);
+        foreach (VultureTentacle t in tentacles) t.PlaceAtBase(placeRoom);
+    }
+
     /// <summary>Ticks left of the Miros laser.</summary>
-    public int laserCounter;
+    int laserCounter;
 
     public VultureAI AI;
     public Tentacle neck;
