@@ -71,6 +71,19 @@ public partial class Centipede : InsectoidCreature
         {
             bodyChunkConnections[i] = new PhysicalObject.BodyChunkConnection { chunk1 = bodyChunks[i], chunk2 = bodyChunks[i + 1], distance = 12f, elasticity = 1f, type = PhysicalObject.BodyChunkConnection.Type.Normal };
         }
+        AI = new CentipedeAI(abstractCreature, world);
+    }
+
+    /// <summary>A conscious centipede acts; each end updates what it holds.</summary>
+    public override void Update(bool eu)
+    {
+        base.Update(eu);
+        if (!Consious) return;
+        Act();
+        for (int g = 0; g < grasps.Length; g++)
+        {
+            if (grasps[g] != null) UpdateGrasp(g);
+        }
     }
 
     void BaseStun(int st) => base.Stun(st);

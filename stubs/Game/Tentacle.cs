@@ -8,6 +8,28 @@ public partial class Tentacle
 {
     public virtual void Update() { }
 
+    /// <summary>Stand-in helper: gives the tentacle that many chunks, all at its base, tip last.</summary>
+    internal void MakeChunks(int count, float rad)
+    {
+        tChunks = new Tentacle.TentacleChunk[count];
+        for (int i = 0; i < count; i++)
+        {
+            tChunks[i] = new Tentacle.TentacleChunk(this, i, (i + 1f) / count, rad) { pos = FloatBase, lastPos = FloatBase };
+        }
+    }
+
+    /// <summary>Stand-in helper: the tentacle is in that room with all its chunks at rest at its base.</summary>
+    internal void PlaceAtBase(Room placeRoom)
+    {
+        room = placeRoom;
+        foreach (Tentacle.TentacleChunk c in tChunks)
+        {
+            c.pos = FloatBase;
+            c.lastPos = FloatBase;
+            c.vel = default(Vector2);
+        }
+    }
+
     public PhysicalObject owner;
     public Room room;
     public BodyChunk connectedChunk;
