@@ -18,7 +18,7 @@ namespace QuasaRen.Tests
         public PerceptionHudTests(GameFixture fixture) { host = fixture.Host; }
 
         /// <summary>A host AI that reacts to noises.</summary>
-        class HearingAI : DaddyAI, IAINoiseReaction { }
+        class HearingAI : DaddyAI, IAINoiseReaction { public HearingAI(AbstractCreature c, World w) : base(c, w) { } }
 
         /// <summary>
         /// Cycle 0 with the creature lock on that type: the plug-in starts the parasite inside a new
@@ -62,8 +62,8 @@ namespace QuasaRen.Tests
 
         static void GiveAI(Creature creature, bool hears)
         {
-            DaddyAI ai = hears ? new HearingAI() : new DaddyAI();
-            ai.creature = creature.abstractCreature;
+            AbstractCreature c = creature.abstractCreature;
+            DaddyAI ai = hears ? new HearingAI(c, c.world) : new DaddyAI(c, c.world);
             if (hears) ai.noiseTracker = new NoiseTracker { AI = ai };
             creature.abstractCreature.abstractAI = new AbstractCreatureAI(creature.abstractCreature.world, creature.abstractCreature) { RealAI = ai };
         }

@@ -25,6 +25,7 @@ public partial class DaddyLongLegs : Creature
         {
             tentacles[i] = new DaddyTentacle { owner = this, daddy = this, connectedChunk = bodyChunks[i % bodyChunks.Length], idealLength = 300f, neededForLocomotion = true };
             tentacles[i].MakeChunks(14, 3f);
+            tentacles[i].chunksStickSounds = new int[14];
         }
     }
 
@@ -35,10 +36,11 @@ public partial class DaddyLongLegs : Creature
         foreach (DaddyTentacle t in tentacles) t.PlaceAtBase(placeRoom);
     }
 
-    /// <summary>A conscious daddy acts with the legs that hold on at their grab points; the legs are in its room and update.</summary>
+    /// <summary>Each update the daddy goes on eating what it holds; a conscious daddy acts with the legs that hold on at their grab points; the legs are in its room and update.</summary>
     public override void Update(bool eu)
     {
         base.Update(eu);
+        Eat(eu);
         if (!Consious) return;
         int legsGrabbing = 0;
         foreach (DaddyTentacle t in tentacles) if (t.atGrabDest) legsGrabbing++;
@@ -84,13 +86,6 @@ public partial class DaddyLongLegs : Creature
             }
             return sum / bodyChunks.Length;
         }
-    }
-
-    /// <summary>Each update the daddy goes on eating what it holds.</summary>
-    public override void Update(bool eu)
-    {
-        base.Update(eu);
-        Eat(eu);
     }
 
     public virtual void Eat(bool eu) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (DaddyLongLegs self, bool eu) => { }, this, eu);
