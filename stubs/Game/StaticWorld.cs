@@ -35,7 +35,7 @@ public static partial class StaticWorld
                 if (field.GetValue(null) is CreatureTemplate.Type type)
                 {
                     CreatureTemplate template = new CreatureTemplate(type);
-                    // Slugcats have two hands; lizards and vultures hold with their one jaw.
+                    // Slugcats and scavengers have two hands; lizards and vultures hold with their one jaw.
                     if (type == CreatureTemplate.Type.Slugcat || type == MoreSlugcats.MoreSlugcatsEnums.CreatureTemplateType.SlugNPC)
                     {
                         template.grasps = 2;
@@ -43,6 +43,10 @@ public static partial class StaticWorld
                     else if (template.IsLizard || template.IsVulture)
                     {
                         template.grasps = 1;
+                    }
+                    else if (type == CreatureTemplate.Type.Scavenger || type == DLCSharedEnums.CreatureTemplateType.ScavengerElite || type == MoreSlugcats.MoreSlugcatsEnums.CreatureTemplateType.ScavengerKing)
+                    {
+                        template.grasps = 2;
                     }
                     list.Add(template);
                 }

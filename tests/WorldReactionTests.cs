@@ -1,0 +1,151 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Example;
+using MonoMod.RuntimeDetour.HookGen;
+using MoreSlugcats;
+using QuasaRen;
+using UnityEngine;
+using Xunit;
+using Relation = CreatureTemplate.Relationship;
+
+namespace QuasaRen.Tests
+{
+    [Collection("game")]
+    public class WorldReactionTests
+    {
+        readonly GameHost host;
+
+        public WorldReactionTests(GameFixture fixture) { host = fixture.Host; }
+
+        AbstractCreature Place(CreatureTemplate.Type type, int x = 30)
+        {
+            var c = new AbstractCreature(host.Game.world, StaticWorld.GetCreatureTemplate(type), null, new WorldCoordinate(host.Player1.Room.index, x, 2, -1), host.Game.GetNewID());
+            host.Player1.Room.AddEntity(c);
+            c.RealizeInRoom();
+            return c;
+        }
+
+        /// <summary>Gives the creature an AI whose tracker sees the given creatures.</summary>
+        static T Mind<T>(AbstractCreature c, T ai, params AbstractCreature[] seen) where T : ArtificialIntelligence
+        {
+            ai.creature = c;
+            ai.tracker = new Tracker();
+            c.abstractAI = new AbstractCreatureAI(c.world, c) { RealAI = ai };
+            foreach (AbstractCreature s in seen) ai.tracker.SeeCreature(s);
+            return ai;
+        }
+
+        static RelationshipTracker.DynamicRelationship Rel(ArtificialIntelligence ai, AbstractCreature target) =>
+            new RelationshipTracker.DynamicRelationship(null, ai.tracker.RepresentationForCreature(target, true), default(Relation));
+
+        void With(string key, string value, string restore, Action run)
+        {
+            try { host.SetOption(key, value); run(); }
+            finally { host.SetOption(key, restore); }
+        }
+
+        static void WithMod(string id, Action run)
+        {
+            ModManager.ActiveMods.Add(new ModManager.Mod { id = id, name = id });
+            try { run(); }
+            finally { ModManager.ActiveMods.RemoveAll(m => m.id == id); }
+        }
+
+        /// <summary>Runs with a probe in place of the game's own body, under the plug-in's hooks.</summary>
+        static void Beneath(MethodBase method, Delegate probe, Action run)
+        {
+            Delegate[] hooks = HookEndpointManager.GetHooks(method).ToArray();
+            Assert.NotEmpty(hooks);
+            foreach (Delegate h in hooks) HookEndpointManager.Remove(method, h);
+            HookEndpointManager.Add(method, probe);
+            foreach (Delegate h in hooks) HookEndpointManager.Add(method, h);
+            try { run(); }
+            finally { HookEndpointManager.Remove(method, probe); }
+        }
+
+        static bool Remembers(AbstractCreature onlooker, AbstractCreature host) =>
+            onlooker.vars().knownparasitizedcreatures.Any(m => m.id == host.ID.number);
+
+        [Fact]
+        public void J34_OnlookersOfAHostBreakingAnItemMayLearnOfTheParasiteAndThenIgnoreTheHost()
+        {
+            host.StartStory();
+            host.Tick(default);
+            AbstractCreature lizard = host.Host;
+            List<ScavengerAI> scavs = Enumerable.Range(0, 8).Select(i => Mind(Place(CreatureTemplate.Type.Scavenger, 30 + i), new ScavengerAI(), lizard)).ToList();
+            var rock = new AbstractPhysicalObject(host.Game.world, AbstractPhysicalObject.AbstractObjectType.Rock, null, lizard.pos, host.Game.GetNewID());
+            host.Player1.Room.AddEntity(rock);
+            rock.RealizeInRoom();
+            lizard.realizedCreature.Grab(rock.realizedObject, 0, 0, Creature.Grasp.Shareability.CanOnlyShareWithNonExclusive, 1f, true, false);
+
+            UnityEngine.Random.InitState(1);
+            for (int i = 0; i < 40; i++) host.Tick(GameHost.ParseInput("P"));
+
+            Assert.Null(lizard.realizedCreature.grasps[0]);
+            List<ScavengerAI> knowing = scavs.Where(ai => Remembers(ai.creature, lizard)).ToList();
+            Assert.InRange(knowing.Count, 1, scavs.Count - 1);
+            foreach (ScavengerAI ai in scavs)
+                Assert.Equal(knowing.Contains(ai), ai.UpdateDynamicRelationship(Rel(ai, lizard)).type == Relation.Type.Ignores);
+        }
+
+        [Fact]
+        public void J34_KnowledgeIsRolledOnlyWithRandomKnowledge_AndLizardsThatKnowTurnOnTheParasite()
+        {
+            With("controlOnConsumption", "true", "false", () =>
+            {
+                foreach (bool random in new[] { true, false })
+                    With("randomKnowledge", random.ToString(), "true", () =>
+                    {
+                        host.StartStory(1);
+                        List<AbstractCreature> greens = Enumerable.Range(0, 30).Select(i => Place(CreatureTemplate.Type.GreenLizard, 10 + i)).ToList();
+                        AbstractCreature train = Place(MoreSlugcatsEnums.CreatureTemplateType.TrainLizard), red = Place(CreatureTemplate.Type.RedLizard);
+                        host.Tick(default);
+
+                        int knowing = greens.Count(Main.knowsAboutParasite);
+                        Assert.InRange(knowing, random ? 1 : 0, random ? greens.Count - 1 : 0);
+                        Assert.True(Main.knowsAboutParasite(train));
+                        Assert.False(Main.knowsAboutParasite(red));
+
+                        Relation Toward(AbstractCreature lizard)
+                        {
+                            LizardAI ai = Mind(lizard, new LizardAI { lizard = lizard.realizedCreature as Lizard }, host.Player1);
+                            return ai.UpdateDynamicRelationship(Rel(ai, host.Player1));
+                        }
+                        Assert.Equal(new Relation(Relation.Type.Eats, 0.45f), Toward(train));
+                        Assert.Equal(default(Relation), Toward(red));
+                        Assert.Equal(default(Relation), Toward(greens.First(g => !Main.knowsAboutParasite(g))));
+                        if (random) Assert.Equal(new Relation(Relation.Type.Ignores, 0.25f), Toward(greens.First(Main.knowsAboutParasite)));
+                    });
+            });
+        }
+
+        [Fact]
+        public void J34_AScavengerThatKnowsPointsTheHostOutToTheOthers_AndASteeredOnePointsOnJumpAndPickUp()
+        {
+            host.StartStory();
+            host.Tick(default);
+            AbstractCreature lizard = host.Host;
+            ScavengerAI teller = Mind(Place(CreatureTemplate.Type.Scavenger, 30), new ScavengerAI(), lizard, host.Player1);
+            ScavengerAI other = Mind(Place(CreatureTemplate.Type.Scavenger, 32), new ScavengerAI(), teller.creature);
+            Rel(teller, host.Player1);
+            teller.creature.vars().knownparasitizedcreatures.Add(new Main.ParasiteVariables.RememberedParasiticCreature(lizard.ID.number, 0));
+            teller.creature.vars().forcereveal = true;
+
+            teller.Update();
+            var gesture = Assert.IsType<ScavengerStuff.RevealingParasite>(teller.scavenger.animation);
+            for (int i = 0; i < 42; i++) gesture.Update();
+            Assert.True(Remembers(other.creature, lizard));
+            Assert.Null(host.Player1.realizedCreature.room);
+
+            Scavenger steered = other.scavenger;
+            host.Player1.vars().setControlled(other.creature);
+            host.Tick(GameHost.ParseInput("J P"));
+            Assert.True(steered.IsControlPointing);
+            host.Tick(GameHost.ParseInput("J"));
+            Assert.False(steered.IsControlPointing);
+            Assert.False(teller.scavenger.IsControlPointing);
+        }
+    }
+}
