@@ -147,5 +147,102 @@ namespace QuasaRen.Tests
             Assert.False(steered.IsControlPointing);
             Assert.False(teller.scavenger.IsControlPointing);
         }
+
+        [Fact]
+        public void J35_APupUsedToTheParasiteIgnoresAndRidesWithTheHost_AndTheCampaignAllowsThreePups()
+        {
+            host.StartStory();
+            host.Tick(default);
+            AbstractCreature lizard = host.Host;
+            AbstractCreature pupCreature = Place(MoreSlugcatsEnums.CreatureTemplateType.SlugNPC, 32);
+            var pup = (Player)pupCreature.realizedCreature;
+            SlugNPCAI ai = pup.AI = Mind(pupCreature, new SlugNPCAI { friendTracker = new FriendTracker() }, lizard);
+            RelationshipTracker.DynamicRelationship seen = Rel(ai, lizard);
+            seen.state = new SlugNPCAI.SlugNPCTrackState { annoyingThreat = 1f };
+
+            Assert.Equal(new Relation(Relation.Type.Ignores, 0f), ai.UpdateDynamicRelationship(seen));
+            Assert.Equal(0f, ((SlugNPCAI.SlugNPCTrackState)seen.state).annoyingThreat);
+            Assert.True(pupCreature.vars().usedToParasite);
+
+            lizard.realizedCreature.Grab(pup, 0, 0, Creature.Grasp.Shareability.CanOnlyShareWithNonExclusive, 1f, true, true);
+            ai.DecideBehavior();
+            Assert.Equal(SlugNPCAI.BehaviorType.BeingHeld, ai.behaviorType);
+            host.Tick(GameHost.ParseInput("R J"));
+            ai.Move();
+            Assert.True(pup.input[0].x == 1 && pup.input[0].jmp && !pup.input[0].pckp);
+
+            var progress = host.RainWorld.progression.miscProgressionData;
+            try
+            {
+                progress.beaten_Gourmand_Full = true;
+                Assert.Equal(3, host.Game.GetStorySession.slugPupMaxCount);
+            }
+            finally { progress.beaten_Gourmand_Full = false; }
+        }
+
+        [Fact]
+        public void J35_ThePupCapNeedsSlugpupSpawnsAndAnUnlock()
+        {
+            host.StartStory(1);
+            StoryGameSession session = host.Game.GetStorySession;
+            Assert.Equal(0, session.slugPupMaxCount);
+            try
+            {
+                MoreSlugcats.MoreSlugcats.chtUnlockSlugpups.Value = true;
+                Assert.Equal(3, session.slugPupMaxCount);
+                With("slugpupSpawns", "false", "true", () => Assert.Equal(0, session.slugPupMaxCount));
+            }
+            finally { MoreSlugcats.MoreSlugcats.chtUnlockSlugpups.Value = false; }
+        }
+
+        [Fact]
+        public void J36_InCoopTheFirstFreePlayerIsPickedOverTheParasitizingOne()
+        {
+            host.StartStory();
+            host.Tick(default);
+            AbstractCreature p1 = host.Player1;
+            var p2 = new AbstractCreature(host.Game.world, StaticWorld.GetCreatureTemplate(CreatureTemplate.Type.Slugcat), null, p1.pos, new EntityID(-1, 1));
+            p2.state = new PlayerState(p2, 1, Main.parasitename, false);
+            host.Game.session.Players.Add(p2);
+            p1.Room.AddEntity(p2);
+            p2.RealizeInRoom();
+
+            Assert.Same(p1, Main.FirstAliveNonParasitizedPlayer);
+            Assert.Same(p1, Main.FirstPlayerInShelter);
+            WithMod("jollycoop", () =>
+            {
+                Assert.Same(p2, Main.FirstAliveNonParasitizedPlayer);
+                p1.Room.shelter = true;
+                Assert.Same(p2, Main.FirstPlayerInShelter);
+                host.Player1.vars().clearControlled();
+                Assert.Same(p1, Main.FirstAliveNonParasitizedPlayer);
+                Assert.Same(p1, Main.FirstPlayerInShelter);
+            });
+        }
+
+        [Fact]
+        public void J36_InArenaABiteAlwaysKillsTheParasite_AndItsDangerGraspIsHiddenFromTheActivePlayerCount()
+        {
+            host.StartStory(1);
+            var player = (Player)host.Player1.realizedCreature;
+            Assert.Equal(0f, player.DeathByBiteMultiplier());
+            var arena = new ArenaGameSession(host.Game);
+            arena.Players.AddRange(host.Game.Players);
+            host.Game.session = arena;
+            Assert.Equal(100f, player.DeathByBiteMultiplier());
+
+            AbstractCreature lizard = Place(CreatureTemplate.Type.GreenLizard);
+            Creature.Grasp grasp = player.dangerGrasp = new Creature.Grasp(lizard.realizedCreature, player, 0, 0, Creature.Grasp.Shareability.CanOnlyShareWithNonExclusive, 1f, false);
+            Creature.Grasp duringCount = grasp;
+            var probe = new On.ArenaGameSession.hook_PlayersStillActive((orig, self, add, losers) => { duringCount = player.dangerGrasp; return orig(self, add, losers); });
+            Beneath(typeof(ArenaGameSession).GetMethod("PlayersStillActive"), probe, () =>
+            {
+                With("controlOnConsumption", "true", "false", () => Assert.Equal(1, arena.PlayersStillActive(false, false)));
+                Assert.Null(duringCount);
+                Assert.Same(grasp, player.dangerGrasp);
+                arena.PlayersStillActive(false, false);
+                Assert.Same(grasp, duringCount);
+            });
+        }
     }
 }

@@ -29,7 +29,7 @@ public partial class Player : Creature, IOwnAHUD
     public virtual Player.ObjectGrabability Grabability(PhysicalObject obj) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Player self, PhysicalObject obj) => default(Player.ObjectGrabability), this, obj);
     public virtual void EatMeatUpdate(int graspIndex) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Player self, int graspIndex) => { }, this, graspIndex);
     public virtual void ObjectEaten(IPlayerEdible edible) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Player self, IPlayerEdible edible) => { }, this, edible);
-    public virtual float DeathByBiteMultiplier() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Player self) => 0, this);
+    public virtual float DeathByBiteMultiplier() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Player self) => 0f, this);
     public virtual int FoodInRoom(bool eatAndDestroy) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Player self, bool eatAndDestroy) => 0, this, eatAndDestroy);
     public virtual int FoodInRoom(Room checkRoom, bool eatAndDestroy) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Player self, Room checkRoom, bool eatAndDestroy) => 0, this, checkRoom, eatAndDestroy);
     public virtual void ThrowToGetFree(bool eu) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Player self, bool eu) => { }, this, eu);
