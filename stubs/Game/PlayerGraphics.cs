@@ -8,9 +8,9 @@ using MonoMod.RuntimeDetour.HookGen;
 
 public partial class PlayerGraphics : GraphicsModule
 {
-    public override void InitiateSprites(RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (PlayerGraphics self, RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam) => base.InitiateSprites(sLeaser, rCam), this, sLeaser, rCam);
+    public override void InitiateSprites(RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (PlayerGraphics self, RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam) => self.PlainInitiateSprites(sLeaser, rCam), this, sLeaser, rCam);
     public override void DrawSprites(RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam, float timeStacker, Vector2 camPos) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (PlayerGraphics self, RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam, float timeStacker, Vector2 camPos) => base.DrawSprites(sLeaser, rCam, timeStacker, camPos), this, sLeaser, rCam, timeStacker, camPos);
-    public override void AddToContainer(RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam, FContainer newContatiner) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (PlayerGraphics self, RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam, FContainer newContatiner) => base.AddToContainer(sLeaser, rCam, newContatiner), this, sLeaser, rCam, newContatiner);
+    public override void AddToContainer(RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam, FContainer newContatiner) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (PlayerGraphics self, RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam, FContainer newContatiner) => self.PlainAddToContainer(sLeaser, rCam, newContatiner), this, sLeaser, rCam, newContatiner);
 
     public PlayerGraphics(PhysicalObject ow) : base(ow, false) { }
 
@@ -20,4 +20,24 @@ public partial class PlayerGraphics : GraphicsModule
 
     /// <summary>Name of the face sprite to draw; sprite choice is drawing, not rebuilt here.</summary>
     public virtual string DefaultFaceSprite(float eyeScale, int imgIndex) => "Face";
+
+    /// <summary>
+    /// Makes the slugcat's sprites: sprite 3 is the head and sprite 9 the face, at their first
+    /// frames (drawing picks later frames; that is not rebuilt). They are put into their layer.
+    /// </summary>
+    void PlainInitiateSprites(RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam)
+    {
+        sLeaser.sprites = new FSprite[10];
+        for (int i = 0; i < sLeaser.sprites.Length; i++)
+            sLeaser.sprites[i] = new FSprite(i == 3 ? "HeadA0" : i == 9 ? "FaceA0" : "Futile_White");
+        AddToContainer(sLeaser, rCam, null);
+    }
+
+    /// <summary>Puts every sprite into the given container, or into the midground layer.</summary>
+    void PlainAddToContainer(RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam, FContainer newContatiner)
+    {
+        FContainer container = newContatiner ?? rCam.ReturnFContainer("Midground");
+        foreach (FSprite sprite in sLeaser.sprites)
+            container.AddChild(sprite);
+    }
 }
