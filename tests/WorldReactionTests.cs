@@ -280,5 +280,66 @@ namespace QuasaRen.Tests
             graphics.DrawSprites(leaser, cam, 1f, Vector2.zero);
             Assert.False(light.isVisible);
         }
+
+        SSOracleBehavior Iterator(Oracle.OracleID id)
+        {
+            Room room = host.Player1.Room.realizedRoom;
+            var oracle = new Oracle(new AbstractPhysicalObject(host.Game.world, null, null, host.Player1.pos, host.Game.GetNewID()), room, id);
+            oracle.bodyChunks = new[] { new BodyChunk(oracle, 0, room.MiddleOfTile(24, 14), 10f, 1f) };
+            return oracle.oracleBehavior = new SSOracleBehavior(oracle) { player = (Player)host.Player1.realizedCreature };
+        }
+
+        [Fact]
+        public void J39_TheIteratorGivesTheParasiteTheMarkAndPullsItsHostIn()
+        {
+            host.StartStory();
+            host.Tick(default);
+            SSOracleBehavior iterator = Iterator(Oracle.OracleID.SS);
+            iterator.NewAction(SSOracleBehavior.Action.MeetWhite_Shocked);
+            iterator.currSubBehavior = new SSOracleBehavior.SSOracleMeetWhite(iterator);
+            for (int i = 0; i < 21; i++) iterator.Update(false);
+            Assert.Equal(SSOracleBehavior.Action.General_GiveMark, iterator.action);
+            Assert.Equal(SSOracleBehavior.Action.General_MarkTalk, iterator.afterGiveMarkAction);
+            Assert.Equal(SSOracleBehavior.MovementBehavior.KeepDistance, iterator.movementBehavior);
+
+            Creature lizard = host.Host.realizedCreature;
+            Vector2 towardIterator = iterator.oracle.firstChunk.pos - lizard.mainBodyChunk.pos;
+            for (int i = 0; i < 95; i++) iterator.Update(false);
+            Assert.True(Vector2.Dot(lizard.mainBodyChunk.vel, towardIterator) > 0f);
+            Assert.True(lizard.stun > 0);
+            Assert.Null(iterator.player.room);
+        }
+
+        [Fact]
+        public void J39_FirstVisitLocksTheParasiteInAndLaterVisitsGreetIt_AndTheMoonOnlyHums()
+        {
+            host.StartStory(1);
+            SaveState save = host.Game.GetStorySession.saveState;
+            SSOracleBehavior iterator = Iterator(MoreSlugcatsEnums.OracleID.DM);
+            var first = new SSOracleBehavior.SSSleepoverBehavior(iterator);
+            Assert.True(first.gravOn && first.firstMetOnThisCycle && iterator.shortcutsLocked);
+            Assert.Equal(1f, iterator.getToWorking);
+            Assert.True(iterator.voice.requireActiveUpkeep);
+
+            save.miscWorldSaveData.SLOracleState.playerEncounters = 1;
+            save.miscWorldSaveData.SLOracleState.playerEncountersWithMark = 1;
+            save.deathPersistentSaveData.theMark = true;
+            int said = iterator.dialogBox.messages.Count;
+            new SSOracleBehavior.SSSleepoverBehavior(iterator);
+            Assert.Equal(2, save.miscWorldSaveData.SLOracleState.playerEncounters);
+            Assert.Equal(2, save.miscWorldSaveData.SLOracleState.playerEncountersWithMark);
+            Assert.Equal(said + 1, iterator.dialogBox.messages.Count);
+
+            iterator.NewAction(SSOracleBehavior.Action.MeetWhite_Talking);
+            var talk = new SSOracleBehavior.SSOracleMeetWhite(iterator);
+            talk.NextCommunication();
+            Assert.Equal(1, talk.communicationIndex);
+            Assert.Equal(10, talk.communicationPause);
+            Assert.True(talk.voice.requireActiveUpkeep);
+            talk = new SSOracleBehavior.SSOracleMeetWhite(Iterator(Oracle.OracleID.SS));
+            talk.owner.NewAction(SSOracleBehavior.Action.MeetWhite_Talking);
+            talk.NextCommunication();
+            Assert.Equal(4, talk.communicationIndex);
+        }
     }
 }

@@ -379,7 +379,7 @@ namespace QuasaRen {
                         // only the tracked player's host is pushed.
                         foreach (Player item in self.PlayersInRoom)
                         {
-                            if (Main.isParasiteControlled(item))
+                            if (Main.isParasitizing(item))
                             {
                                 item.vars().ctrledreal.mainBodyChunk.vel += a;
                                 // The host is stunned again every frame, so it stays stunned until
@@ -393,7 +393,7 @@ namespace QuasaRen {
                     }
                     else
                     {
-                        if (Main.isParasiteControlled(self.player))
+                        if (Main.isParasitizing(self.player))
                         {
                             self.player.vars().ctrledreal.mainBodyChunk.vel += a;
                             if (self.inActionCounter < 300)
