@@ -341,5 +341,53 @@ namespace QuasaRen.Tests
             talk.NextCommunication();
             Assert.Equal(4, talk.communicationIndex);
         }
+
+        [Fact]
+        public void J40_TheOuterExpanseGateOpensForTheParasiteAfterGourmand_AndAnEchoAtTheDenIsSentAway()
+        {
+            host.StartStory(1);
+            var gate = new RegionGate(host.Player1.Room.realizedRoom);
+            var progress = host.RainWorld.progression.miscProgressionData;
+            try
+            {
+                WithMod("moreslugcats", () => Assert.False(gate.customOEGateRequirements()));
+                progress.beaten_Gourmand = true;
+                Assert.False(gate.customOEGateRequirements());
+                WithMod("moreslugcats", () => Assert.True(gate.customOEGateRequirements()));
+            }
+            finally { progress.beaten_Gourmand = false; }
+
+            World world = host.Game.world;
+            host.Game.GetStorySession.saveState.denPosition = host.Player1.Room.name;
+            world.worldGhost = new GhostWorldPresence(world, new AbstractRoom("EX_ECHO", new int[0], 5, -1, -1, -1) { world = world });
+            world.SpawnGhost();
+            Assert.NotNull(world.worldGhost);
+            world.worldGhost = new GhostWorldPresence(world, host.Player1.Room);
+            world.SpawnGhost();
+            Assert.Null(world.worldGhost);
+        }
+
+        [Fact]
+        public void J40_TheVoidSeaRoomScriptIsLeftOut_AndAnEchoSedatesOnlyFreeCreatures()
+        {
+            host.StartStory();
+            host.Tick(default);
+            var scripted = new List<string>();
+            Beneath(typeof(MSCRoomSpecificScript).GetMethod("AddRoomSpecificScript"), new On.MoreSlugcats.MSCRoomSpecificScript.hook_AddRoomSpecificScript((orig, room) => { scripted.Add(room.abstractRoom.name); orig(room); }), () =>
+            {
+                foreach (string name in new[] { "OE_FINAL03", "OE_FINAL02" })
+                    MSCRoomSpecificScript.AddRoomSpecificScript(new Room(host.Game, host.Game.world, new AbstractRoom(name, new int[0], 7, -1, -1, -1) { world = host.Game.world }, false));
+            });
+            Assert.Equal(new[] { "OE_FINAL02" }, scripted);
+
+            Room room = host.Player1.Room.realizedRoom;
+            AbstractCreature free = Place(CreatureTemplate.Type.GreenLizard);
+            List<AbstractCreature> sedated = null;
+            Beneath(typeof(GhostCreatureSedater).GetMethod("Update"), new On.GhostCreatureSedater.hook_Update((orig, self, eu) => { sedated = self.room.abstractRoom.creatures.ToList(); orig(self, eu); }), () =>
+                new GhostCreatureSedater { room = room }.Update(false));
+            Assert.Contains(free, sedated);
+            Assert.DoesNotContain(host.Host, sedated);
+            Assert.Contains(host.Host, room.abstractRoom.creatures);
+        }
     }
 }
