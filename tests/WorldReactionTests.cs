@@ -389,5 +389,41 @@ namespace QuasaRen.Tests
             Assert.DoesNotContain(host.Host, sedated);
             Assert.Contains(host.Host, room.abstractRoom.creatures);
         }
+
+        [Fact]
+        public void J41_ThreatIsReadWithTheParasiteInItsHostsRoom()
+        {
+            host.StartStory();
+            host.Tick(default);
+            Creature body = host.Player1.realizedCreature;
+            Room hostRoom = host.Host.realizedCreature.room;
+            Assert.Null(body.room);
+            var seen = new List<Room>();
+            Beneath(typeof(Music.PlayerThreatTracker).GetMethod("Update"), new On.Music.PlayerThreatTracker.hook_Update((orig, self) => { seen.Add(body.room); orig(self); }), () =>
+                Beneath(typeof(ThreatDetermination).GetMethod("Update"), new On.ThreatDetermination.hook_Update((orig, self, game) => { seen.Add(body.room); orig(self, game); }), () =>
+                {
+                    new Music.PlayerThreatTracker().Update();
+                    new ThreatDetermination().Update(host.Game);
+                }));
+            Assert.Equal(new[] { hostRoom, hostRoom }, seen);
+            Assert.Null(body.room);
+        }
+
+        [Fact]
+        public void J42_AVoidSeaTreatmentMarksTheParasite_AndTheCreatureLockNoLongerPutsItInAHost()
+        {
+            With("creatureLock", "CyanLizard", "", () =>
+            {
+                foreach (bool treated in new[] { false, true })
+                {
+                    host.StartStory(1);
+                    var player = (Player)host.Player1.realizedCreature;
+                    if (treated) new VoidSea.VoidSeaScene().VoidSeaTreatment(player, 1f);
+                    Assert.Equal(treated, player.vars().voidseamode);
+                    for (int i = 0; i < 45; i++) host.Tick(default);
+                    Assert.Equal(treated ? null : CreatureTemplate.Type.CyanLizard, host.Host?.creatureTemplate.type);
+                }
+            });
+        }
     }
 }
