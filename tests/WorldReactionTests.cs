@@ -8,6 +8,7 @@ using MoreSlugcats;
 using QuasaRen;
 using UnityEngine;
 using Xunit;
+using Obj = AbstractPhysicalObject.AbstractObjectType;
 using Relation = CreatureTemplate.Relationship;
 
 namespace QuasaRen.Tests
@@ -75,7 +76,7 @@ namespace QuasaRen.Tests
             host.Tick(default);
             AbstractCreature lizard = host.Host;
             List<ScavengerAI> scavs = Enumerable.Range(0, 8).Select(i => Mind(Place(CreatureTemplate.Type.Scavenger, 30 + i), new ScavengerAI(), lizard)).ToList();
-            var rock = new AbstractPhysicalObject(host.Game.world, AbstractPhysicalObject.AbstractObjectType.Rock, null, lizard.pos, host.Game.GetNewID());
+            var rock = new AbstractPhysicalObject(host.Game.world, Obj.Rock, null, lizard.pos, host.Game.GetNewID());
             host.Player1.Room.AddEntity(rock);
             rock.RealizeInRoom();
             lizard.realizedCreature.Grab(rock.realizedObject, 0, 0, Creature.Grasp.Shareability.CanOnlyShareWithNonExclusive, 1f, true, false);
@@ -424,6 +425,40 @@ namespace QuasaRen.Tests
                     Assert.Equal(treated ? null : CreatureTemplate.Type.CyanLizard, host.Host?.creatureTemplate.type);
                 }
             });
+        }
+
+        AbstractSpear Craft(params Obj[] items)
+        {
+            ScavengerCrafting.ScavCraftingRecipe recipe = ScavengerCrafting.GetRecipe(items[0], items.ElementAtOrDefault(1), items.ElementAtOrDefault(2));
+            Assert.Equal(Obj.Spear, recipe.result);
+            var spear = new AbstractSpear(host.Game.world, null, host.Player1.pos, host.Game.GetNewID(), false, false);
+            recipe.onFinish?.Invoke(spear);
+            return spear;
+        }
+
+        [Fact]
+        public void J44_ScavengerRecipesAreFoundForTheirItemsAndNoneForAWrongSet()
+        {
+            host.StartStory(1);
+            ScavengerCrafting.InitCraftingRecipes();
+            Assert.False(Craft(Obj.Rock, Obj.Rock, Obj.Rock).explosive);
+            Assert.True(Craft(Obj.Spear, Obj.FirecrackerPlant, Obj.FirecrackerPlant).explosive);
+            Assert.Equal(Obj.ScavengerBomb, ScavengerCrafting.GetRecipe(Obj.Rock, Obj.FirecrackerPlant).result);
+            Assert.Equal(Obj.DataPearl, ScavengerCrafting.GetRecipe(Obj.Rock, Obj.VultureMask).result);
+            Assert.Null(ScavengerCrafting.GetRecipe(Obj.Spear, Obj.Rock));
+        }
+
+        [Fact]
+        public void J44_ElectricSpearRecipesComeOnlyWithMoreSlugcats()
+        {
+            host.StartStory(1);
+            ScavengerCrafting.InitCraftingRecipes();
+            Assert.Null(ScavengerCrafting.GetRecipe(Obj.Spear, Obj.FlareBomb));
+            WithMod("moreslugcats", ScavengerCrafting.InitCraftingRecipes);
+            AbstractSpear crafted = Craft(Obj.Spear, Obj.FlareBomb);
+            Assert.True(crafted.electric);
+            Assert.Equal(3, crafted.electricCharge);
+            ScavengerCrafting.InitCraftingRecipes();
         }
     }
 }
