@@ -54,7 +54,7 @@ namespace QuasaRen.Tests
             finally { ModManager.ActiveMods.RemoveAll(m => m.id == id); }
         }
 
-        /// <summary>Runs with a probe in place of the game's own body, under the plug-in's hooks.</summary>
+        /// <summary>Runs with a probe under every hook, just above the game's own body: it sees what the game's code is given.</summary>
         static void Beneath(MethodBase method, Delegate probe, Action run)
         {
             Delegate[] hooks = HookEndpointManager.GetHooks(method).ToArray();
