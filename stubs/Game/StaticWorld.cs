@@ -35,7 +35,7 @@ public static partial class StaticWorld
                 if (field.GetValue(null) is CreatureTemplate.Type type)
                 {
                     CreatureTemplate template = new CreatureTemplate(type);
-                    // Slugcats have two hands; lizards and vultures hold with their one jaw.
+                    // Slugcats and scavengers have two hands; lizards and vultures hold with their one jaw.
                     if (type == CreatureTemplate.Type.Slugcat || type == MoreSlugcats.MoreSlugcatsEnums.CreatureTemplateType.SlugNPC)
                     {
                         template.grasps = 2;
@@ -58,7 +58,7 @@ public static partial class StaticWorld
                     {
                         template.grasps = 2;
                     }
-                    else if (type == CreatureTemplate.Type.Scavenger || type == DLCSharedEnums.CreatureTemplateType.ScavengerElite)
+                    else if (type == CreatureTemplate.Type.Scavenger || type == DLCSharedEnums.CreatureTemplateType.ScavengerElite || type == MoreSlugcats.MoreSlugcatsEnums.CreatureTemplateType.ScavengerKing)
                     {
                         template.grasps = 4;
                     }
