@@ -29,11 +29,14 @@ namespace QuasaRen.Tests
         }
 
         /// <summary>Gives the creature an AI whose tracker sees the given creatures.</summary>
-        static T Mind<T>(AbstractCreature c, T ai, params AbstractCreature[] seen) where T : ArtificialIntelligence
+        static T Mind<T>(AbstractCreature c, Func<AbstractCreature, World, T> make, params AbstractCreature[] seen) where T : ArtificialIntelligence
         {
+            c.abstractAI ??= new AbstractCreatureAI(c.world, c);
+            T ai = make(c, c.world);
             ai.creature = c;
+            c.abstractAI.RealAI = ai;
+            if (c.realizedCreature is Scavenger scav) scav.AI = ai as ScavengerAI;
             ai.tracker = new Tracker();
-            c.abstractAI = new AbstractCreatureAI(c.world, c) { RealAI = ai };
             foreach (AbstractCreature s in seen) ai.tracker.SeeCreature(s);
             return ai;
         }
@@ -75,7 +78,7 @@ namespace QuasaRen.Tests
             host.StartStory();
             host.Tick(default);
             AbstractCreature lizard = host.Host;
-            List<ScavengerAI> scavs = Enumerable.Range(0, 8).Select(i => Mind(Place(CreatureTemplate.Type.Scavenger, 30 + i), new ScavengerAI(), lizard)).ToList();
+            List<ScavengerAI> scavs = Enumerable.Range(0, 8).Select(i => Mind(Place(CreatureTemplate.Type.Scavenger, 30 + i), (c, w) => new ScavengerAI(c, w), lizard)).ToList();
             var rock = new AbstractPhysicalObject(host.Game.world, Obj.Rock, null, lizard.pos, host.Game.GetNewID());
             host.Player1.Room.AddEntity(rock);
             rock.RealizeInRoom();
@@ -111,7 +114,7 @@ namespace QuasaRen.Tests
 
                         Relation Toward(AbstractCreature lizard)
                         {
-                            LizardAI ai = Mind(lizard, new LizardAI { lizard = lizard.realizedCreature as Lizard }, host.Player1);
+                            LizardAI ai = Mind(lizard, (c, w) => new LizardAI(c, w), host.Player1);
                             return ai.UpdateDynamicRelationship(Rel(ai, host.Player1));
                         }
                         Assert.Equal(new Relation(Relation.Type.Eats, 0.45f), Toward(train));
@@ -128,8 +131,8 @@ namespace QuasaRen.Tests
             host.StartStory();
             host.Tick(default);
             AbstractCreature lizard = host.Host;
-            ScavengerAI teller = Mind(Place(CreatureTemplate.Type.Scavenger, 30), new ScavengerAI(), lizard, host.Player1);
-            ScavengerAI other = Mind(Place(CreatureTemplate.Type.Scavenger, 32), new ScavengerAI(), teller.creature);
+            ScavengerAI teller = Mind(Place(CreatureTemplate.Type.Scavenger, 30), (c, w) => new ScavengerAI(c, w), lizard, host.Player1);
+            ScavengerAI other = Mind(Place(CreatureTemplate.Type.Scavenger, 32), (c, w) => new ScavengerAI(c, w), teller.creature);
             Rel(teller, host.Player1);
             teller.creature.vars().knownparasitizedcreatures.Add(new Main.ParasiteVariables.RememberedParasiticCreature(lizard.ID.number, 0));
             teller.creature.vars().forcereveal = true;
@@ -157,7 +160,7 @@ namespace QuasaRen.Tests
             AbstractCreature lizard = host.Host;
             AbstractCreature pupCreature = Place(MoreSlugcatsEnums.CreatureTemplateType.SlugNPC, 32);
             var pup = (Player)pupCreature.realizedCreature;
-            SlugNPCAI ai = pup.AI = Mind(pupCreature, new SlugNPCAI { friendTracker = new FriendTracker() }, lizard);
+            SlugNPCAI ai = pup.AI = Mind(pupCreature, (c, w) => new SlugNPCAI { friendTracker = new FriendTracker() }, lizard);
             RelationshipTracker.DynamicRelationship seen = Rel(ai, lizard);
             seen.state = new SlugNPCAI.SlugNPCTrackState { annoyingThreat = 1f };
 
@@ -168,7 +171,7 @@ namespace QuasaRen.Tests
             lizard.realizedCreature.Grab(pup, 0, 0, Creature.Grasp.Shareability.CanOnlyShareWithNonExclusive, 1f, true, true);
             ai.DecideBehavior();
             Assert.Equal(SlugNPCAI.BehaviorType.BeingHeld, ai.behaviorType);
-            host.Tick(GameHost.ParseInput("R J"));
+            lizard.realizedCreature.inputWithDiagonals = GameHost.ParseInput("R J");
             ai.Move();
             Assert.True(pup.input[0].x == 1 && pup.input[0].jmp && !pup.input[0].pckp);
 
