@@ -116,6 +116,8 @@ public partial class RainWorldGame : MainLoopProcess
                 if (room != null && room.realizedRoom != null) room.realizedRoom.Update();
         }
         if (self.shortcuts != null) self.shortcuts.Update();
+        foreach (RoomCamera cam in self.cameras)
+            if (cam != null && cam.hud != null) cam.hud.Update();
     }, this);
 
     /// <summary>The cycle is won: the save is brought up to date and the sleep screen is asked for.</summary>
