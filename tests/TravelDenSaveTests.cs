@@ -53,6 +53,15 @@ namespace QuasaRen.Tests
             return critter;
         }
 
+        /// <summary>Gives the realized room one shortcut of each listed type, entrances along the floor at the given columns.</summary>
+        ShortcutData[] AddShortcuts(Room room, params (ShortcutData.Type type, int x)[] pipes)
+        {
+            room.shortcuts = pipes.Select((p, i) => new ShortcutData(room, p.type, i, new IntVector2(p.x, 1), new IntVector2(p.x, 1), new[] { new IntVector2(p.x, 1) })).ToArray();
+            room.exitAndDenIndex = pipes.Select(p => new IntVector2(p.x, 1)).ToArray();
+            foreach (var p in pipes) room.Tiles[p.x, 1].Terrain = Room.Tile.TerrainType.ShortcutEntrance;
+            return room.shortcuts;
+        }
+
         void Ticks(int n, string input = "")
         {
             for (int i = 0; i < n; i++) host.Tick(GameHost.ParseInput(input));
@@ -86,6 +95,35 @@ namespace QuasaRen.Tests
             Ticks(12);
             Assert.Same(eel, host.Host);
             Assert.True(eel.controlled);
+        }
+        [Fact]
+        public void J24_NpcPipeLeadsToTheNearestOrFarthestPipeAndMarkersFollowTheHost()
+        {
+            Begin();
+            Room room = RoomA.realizedRoom;
+            ShortcutData[] pipes = AddShortcuts(room, (ShortcutData.Type.NPCTransportation, 10), (ShortcutData.Type.NPCTransportation, 25),
+                (ShortcutData.Type.NPCTransportation, 70), (ShortcutData.Type.CreatureHole, 40), (ShortcutData.Type.RegionTransportation, 50));
+            var graphics = new ShortcutGraphics(host.Game.cameras[0], room);
+            graphics.GenerateSprites();
+            graphics.Draw(1f, Vector2.zero);
+            Assert.False(graphics.entranceSprites[0, 0].isVisible);
+
+            Creature lizard = Possess(CreatureTemplate.Type.BlueLizard, RoomA, 12, 2).realizedCreature;
+            Ticks(1, "J");
+            host.Game.shortcuts.SuckInCreature(lizard, room, pipes[0]);
+            Assert.Equal(new IntVector2(70, 1), lizard.NPCTransportationDestination.Tile);
+            Ticks(1);
+            host.Game.shortcuts.SuckInCreature(lizard, room, pipes[0]);
+            Assert.Equal(new IntVector2(25, 1), lizard.NPCTransportationDestination.Tile);
+            graphics.Draw(1f, Vector2.zero);
+            Assert.Equal(new[] { false, false, false, true, false }, Enumerable.Range(0, 5).Select(i => graphics.entranceSprites[i, 0].isVisible));
+
+            Possess(CreatureTemplate.Type.Scavenger, RoomA, 30, 2);
+            graphics.Draw(1f, Vector2.zero);
+            Assert.Equal(new[] { true, true, true, true, false }, Enumerable.Range(0, 5).Select(i => graphics.entranceSprites[i, 0].isVisible));
+            RoomA.scavengerOutpost = true;
+            graphics.Draw(1f, Vector2.zero);
+            Assert.False(graphics.entranceSprites[0, 0].isVisible);
         }
     }
 }

@@ -44,6 +44,8 @@ public static partial class StaticWorld
                     {
                         template.grasps = 1;
                     }
+                    // Scavengers travel through the NPC pipes.
+                    template.usesNPCTransportation = type == CreatureTemplate.Type.Scavenger || type == DLCSharedEnums.CreatureTemplateType.ScavengerElite;
                     list.Add(template);
                 }
             }
