@@ -10,11 +10,19 @@ using Xunit;
 namespace QuasaRen.Tests
 {
     [Collection("game")]
-    public class TravelDenSaveTests
+    public class TravelDenSaveTests : IDisposable
     {
         readonly GameHost host;
+        string worldFolder;
 
         public TravelDenSaveTests(GameFixture fixture) { host = fixture.Host; }
+
+        public void Dispose()
+        {
+            if (worldFolder == null) return;
+            ModManager.ActiveMods.RemoveAll(m => m.path == worldFolder);
+            Directory.Delete(worldFolder, true);
+        }
 
         World World => host.Game.world;
         AbstractRoom RoomA => World.abstractRooms[0];
@@ -62,6 +70,82 @@ namespace QuasaRen.Tests
             return room.shortcuts;
         }
 
+        /// <summary>The shortcut handler's part when a creature reaches a den through a pipe: it leaves the room and gets its chance to enter the den.</summary>
+        WorldCoordinate EnterDen(AbstractCreature critter, AbstractRoom room, int node)
+        {
+            var den = new WorldCoordinate(room.index, -1, -1, node);
+            critter.realizedCreature?.RemoveFromRoom();
+            critter.pos = den;
+            critter.OpportunityToEnterDen(den);
+            return den;
+        }
+
+        /// <summary>A rock placed in the room and held in the creature's first grasp.</summary>
+        AbstractPhysicalObject GiveRock(AbstractCreature critter)
+        {
+            var rock = new AbstractPhysicalObject(World, AbstractPhysicalObject.AbstractObjectType.Rock, null, critter.pos, host.Game.GetNewID());
+            critter.Room.AddEntity(rock);
+            rock.RealizeInRoom();
+            critter.realizedCreature.Grab(rock.realizedObject, 0, 0, Creature.Grasp.Shareability.CanNotShare, 1f, true, false);
+            return rock;
+        }
+
+        /// <summary>The texts of the visible den-menu labels on the HUD.</summary>
+        string[] MenuLabels() => host.Game.cameras[0].hud.fContainers[0].childNodes.OfType<FLabel>().Where(l => l.isVisible).Select(l => l.text).ToArray();
+
+        /// <summary>
+        /// A second room EX_B01 reached from EX_A01 by sea (both have a sea exit at node 1, on their
+        /// left wall), and a possessed leviathan in EX_A01 that swims out past its left border.
+        /// </summary>
+        AbstractCreature SwimOut(out AbstractRoom sea)
+        {
+            sea = AddRoom("EX_B01", new[] { RoomA }, AbstractRoomNode.Type.SeaExit);
+            RoomA.nodes = new[] { new AbstractRoomNode(AbstractRoomNode.Type.Exit, sea.index, 1), new AbstractRoomNode(AbstractRoomNode.Type.SeaExit, -1, 10) };
+            World.seaAccessNodes = new[] { new WorldCoordinate(RoomA.index, 0, 5, 1), new WorldCoordinate(sea.index, 0, 5, 1) };
+            World.ActivateRoom(sea);
+            sea.realizedRoom.exitAndDenIndex = new[] { new IntVector2(30, 29), new IntVector2(0, 5) };
+            AbstractCreature eel = Possess(CreatureTemplate.Type.BigEel, RoomA, 10, 5);
+            Ticks(45);
+            eel.pos = new WorldCoordinate(RoomA.index, -90, 5, -1);
+            Ticks(1, "L");
+            return eel;
+        }
+
+        /// <summary>One tick per line of controller input.</summary>
+        void Keys(params string[] lines)
+        {
+            foreach (string line in lines) Ticks(1, line);
+        }
+
+        /// <summary>
+        /// A shelter EX_S01 in the world, its room file (plain data: the name, the layout "20*15",
+        /// a one-node connection map on line 9) in the folder of an active world mod.
+        /// </summary>
+        void AddShelterWithRoomFile()
+        {
+            AbstractRoom shelter = AddRoom("EX_S01", new AbstractRoom[0]);
+            World.shelters = new[] { shelter.index };
+            worldFolder = Path.Combine(Path.GetTempPath(), "quasaren-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(worldFolder, "world", "ex-rooms"));
+            File.WriteAllLines(Path.Combine(worldFolder, "world", "ex-rooms", "ex_s01.txt"),
+                new[] { "EX_S01", "20*15|-1|0", "0.0000*1.0000|0|0", "0,0", "Border: Passable", "", "", "", "", "1,1,1" });
+            ModManager.ActiveMods.Add(new ModManager.Mod { id = "exworld", name = "exworld", path = worldFolder });
+        }
+
+        /// <summary>A possessed lizard holding a rock goes into the den at node 0 of EX_A01 (no den menu: a den room is made).</summary>
+        AbstractCreature LizardIntoDen(out AbstractPhysicalObject rock)
+        {
+            Begin();
+            AddShelterWithRoomFile();
+            AddShortcuts(RoomA.realizedRoom, (ShortcutData.Type.CreatureHole, 40));
+            AbstractCreature lizard = Possess(CreatureTemplate.Type.BlueLizard, RoomA, 40, 2);
+            rock = GiveRock(lizard);
+            Ticks(1);
+            EnterDen(lizard, RoomA, 0);
+            Ticks(2);
+            return lizard;
+        }
+
         void Ticks(int n, string input = "")
         {
             for (int i = 0; i < n; i++) host.Tick(GameHost.ParseInput(input));
@@ -71,23 +155,12 @@ namespace QuasaRen.Tests
         public void J23_BorderExitOpensRoomPickerAndTheHostArrivesInTheChosenRoom()
         {
             Begin();
-            AbstractRoom sea = AddRoom("EX_B01", new[] { RoomA }, AbstractRoomNode.Type.SeaExit);
-            RoomA.nodes = new[] { new AbstractRoomNode(AbstractRoomNode.Type.Exit, sea.index, 1), new AbstractRoomNode(AbstractRoomNode.Type.SeaExit, -1, 10) };
-            World.seaAccessNodes = new[] { new WorldCoordinate(RoomA.index, 0, 5, 1), new WorldCoordinate(sea.index, 0, 5, 1) };
-            World.ActivateRoom(sea);
-            sea.realizedRoom.exitAndDenIndex = new[] { new IntVector2(30, 29), new IntVector2(0, 5) };
-            AbstractCreature eel = Possess(CreatureTemplate.Type.BigEel, RoomA, 10, 5);
-            Ticks(45);
-            eel.pos = new WorldCoordinate(RoomA.index, -90, 5, -1);
-            Ticks(1, "L");
+            AbstractCreature eel = SwimOut(out AbstractRoom sea);
             Assert.True(eel.vars().creatureTookFlight);
             Assert.DoesNotContain(eel, RoomA.entities);
-            Assert.Contains(Main.vultureRoomPicker, host.Game.cameras[0].hud.parts);
-            Ticks(1);
-            Ticks(1, "R");
-            Ticks(1);
-            Ticks(1, "M");
-            Ticks(3);
+            Keys("", "R", "");
+            Assert.Equal(new[] { "Mode: Goto Chosen Room", "Room: EX_B01" }, MenuLabels());
+            Keys("M", "", "", "");
             Assert.Same(sea, eel.Room);
             Assert.Equal(new IntVector2(-59, 5), eel.pos.Tile);
             Assert.Same(sea.realizedRoom, eel.realizedCreature.room);
@@ -96,6 +169,7 @@ namespace QuasaRen.Tests
             Assert.Same(eel, host.Host);
             Assert.True(eel.controlled);
         }
+
         [Fact]
         public void J24_NpcPipeLeadsToTheNearestOrFarthestPipeAndMarkersFollowTheHost()
         {
@@ -124,6 +198,90 @@ namespace QuasaRen.Tests
             RoomA.scavengerOutpost = true;
             graphics.Draw(1f, Vector2.zero);
             Assert.False(graphics.entranceSprites[0, 0].isVisible);
+        }
+        [Fact]
+        public void J25_DenMenuStoresTheHeldObjectSavesTheRegionsDensAndLeaves()
+        {
+            Begin();
+            try
+            {
+                host.SetOption("UICreatureDens", "true");
+                AddShortcuts(RoomA.realizedRoom, (ShortcutData.Type.CreatureHole, 40));
+                AbstractCreature lizard = Possess(CreatureTemplate.Type.BlueLizard, RoomA, 40, 2);
+                AbstractPhysicalObject rock = GiveRock(lizard);
+                Ticks(1);
+                WorldCoordinate den = EnterDen(lizard, RoomA, 0);
+                Ticks(1);
+                Assert.Contains("Mode: Leave", MenuLabels());
+                Keys("R", "", "R");
+                Assert.Equal(new[] { "Mode: Storage", "Store Held Object?", "Capacity: 0/5" }, MenuLabels());
+                Ticks(1, "M");
+                DenData data = Main.GetDenDataWithPos(den);
+                Assert.Equal(new[] { rock }, data.objects);
+                Assert.DoesNotContain(rock, RoomA.entities);
+                Assert.Null(lizard.realizedCreature.grasps[0]);
+
+                World.regionState.AdaptRegionStateToWorld(-1, -1);
+                Assert.Equal($"EX<denRB>Pos<denB>0.-1.-1.0<den>Room<denB>EX_A01<den>Region<denB>EX<den>Objs<denB>{rock.ID}<oA>Rock<oA>0.-1.-1.0", Main.saveInactiveDens());
+
+                Keys("L", "", "L", "", "M");
+                Assert.False(lizard.InDen);
+                Assert.False(lizard.vars().inden);
+                Assert.Contains(lizard, RoomA.creatures);
+            }
+            finally { host.SetOption("UICreatureDens", "false"); }
+        }
+        [Fact]
+        public void Dens_HoldFiveItemsAndRefuseMore_TheOffscreenDenReachedByFlightHoldsTen()
+        {
+            Begin();
+            try
+            {
+                host.SetOption("UICreatureDens", "true");
+                AddShortcuts(RoomA.realizedRoom, (ShortcutData.Type.CreatureHole, 40));
+                AbstractCreature lizard = Possess(CreatureTemplate.Type.BlueLizard, RoomA, 40, 2);
+                Ticks(1);
+                WorldCoordinate den = EnterDen(lizard, RoomA, 0);
+                GiveRock(lizard);
+                Keys("", "R", "", "R");
+                for (int i = 0; i < 6; i++)
+                {
+                    Keys("M", "");
+                    if (i < 5) GiveRock(lizard);
+                }
+                Assert.Equal(5, Main.GetDenDataWithPos(den).objects.Count);
+                Assert.NotNull(lizard.realizedCreature.grasps[0]);
+                Assert.Equal(new[] { "Mode: Storage", "Max Storage Reached", "Capacity: 5/5" }, MenuLabels());
+            }
+            finally { host.SetOption("UICreatureDens", "false"); }
+
+            Begin();
+            AbstractRoom offscreen = AddRoom("OffScreenDen", new AbstractRoom[0]);
+            offscreen.offScreenDen = true;
+            World.offScreenDen = offscreen;
+            AbstractCreature eel = SwimOut(out _);
+            Keys("", "U", "", "U", "", "U", "");
+            Assert.Contains("Mode: Enter Den", MenuLabels());
+            Keys("M", "", "R", "", "R");
+            Assert.True(eel.InDen && eel.vars().inborderden);
+            Assert.Equal(new[] { "Mode: Storage", "Capacity: 0/10" }, MenuLabels());
+            Assert.Equal("OffScreenDen", Main.GetOffScreenDenData().roomname);
+        }
+        [Fact]
+        public void J26_EnteringADenBuildsADenRoomFromAShelterRoomFileAndMovesTheHostIn()
+        {
+            AbstractCreature lizard = LizardIntoDen(out AbstractPhysicalObject rock);
+            var denRoom = Assert.IsType<RoomStuff.TemporaryRooms.AbstractDenRoom>(World.abstractRooms.Last());
+            Assert.Same(denRoom, Main.tempDenRooms[RoomA][0]);
+            Assert.Equal(("EX_Denroom_0_0", "EX_S01", 0), (denRoom.name, denRoom.roomCopyName, denRoom.denNode));
+            Assert.Equal(new IntVector2(20, 15), denRoom.size);
+            Assert.Equal(new[] { RoomA.index }, denRoom.connections);
+            Assert.Single(denRoom.nodes);
+            Assert.NotNull(denRoom.realizedRoom);
+            Assert.Same(denRoom, lizard.Room);
+            Assert.True(lizard.InDen);
+            Assert.Same(denRoom, rock.Room);
+            Assert.DoesNotContain(lizard, RoomA.creatures.Concat(RoomA.entitiesInDens));
         }
     }
 }

@@ -15,6 +15,9 @@ public partial class AbstractPhysicalObject : AbstractWorldEntity
         this.realizedObject = realizedObject;
     }
 
+    /// <summary>The object as save text, "ID.spawner.number&lt;oA&gt;type&lt;oA&gt;room.x.y.node" (what <see cref="SaveState.AbstractPhysicalObjectFromString"/> reads).</summary>
+    public override string ToString() => ID.ToString() + "<oA>" + type.ToString() + "<oA>" + pos.SaveToString();
+
     /// <summary>Whether the story session keeps a persistent tracker for the object: none does here.</summary>
     public static bool UsesAPersistantTracker(AbstractPhysicalObject abs)
     {

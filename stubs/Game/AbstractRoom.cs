@@ -84,6 +84,7 @@ public partial class AbstractRoom
         self.RemoveEntity(ent);
         ent.InDen = true;
         self.AddEntity(ent);
+        if (ent is AbstractCreature c) c.IsEnteringDen(c.pos);
     }, this, ent);
 
     public void MoveEntityOutOfDen(AbstractWorldEntity ent)
@@ -91,6 +92,7 @@ public partial class AbstractRoom
         entitiesInDens.Remove(ent);
         ent.InDen = false;
         AddEntity(ent);
+        if (ent is AbstractCreature c) c.IsExitingDen();
     }
 
     /// <summary>The exit node that leads to the given room, or -1.</summary>
@@ -107,10 +109,12 @@ public partial class AbstractRoom
         self.realizedRoom = null;
     }, this);
 
-    /// <summary>Advances the creatures of the room by the ticks passed.</summary>
+    /// <summary>Advances the creatures of the room, and those in its dens, by the ticks passed.</summary>
     public virtual void Update(int timePassed) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (AbstractRoom self, int timePassed) =>
     {
         foreach (AbstractCreature c in self.creatures.ToArray())
             c.Update(timePassed);
+        foreach (AbstractWorldEntity e in self.entitiesInDens.ToArray())
+            if (e is AbstractCreature c && self.entitiesInDens.Contains(c)) c.InDenUpdate(timePassed);
     }, this, timePassed);
 }

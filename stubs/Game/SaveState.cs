@@ -67,13 +67,14 @@ public partial class SaveState
         }
     }, this, str, game);
 
-    /// <summary>Brings the save up to date with the game: the den is the room the first player is in.</summary>
+    /// <summary>Brings the save up to date with the game: the den is the room the first player is in, and the region's state is stored from the world.</summary>
     public virtual void BringUpToDate(RainWorldGame game) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (SaveState self, RainWorldGame game) =>
     {
         if (game != null && game.Players.Count > 0 && game.world != null)
         {
             AbstractRoom room = game.world.GetAbstractRoom(game.Players[0].pos.room);
             if (room != null) self.denPosition = room.name;
+            if (game.world.regionState != null) game.world.regionState.AdaptRegionStateToWorld(room != null ? room.index : -1, -1);
         }
     }, this, game);
 

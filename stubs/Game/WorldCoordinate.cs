@@ -35,8 +35,14 @@ public partial struct WorldCoordinate : IEquatable<WorldCoordinate>
 
     public bool NodeDefined => abstractNode > -1;
 
-    /// <summary>The room name this coordinate was read with, if it was read with one; else null.</summary>
-    public string ResolveRoomName() => unknownName;
+    /// <summary>The room name this coordinate was read with, else the name of its room in the running game's world; null when neither is known.</summary>
+    public string ResolveRoomName()
+    {
+        if (unknownName != null) return unknownName;
+        RainWorldGame game = Custom.rainWorld != null && Custom.rainWorld.processManager != null ? Custom.rainWorld.processManager.currentMainLoop as RainWorldGame : null;
+        AbstractRoom r = game != null && game.world != null ? game.world.GetAbstractRoom(room) : null;
+        return r != null ? r.name : null;
+    }
 
     /// <summary>"room.x.y.abstractNode"; <see cref="FromString"/> reads it back.</summary>
     public string SaveToString() => string.Concat(unknownName ?? room.ToString(), ".", x.ToString(), ".", y.ToString(), ".", abstractNode.ToString());
