@@ -19,6 +19,7 @@ namespace QuasaRen.Tests
 
         public void Dispose()
         {
+            Main.malnourishedCreaturesToSpawn.Clear();
             if (worldFolder == null) return;
             ModManager.ActiveMods.RemoveAll(m => m.path == worldFolder);
             Directory.Delete(worldFolder, true);
@@ -143,6 +144,18 @@ namespace QuasaRen.Tests
             Ticks(1);
             EnterDen(lizard, RoomA, 0);
             Ticks(2);
+            return lizard;
+        }
+
+        /// <summary>The lizard comes out of its den inside the den room, the slugcat and the lizard fed to the given food.</summary>
+        AbstractCreature LizardOutInDenRoom(int slugcatFood)
+        {
+            AbstractCreature lizard = LizardIntoDen(out _);
+            AbstractRoom denRoom = lizard.Room;
+            denRoom.MoveEntityOutOfDen(lizard);
+            lizard.realizedCreature.PlaceInRoom(denRoom.realizedRoom);
+            ((PlayerState)host.Player1.state).foodInStomach = slugcatFood;
+            lizard.vars().food = lizard.vars().maxFood;
             return lizard;
         }
 
@@ -282,6 +295,87 @@ namespace QuasaRen.Tests
             Assert.True(lizard.InDen);
             Assert.Same(denRoom, rock.Room);
             Assert.DoesNotContain(lizard, RoomA.creatures.Concat(RoomA.entitiesInDens));
+        }
+        [Fact]
+        public void J27_HoldingMapInADenRoomEndsTheCycleThroughWin()
+        {
+            AbstractCreature lizard = LizardOutInDenRoom(4);
+            SaveState save = host.Game.GetStorySession.saveState;
+            Ticks(66, "M");
+            Assert.Null(host.Game.manager.upcomingProcess);
+            Ticks(2, "M");
+            Assert.Equal(ProcessManager.ProcessID.SleepScreen, host.Game.manager.upcomingProcess);
+            Assert.Equal((4, false), (save.cycleNumber, save.malnourished));
+            Assert.Contains(save.unrecognizedSaveStrings, e => e.StartsWith($"PARASITIZEDENTITY<svB>4<svB>BlueLizard<svB>{lizard.ID.number}<svB>0<svB>-1<svB>-1<svB>0<svB>EX<svB>"));
+        }
+        [Fact]
+        public void Hibernation_StarvingNeedsMapHeldPast260AndQueuesTheHostAsMalnourished()
+        {
+            AbstractCreature lizard = LizardOutInDenRoom(0);
+            SaveState save = host.Game.GetStorySession.saveState;
+            Ticks(200, "M");
+            Assert.Null(host.Game.manager.upcomingProcess);
+            Ticks(64, "M");
+            Assert.Equal(ProcessManager.ProcessID.SleepScreen, host.Game.manager.upcomingProcess);
+            Assert.True(save.malnourished);
+            Assert.DoesNotContain(save.unrecognizedSaveStrings, e => e.StartsWith("PARASITIZEDENTITY"));
+            Main.SavedCreatureData queued = Assert.Single(Main.malnourishedCreaturesToSpawn);
+            Assert.Equal(("BlueLizard", lizard.ID.number, RoomA.index), (queued.template, queued.entityid, queued.room));
+        }
+        [Fact]
+        public void J28_HostSavedOnWinRespawnsUnderControlAfterLoad()
+        {
+            Begin();
+            AbstractRoom roomB = AddRoom("EX_B01", new[] { RoomA });
+            World.ActivateRoom(roomB);
+            AbstractCreature first = Possess(CreatureTemplate.Type.BlueLizard, roomB, 20, 2);
+            Ticks(1);
+            first.vars().food = 6;
+            host.Game.Win(false, false);
+            string saved = host.Game.GetStorySession.saveState.SaveToString();
+            Assert.Contains($"PARASITIZEDENTITY<svB>4<svB>BlueLizard<svB>{first.ID.number}<svB>{roomB.index}<svB>20<svB>2<svB>", saved);
+
+            Begin(4);
+            roomB = AddRoom("EX_B01", new[] { RoomA });
+            SaveState save = host.Game.GetStorySession.saveState;
+            save.LoadGame(saved, host.Game);
+            Assert.DoesNotContain(save.unrecognizedSaveStrings, e => e.Contains("PARASITIZEDENTITY"));
+            Assert.Null(host.Host);
+            Ticks(1);
+            AbstractCreature lizard = host.Host;
+            Assert.NotNull(roomB.realizedRoom);
+            Assert.Equal((CreatureTemplate.Type.BlueLizard, first.ID.number), (lizard.creatureTemplate.type, lizard.ID.number));
+            Assert.NotSame(first, lizard);
+            Assert.True(lizard.controlled && lizard.InDen && roomB.entitiesInDens.Contains(lizard));
+            Assert.Same(host.Player1, lizard.vars().controllerabstract);
+            Assert.DoesNotContain(host.Player1, RoomA.entities);
+            Assert.Equal((1, 0), (lizard.vars().food, lizard.vars().malnourished));
+            Assert.True(Main.creaturesToSpawn.Single().used);
+        }
+
+        [Fact]
+        public void SaveStrings_HostVariablesAndDenContentsReadBackAsSaved()
+        {
+            Begin();
+            AbstractCreature lizard = Possess(CreatureTemplate.Type.BlueLizard, RoomA, 20, 2);
+            Main.ParasiteVariables vars = lizard.vars();
+            (vars.food, vars.malnourished, vars.nativeregion, vars.knowledgeset, vars.knowsAboutParasite) = (3, 1, "SU", true, true);
+            AbstractCreature back = SaveState.AbstractCreatureFromString(World, SaveState.AbstractCreatureToStringStoryWorld(lizard, lizard.pos));
+            Assert.Equal((3, 1, "SU", true, true), (back.vars().food, back.vars().malnourished, back.vars().nativeregion, back.vars().knowledgeset, back.vars().knowsAboutParasite));
+
+            var den = new DenData(new WorldCoordinate(RoomA.index, -1, -1, 0), "EX_A01", "EX");
+            AbstractPhysicalObject rock = GiveRock(lizard);
+            lizard.realizedCreature.LoseAllGrasps();
+            den.storeObject(rock);
+            var fly = new AbstractCreature(World, StaticWorld.GetCreatureTemplate(CreatureTemplate.Type.Fly), null, lizard.pos, host.Game.GetNewID());
+            RoomA.AddEntity(fly);
+            den.storeCreature(fly);
+            string text = den.ToString();
+            DenData read = DenData.FromString(World, text);
+            Assert.Equal(text, read.ToString());
+            Assert.Equal((rock.ID, rock.type), (read.objects.Single().ID, read.objects.Single().type));
+            Assert.Equal((fly.ID, CreatureTemplate.Type.Fly), (read.creatures.Single().ID, read.creatures.Single().creatureTemplate.type));
+            Assert.Null(DenData.FromString(World, text.Replace("Room<denB>EX_A01", "Room<denB>")));
         }
     }
 }

@@ -26,7 +26,8 @@ public partial class RainWorldGame : MainLoopProcess
     /// <summary>
     /// Makes the game for the process manager: a story session as the character in the
     /// progression's <c>currentlySelectedSinglePlayerSlugcat</c>, one camera and the shortcut
-    /// handler. The world is set by whoever loads the region.
+    /// handler; it is now the running process, so no other process is pending. The world is set by
+    /// whoever loads the region.
     /// </summary>
     public RainWorldGame(ProcessManager manager) : base(manager)
     {
@@ -34,6 +35,7 @@ public partial class RainWorldGame : MainLoopProcess
         {
             self.rainWorld = manager.rainWorld;
             manager.currentMainLoop = self;
+            manager.upcomingProcess = null;
             self.setupValues = new SetupValues();
             self.shortcuts = new ShortcutHandler(self);
             self.cameras = new RoomCamera[] { new RoomCamera(self, 0) };
