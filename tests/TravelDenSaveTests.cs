@@ -19,6 +19,7 @@ namespace QuasaRen.Tests
 
         public void Dispose()
         {
+            host.SetOption("UICreatureDens", "false");
             Main.malnourishedCreaturesToSpawn.Clear();
             if (worldFolder == null) return;
             ModManager.ActiveMods.RemoveAll(m => m.path == worldFolder);
@@ -28,12 +29,16 @@ namespace QuasaRen.Tests
         World World => host.Game.world;
         AbstractRoom RoomA => World.abstractRooms[0];
 
-        /// <summary>A fresh story session in region EX, with the region state the world loader makes.</summary>
-        void Begin(int cycle = 3)
+        /// <summary>
+        /// A fresh story session in region EX from the given save text, with the region state the
+        /// world loader makes and adapts the world to.
+        /// </summary>
+        void Begin(int cycle = 3, string save = null)
         {
             host.StartStory(cycle);
+            if (save != null) host.Game.GetStorySession.saveState.LoadGame(save, host.Game);
             World.region = new Region("EX");
-            new RegionState(host.Game.GetStorySession.saveState, World);
+            new RegionState(host.Game.GetStorySession.saveState, World).AdaptWorldToRegionState();
         }
 
         /// <summary>Adds a room to the world, connected both ways to the given rooms, with the given nodes.</summary>
@@ -91,6 +96,18 @@ namespace QuasaRen.Tests
             return rock;
         }
 
+        /// <summary>With the den menu on, a possessed lizard goes into the den at node 0 of EX_A01.</summary>
+        AbstractCreature LizardInMenuDen(out WorldCoordinate den)
+        {
+            Begin();
+            host.SetOption("UICreatureDens", "true");
+            AddShortcuts(RoomA.realizedRoom, (ShortcutData.Type.CreatureHole, 40));
+            AbstractCreature lizard = Possess(CreatureTemplate.Type.BlueLizard, RoomA, 40, 2);
+            Ticks(1);
+            den = EnterDen(lizard, RoomA, 0);
+            return lizard;
+        }
+
         /// <summary>The texts of the visible den-menu labels on the HUD.</summary>
         string[] MenuLabels() => host.Game.cameras[0].hud.fContainers[0].childNodes.OfType<FLabel>().Where(l => l.isVisible).Select(l => l.text).ToArray();
 
@@ -134,9 +151,9 @@ namespace QuasaRen.Tests
         }
 
         /// <summary>A possessed lizard holding a rock goes into the den at node 0 of EX_A01 (no den menu: a den room is made).</summary>
-        AbstractCreature LizardIntoDen(out AbstractPhysicalObject rock)
+        AbstractCreature LizardIntoDen(out AbstractPhysicalObject rock, string save = null)
         {
-            Begin();
+            Begin(3, save);
             AddShelterWithRoomFile();
             AddShortcuts(RoomA.realizedRoom, (ShortcutData.Type.CreatureHole, 40));
             AbstractCreature lizard = Possess(CreatureTemplate.Type.BlueLizard, RoomA, 40, 2);
@@ -212,61 +229,43 @@ namespace QuasaRen.Tests
             graphics.Draw(1f, Vector2.zero);
             Assert.False(graphics.entranceSprites[0, 0].isVisible);
         }
+
         [Fact]
         public void J25_DenMenuStoresTheHeldObjectSavesTheRegionsDensAndLeaves()
         {
-            Begin();
-            try
-            {
-                host.SetOption("UICreatureDens", "true");
-                AddShortcuts(RoomA.realizedRoom, (ShortcutData.Type.CreatureHole, 40));
-                AbstractCreature lizard = Possess(CreatureTemplate.Type.BlueLizard, RoomA, 40, 2);
-                AbstractPhysicalObject rock = GiveRock(lizard);
-                Ticks(1);
-                WorldCoordinate den = EnterDen(lizard, RoomA, 0);
-                Ticks(1);
-                Assert.Contains("Mode: Leave", MenuLabels());
-                Keys("R", "", "R");
-                Assert.Equal(new[] { "Mode: Storage", "Store Held Object?", "Capacity: 0/5" }, MenuLabels());
-                Ticks(1, "M");
-                DenData data = Main.GetDenDataWithPos(den);
-                Assert.Equal(new[] { rock }, data.objects);
-                Assert.DoesNotContain(rock, RoomA.entities);
-                Assert.Null(lizard.realizedCreature.grasps[0]);
+            AbstractCreature lizard = LizardInMenuDen(out WorldCoordinate den);
+            AbstractPhysicalObject rock = GiveRock(lizard);
+            Ticks(1);
+            Assert.Contains("Mode: Leave", MenuLabels());
+            Keys("R", "", "R");
+            Assert.Equal(new[] { "Mode: Storage", "Store Held Object?", "Capacity: 0/5" }, MenuLabels());
+            Keys("M");
+            Assert.Equal(new[] { rock }, Main.GetDenDataWithPos(den).objects);
+            Assert.DoesNotContain(rock, RoomA.entities);
+            Assert.Null(lizard.realizedCreature.grasps[0]);
 
-                World.regionState.AdaptRegionStateToWorld(-1, -1);
-                Assert.Equal($"EX<denRB>Pos<denB>0.-1.-1.0<den>Room<denB>EX_A01<den>Region<denB>EX<den>Objs<denB>{rock.ID}<oA>Rock<oA>0.-1.-1.0", Main.saveInactiveDens());
+            World.regionState.AdaptRegionStateToWorld(-1, -1);
+            Assert.Equal($"EX<denRB>Pos<denB>0.-1.-1.0<den>Room<denB>EX_A01<den>Region<denB>EX<den>Objs<denB>{rock.ID}<oA>Rock<oA>0.-1.-1.0", Main.saveInactiveDens());
 
-                Keys("L", "", "L", "", "M");
-                Assert.False(lizard.InDen);
-                Assert.False(lizard.vars().inden);
-                Assert.Contains(lizard, RoomA.creatures);
-            }
-            finally { host.SetOption("UICreatureDens", "false"); }
+            Keys("L", "", "L", "", "M");
+            Assert.False(lizard.InDen || lizard.vars().inden);
+            Assert.Contains(lizard, RoomA.creatures);
         }
+
         [Fact]
         public void Dens_HoldFiveItemsAndRefuseMore_TheOffscreenDenReachedByFlightHoldsTen()
         {
-            Begin();
-            try
+            AbstractCreature lizard = LizardInMenuDen(out WorldCoordinate den);
+            GiveRock(lizard);
+            Keys("", "R", "", "R");
+            for (int i = 0; i < 6; i++)
             {
-                host.SetOption("UICreatureDens", "true");
-                AddShortcuts(RoomA.realizedRoom, (ShortcutData.Type.CreatureHole, 40));
-                AbstractCreature lizard = Possess(CreatureTemplate.Type.BlueLizard, RoomA, 40, 2);
-                Ticks(1);
-                WorldCoordinate den = EnterDen(lizard, RoomA, 0);
-                GiveRock(lizard);
-                Keys("", "R", "", "R");
-                for (int i = 0; i < 6; i++)
-                {
-                    Keys("M", "");
-                    if (i < 5) GiveRock(lizard);
-                }
-                Assert.Equal(5, Main.GetDenDataWithPos(den).objects.Count);
-                Assert.NotNull(lizard.realizedCreature.grasps[0]);
-                Assert.Equal(new[] { "Mode: Storage", "Max Storage Reached", "Capacity: 5/5" }, MenuLabels());
+                Keys("M", "");
+                if (i < 5) GiveRock(lizard);
             }
-            finally { host.SetOption("UICreatureDens", "false"); }
+            Assert.Equal(5, Main.GetDenDataWithPos(den).objects.Count);
+            Assert.NotNull(lizard.realizedCreature.grasps[0]);
+            Assert.Equal(new[] { "Mode: Storage", "Max Storage Reached", "Capacity: 5/5" }, MenuLabels());
 
             Begin();
             AbstractRoom offscreen = AddRoom("OffScreenDen", new AbstractRoom[0]);
@@ -280,10 +279,32 @@ namespace QuasaRen.Tests
             Assert.Equal(new[] { "Mode: Storage", "Capacity: 0/10" }, MenuLabels());
             Assert.Equal("OffScreenDen", Main.GetOffScreenDenData().roomname);
         }
+
+        [Fact]
+        public void DenMenu_ConsumeKillsTheHeldCreature_HibernateAsksOnceWhenHungryThenEndsTheCycleStarving()
+        {
+            AbstractCreature lizard = LizardInMenuDen(out _);
+            var fly = new AbstractCreature(World, StaticWorld.GetCreatureTemplate(CreatureTemplate.Type.Fly), null, lizard.pos, host.Game.GetNewID());
+            RoomA.AddEntity(fly);
+            fly.RealizeInRoom();
+            lizard.realizedCreature.Grab(fly.realizedCreature, 0, 0, Creature.Grasp.Shareability.CanNotShare, 1f, true, false);
+            Keys("", "R", "", "M");
+            Assert.True(fly.realizedCreature.dead && fly.slatedForDeletion);
+            Assert.Null(lizard.realizedCreature.grasps[0]);
+
+            Keys("", "R", "", "R", "", "M", "");
+            Assert.Equal(new[] { "Mode: Hibernate", "Are you sure?" }, MenuLabels());
+            Assert.Null(host.Game.manager.upcomingProcess);
+            Keys("M");
+            Assert.Equal(ProcessManager.ProcessID.SleepScreen, host.Game.manager.upcomingProcess);
+            Assert.True(host.Game.GetStorySession.saveState.malnourished);
+        }
+
         [Fact]
         public void J26_EnteringADenBuildsADenRoomFromAShelterRoomFileAndMovesTheHostIn()
         {
-            AbstractCreature lizard = LizardIntoDen(out AbstractPhysicalObject rock);
+            AbstractCreature lizard = LizardIntoDen(out AbstractPhysicalObject rock,
+                "SAVEDDENDATA<svB>EX<denRB>Pos<denB>0.-1.-1.0<den>Room<denB>EX_A01<den>Region<denB>EX<den>Objs<denB>ID.-1.77<oA>Rock<oA>0.-1.-1.0");
             var denRoom = Assert.IsType<RoomStuff.TemporaryRooms.AbstractDenRoom>(World.abstractRooms.Last());
             Assert.Same(denRoom, Main.tempDenRooms[RoomA][0]);
             Assert.Equal(("EX_Denroom_0_0", "EX_S01", 0), (denRoom.name, denRoom.roomCopyName, denRoom.denNode));
@@ -295,7 +316,12 @@ namespace QuasaRen.Tests
             Assert.True(lizard.InDen);
             Assert.Same(denRoom, rock.Room);
             Assert.DoesNotContain(lizard, RoomA.creatures.Concat(RoomA.entitiesInDens));
+            var stored = (AbstractPhysicalObject)denRoom.entities.Single(e => e.ID.number == 77);
+            Assert.Equal((AbstractPhysicalObject.AbstractObjectType.Rock, new WorldCoordinate(denRoom.index, 15, 25, -1)), (stored.type, stored.pos));
+            Assert.Empty(Main.GetDenDataWithPos(new WorldCoordinate(RoomA.index, -1, -1, 0)).objects);
+            Assert.Equal(Path.Combine(worldFolder, "world", "ex-rooms", "ex_s01.txt"), WorldLoader.FindRoomFile(denRoom.name, false, ".txt"));
         }
+
         [Fact]
         public void J27_HoldingMapInADenRoomEndsTheCycleThroughWin()
         {
@@ -308,6 +334,7 @@ namespace QuasaRen.Tests
             Assert.Equal((4, false), (save.cycleNumber, save.malnourished));
             Assert.Contains(save.unrecognizedSaveStrings, e => e.StartsWith($"PARASITIZEDENTITY<svB>4<svB>BlueLizard<svB>{lizard.ID.number}<svB>0<svB>-1<svB>-1<svB>0<svB>EX<svB>"));
         }
+
         [Fact]
         public void Hibernation_StarvingNeedsMapHeldPast260AndQueuesTheHostAsMalnourished()
         {
@@ -322,6 +349,7 @@ namespace QuasaRen.Tests
             Main.SavedCreatureData queued = Assert.Single(Main.malnourishedCreaturesToSpawn);
             Assert.Equal(("BlueLizard", lizard.ID.number, RoomA.index), (queued.template, queued.entityid, queued.room));
         }
+
         [Fact]
         public void J28_HostSavedOnWinRespawnsUnderControlAfterLoad()
         {
@@ -335,10 +363,9 @@ namespace QuasaRen.Tests
             string saved = host.Game.GetStorySession.saveState.SaveToString();
             Assert.Contains($"PARASITIZEDENTITY<svB>4<svB>BlueLizard<svB>{first.ID.number}<svB>{roomB.index}<svB>20<svB>2<svB>", saved);
 
-            Begin(4);
+            Begin(4, saved);
             roomB = AddRoom("EX_B01", new[] { RoomA });
             SaveState save = host.Game.GetStorySession.saveState;
-            save.LoadGame(saved, host.Game);
             Assert.DoesNotContain(save.unrecognizedSaveStrings, e => e.Contains("PARASITIZEDENTITY"));
             Assert.Null(host.Host);
             Ticks(1);

@@ -79,6 +79,7 @@ public partial class AbstractRoom
         if (ent is AbstractCreature c) creatures.Remove(c);
     }
 
+    /// <summary>Puts the entity in a den of this room; a creature is told it enters the den at its position.</summary>
     public virtual void MoveEntityToDen(AbstractWorldEntity ent) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (AbstractRoom self, AbstractWorldEntity ent) =>
     {
         self.RemoveEntity(ent);
@@ -87,6 +88,7 @@ public partial class AbstractRoom
         if (ent is AbstractCreature c) c.IsEnteringDen(c.pos);
     }, this, ent);
 
+    /// <summary>Takes the entity out of its den into the room; a creature is told it exits the den.</summary>
     public void MoveEntityOutOfDen(AbstractWorldEntity ent)
     {
         entitiesInDens.Remove(ent);
