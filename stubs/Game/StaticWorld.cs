@@ -62,6 +62,8 @@ public static partial class StaticWorld
                     {
                         template.grasps = 4;
                     }
+                    // Scavengers travel through the NPC pipes.
+                    template.usesNPCTransportation = type == CreatureTemplate.Type.Scavenger || type == DLCSharedEnums.CreatureTemplateType.ScavengerElite;
                     list.Add(template);
                 }
             }
