@@ -8,7 +8,8 @@ using MonoMod.RuntimeDetour.HookGen;
 
 public partial class LizardState : HealthState
 {
-    public virtual void LoadFromString(string[] s) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (LizardState self, string[] s) => { }, this, s);
+    public override void LoadFromString(string[] s) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (LizardState self, string[] s) => { self.BaseLoadFromString(s); }, this, s);
+    void BaseLoadFromString(string[] s) => base.LoadFromString(s);
 
     public LizardState(AbstractCreature creature) : base(creature) { }
 
