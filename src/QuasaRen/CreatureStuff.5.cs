@@ -15,10 +15,7 @@ using Random = UnityEngine.Random;
 using System.Runtime.CompilerServices;
 using Color = UnityEngine.Color;
 using Vector2 = UnityEngine.Vector2;
-using Vector4 = UnityEngine.Vector4;
 using Mathf = UnityEngine.Mathf;
-using Quaternion = UnityEngine.Quaternion;
-using Input = UnityEngine.Input;
 
 namespace QuasaRen
 {

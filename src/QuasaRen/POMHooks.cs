@@ -8,15 +8,11 @@ using Noise;
 using MoreSlugcats;
 using BepInEx;
 using System.Security.Permissions;
-using UnityEngine.SceneManagement;
 using Hailstorm;
 
 using Debug = UnityEngine.Debug;
-using LogType = UnityEngine.LogType;
-using UnityEngine.Rendering;
 using static Room;
 using static System.Net.Mime.MediaTypeNames;
-using Application = UnityEngine.Application;
 using MonoMod.RuntimeDetour.HookGen;
 using Pom;
 

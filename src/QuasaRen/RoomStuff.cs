@@ -10,15 +10,11 @@ using MoreSlugcats;
 using BepInEx;
 using System.Security.Permissions;
 using System.IO;
-using UnityEngine.SceneManagement;
 using Hailstorm;
 
 using Debug = UnityEngine.Debug;
-using LogType = UnityEngine.LogType;
-using UnityEngine.Rendering;
 using static Room;
 using static System.Net.Mime.MediaTypeNames;
-using Application = UnityEngine.Application;
 using MonoMod.RuntimeDetour.HookGen;
 
 namespace QuasaRen

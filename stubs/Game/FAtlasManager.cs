@@ -13,11 +13,7 @@ public partial class FAtlasManager
     readonly List<FAtlas> atlases = new List<FAtlas>();
     readonly Dictionary<string, FAtlasElement> allElementsByName = new Dictionary<string, FAtlasElement>();
 
-    public List<FAtlas> loadedAtlases => atlases;
-
     public FAtlas GetAtlasWithName(string name) => atlases.Find(a => a.name == name);
-
-    public bool DoesContainAtlas(string name) => GetAtlasWithName(name) != null;
 
     public FAtlas LoadAtlas(string atlasPath)
     {
@@ -42,8 +38,6 @@ public partial class FAtlasManager
         atlases.Add(atlas);
         return atlas;
     }
-
-    public bool DoesContainElementWithName(string elementName) => elementName != null && allElementsByName.ContainsKey(elementName);
 
     /// <summary>The element of a loaded atlas with that name, or null.</summary>
     public FAtlasElement GetElementWithName(string elementName) =>

@@ -19,7 +19,6 @@ public partial class PhysicalObject : UpdatableAndDeletable
     public bool canBeHitByWeapons = true;
     public float gravity = 0.9f;
     public float buoyancy;
-    public float airFriction = 0.999f;
     public float bounce;
 
     public PhysicalObject(AbstractPhysicalObject abstractPhysicalObject)

@@ -11,7 +11,6 @@ public partial class RoomRealizer
 {
     public World world;
     public AbstractCreature followCreature;
-    public List<RealizedRoomTracker> realizedRooms = new List<RealizedRoomTracker>();
 
     public RoomRealizer(AbstractCreature followCreature, World world)
     {

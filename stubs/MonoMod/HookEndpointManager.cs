@@ -50,9 +50,6 @@ namespace MonoMod.RuntimeDetour.HookGen
         public static IReadOnlyList<Delegate> GetHooks(MethodBase method) =>
             detours.TryGetValue(method, out var list) ? list : (IReadOnlyList<Delegate>)Array.Empty<Delegate>();
 
-        public static IReadOnlyList<ILContext.Manipulator> GetManipulators(MethodBase method) =>
-            manipulators.TryGetValue(method, out var list) ? list : (IReadOnlyList<ILContext.Manipulator>)Array.Empty<ILContext.Manipulator>();
-
         /// <summary>
         /// Calls a hooked method: the newest hook runs first, each hook's orig calls the next one,
         /// and the innermost orig is the method's plain body. Arguments include the instance first.

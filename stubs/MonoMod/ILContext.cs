@@ -60,7 +60,6 @@ namespace MonoMod.Cil
         public Collection<Instruction> Instrs => Context.Instrs;
         public Instruction Next => Index < Instrs.Count ? Instrs[Index] : null;
         public Instruction Prev => Index > 0 && Index <= Instrs.Count ? Instrs[Index - 1] : null;
-        public Instruction Previous => Prev;
 
         public bool TryGotoNext(params Func<Instruction, bool>[] predicates) => TryGotoNext(MoveType.Before, predicates);
 
@@ -75,12 +74,6 @@ namespace MonoMod.Cil
                 }
             }
             return false;
-        }
-
-        public ILCursor GotoNext(params Func<Instruction, bool>[] predicates)
-        {
-            if (!TryGotoNext(predicates)) throw new InvalidOperationException("No match found");
-            return this;
         }
 
         public ILLabel DefineLabel() => Context.DefineLabel();
