@@ -375,7 +375,7 @@ namespace QuasaRen {
                     Vector2 a = Vector2.ClampMagnitude(self.oracle.room.MiddleOfTile(24, 14) - self.player.mainBodyChunk.pos, 40f) / 40f * 2.8f * Mathf.InverseLerp(30f, 160f, (float)self.inActionCounter);
                     if (ModManager.CoopAvailable)
                     {
-                        // In co-op every parasite-controlled player's host is pushed. Otherwise
+                        // In co-op every parasitizing player's host is pushed. Otherwise
                         // only the tracked player's host is pushed.
                         foreach (Player item in self.PlayersInRoom)
                         {

@@ -8,7 +8,7 @@ public partial class MirosBirdAbstractAI : AbstractCreatureAI
     public MirosBirdAbstractAI(World world, AbstractCreature parent) : base(world, parent) { }
 
     /// <summary>Names of the rooms a Miros bird may always enter (none in the stand-in).</summary>
-    public static List<string> UGLYHARDCODEDALLOWEDROOMS = new List<string>();
+    public static string[] UGLYHARDCODEDALLOWEDROOMS = new string[0];
 
     /// <summary>Rooms the region data allows for Miros birds: the stand-in world lists none.</summary>
     public List<string> GetDehardcodedRooms() => new List<string>();
