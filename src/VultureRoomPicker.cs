@@ -394,11 +394,11 @@ public class VultureRoomPicker : HUD.HudPart
                     {
                         // Flyable rooms are gathered once per flight and kept until
                         // DisabledBehavior clears them. The index starts at the current room, or
-                        // -1 if that room isn't in the list.
+                        // at the first room if that room isn't in the list.
                         if (thevulture.currentRooms.Count == 0)
                         {
                             thevulture.currentRooms = thevulture.getFlyableRooms(realizedone.vars().controlling.Room, realizedone.vars().ctrledvars.creatureFlightType, realizedone.vars().controlling);
-                            thevulture.storageindex = thevulture.currentRooms.IndexOf(realizedone.vars().controlling.Room);
+                            thevulture.storageindex = Mathf.Max(thevulture.currentRooms.IndexOf(realizedone.vars().controlling.Room), 0);
                         }
                         realizedone.updateInput(thevulture.owner.vars().ctrledreal);
                         thevulture.labels[0].isVisible = true;

@@ -113,12 +113,13 @@ namespace QuasaRen.Tests
 
         /// <summary>
         /// A second room EX_B01 reached from EX_A01 by sea (both have a sea exit at node 1, on their
-        /// left wall), and a possessed leviathan in EX_A01 that swims out past its left border.
+        /// left wall, unless EX_A01 is given none), and a possessed leviathan in EX_A01 that swims
+        /// out past its left border.
         /// </summary>
-        AbstractCreature SwimOut(out AbstractRoom sea)
+        AbstractCreature SwimOut(out AbstractRoom sea, bool seaExitInA = true)
         {
             sea = AddRoom("EX_B01", new[] { RoomA }, AbstractRoomNode.Type.SeaExit);
-            RoomA.nodes = new[] { new AbstractRoomNode(AbstractRoomNode.Type.Exit, sea.index, 1), new AbstractRoomNode(AbstractRoomNode.Type.SeaExit, -1, 10) };
+            RoomA.nodes = new[] { new AbstractRoomNode(AbstractRoomNode.Type.Exit, sea.index, 1), new AbstractRoomNode(seaExitInA ? AbstractRoomNode.Type.SeaExit : AbstractRoomNode.Type.Exit, -1, 10) };
             World.seaAccessNodes = new[] { new WorldCoordinate(RoomA.index, 0, 5, 1), new WorldCoordinate(sea.index, 0, 5, 1) };
             World.ActivateRoom(sea);
             sea.realizedRoom.exitAndDenIndex = new[] { new IntVector2(30, 29), new IntVector2(0, 5) };
@@ -198,6 +199,15 @@ namespace QuasaRen.Tests
             Ticks(12);
             Assert.Same(eel, host.Host);
             Assert.True(eel.controlled);
+        }
+
+        [Fact]
+        public void J23_RoomPickerStartsAtTheFirstRoomWhenTheHostLeftARoomWithoutASeaExit()
+        {
+            Begin();
+            SwimOut(out _, seaExitInA: false);
+            Keys("");
+            Assert.Equal(new[] { "Mode: Goto Chosen Room", "Room: EX_B01" }, MenuLabels());
         }
 
         [Fact]

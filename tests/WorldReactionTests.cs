@@ -448,7 +448,10 @@ namespace QuasaRen.Tests
             Assert.True(Craft(Obj.Spear, Obj.FirecrackerPlant, Obj.FirecrackerPlant).explosive);
             Assert.Equal(Obj.ScavengerBomb, ScavengerCrafting.GetRecipe(Obj.Rock, Obj.FirecrackerPlant).result);
             Assert.Equal(Obj.DataPearl, ScavengerCrafting.GetRecipe(Obj.Rock, Obj.VultureMask).result);
-            Assert.Null(ScavengerCrafting.GetRecipe(Obj.Spear, Obj.Rock));
+            Assert.Null(ScavengerCrafting.GetRecipe(Obj.Rock, Obj.Rock));
+            List<AbstractPhysicalObject> Items(params Obj[] types) => types.Select(type => new AbstractPhysicalObject(host.Game.world, type, null, host.Player1.pos, host.Game.GetNewID())).ToList();
+            Assert.Equal(Obj.ScavengerBomb, ScavengerCrafting.GetRecipe(Items(Obj.FirecrackerPlant, Obj.Rock)).result);
+            Assert.Null(ScavengerCrafting.GetRecipe(Items(Obj.Rock, Obj.Rock)));
         }
 
         [Fact]

@@ -28,13 +28,13 @@ namespace QuasaRen
             }
 
             /// <summary>
-            /// Checks each given type for membership only, up to the recipe length. Duplicates are
-            /// not counted, so Rock,Rock,Rock matches any three rocks, and an extra fourth item
-            /// beyond the length is ignored.
+            /// The given types, up to the recipe length, must be the recipe's items, each type as
+            /// many times as it is listed; an item beyond the length is ignored.
             /// </summary>
             public bool Match(AbstractPhysicalObject.AbstractObjectType item1, AbstractPhysicalObject.AbstractObjectType item2 = null, AbstractPhysicalObject.AbstractObjectType item3 = null, AbstractPhysicalObject.AbstractObjectType item4 = null)
             {
-                if (items.ContainsAlt(item1) && (items.Length < 2 || items.ContainsAlt(item2)) && (items.Length < 3 || items.ContainsAlt(item3)) && (items.Length < 4 || items.ContainsAlt(item4)))
+                AbstractPhysicalObject.AbstractObjectType[] given = new[] { item1, item2, item3, item4 }.Take(items.Length).ToArray();
+                if (given.All(item => item != null && items.Count(value => value.Equals(item)) == given.Count(value => item.Equals(value))))
                 {
                     return true;
                 }
@@ -42,31 +42,21 @@ namespace QuasaRen
             }
 
             /// <summary>
-            /// Every input must equal every recipe type, and addCond must exist and pass for each
-            /// input. Recipes without addCond never match through this overload, and an empty list
-            /// always matches.
+            /// The inputs' types must be the recipe's items, each type as many times as it is
+            /// listed, and addCond, when there is one, must pass for the inputs.
             /// </summary>
             public bool Match(List<AbstractPhysicalObject> checkitems)
             {
                 List<AbstractPhysicalObject.AbstractObjectType> matchedItems = new List<AbstractPhysicalObject.AbstractObjectType>();
                 foreach(AbstractPhysicalObject obj in checkitems)
                 {
-                    foreach (AbstractPhysicalObject.AbstractObjectType item in items)
-                    {
-                        if (!matchedItems.Contains(item))
-                        {
-                            if(obj.type != item)
-                            {
-                                return false;
-                            }
-                        }
-                    }
-                    if (addCond == null || !addCond(checkitems))
+                    if (items.Count(item => item.Equals(obj.type)) <= matchedItems.Count(item => item.Equals(obj.type)))
                     {
                         return false;
                     }
+                    matchedItems.Add(obj.type);
                 }
-                return true;
+                return matchedItems.Count == items.Length && (addCond == null || addCond(checkitems));
             }
         }
 
