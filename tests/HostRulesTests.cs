@@ -124,7 +124,6 @@ namespace QuasaRen.Tests
                 CreatureFoodMeter meter = host.Game.cameras[0].hud.parts.OfType<CreatureFoodMeter>().Single();
                 Assert.Same(lizard, meter.creature);
                 Assert.Equal(7, meter.pips.Count);
-                Assert.True(meter.visibleCounter > 0);
             }
             finally { corpse.Template.meatPoints = meatPoints; }
         }

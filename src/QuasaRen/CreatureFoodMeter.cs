@@ -8,7 +8,7 @@ namespace QuasaRen;
 /// (vars().maxFood), solid up to vars().food, the next pip growing with the quarter points, and a
 /// bar after the pips needed to hibernate (vars().foodToHibernate). The row sits above the
 /// player's own food meter; several hosts' meters stack upwards in the order CreatureFoodMeterIndex
-/// gives. It shows while visibleCounter runs (set to 80 when the food changes or by the den code)
+/// gives. It shows while visibleCounter runs (set to 80 by the den code)
 /// or while the player's food meter shows, and only while the host is controlled.
 /// </summary>
 public class CreatureFoodMeter : HUD.HudPart
@@ -22,7 +22,6 @@ public class CreatureFoodMeter : HUD.HudPart
     public FContainer container;
     public List<FSprite> pips = new List<FSprite>();
     public FSprite hibernateBar;
-    private int lastFood = -1;
 
     public CreatureFoodMeter(HUD.HUD hud, Creature creature) : base(hud)
     {
@@ -74,15 +73,6 @@ public class CreatureFoodMeter : HUD.HudPart
         {
             pips[pips.Count - 1].RemoveFromContainer();
             pips.RemoveAt(pips.Count - 1);
-        }
-        if (vars.food != lastFood)
-        {
-            // The first reading only records the food; later changes show the meter.
-            if (lastFood >= 0)
-            {
-                visibleCounter = 80;
-            }
-            lastFood = vars.food;
         }
         bool show = Main.isParasiteControlled(creature) && (visibleCounter > 0 || (hud.foodMeter != null && hud.foodMeter.visibleCounter > 0));
         if (visibleCounter > 0)

@@ -8,7 +8,7 @@ public static class Extras
     // One wrapper per loader, so that the same call in OnDisable names the handler OnEnable added.
     private static readonly Dictionary<Action<RainWorld>, On.RainWorld.hook_OnModsInit> initWrappers = new();
 
-    // Runs the game's own OnModsInit, then the loader once; a failing loader is logged, not thrown.
+    // Runs the game's own OnModsInit, then the loader once.
     public static On.RainWorld.hook_OnModsInit WrapInit(Action<RainWorld> loader)
     {
         if (!initWrappers.TryGetValue(loader, out var wrapper))
@@ -19,14 +19,7 @@ public static class Extras
                 orig(self);
                 if (loaded) return;
                 loaded = true;
-                try
-                {
-                    loader(self);
-                }
-                catch (Exception e)
-                {
-                    Main.CustomLogException(e);
-                }
+                loader(self);
             };
             initWrappers[loader] = wrapper;
         }

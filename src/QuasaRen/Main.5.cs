@@ -163,13 +163,11 @@ namespace QuasaRen
 
         /// <summary>
         /// The host's counterpart of the player's map discovery: a controlled host uncovers the map
-        /// while it is conscious in a room of a story world, but not inside a temporary den room,
-        /// which is not on the map.
+        /// while it is conscious in a room of a story world.
         /// </summary>
         public static bool CreatureMapDiscoveryActive(Creature creature)
         {
-            return creature != null && storysession && creature.Consious && creature.room != null
-                && !(creature.room.abstractRoom is RoomStuff.TemporaryRooms.AbstractDenRoom);
+            return creature != null && storysession && creature.Consious && creature.room != null;
         }
 
         #endregion

@@ -373,16 +373,13 @@ namespace QuasaRen
 
         /// <summary>
         /// What the target searches may pick: an object realized in this room that is not the
-        /// searcher, not about to be deleted, not carried on a creature's back, not being
-        /// swallowed by the searcher and, with skipHeld, not in the searcher's grasps.
+        /// searcher, not about to be deleted and, with skipHeld, not in the searcher's grasps.
         /// </summary>
         private static bool IsSearchTarget(Creature searcher, PhysicalObject obj, Room room, bool skipHeld)
         {
             if (obj == null || obj == searcher || obj.room != room || obj.slatedForDeletetion)
                 return false;
-            if (obj is Creature creature && vars.TryGetValue(creature.abstractCreature, out ParasiteVariables v) && v.carrier != null)
-                return false;
-            if (searcher != null && (searcher.vars().IsSwallowing(obj) || (skipHeld && searcher.grasps != null && searcher.grasps.GraspContains(obj))))
+            if (searcher != null && skipHeld && searcher.grasps != null && searcher.grasps.GraspContains(obj))
                 return false;
             return true;
         }
