@@ -74,12 +74,20 @@ namespace Example
             return text.ToString();
         }
 
-        /// <summary>Sets an option through its control in the menu, as a player would.</summary>
+        /// <summary>
+        /// Sets an option through its control in the menu, as a player would. A wrong name or value
+        /// throws an ArgumentException whose message names the options or the values taken.
+        /// </summary>
         public void SetOption(string key, string value)
         {
-            UIconfig control = Options.Tabs.SelectMany(t => t.items).OfType<UIconfig>().FirstOrDefault(c => c.cfgEntry.key == key)
-                ?? throw new ArgumentException($"no option named {key}");
-            control.value = value;
+            UIconfig[] controls = Options.Tabs.SelectMany(t => t.items).OfType<UIconfig>().ToArray();
+            UIconfig control = controls.FirstOrDefault(c => c.cfgEntry.key == key)
+                ?? throw new ArgumentException($"no option named {key}; the options are {string.Join(", ", controls.Select(c => c.cfgEntry.key))}");
+            try { control.value = value; }
+            catch (Exception e) when (e is FormatException || e is OverflowException)
+            {
+                throw new ArgumentException($"{key} takes {(control is OpCheckBox ? "true or false" : "a value like " + control.cfgEntry.defaultValue)}, not '{value}'");
+            }
         }
 
         /// <summary>
@@ -130,7 +138,7 @@ namespace Example
                     case "T": input.thrw = true; break;
                     case "P": input.pckp = true; break;
                     case "M": input.mp = true; break;
-                    default: throw new FormatException($"unknown input key '{key}'");
+                    default: throw new FormatException($"unknown input key '{key}'; the keys are L R U D J T P M, separated by spaces");
                 }
             }
             input.analogueDir = new Vector2(input.x, input.y);

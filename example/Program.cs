@@ -27,7 +27,16 @@ namespace Example
             var host = new GameHost();
             host.Start(mods);
             host.OpenOptions();
-            foreach (var option in options) host.SetOption(option.Key, option.Value);
+            try
+            {
+                foreach (var option in options) host.SetOption(option.Key, option.Value);
+            }
+            catch (ArgumentException e)
+            {
+                Console.Error.WriteLine(e.Message);
+                host.Stop();
+                return 2;
+            }
             Console.Write(host.DescribeOptions());
 
             host.StartStory();
@@ -35,7 +44,10 @@ namespace Example
             string line;
             while ((line = Console.ReadLine()) != null)
             {
-                host.Tick(GameHost.ParseInput(line));
+                Player.InputPackage input;
+                try { input = GameHost.ParseInput(line); }
+                catch (FormatException e) { Console.Error.WriteLine(e.Message); continue; }
+                host.Tick(input);
                 Console.WriteLine(host.Describe());
             }
             host.Stop();
