@@ -265,7 +265,7 @@ namespace QuasaRen.Tests
             {
                 Spider leader = Place<Spider>(CreatureTemplate.Type.Spider, first.mainBodyChunk.pos + new Vector2(0f, -60f));
                 Spider tail = Place<Spider>(CreatureTemplate.Type.Spider, leader.mainBodyChunk.pos + new Vector2(0f, -60f));
-                Creature fly = Place<Creature>(CreatureTemplate.Type.Fly, leader.mainBodyChunk.pos + new Vector2(30f, 0f));
+                Creature fly = Place<Creature>(CreatureTemplate.Type.Fly, leader.mainBodyChunk.pos + new Vector2(100f, 0f)); // farther than its own spiders
                 var swarm = new Spider.SpiderCentipede();
                 swarm.body.AddRange(new[] { leader, first, tail });
                 swarm.spiders.AddRange(swarm.body);

@@ -6,7 +6,7 @@ using UnityEngine;
 using RWCustom;
 using MonoMod.RuntimeDetour.HookGen;
 
-public partial class Centipede : InsectoidCreature
+public partial class Centipede : InsectoidCreature, IPlayerEdible
 {
     public virtual void Shock(PhysicalObject shockObj) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Centipede self, PhysicalObject shockObj) => { }, this, shockObj);
     public virtual void Act() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Centipede self) => { }, this);
@@ -34,10 +34,11 @@ public partial class Centipede : InsectoidCreature
     public int flyModeCounter;
     public float wingsStartedUp;
 
-    // Kind of centipede and its swim state: they hold what was last set.
+    // Kind of centipede, its swim state and whether a player can eat it: they hold what was last set.
     public bool Centiwing { get; set; }
     public bool AquaCenti { get; set; }
     public bool AquacentiSwim { get; set; }
+    public bool Edible { get; set; }
     public int FoodPoints { get; set; }
 
     /// <summary>The chunk at the leading end (see <see cref="bodyDirection"/>).</summary>
@@ -49,12 +50,19 @@ public partial class Centipede : InsectoidCreature
     public virtual bool RatherClimbThanFly(IntVector2 testTile) => false;
     public virtual float VerticalSitSurface(Vector2 testPos) => 0f;
     public virtual float HorizontalSitSurface(Vector2 testPos) => 0f;
-    public virtual bool EdibleOverride() => false;
 
     /// <summary>Takes hold of the chunk with the head (grasp 0) or tail (grasp 1) end: a plain creature grab with neutral dominance.</summary>
     public void Grab(PhysicalObject obj, int graspUsed, int chunkGrabbed, Creature.Grasp.Shareability shareability)
     {
         Grab(obj, graspUsed, chunkGrabbed, shareability, 0f, false, false);
+    }
+
+    /// <summary>Eaten in one bite: the eater's ObjectEaten runs, the grasp ends and the centipede is gone.</summary>
+    public void BitByPlayer(Creature.Grasp grasp, bool eu)
+    {
+        if (grasp != null && grasp.grabber is Player player) player.ObjectEaten(this);
+        grasp?.Release();
+        Destroy();
     }
 
     public Centipede(AbstractCreature abstractCreature, World world) : base(abstractCreature, world)

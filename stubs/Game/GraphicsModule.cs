@@ -23,8 +23,6 @@ public partial class GraphicsModule : IDrawable
     /// <summary>The drawn body parts that move on their own (head, tail, ...).</summary>
     public BodyPart[] bodyParts;
 
-    /// <summary>The sprite leasers currently drawing this module; the stand-in keeps none.</summary>
-    public virtual List<RoomCamera.SpriteLeaser> GetSpriteLeasers() => new List<RoomCamera.SpriteLeaser>();
     /// <summary>Draws another drawable inside this module's containers: nothing is drawn here.</summary>
     public virtual void AddObjectToInternalContainer(IDrawable obj, int container) { }
     /// <summary>Moves this module's sprites to the front: nothing is drawn here.</summary>

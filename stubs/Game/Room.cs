@@ -283,31 +283,4 @@ public partial class Room
     public float DarknessOfPoint(RoomCamera rCam, Vector2 pos) => 0f;
     public bool CompleteDarkness(Vector2 pos, float margin, float darknessLimit, bool checkForPlayers) => false;
     public float WaterShinyness(Vector2 pos, float timeStacker) => 0f;
-
-    /// <summary>The nearest chunk of another creature within range of the given chunk (a distance search over the room's objects).</summary>
-    public BodyChunk getNearestCreatureBodyChunkTo(BodyChunk from, float maxDistance, bool onlyAlive, bool mustSee, Vector2 offset, bool ignoreGrabbed, Creature ignore)
-    {
-        BodyChunk best = null;
-        float bestDist = maxDistance;
-        Vector2 origin = from.pos + offset;
-        foreach (List<PhysicalObject> layer in physicalObjects)
-        {
-            foreach (PhysicalObject obj in layer)
-            {
-                if (!(obj is Creature c) || obj == from.owner || c == ignore) continue;
-                if (onlyAlive && c.dead) continue;
-                if (ignoreGrabbed && c.grabbedBy.Count > 0) continue;
-                foreach (BodyChunk ch in c.bodyChunks)
-                {
-                    float d = Vector2.Distance(origin, ch.pos);
-                    if (d < bestDist && (!mustSee || VisualContact(origin, ch.pos)))
-                    {
-                        bestDist = d;
-                        best = ch;
-                    }
-                }
-            }
-        }
-        return best;
-    }
 }

@@ -7,7 +7,6 @@ namespace HUD
     /// <summary>The food pips: one circle per pip, the survival (hibernation) limit, and how visible.</summary>
     public partial class FoodMeter : HudPart
     {
-        public int maxFood;
         /// <summary>Pips needed to hibernate.</summary>
         public int survivalLimit;
         public Vector2 pos;
@@ -19,7 +18,6 @@ namespace HUD
 
         public FoodMeter(HUD hud, int maxFood, int survivalLimit) : base(hud)
         {
-            this.maxFood = maxFood;
             this.survivalLimit = survivalLimit;
             for (int i = 0; i < maxFood; i++) circles.Add(new MeterCircle(this, i));
         }
