@@ -38,6 +38,18 @@ namespace QuasaRen.Tests
                 .Sum(m => HookEndpointManager.GetHooks(m).Count(h => h.Method.DeclaringType.Assembly == plugin
                     || h.Target != null && h.Target.GetType().Assembly == plugin));
         }
+
+        /// <summary>Runs with a probe under every hook, just above the game's own body: it sees what the game's code is given.</summary>
+        public static void Beneath(MethodBase method, Delegate probe, Action run)
+        {
+            Delegate[] hooks = HookEndpointManager.GetHooks(method).ToArray();
+            Assert.NotEmpty(hooks);
+            foreach (Delegate h in hooks) HookEndpointManager.Remove(method, h);
+            HookEndpointManager.Add(method, probe);
+            foreach (Delegate h in hooks) HookEndpointManager.Add(method, h);
+            try { run(); }
+            finally { HookEndpointManager.Remove(method, probe); }
+        }
     }
 
     [CollectionDefinition("game")]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Example;
 using Hailstorm;
 using Menu.Remix.MixedUI;
@@ -71,30 +72,52 @@ namespace QuasaRen.Tests
             host.StartStory();
             host.Tick(default(Player.InputPackage));
 
-            // The fade is skipped for a camera position out of the room's fades.
+            // The fade runs only for a camera position inside the room's fades.
             RoomCamera camera = host.Game.cameras[0];
             camera.room.roomSettings.fadePalette = new RoomSettings.FadePalette(0, 2);
-            camera.currentCameraPosition = 5;
-            RoomCameraMod.AddFadeTransition(camera);
-            camera.currentCameraPosition = 1;
-            RoomCameraMod.AddFadeTransition(camera);
+            var faded = new List<int>();
+            GameFixture.Beneath(typeof(RoomCameraMod).GetMethod("AddFadeTransition"), new Action<Main.orig_camScrollAddFadeTransition, RoomCamera>((orig, c) => faded.Add(c.currentCameraPosition)), () =>
+            {
+                foreach (int position in new[] { 5, 1, -1 })
+                {
+                    camera.currentCameraPosition = position;
+                    RoomCameraMod.AddFadeTransition(camera);
+                }
+            });
+            Assert.Equal(new[] { 1 }, faded);
 
-            // A controlled cold lizard never wants to spit; a free one does at its prey.
+            // Hailstorm (the probe) wants a cold lizard to spit: a free one does; a controlled one never does, and Hailstorm is not asked.
             AbstractCreature abstractLizard = new AbstractCreature(host.Game.world, StaticWorld.GetCreatureTemplate(CreatureTemplate.Type.BlueLizard), null, host.Player1.pos, host.Game.GetNewID());
             var cold = new ColdLizard(abstractLizard, host.Game.world);
             abstractLizard.realizedCreature = cold;
             var prey = new Tracker.CreatureRepresentation(null, host.Player1);
-            Assert.True(cold.WantsToSpit(prey));
-            host.Player1.vars().setControlled(abstractLizard);
-            Assert.False(cold.WantsToSpit(prey));
+            int asked = 0;
+            GameFixture.Beneath(typeof(ColdLizard).GetMethod("WantsToSpit"), new Func<Main.orig_HailStormWantsToSpit, ColdLizard, Tracker.CreatureRepresentation, bool>((orig, liz, p) => { asked++; return true; }), () =>
+            {
+                Assert.True(cold.WantsToSpit(prey));
+                host.Player1.vars().setControlled(abstractLizard);
+                Assert.False(cold.WantsToSpit(prey));
+            });
+            Assert.Equal(1, asked);
 
-            // No shelter behaviour manager is made inside a temporary den room.
+            // Pom makes no shelter behaviour manager inside a temporary den room, and every other object there.
             var manager = new Pom.Pom.ManagedObjectType();
             var shelterManager = new PlacedObject(new PlacedObject.Type("ShelterBhvrManager"), Vector2.zero);
-            Assert.NotNull(manager.MakeObject(shelterManager, camera.room));
             Main.validShelterDens.AddRange(new[] { "EX_S01", "EX_S02" });
             var denRoom = new RoomStuff.TemporaryRooms.AbstractDenRoom("EX_A01_DEN", new[] { 0 }, 1, -1, -1, -1, 0) { world = host.Game.world };
-            Assert.Null(manager.MakeObject(shelterManager, new Room(host.Game, host.Game.world, denRoom, false)));
+            var den = new Room(host.Game, host.Game.world, denRoom, false);
+            var made = new List<string>();
+            GameFixture.Beneath(typeof(Pom.Pom.ManagedObjectType).GetMethod("MakeObject"), new Func<Main.orig_POMMakeObject, Pom.Pom.ManagedObjectType, PlacedObject, Room, UpdatableAndDeletable>((orig, self, placed, room) =>
+            {
+                made.Add(placed.type.value + " in " + room.abstractRoom.name);
+                return orig(self, placed, room);
+            }), () =>
+            {
+                manager.MakeObject(shelterManager, camera.room);
+                manager.MakeObject(shelterManager, den);
+                manager.MakeObject(new PlacedObject(new PlacedObject.Type("LightSource"), Vector2.zero), den);
+            });
+            Assert.Equal(new[] { "ShelterBhvrManager in " + camera.room.abstractRoom.name, "LightSource in EX_A01_DEN" }, made);
         }
 
         [Fact]

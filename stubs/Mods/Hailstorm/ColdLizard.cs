@@ -10,7 +10,6 @@ namespace Hailstorm
         public ColdLizard(AbstractCreature abstractCreature, World world) : base(abstractCreature, world) { }
 
         /// <summary>Whether the lizard wants to spit at its prey (plain: false; AI is not rebuilt). Reached through the hook registry.</summary>
-        /// <summary>A cold lizard wants to spit at the prey it is after, if any.</summary>
-        public bool WantsToSpit(Tracker.CreatureRepresentation mostAttractivePrey) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (ColdLizard self, Tracker.CreatureRepresentation mostAttractivePrey) => mostAttractivePrey != null, this, mostAttractivePrey);
+        public bool WantsToSpit(Tracker.CreatureRepresentation mostAttractivePrey) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (ColdLizard self, Tracker.CreatureRepresentation mostAttractivePrey) => false, this, mostAttractivePrey);
     }
 }

@@ -10,8 +10,7 @@ namespace Pom
         public partial class ManagedObjectType
         {
             /// <summary>Makes the room object for a placed object (plain: none). Reached through the hook registry.</summary>
-            /// <summary>Makes the object that a placed object of this type stands for.</summary>
-            public UpdatableAndDeletable MakeObject(PlacedObject placedObject, Room room) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (ManagedObjectType self, PlacedObject placedObject, Room room) => new UpdatableAndDeletable { room = room }, this, placedObject, room);
+            public UpdatableAndDeletable MakeObject(PlacedObject placedObject, Room room) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (ManagedObjectType self, PlacedObject placedObject, Room room) => (UpdatableAndDeletable)null, this, placedObject, room);
         }
     }
 }

@@ -8,10 +8,6 @@ namespace SBCameraScroll
     public static partial class RoomCameraMod
     {
         /// <summary>Starts the palette fade for the camera's current position (plain: nothing; drawing is not rebuilt). Reached through the hook registry.</summary>
-        /// <summary>Starts the fade of the room's palette for the camera's position (looked up by position; the drawing is not rebuilt).</summary>
-        public static void AddFadeTransition(RoomCamera room_camera) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (RoomCamera room_camera) =>
-        {
-            float fade = room_camera.room.roomSettings.fadePalette.fades[room_camera.currentCameraPosition];
-        }, room_camera);
+        public static void AddFadeTransition(RoomCamera room_camera) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (RoomCamera room_camera) => { }, room_camera);
     }
 }
