@@ -1,7 +1,5 @@
 // Stand-in for the host game: only the members this plug-in uses; not the real game.
 using System;
-using System.Collections.Generic;
-using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using RWCustom;
@@ -18,14 +16,12 @@ public partial class RegionGate : UpdatableAndDeletable
     /// <summary>Extra requirements of the Outer Expanse gate: none are met here.</summary>
     public virtual bool customOEGateRequirements() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (RegionGate self) => false, this);
 
-    /// <summary>Whether every player in the gate room stands still (a realized player with no input counts as still).</summary>
+    /// <summary>Whether every player in the gate room stands still (a realized player with no stick input).</summary>
     public bool PlayersStandingStill()
     {
-        List<AbstractCreature> players = room.game.Players.Where(p => p.Room == room.abstractRoom).ToList();
-        for (int i = 0; i < players.Count; i++)
+        foreach (AbstractCreature player in room.game.Players)
         {
-            Player p = players[i].realizedCreature as Player;
-            if (p == null || p.input[0].x != 0 || p.input[0].y != 0) return false;
+            if (player.Room == room.abstractRoom && !(player.realizedCreature is Player p && p.input[0].x == 0 && p.input[0].y == 0)) return false;
         }
         return true;
     }

@@ -6,12 +6,5 @@ public partial class ScavengerGraphics
     {
         /// <summary>Offset added to the hand's position while it holds a spear.</summary>
         public Vector2 spearPosAdd;
-        public ScavengerGraphics scavGrphs;
-
-        public ScavengerHand(ScavengerGraphics owner, int limbNumber)
-        {
-            scavGrphs = owner;
-            this.limbNumber = limbNumber;
-        }
     }
 }
