@@ -363,17 +363,22 @@ namespace QuasaRen.Tests
         public void J16_CentipedeCrawlsTurnsGrabsShocksAndDrops_SizedByItsGrowth()
         {
             host.StartStory(cycle: 1);
-            var grown = New(CreatureTemplate.Type.Centipede, Room.MiddleOfTile(61, 13));
-            grown.vars().centipedeAddSize = 1f;
-            var centipede = (Centipede)Possess(grown);
-            var free = (Centipede)Spawn(CreatureTemplate.Type.Centipede, Tile(centipede, -20, 0));
-            Assert.Equal(1f, centipede.size);
-            Assert.Equal(0f, free.size);
+            Centipede centipede = null, free = null;
+            // The game rolls each size (the probe: 0.25); the plug-in adds a host's growth to it.
+            GameFixture.Beneath(typeof(Centipede).GetMethod("GenerateSize"), new On.Centipede.hook_GenerateSize((orig, c) => 0.25f), () =>
+            {
+                var grown = New(CreatureTemplate.Type.Centipede, Room.MiddleOfTile(61, 13));
+                grown.vars().centipedeAddSize = 1f;
+                centipede = (Centipede)Possess(grown);
+                free = (Centipede)Spawn(CreatureTemplate.Type.Centipede, Tile(centipede, -20, 0));
+            });
+            Assert.Equal(1.25f, centipede.size);
+            Assert.Equal(0.25f, free.size);
             var prey = Spawn(CreatureTemplate.Type.Fly, centipede.mainBodyChunk.pos);
             prey.bodyChunks[0].mass = 0.1f; // lighter than the centipede
 
             Tick("R");
-            Assert.Equal(Tile(centipede, 12, 0), centipede.moveToPos);
+            Assert.Equal(Tile(centipede, 15, 0), centipede.moveToPos); // 240 per size unit ahead
             bool direction = centipede.bodyDirection;
             Tick("R J");
             Assert.NotEqual(direction, centipede.bodyDirection);
