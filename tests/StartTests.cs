@@ -86,7 +86,7 @@ namespace QuasaRen.Tests
             });
             Assert.Equal(new[] { 1 }, faded);
 
-            // Hailstorm (the probe) wants a cold lizard to spit: a free one does; a controlled one never does, and Hailstorm is not asked.
+            // Hailstorm (the probe) wants to spit: a free cold lizard does; a controlled one never asks and never does.
             AbstractCreature abstractLizard = new AbstractCreature(host.Game.world, StaticWorld.GetCreatureTemplate(CreatureTemplate.Type.BlueLizard), null, host.Player1.pos, host.Game.GetNewID());
             var cold = new ColdLizard(abstractLizard, host.Game.world);
             abstractLizard.realizedCreature = cold;
@@ -100,7 +100,7 @@ namespace QuasaRen.Tests
             });
             Assert.Equal(1, asked);
 
-            // Pom makes no shelter behaviour manager inside a temporary den room, and every other object there.
+            // Pom is not asked for a shelter behaviour manager inside a temporary den room; for anything else it is.
             var manager = new Pom.Pom.ManagedObjectType();
             var shelterManager = new PlacedObject(new PlacedObject.Type("ShelterBhvrManager"), Vector2.zero);
             Main.validShelterDens.AddRange(new[] { "EX_S01", "EX_S02" });
