@@ -146,18 +146,18 @@ namespace QuasaRen.Tests
         [Fact]
         public void J13_BiteAttractionHomesOnACreatureInTheAim_UnlessSwitchedOff()
         {
-            foreach (bool off in new[] { false, true })
+            float[] gained = new[] { false, true }.Select(off =>
             {
                 Set("noBiteAttraction", off);
                 var lizard = Start<Lizard>("PinkLizard");
                 Spawn(CreatureTemplate.Type.PinkLizard, lizard.mainBodyChunk.pos + new Vector2(50f, 0f));
-                lizard.lizardParams.attemptBiteRadius = 100f; // breed numbers, placeholders here
-                lizard.lizardParams.biteHomingSpeed = 1f;
                 lizard.LegsGripping = 1;
                 lizard.JawReadyForBite = true;
+                float before = lizard.mainBodyChunk.vel.x;
                 Tick("R P");
-                Assert.Equal(off ? 0f : 3f, lizard.mainBodyChunk.vel.x, 3);
-            }
+                return lizard.mainBodyChunk.vel.x - before;
+            }).ToArray();
+            Assert.Equal(3f * StaticWorld.GetCreatureTemplate(CreatureTemplate.Type.PinkLizard).breedParameters.biteHomingSpeed, gained[0] - gained[1], 3);
         }
 
         [Fact]
@@ -167,6 +167,7 @@ namespace QuasaRen.Tests
             {
                 Set("tweakedLizardMovement", tweaked);
                 var lizard = Start<Lizard>("PinkLizard");
+                Hold("", lizard.lizardParams.regainFootingCounter); // finds its footing
                 lizard.bodyChunks[0].pos = lizard.room.MiddleOfTile(61, 39);
                 lizard.bodyChunks[1].pos = lizard.bodyChunks[2].pos = lizard.room.MiddleOfTile(61, 41); // above the room
                 Tick("R");
@@ -178,7 +179,7 @@ namespace QuasaRen.Tests
         public void J13_ColdLizardBreathesMistWithPickUpAndThrow_AndSpitsIceAfterHoldingThrow()
         {
             host.StartStory(cycle: 1);
-            var creature = new AbstractCreature(host.Game.world, new CreatureTemplate(HSEnums.CreatureType.FreezerLizard) { grasps = 1 }, null, Room.GetWorldCoordinate(new IntVector2(61, 13)), host.Game.GetNewID());
+            var creature = new AbstractCreature(host.Game.world, StaticWorld.GetCreatureTemplate(HSEnums.CreatureType.FreezerLizard), null, Room.GetWorldCoordinate(new IntVector2(61, 13)), host.Game.GetNewID());
             var cold = new ColdLizard(creature, host.Game.world);
             cold.graphicsModule = new LizardGraphics(cold); // drawn in view
             Possess(creature);
@@ -430,7 +431,6 @@ namespace QuasaRen.Tests
             var daddy = Start<DaddyLongLegs>("DaddyLongLegs");
             var prey = Spawn(CreatureTemplate.Type.PinkLizard, daddy.mainBodyChunk.pos);
             daddy.AI.tracker.SeeCreature(prey.abstractCreature);
-            new RelationshipTracker.DynamicRelationship(null, daddy.AI.tracker.RepresentationForCreature(prey.abstractCreature, false), new CreatureTemplate.Relationship(CreatureTemplate.Relationship.Type.Eats, 1f));
 
             Tick("", "");
             Assert.All(daddy.tentacles, t => Assert.Null(t.grabChunk));

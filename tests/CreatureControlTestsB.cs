@@ -130,13 +130,13 @@ namespace QuasaRen.Tests
         {
             AsHost<BigEel>(CreatureTemplate.Type.BigEel, eel =>
             {
-                Creature prey = Place<Creature>(CreatureTemplate.Type.Fly, eel.mainBodyChunk.pos, dead: true);
-                prey.State.meatLeft = 3;
-                eel.clampedObjects.Add(new BigEel.ClampedObject { chunk = prey.mainBodyChunk });
+                Creature small = Place<Creature>(CreatureTemplate.Type.Spider, eel.mainBodyChunk.pos, dead: true);
+                Creature prey = Place<Creature>(CreatureTemplate.Type.JetFish, eel.mainBodyChunk.pos, dead: true);
+                foreach (Creature c in new[] { small, prey }) eel.clampedObjects.Add(new BigEel.ClampedObject { chunk = c.mainBodyChunk });
                 eel.Swallow();
-                Assert.True(prey.slatedForDeletetion);
-                Assert.Equal(0, prey.State.meatLeft);
-                Assert.True(eel.vars().ateFood);
+                Assert.True(small.slatedForDeletetion && prey.slatedForDeletetion);
+                Assert.Equal((small.Template.meatPoints, 0), (small.State.meatLeft, prey.State.meatLeft));
+                Assert.True(small.State.meatLeft > 0 && eel.vars().ateFood);
 
                 AbstractRoom first = Room.abstractRoom;
                 var second = new AbstractRoom("EX_A02", new[] { first.index }, first.index + 1, -1, -1, -1) { world = host.Game.world };
@@ -323,17 +323,16 @@ namespace QuasaRen.Tests
         {
             AsHost<Lizard>(CreatureTemplate.Type.CyanLizard, lizard =>
             {
-                Tick("R");
+                float breath = 1f / lizard.Template.lungCapacity;
+                Tick("R", (int)(0.35f / (1.25f * breath)) + 1);
                 Assert.Equal(1.35f, lizard.lungs);
                 Room.water = true;
                 lizard.mainBodyChunk.submersion = 1f;
-                Tick("R");
-                Assert.Equal(0.35f, lizard.lungs, 4);
-                Tick("R");
-                Assert.Equal(-0.65f, lizard.lungs, 4);
+                Tick("R", 2);
+                Assert.Equal(1.35f - 2f * breath, lizard.lungs, 4);
                 lizard.mainBodyChunk.submersion = 0f;
                 Tick("R");
-                Assert.Equal(0.6f, lizard.lungs, 4);
+                Assert.Equal(1.35f - 0.75f * breath, lizard.lungs, 4);
                 Assert.False(lizard.dead);
             });
         }

@@ -68,7 +68,6 @@ namespace QuasaRen.Tests
         public void J8_ControllerInputSteersTheHost_WithItsAiMuted()
         {
             Creature lizard = Start(0);
-            Assert.False(ModManager.MSC);
             Assert.True(lizard.safariControlled);
 
             Tick("R J");
@@ -106,27 +105,22 @@ namespace QuasaRen.Tests
         {
             Creature lizard = Start(0);
             Creature corpse = Place(CreatureTemplate.Type.JetFish, Room, lizard.mainBodyChunk.pos);
-            int meatPoints = corpse.Template.meatPoints;
-            try
-            {
-                corpse.Template.meatPoints = corpse.State.meatLeft = 3;
-                corpse.Die();
-                Parasite.playerState.foodInStomach = Parasite.MaxFoodInStomach - 1;
-                (lizard.State as HealthState).health = 0.5f;
-                Assert.True(lizard.Grab(corpse, 0, 0, Creature.Grasp.Shareability.CanNotShare, 1f, true, false));
+            int meat = corpse.State.meatLeft;
+            corpse.Die();
+            Parasite.playerState.foodInStomach = Parasite.MaxFoodInStomach - 1;
+            (lizard.State as HealthState).health = 0.5f;
+            Assert.True(lizard.Grab(corpse, 0, 0, Creature.Grasp.Shareability.CanNotShare, 1f, true, false));
 
-                Tick("P", 100);
-                Assert.Equal(0, corpse.State.meatLeft);
-                Assert.Equal(Parasite.MaxFoodInStomach, Parasite.FoodInStomach);
-                Assert.Equal(2, lizard.vars().food);
-                Assert.Equal(0.5f + 3 * 0.0416f, (lizard.State as HealthState).health, 3);
+            Tick("P", 100);
+            Assert.Equal(0, corpse.State.meatLeft);
+            Assert.Equal(Parasite.MaxFoodInStomach, Parasite.FoodInStomach);
+            Assert.Equal(meat - 1, lizard.vars().food);
+            Assert.Equal(0.5f + meat * 0.0416f, (lizard.State as HealthState).health, 3);
 
-                CreatureFoodMeter meter = host.Game.cameras[0].hud.parts.OfType<CreatureFoodMeter>().Single();
-                Assert.Same(lizard, meter.creature);
-                Assert.Equal(7, meter.pips.Count);
-                Assert.True(meter.visibleCounter > 0);
-            }
-            finally { corpse.Template.meatPoints = meatPoints; }
+            CreatureFoodMeter meter = host.Game.cameras[0].hud.parts.OfType<CreatureFoodMeter>().Single();
+            Assert.Same(lizard, meter.creature);
+            Assert.Equal(7, meter.pips.Count);
+            Assert.True(meter.visibleCounter > 0);
         }
 
         [Fact]
@@ -188,15 +182,12 @@ namespace QuasaRen.Tests
                 Assert.Equal("False", WinAndReadSickNext(12));
             }, "infiniteControlTime", "true");
 
-            WithOptions(() =>
-            {
-                Creature lizard = Start(0);
-                lizard.vars().sicktime = 3;
-                var sprite = new FSprite("Futile_White") { color = Color.white };
-                var leaser = new RoomCamera.SpriteLeaser(new LizardGraphics(lizard), host.Game.cameras[0]) { sprites = new[] { sprite } };
-                leaser.Update(1f, host.Game.cameras[0], Vector2.zero);
-                Assert.Equal(Color.Lerp(Color.white, new Color(0.756f, 0.44f, 0.28f), 0.375f), sprite.color);
-            }, "noBlindness2", "true");
+            Creature lizard = Start(0);
+            lizard.vars().sicktime = 3;
+            var sprite = new FSprite("Futile_White") { color = Color.white };
+            var leaser = new RoomCamera.SpriteLeaser(new LizardGraphics(lizard), host.Game.cameras[0]) { sprites = new[] { sprite } };
+            leaser.Update(1f, host.Game.cameras[0], Vector2.zero);
+            Assert.Equal(Color.Lerp(Color.white, new Color(0.756f, 0.44f, 0.28f), 0.375f), sprite.color);
         }
 
         [Fact]

@@ -38,7 +38,6 @@ namespace QuasaRen.Tests
             Creature corpse = Place(type);
             corpse.Violence(null, null, corpse.mainBodyChunk, null, Creature.DamageType.Stab, 1.5f, 0f);
             corpse.Die();
-            corpse.State.meatLeft = 5;
             Player.Grab(corpse, 0, 0, Creature.Grasp.Shareability.CanNotShare, 0.5f, false, true);
             return corpse;
         }
@@ -79,7 +78,7 @@ namespace QuasaRen.Tests
             Assert.True(lizard.abstractCreature.controlled && lizard.vars().revived);
             Assert.InRange(lizard.stun, 321, 330);
             Assert.Equal(0.385f, ((HealthState)lizard.State).health, 3);
-            Assert.Equal(3, lizard.State.meatLeft);
+            Assert.Equal(lizard.Template.meatPoints - 2, lizard.State.meatLeft);
             Assert.Same(lizard.abstractCreature, host.Game.cameras[0].followAbstractCreature);
             Assert.False(InRoom(Player));
             Assert.Null(Player.grasps[0]);
@@ -105,7 +104,7 @@ namespace QuasaRen.Tests
             Creature centipede = Corpse(CreatureTemplate.Type.Centipede);
             Hold("P", 100, () => host.Host != null);
             Assert.Same(centipede.abstractCreature, host.Host);
-            Assert.Equal(4, centipede.State.meatLeft);
+            Assert.Equal(centipede.Template.meatPoints - 1, centipede.State.meatLeft);
         }
 
         [Fact]

@@ -22,15 +22,10 @@ namespace QuasaRen.Tests
 
         /// <summary>
         /// Cycle 0 with the creature lock on that type: the plug-in starts the parasite inside a new
-        /// creature of it. The stand-in templates carry no vision data, so the type's vision is set
-        /// here and restored afterwards.
+        /// creature of it (a daddy long legs is blind, a centipede sees by movement, a blue lizard sees).
         /// </summary>
-        void InHost(CreatureTemplate.Type type, float visualRadius, float movementVision, Action<Creature> test)
+        void InHost(CreatureTemplate.Type type, Action<Creature> test)
         {
-            CreatureTemplate template = StaticWorld.GetCreatureTemplate(type);
-            float radius = template.visualRadius, movement = template.movementBasedVision;
-            template.visualRadius = visualRadius;
-            template.movementBasedVision = movementVision;
             try
             {
                 host.SetOption("creatureLock", type.value);
@@ -40,12 +35,7 @@ namespace QuasaRen.Tests
                 Assert.Equal(type, host.Host.creatureTemplate.type);
                 test(host.Host.realizedCreature);
             }
-            finally
-            {
-                template.visualRadius = radius;
-                template.movementBasedVision = movement;
-                host.SetOption("creatureLock", "");
-            }
+            finally { host.SetOption("creatureLock", ""); }
         }
 
         void Tick(string keys = "", int times = 1)
@@ -71,7 +61,7 @@ namespace QuasaRen.Tests
         [Fact]
         public void J29_BlindHostBlackensPaletteAndGlows_MovementVisionHostGetsOverlay()
         {
-            InHost(CreatureTemplate.Type.DaddyLongLegs, 0f, 0f, daddy =>
+            InHost(CreatureTemplate.Type.DaddyLongLegs, daddy =>
             {
                 Tick(times: 10);
                 Assert.True(Main.canApplyBlindness);
@@ -89,7 +79,7 @@ namespace QuasaRen.Tests
                 Assert.Equal(daddy.mainBodyChunk.pos - host.Game.cameras[0].pos, glow.GetPosition());
                 Assert.False(Part<FSprite>("movementvisionbackground").isVisible);
             });
-            InHost(CreatureTemplate.Type.Centipede, 1f, 1f, centipede =>
+            InHost(CreatureTemplate.Type.Centipede, centipede =>
             {
                 Tick(times: 2);
                 Assert.True(Main.canApplyBlindness && Main.movementBasedVision);
@@ -108,7 +98,7 @@ namespace QuasaRen.Tests
             try
             {
                 host.SetOption("noBlindness2", "true");
-                InHost(CreatureTemplate.Type.DaddyLongLegs, 0f, 0f, daddy =>
+                InHost(CreatureTemplate.Type.DaddyLongLegs, daddy =>
                 {
                     Tick(times: 3);
                     Assert.False(Main.canApplyBlindness);
@@ -116,7 +106,7 @@ namespace QuasaRen.Tests
                 });
             }
             finally { host.SetOption("noBlindness2", "false"); }
-            InHost(CreatureTemplate.Type.BlueLizard, 1f, 0f, lizard =>
+            InHost(CreatureTemplate.Type.BlueLizard, lizard =>
             {
                 Tick(times: 3);
                 Assert.False(Main.canApplyBlindness);
@@ -129,7 +119,7 @@ namespace QuasaRen.Tests
         [Fact]
         public void J30_BlindHearingHostSeesSoundsAndFeelsGrabs()
         {
-            InHost(CreatureTemplate.Type.DaddyLongLegs, 0f, 0f, daddy =>
+            InHost(CreatureTemplate.Type.DaddyLongLegs, daddy =>
             {
                 GiveAI(daddy, hears: true);
                 Tick();
@@ -172,7 +162,7 @@ namespace QuasaRen.Tests
                 try
                 {
                     host.SetOption("nodeaf", nodeaf ? "true" : "false");
-                    InHost(CreatureTemplate.Type.DaddyLongLegs, 0f, 0f, daddy =>
+                    InHost(CreatureTemplate.Type.DaddyLongLegs, daddy =>
                     {
                         GiveAI(daddy, hears: false);
                         Tick();
@@ -183,7 +173,7 @@ namespace QuasaRen.Tests
                 }
                 finally { host.SetOption("nodeaf", "false"); }
             }
-            InHost(CreatureTemplate.Type.DaddyLongLegs, 0f, 0f, daddy =>
+            InHost(CreatureTemplate.Type.DaddyLongLegs, daddy =>
             {
                 GiveAI(daddy, hears: true);
                 Tick();
@@ -196,7 +186,7 @@ namespace QuasaRen.Tests
         [Fact]
         public void J31_ArrowPointsAtTheHostAndMetersFollowIt()
         {
-            InHost(CreatureTemplate.Type.BlueLizard, 1f, 0f, lizard =>
+            InHost(CreatureTemplate.Type.BlueLizard, lizard =>
             {
                 var cold = new HypothermiaMeter(Hud);
                 Hud.AddPart(cold);
@@ -226,7 +216,7 @@ namespace QuasaRen.Tests
             try
             {
                 host.SetOption("noPlayerArrows", "true");
-                InHost(CreatureTemplate.Type.BlueLizard, 1f, 0f, lizard =>
+                InHost(CreatureTemplate.Type.BlueLizard, lizard =>
                 {
                     Tick(times: 2);
                     Assert.False(Part<FSprite>("arrow").isVisible);
@@ -246,7 +236,7 @@ namespace QuasaRen.Tests
         [Fact]
         public void J32_CameraFollowsTheHostForItsParasite()
         {
-            InHost(CreatureTemplate.Type.BlueLizard, 1f, 0f, lizard =>
+            InHost(CreatureTemplate.Type.BlueLizard, lizard =>
             {
                 RoomCamera camera = host.Game.cameras[0];
                 Player player = host.Player1.realizedCreature as Player;
@@ -276,9 +266,9 @@ namespace QuasaRen.Tests
             const string title = "Pick up / Eat button interactions:\r\n\r\n";
             const string head = title + "  - Tap to pick up objects\r\n";
             const string tail = "  - Hold with Jump and Map to exit current creature\r\n";
-            InHost(CreatureTemplate.Type.BlueLizard, 1f, 0f, lizard =>
+            InHost(CreatureTemplate.Type.BlueLizard, lizard =>
                 Assert.Equal(head + "  - Hold to eat\r\n  - Hold with item in grasp to break it\r\n" + tail, Text()));
-            InHost(CreatureTemplate.Type.DaddyLongLegs, 0f, 0f, daddy => Assert.Equal(head + tail, Text()));
+            InHost(CreatureTemplate.Type.DaddyLongLegs, daddy => Assert.Equal(head + tail, Text()));
             host.StartStory(cycle: 1);
             Assert.Equal(title + "  - Hold to revive dead creatures\r\n", Text());
             Assert.Equal(title, Text(new Menu.ModdingMenu(host.RainWorld.processManager)));

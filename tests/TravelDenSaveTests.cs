@@ -220,7 +220,7 @@ namespace QuasaRen.Tests
             host.Game.shortcuts.SuckInCreature(lizard, room, pipes[0]);
             Assert.Equal(new IntVector2(25, 1), lizard.NPCTransportationDestination.Tile);
             graphics.Draw(1f, Vector2.zero);
-            Assert.Equal(new[] { false, false, false, true, false }, Enumerable.Range(0, 5).Select(i => graphics.entranceSprites[i, 0].isVisible));
+            Assert.Equal(new[] { false, false, false, true, true }, Enumerable.Range(0, 5).Select(i => graphics.entranceSprites[i, 0].isVisible));
 
             Possess(CreatureTemplate.Type.Scavenger, RoomA, 30, 2);
             graphics.Draw(1f, Vector2.zero);

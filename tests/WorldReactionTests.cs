@@ -117,9 +117,11 @@ namespace QuasaRen.Tests
                             LizardAI ai = Mind(lizard, (c, w) => new LizardAI(c, w), host.Player1);
                             return ai.UpdateDynamicRelationship(Rel(ai, host.Player1));
                         }
+                        Relation Kinds(AbstractCreature lizard) => lizard.creatureTemplate.CreatureRelationship(host.Player1.creatureTemplate);
                         Assert.Equal(new Relation(Relation.Type.Eats, 0.45f), Toward(train));
-                        Assert.Equal(default(Relation), Toward(red));
-                        Assert.Equal(default(Relation), Toward(greens.First(g => !Main.knowsAboutParasite(g))));
+                        Assert.Equal(Kinds(red), Toward(red));
+                        AbstractCreature unknowing = greens.First(g => !Main.knowsAboutParasite(g));
+                        Assert.Equal(Kinds(unknowing), Toward(unknowing));
                         if (random) Assert.Equal(new Relation(Relation.Type.Ignores, 0.25f), Toward(greens.First(Main.knowsAboutParasite)));
                     });
             });
@@ -164,6 +166,10 @@ namespace QuasaRen.Tests
             RelationshipTracker.DynamicRelationship seen = Rel(ai, lizard);
             seen.state = new SlugNPCAI.SlugNPCTrackState { annoyingThreat = 1f };
 
+            Assert.Equal(Relation.Type.Afraid, ai.UpdateDynamicRelationship(seen).type);
+            Assert.Equal(1f, ((SlugNPCAI.SlugNPCTrackState)seen.state).annoyingThreat);
+            Assert.False(pupCreature.vars().usedToParasite);
+            ai.friendTracker.friend = host.Player1.realizedCreature;
             Assert.Equal(new Relation(Relation.Type.Ignores, 0f), ai.UpdateDynamicRelationship(seen));
             Assert.Equal(0f, ((SlugNPCAI.SlugNPCTrackState)seen.state).annoyingThreat);
             Assert.True(pupCreature.vars().usedToParasite);

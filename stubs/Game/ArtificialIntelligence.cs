@@ -18,11 +18,18 @@ public partial class ArtificialIntelligence
     public NoiseTracker noiseTracker;
     public DenFinder denFinder;
 
-    /// <summary>How this AI relates to a tracked creature now (plain: the stored relationship, else none).</summary>
+    /// <summary>How this AI relates to a tracked creature now (plain: the stored relationship, else its kind's, else none).</summary>
     public virtual CreatureTemplate.Relationship DynamicRelationship(Tracker.CreatureRepresentation rep)
     {
         if (rep != null && rep.dynamicRelationship != null) return rep.dynamicRelationship.currentRelationship;
+        if (rep != null) return StaticRelationship(rep.representedCreature);
         return default(CreatureTemplate.Relationship);
+    }
+
+    /// <summary>How this creature's kind relates to the other creature's kind (the AIs' relationships start from it).</summary>
+    public CreatureTemplate.Relationship StaticRelationship(AbstractCreature otherCreature)
+    {
+        return creature.creatureTemplate.CreatureRelationship(otherCreature.creatureTemplate);
     }
 
     /// <summary>How this AI relates to a creature now, through the tracker's representation of it.</summary>

@@ -9,7 +9,7 @@ using MonoMod.RuntimeDetour.HookGen;
 public partial class CentipedeAI : ArtificialIntelligence
 {
     public virtual bool DoIWantToShockCreature(AbstractCreature critter) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (CentipedeAI self, AbstractCreature critter) => false, this, critter);
-    public virtual CreatureTemplate.Relationship UpdateDynamicRelationship(RelationshipTracker.DynamicRelationship dRelation) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (CentipedeAI self, RelationshipTracker.DynamicRelationship dRelation) => default(CreatureTemplate.Relationship), this, dRelation);
+    public virtual CreatureTemplate.Relationship UpdateDynamicRelationship(RelationshipTracker.DynamicRelationship dRelation) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (CentipedeAI self, RelationshipTracker.DynamicRelationship dRelation) => self.StaticRelationship(dRelation.trackerRep.representedCreature), this, dRelation);
 
     /// <summary>How much the AI wants to move (0 = stay).</summary>
     public float run;

@@ -1,4 +1,6 @@
 // Stand-in for the host game: only the members this plug-in uses; not the real game.
+using System.Collections.Generic;
+
 /// <summary>The fixed data of one kind of creature. <see cref="StaticWorld"/> holds one per type.</summary>
 public partial class CreatureTemplate
 {
@@ -25,6 +27,10 @@ public partial class CreatureTemplate
     public bool AI;
     public bool BlizzardAdapted;
     public bool BlizzardWanderer;
+    /// <summary>A lizard breed's numbers, which each lizard of this kind reads; null for other kinds.</summary>
+    public LizardBreedParams breedParameters;
+    /// <summary>How this kind relates to other kinds, by their type; a kind not in it is ignored.</summary>
+    public Dictionary<CreatureTemplate.Type, CreatureTemplate.Relationship> relationships = new Dictionary<CreatureTemplate.Type, CreatureTemplate.Relationship>();
 
     public CreatureTemplate(CreatureTemplate.Type type)
     {
@@ -50,14 +56,14 @@ public partial class CreatureTemplate
         return default(PathCost);
     }
 
-    /// <summary>How this kind of creature relates to another creature; the neutral relationship here.</summary>
+    /// <summary>How this kind of creature relates to another creature's kind, looked up in <see cref="relationships"/>.</summary>
     public CreatureTemplate.Relationship CreatureRelationship(Creature crit)
     {
-        return default(CreatureTemplate.Relationship);
+        return CreatureRelationship(crit.Template);
     }
 
     public CreatureTemplate.Relationship CreatureRelationship(CreatureTemplate crit)
     {
-        return default(CreatureTemplate.Relationship);
+        return relationships.TryGetValue(crit.type, out CreatureTemplate.Relationship relationship) ? relationship : new CreatureTemplate.Relationship(CreatureTemplate.Relationship.Type.Ignores, 0f);
     }
 }

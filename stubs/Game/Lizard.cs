@@ -10,7 +10,7 @@ public partial class Lizard : AirBreatherCreature
 {
     public Lizard(AbstractCreature abstractCreature, World world) : base(abstractCreature, world)
     {
-        HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Lizard self, AbstractCreature abstractCreature, World world) => { self.MakeLizardBody(); self.AI = new LizardAI(abstractCreature, world); if (self.HasTongue()) self.tongue = new LizardTongue(self); }, this, abstractCreature, world);
+        HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Lizard self, AbstractCreature abstractCreature, World world) => { self.lizardParams = abstractCreature.creatureTemplate.breedParameters; self.MakeLizardBody(); self.AI = new LizardAI(abstractCreature, world); if (self.HasTongue()) self.tongue = new LizardTongue(self); }, this, abstractCreature, world);
     }
     public override void Violence(BodyChunk source, Vector2? directionAndMomentum, BodyChunk hitChunk, PhysicalObject.Appendage.Pos hitAppendage, Creature.DamageType type, float damage, float stunBonus) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Lizard self, BodyChunk source, Vector2? directionAndMomentum, BodyChunk hitChunk, PhysicalObject.Appendage.Pos hitAppendage, Creature.DamageType type, float damage, float stunBonus) => base.Violence(source, directionAndMomentum, hitChunk, hitAppendage, type, damage, stunBonus), this, source, directionAndMomentum, hitChunk, hitAppendage, type, damage, stunBonus);
     public virtual void Bite(BodyChunk chunk) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Lizard self, BodyChunk chunk) => { }, this, chunk);
@@ -27,7 +27,8 @@ public partial class Lizard : AirBreatherCreature
 
     // State the plug-in reads and writes back: plain fields.
     public LizardAI AI;
-    public LizardBreedParams lizardParams = new LizardBreedParams();
+    /// <summary>The breed's numbers, from the template.</summary>
+    public LizardBreedParams lizardParams;
     public Lizard.Animation animation = Lizard.Animation.Standard;
     public Lizard.MovementAnimation movementAnimation;
     public LizardJumpModule jumpModule;
@@ -108,7 +109,7 @@ public partial class Lizard : AirBreatherCreature
         if (grasps.Length > 0 && grasps[0] != null) CarryObject(eu);
     }
 
-    /// <summary>The breeds that have a tongue.</summary>
-    bool HasTongue() => Template != null && (Template.type == CreatureTemplate.Type.BlueLizard || Template.type == CreatureTemplate.Type.WhiteLizard || Template.type == CreatureTemplate.Type.Salamander || Template.type == CreatureTemplate.Type.RedLizard || Template.type == DLCSharedEnums.CreatureTemplateType.ZoopLizard);
+    /// <summary>The breeds that have a tongue: those with a tongue reach.</summary>
+    bool HasTongue() => lizardParams != null && lizardParams.tongueAttackRange > 0f;
     void BaseStun(int st) => base.Stun(st);
 }

@@ -57,7 +57,7 @@ public partial class ScavengerAI : ArtificialIntelligence
     public void UpdateLookPoint() { }
 
     public virtual void ControlledBehavior() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (ScavengerAI self) => { }, this);
-    public virtual CreatureTemplate.Relationship UpdateDynamicRelationship(RelationshipTracker.DynamicRelationship dRelation) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (ScavengerAI self, RelationshipTracker.DynamicRelationship dRelation) => default(CreatureTemplate.Relationship), this, dRelation);
+    public virtual CreatureTemplate.Relationship UpdateDynamicRelationship(RelationshipTracker.DynamicRelationship dRelation) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (ScavengerAI self, RelationshipTracker.DynamicRelationship dRelation) => self.StaticRelationship(dRelation.trackerRep.representedCreature), this, dRelation);
     public override void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (ScavengerAI self) => { self.BaseUpdate(); if (self.scavenger != null && self.scavenger.safariControlled) self.ControlledBehavior(); }, this);
     void BaseUpdate() => base.Update();
     public virtual void SocialEvent(SocialEventRecognizer.EventID ID, Creature subjectCrit, Creature objectCrit, PhysicalObject involvedItem) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (ScavengerAI self, SocialEventRecognizer.EventID ID, Creature subjectCrit, Creature objectCrit, PhysicalObject involvedItem) => { }, this, ID, subjectCrit, objectCrit, involvedItem);

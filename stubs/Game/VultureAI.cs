@@ -28,6 +28,6 @@ public partial class VultureAI : ArtificialIntelligence
     public AIModule disencouragedTracker;
 
     public virtual bool OnlyHurtDontGrab(PhysicalObject testObj) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (VultureAI self, PhysicalObject testObj) => false, this, testObj);
-    public virtual CreatureTemplate.Relationship UpdateDynamicRelationship(RelationshipTracker.DynamicRelationship dRelation) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (VultureAI self, RelationshipTracker.DynamicRelationship dRelation) => default(CreatureTemplate.Relationship), this, dRelation);
+    public virtual CreatureTemplate.Relationship UpdateDynamicRelationship(RelationshipTracker.DynamicRelationship dRelation) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (VultureAI self, RelationshipTracker.DynamicRelationship dRelation) => self.StaticRelationship(dRelation.trackerRep.representedCreature), this, dRelation);
     public virtual AIModule ModuleToTrackRelationship(CreatureTemplate.Relationship relationship) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (VultureAI self, CreatureTemplate.Relationship relationship) => default(AIModule), this, relationship);
 }
