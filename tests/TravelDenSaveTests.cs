@@ -190,7 +190,11 @@ namespace QuasaRen.Tests
             Assert.DoesNotContain(eel, RoomA.entities);
             Keys("", "R", "");
             Assert.Equal(new[] { "Mode: Goto Chosen Room", "Room: EX_B01" }, MenuLabels());
-            Keys("M", "", "", "");
+            Keys("M", "");
+            Assert.Equal(new[] { "Travelling..." }, MenuLabels());
+            Ticks(42);
+            Assert.Null(eel.realizedCreature.room);
+            Ticks(1);
             Assert.Same(sea, eel.Room);
             Assert.Equal(new IntVector2(-59, 5), eel.pos.Tile);
             Assert.Same(sea.realizedRoom, eel.realizedCreature.room);
@@ -291,6 +295,9 @@ namespace QuasaRen.Tests
             Keys("", "R", "", "M");
             Assert.True(fly.realizedCreature.dead && fly.slatedForDeletion);
             Assert.Null(lizard.realizedCreature.grasps[0]);
+            Keys("");
+            Assert.DoesNotContain(fly, RoomA.entities);
+            Assert.DoesNotContain(fly, RoomA.creatures);
 
             Keys("", "R", "", "R", "", "M", "");
             Assert.Equal(new[] { "Mode: Hibernate", "Are you sure?" }, MenuLabels());

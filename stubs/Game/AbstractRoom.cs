@@ -1,6 +1,7 @@
 // Stand-in for the host game: only the members this plug-in uses; not the real game.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using RWCustom;
@@ -111,9 +112,11 @@ public partial class AbstractRoom
         self.realizedRoom = null;
     }, this);
 
-    /// <summary>Advances the creatures of the room, and those in its dens, by the ticks passed.</summary>
+    /// <summary>Drops the entities slated for deletion, then advances the creatures of the room, and those in its dens, by the ticks passed.</summary>
     public virtual void Update(int timePassed) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (AbstractRoom self, int timePassed) =>
     {
+        foreach (AbstractWorldEntity e in self.entities.Concat(self.entitiesInDens).ToArray())
+            if (e.slatedForDeletion) self.RemoveEntity(e);
         foreach (AbstractCreature c in self.creatures.ToArray())
             c.Update(timePassed);
         foreach (AbstractWorldEntity e in self.entitiesInDens.ToArray())

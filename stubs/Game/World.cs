@@ -66,8 +66,8 @@ public partial class World
     /// <summary>Rooms carry no map position here, so a room position is its own world position.</summary>
     public Vector2 RoomToWorldPos(Vector2 inRoomPos, int room) => inRoomPos;
 
-    /// <summary>Travel distance along the sky highways; path finding is not rebuilt, so 0.</summary>
-    public int SkyHighwayDistanceBetweenNodes(WorldCoordinate a, WorldCoordinate b) => 0;
+    /// <summary>Travel distance along the sky highways: path finding is not rebuilt, so the straight distance in tiles between the two coordinates.</summary>
+    public int SkyHighwayDistanceBetweenNodes(WorldCoordinate a, WorldCoordinate b) => (int)Vector2.Distance(new Vector2(a.x, a.y), new Vector2(b.x, b.y));
 
     public virtual void SpawnGhost() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (World self) => { }, this);
 }
