@@ -4,7 +4,6 @@ using System.Linq;
 using Example;
 using Hailstorm;
 using Menu.Remix.MixedUI;
-using MonoMod.RuntimeDetour.HookGen;
 using QuasaRen;
 using RWCustom;
 using UnityEngine;
@@ -331,6 +330,10 @@ namespace QuasaRen.Tests
             Assert.False(scav.IsControlPointing);
             Tick("J P");
             Assert.True(scav.IsControlPointing);
+            var point = Assert.IsType<Scavenger.GeneralPointAnimation>(scav.animation);
+            Tick("J P U");
+            Assert.Same(point, scav.animation);
+            Assert.Equal(scav.mainBodyChunk.pos + new Vector2(0f, 150f), point.point);
 
             var player = (Player)host.Player1.realizedCreature;
             player.Karma = 2;
@@ -443,21 +446,20 @@ namespace QuasaRen.Tests
         {
             var daddy = Start<DaddyLongLegs>("DaddyLongLegs");
             var free = (DaddyLongLegs)Spawn(CreatureTemplate.Type.DaddyLongLegs, Tile(daddy, -20, 0));
-            bool Seeks(DaddyTentacle t, string method)
-            {
-                bool ran = false;
-                var hook = HookEndpointManager.GetHooks(typeof(DaddyTentacle).GetMethod(method)).Single(h => h.Method.DeclaringType.Assembly == typeof(Main).Assembly);
-                var orig = Delegate.CreateDelegate(hook.GetType().GetMethod("Invoke").GetParameters()[0].ParameterType, (Action<DaddyTentacle>)(_ => ran = true), "Invoke");
-                hook.DynamicInvoke(orig, t);
-                return ran;
-            }
-            Assert.False(Seeks(daddy.tentacles[0], "LookForCreaturesToHunt"));
-            Assert.False(Seeks(daddy.tentacles[0], "LookForSoundsToExamine"));
-            Assert.True(Seeks(free.tentacles[0], "LookForCreaturesToHunt"));
-            Assert.True(Seeks(free.tentacles[0], "LookForSoundsToExamine"));
+            var hunting = new List<DaddyLongLegs>();
+            var listening = new List<DaddyLongLegs>();
+            GameFixture.Beneath(typeof(DaddyTentacle).GetMethod("LookForCreaturesToHunt"), new On.DaddyTentacle.hook_LookForCreaturesToHunt((orig, t) => { hunting.Add(t.daddy); orig(t); }), () =>
+                GameFixture.Beneath(typeof(DaddyTentacle).GetMethod("LookForSoundsToExamine"), new On.DaddyTentacle.hook_LookForSoundsToExamine((orig, t) => { listening.Add(t.daddy); orig(t); }), () =>
+                {
+                    Tick("");
+                    Assert.Equal(new[] { free }, hunting.Distinct());
+                    Assert.Equal(new[] { free }, listening.Distinct());
 
-            daddy.tentacles[1].SwitchTask(DaddyTentacle.Task.Grabbing);
-            Assert.True(Seeks(daddy.tentacles[0], "LookForCreaturesToHunt"));
+                    daddy.tentacles[1].SwitchTask(DaddyTentacle.Task.Grabbing);
+                    Tick("");
+                    Assert.Contains(daddy, hunting);
+                    Assert.Equal(new[] { free }, listening.Distinct());
+                }));
         }
     }
 }

@@ -108,6 +108,18 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
+        public void J18_MirosBirdPastTheBorderOfARoomOffItsRoomListsStaysThere()
+        {
+            AsHost<MirosBird>(CreatureTemplate.Type.MirosBird, bird =>
+            {
+                bird.abstractCreature.pos = new WorldCoordinate(Room.abstractRoom.index, -40, 5, -1);
+                Tick("L", 2);
+                Assert.Same(Room, bird.room);
+                Assert.Same(bird.abstractCreature, host.Host);
+            });
+        }
+
+        [Fact]
         public void J18_MirosBirdSnappingAtABeamHangsFromItUntilThrow()
         {
             AsHost<MirosBird>(CreatureTemplate.Type.MirosBird, bird =>
@@ -132,7 +144,7 @@ namespace QuasaRen.Tests
             {
                 Creature prey = Place<Creature>(CreatureTemplate.Type.Fly, eel.mainBodyChunk.pos, dead: true);
                 prey.State.meatLeft = 3;
-                eel.clampedObjects.Add(new BigEel.ClampedObject { chunk = prey.mainBodyChunk });
+                eel.JawsSnap();
                 eel.Swallow();
                 Assert.True(prey.slatedForDeletetion);
                 Assert.Equal(0, prey.State.meatLeft);
@@ -220,8 +232,10 @@ namespace QuasaRen.Tests
                 Assert.Equal(119, mimic.huntCounter);
                 Assert.True(mimic.wantToWakeUp);
                 Assert.Equal(1, mimic.wakeUpCounter);
-                Assert.NotNull(mimic.huntChunk);
+                Assert.True(mimic.huntChunk.pos.x > mimic.bodyChunks[1].pos.x);
                 Assert.Equal(mimic.huntChunk.pos, mimic.tentacle.floatGrabDest);
+                Tick("L", 2);
+                Assert.True(mimic.huntChunk.pos.x < mimic.bodyChunks[1].pos.x);
                 Tick("J");
                 Assert.Null(mimic.huntChunk);
                 Assert.Equal(0, mimic.wakeUpCounter);

@@ -24,6 +24,33 @@ namespace QuasaRen.Tests
             Host.OpenOptions();
         }
 
+        /// <summary>Runs with the plug-in started again as the game does with the named plug-ins also active, then as before.</summary>
+        public static void WithMods(GameHost host, Action run, params string[] mods)
+        {
+            host.Stop();
+            host.Start(OtherMods.Concat(mods));
+            host.OpenOptions();
+            try { run(); }
+            finally
+            {
+                host.Stop();
+                host.Start(OtherMods);
+                host.OpenOptions();
+            }
+        }
+
+        /// <summary>Runs with a probe under every hook, just above the game's own body: it sees what the game's code is given.</summary>
+        public static void Beneath(MethodBase method, Delegate probe, Action run)
+        {
+            Delegate[] hooks = HookEndpointManager.GetHooks(method).ToArray();
+            Assert.NotEmpty(hooks);
+            foreach (Delegate h in hooks) HookEndpointManager.Remove(method, h);
+            HookEndpointManager.Add(method, probe);
+            foreach (Delegate h in hooks) HookEndpointManager.Add(method, h);
+            try { run(); }
+            finally { HookEndpointManager.Remove(method, probe); }
+        }
+
         /// <summary>
         /// How many detours the plug-in has on the stand-in game's methods and getters (the other
         /// plug-ins' methods, which it hooks once per process, are not counted).

@@ -254,12 +254,15 @@ namespace QuasaRen.Tests
 
             ((Lizard)lizard).Bite(pup.mainBodyChunk);
             Assert.Null(pup.killTag);
+            Assert.Same(pup, lizard.grasps[0].grabbed);
+            Assert.Null(((Player)pup).dangerGrasp);
             WithOptions(() =>
             {
                 lizard.vars().bitecooldown = 0;
                 lizard.LoseAllGrasps();
                 ((Lizard)lizard).Bite(pup.mainBodyChunk);
                 Assert.Same(lizard.abstractCreature, pup.killTag);
+                Assert.Same(lizard.grasps[0], ((Player)pup).dangerGrasp);
             }, "creaturesHarmPlayers", "true");
         }
 

@@ -109,25 +109,28 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J6_KilledParasiteTakesOverItsKiller_AndAKilledHostPassesControlToItsKiller()
+        public void J6_ParasiteDyingInAGraspTakesOverTheHolder_AndAKilledHostPassesControlToItsKiller()
         {
             WithOption("controlOnConsumption", "true", "false", () =>
             {
                 StartCycle();
-                Creature lizard = Place(CreatureTemplate.Type.GreenLizard);
-                Player.Violence(lizard.mainBodyChunk, null, Player.mainBodyChunk, null, Creature.DamageType.Bite, 1f, 0f);
+                Creature vulture = Place(CreatureTemplate.Type.Vulture);
+                vulture.Grab(Player, 0, 0, Creature.Grasp.Shareability.CanNotShare, 1f, true, false);
                 Player.Die();
-                Assert.Same(lizard.abstractCreature, host.Host);
+                Assert.Same(vulture.abstractCreature, host.Host);
+                Assert.Null(vulture.grasps[0]);
                 Assert.False(Player.dead || Main.IsTrueGameOver);
                 Assert.False(InRoom(Player));
-                Assert.Same(lizard.abstractCreature, host.Game.cameras[0].followAbstractCreature);
+                Assert.Same(vulture.abstractCreature, host.Game.cameras[0].followAbstractCreature);
 
                 Creature killer = Place(CreatureTemplate.Type.RedLizard, 30);
-                lizard.Violence(killer.mainBodyChunk, null, lizard.mainBodyChunk, null, Creature.DamageType.Bite, 2f, 0f);
-                lizard.Die();
+                float health = ((HealthState)vulture.State).health;
+                vulture.Violence(killer.mainBodyChunk, null, vulture.mainBodyChunk, null, Creature.DamageType.Bite, 2f, 0f);
+                Assert.True(((HealthState)vulture.State).health < health);
+                vulture.Die();
                 Assert.Same(killer.abstractCreature, host.Host);
                 Assert.True(killer.abstractCreature.controlled);
-                Assert.False(Main.isParasiteControlled(lizard));
+                Assert.False(Main.isParasiteControlled(vulture));
                 Assert.Same(killer.abstractCreature, host.Game.cameras[0].followAbstractCreature);
             });
         }
@@ -191,6 +194,25 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
+        public void J6_LeviathanSnappingItsJawsOnTheParasiteBecomesItsHostOnlyWhenAllowed()
+        {
+            StartCycle();
+            var eel = (BigEel)Place(CreatureTemplate.Type.BigEel);
+            eel.JawsSnap();
+            Assert.Null(host.Host);
+            Assert.Equal(0, Player.vars().deathchances);
+            WithOption("dllCanBePossessed", "true", "false", () =>
+            {
+                StartCycle();
+                eel = (BigEel)Place(CreatureTemplate.Type.BigEel);
+                eel.JawsSnap();
+                Assert.Same(eel.abstractCreature, host.Host);
+                Assert.Same(eel.abstractCreature, host.Game.cameras[0].followAbstractCreature);
+                Assert.False(InRoom(Player));
+            });
+        }
+
+        [Fact]
         public void J7_ParasiteStaysOutOfTheRoomFollowsItsHost_AndAFallenHostComesBackThroughAShortcut()
         {
             Lizard lizard = Revive();
@@ -222,6 +244,19 @@ namespace QuasaRen.Tests
             Assert.Equal(lizard.mainBodyChunk.pos, Player.mainBodyChunk.pos);
             Assert.Equal(5, Room.updateList.Count(o => o is BurstNerves));
             Assert.Same(host.Player1, host.Game.cameras[0].followAbstractCreature);
+        }
+
+        [Fact]
+        public void J9_WithTheBloodPluginTheBurstSpraysTheHostsBloodInsteadOfSparks()
+        {
+            GameFixture.WithMods(host, () =>
+            {
+                Revive();
+                Player.AddFood(4);
+                Hold("J P M", 400, () => host.Host == null);
+                Assert.InRange(Room.updateList.OfType<BloodParticle>().Count(b => b.creatureType == "BlueLizard" && b.color == BloodMod.creatureColors["BlueLizard"]), 20, 400);
+                Assert.DoesNotContain(Room.updateList, o => o is Spark);
+            }, "blood");
         }
 
         [Fact]

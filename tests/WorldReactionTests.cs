@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Example;
-using MonoMod.RuntimeDetour.HookGen;
 using MoreSlugcats;
 using QuasaRen;
 using UnityEngine;
@@ -55,18 +53,6 @@ namespace QuasaRen.Tests
             ModManager.ActiveMods.Add(new ModManager.Mod { id = id, name = id });
             try { run(); }
             finally { ModManager.ActiveMods.RemoveAll(m => m.id == id); }
-        }
-
-        /// <summary>Runs with a probe under every hook, just above the game's own body: it sees what the game's code is given.</summary>
-        static void Beneath(MethodBase method, Delegate probe, Action run)
-        {
-            Delegate[] hooks = HookEndpointManager.GetHooks(method).ToArray();
-            Assert.NotEmpty(hooks);
-            foreach (Delegate h in hooks) HookEndpointManager.Remove(method, h);
-            HookEndpointManager.Add(method, probe);
-            foreach (Delegate h in hooks) HookEndpointManager.Add(method, h);
-            try { run(); }
-            finally { HookEndpointManager.Remove(method, probe); }
         }
 
         static bool Remembers(AbstractCreature onlooker, AbstractCreature host) =>
@@ -236,10 +222,12 @@ namespace QuasaRen.Tests
             Assert.Equal(100f, player.DeathByBiteMultiplier());
 
             AbstractCreature lizard = Place(CreatureTemplate.Type.GreenLizard);
-            Creature.Grasp grasp = player.dangerGrasp = new Creature.Grasp(lizard.realizedCreature, player, 0, 0, Creature.Grasp.Shareability.CanOnlyShareWithNonExclusive, 1f, false);
+            lizard.realizedCreature.Grab(player, 0, 0, Creature.Grasp.Shareability.CanOnlyShareWithNonExclusive, 1f, true, false);
+            Creature.Grasp grasp = player.dangerGrasp;
+            Assert.Same(lizard.realizedCreature.grasps[0], grasp);
             Creature.Grasp duringCount = grasp;
             var probe = new On.ArenaGameSession.hook_PlayersStillActive((orig, self, add, losers) => { duringCount = player.dangerGrasp; return orig(self, add, losers); });
-            Beneath(typeof(ArenaGameSession).GetMethod("PlayersStillActive"), probe, () =>
+            GameFixture.Beneath(typeof(ArenaGameSession).GetMethod("PlayersStillActive"), probe, () =>
             {
                 With("controlOnConsumption", "true", "false", () => Assert.Equal(1, arena.PlayersStillActive(false, false)));
                 Assert.Null(duringCount);
@@ -250,7 +238,13 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J38_TheParasiteWearsAMaskAndABlinkingCameraLight()
+        public void J38_TheParasiteWearsAMaskAndABlinkingCameraLight_AlsoWithTheCustomisationPlugin()
+        {
+            DrawMaskAndLight();
+            GameFixture.WithMods(host, DrawMaskAndLight, "dressmyslugcat");
+        }
+
+        void DrawMaskAndLight()
         {
             host.StartStory(1);
             var player = (Player)host.Player1.realizedCreature;
@@ -283,6 +277,11 @@ namespace QuasaRen.Tests
             player.vars().timeinroom = 10;
             graphics.DrawSprites(leaser, cam, 1f, Vector2.zero);
             Assert.False(light.isVisible);
+
+            face.SetElementByName("FaceStunned");
+            player.vars().timeinroom = 30;
+            graphics.DrawSprites(leaser, cam, 1f, Vector2.zero);
+            Assert.Equal(new[] { "FaceA0", "FaceA0CamLight" }, new[] { face.element.name, light.element.name });
         }
 
         SSOracleBehavior Iterator(Oracle.OracleID id)
@@ -377,7 +376,7 @@ namespace QuasaRen.Tests
             host.StartStory();
             host.Tick(default);
             var scripted = new List<string>();
-            Beneath(typeof(MSCRoomSpecificScript).GetMethod("AddRoomSpecificScript"), new On.MoreSlugcats.MSCRoomSpecificScript.hook_AddRoomSpecificScript((orig, room) => { scripted.Add(room.abstractRoom.name); orig(room); }), () =>
+            GameFixture.Beneath(typeof(MSCRoomSpecificScript).GetMethod("AddRoomSpecificScript"), new On.MoreSlugcats.MSCRoomSpecificScript.hook_AddRoomSpecificScript((orig, room) => { scripted.Add(room.abstractRoom.name); orig(room); }), () =>
             {
                 foreach (string name in new[] { "OE_FINAL03", "OE_FINAL02" })
                     MSCRoomSpecificScript.AddRoomSpecificScript(new Room(host.Game, host.Game.world, new AbstractRoom(name, new int[0], 7, -1, -1, -1) { world = host.Game.world }, false));
@@ -387,7 +386,7 @@ namespace QuasaRen.Tests
             Room room = host.Player1.Room.realizedRoom;
             AbstractCreature free = Place(CreatureTemplate.Type.GreenLizard);
             List<AbstractCreature> sedated = null;
-            Beneath(typeof(GhostCreatureSedater).GetMethod("Update"), new On.GhostCreatureSedater.hook_Update((orig, self, eu) => { sedated = self.room.abstractRoom.creatures.ToList(); orig(self, eu); }), () =>
+            GameFixture.Beneath(typeof(GhostCreatureSedater).GetMethod("Update"), new On.GhostCreatureSedater.hook_Update((orig, self, eu) => { sedated = self.room.abstractRoom.creatures.ToList(); orig(self, eu); }), () =>
                 new GhostCreatureSedater { room = room }.Update(false));
             Assert.Contains(free, sedated);
             Assert.DoesNotContain(host.Host, sedated);
@@ -403,8 +402,8 @@ namespace QuasaRen.Tests
             Room hostRoom = host.Host.realizedCreature.room;
             Assert.Null(body.room);
             var seen = new List<Room>();
-            Beneath(typeof(Music.PlayerThreatTracker).GetMethod("Update"), new On.Music.PlayerThreatTracker.hook_Update((orig, self) => { seen.Add(body.room); orig(self); }), () =>
-                Beneath(typeof(ThreatDetermination).GetMethod("Update"), new On.ThreatDetermination.hook_Update((orig, self, game) => { seen.Add(body.room); orig(self, game); }), () =>
+            GameFixture.Beneath(typeof(Music.PlayerThreatTracker).GetMethod("Update"), new On.Music.PlayerThreatTracker.hook_Update((orig, self) => { seen.Add(body.room); orig(self); }), () =>
+                GameFixture.Beneath(typeof(ThreatDetermination).GetMethod("Update"), new On.ThreatDetermination.hook_Update((orig, self, game) => { seen.Add(body.room); orig(self, game); }), () =>
                 {
                     new Music.PlayerThreatTracker().Update();
                     new ThreatDetermination().Update(host.Game);

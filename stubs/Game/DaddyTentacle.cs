@@ -50,7 +50,7 @@ public partial class DaddyTentacle : Tentacle
 
     public virtual void LookForCreaturesToHunt() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (DaddyTentacle self) => { }, this);
     public virtual void LookForSoundsToExamine() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (DaddyTentacle self) => { }, this);
-    public override void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (DaddyTentacle self) => { self.BaseUpdate(); self.Touch(); }, this);
+    public override void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (DaddyTentacle self) => { self.BaseUpdate(); self.LookForCreaturesToHunt(); self.LookForSoundsToExamine(); self.Touch(); }, this);
     void BaseUpdate() => base.Update();
     public virtual void Touch() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (DaddyTentacle self) => { }, this);
 }

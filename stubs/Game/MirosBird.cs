@@ -8,7 +8,7 @@ using MonoMod.RuntimeDetour.HookGen;
 
 public partial class MirosBird : Creature
 {
-    /// <summary>Five chunks: the body (0-3) and the head (4), with a neck from the body to the head, two legs and its AI. Sizes are placeholders.</summary>
+    /// <summary>Five chunks: the body (0-3) and the head (4), with a neck from the body to the head, two legs, its AI and its abstract AI. Sizes are placeholders.</summary>
     public MirosBird(AbstractCreature abstractCreature, World world) : base(abstractCreature, world)
     {
         bodyChunks = new BodyChunk[5];
@@ -17,6 +17,7 @@ public partial class MirosBird : Creature
         for (int i = 0; i < neck.tChunks.Length; i++) neck.tChunks[i] = new Tentacle.TentacleChunk(neck, i, (i + 1f) / neck.tChunks.Length, 5f);
         legs = new BirdLeg[] { new BirdLeg(), new BirdLeg() };
         AI = new MirosBirdAI { creature = abstractCreature, creatureLooker = new CreatureLooker { creature = this } };
+        if (abstractCreature.abstractAI == null) abstractCreature.abstractAI = new MirosBirdAbstractAI(world, abstractCreature);
     }
 
     /// <summary>The neck starts folded at the head, where the bird is placed.</summary>

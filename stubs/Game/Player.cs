@@ -40,16 +40,37 @@ public partial class Player : Creature, IOwnAHUD
     public override void Stun(int st) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Player self, int st) => { self.PlainStun(st); }, this, st);
 
     // Plain bodies of the hooked overrides above: what the creature base does, plus the
-    // player's own input reading on update.
+    // player's own input reading and danger grasp bookkeeping.
     void PlainDie() => base.Die();
     void PlainDestroy() => base.Destroy();
     void PlainStun(int st) => base.Stun(st);
-    void PlainGrabbed(Creature.Grasp grasp) => base.Grabbed(grasp);
+    /// <summary>A grasp by a creature other than a slugcat is the danger grasp, unless one is already held.</summary>
+    void PlainGrabbed(Creature.Grasp grasp)
+    {
+        base.Grabbed(grasp);
+        if (dangerGrasp == null && !(grasp.grabber is Player))
+        {
+            dangerGrasp = grasp;
+            dangerGraspTime = 0;
+        }
+    }
     void PlainUpdate(bool eu)
     {
         base.Update(eu);
         checkInput();
         GrabUpdate(eu);
+        DangerGraspUpdate();
+    }
+    /// <summary>Counts the ticks spent in the danger grasp; a released one is dropped.</summary>
+    void DangerGraspUpdate()
+    {
+        if (dangerGrasp == null) return;
+        if (dangerGrasp.discontinued)
+        {
+            dangerGrasp = null;
+            dangerGraspTime = 0;
+        }
+        else dangerGraspTime++;
     }
     /// <summary>Holding Pick up on a held dead creature with meat counts eatMeat up and eats from it; otherwise the count resets.</summary>
     void PlainGrabUpdate(bool eu)

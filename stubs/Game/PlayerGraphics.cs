@@ -18,8 +18,8 @@ public partial class PlayerGraphics : GraphicsModule
     public GenericBodyPart head;
     public int blink;
 
-    /// <summary>Name of the face sprite to draw; sprite choice is drawing, not rebuilt here.</summary>
-    public virtual string DefaultFaceSprite(float eyeScale, int imgIndex) => "Face";
+    /// <summary>Name of the face element at that frame: "FaceA" (eyes open) or "FaceB" (blinking), "P" in front for a pup.</summary>
+    public virtual string DefaultFaceSprite(float eyeScale, int imgIndex) => (player != null && player.isSlugpup ? "P" : "") + "Face" + (blink > 0 ? "B" : "A") + imgIndex;
 
     /// <summary>
     /// Makes the slugcat's sprites: sprite 3 is the head and sprite 9 the face, at their first

@@ -40,8 +40,14 @@ public partial class PoleMimic : Creature
         public Vector2 pos;
         public Vector2 drawDebugPos;
 
-        // Moving the point from the input is the real game's work: not rebuilt here.
-        public void Update(Player.InputPackage? input) { }
+        // How far the point moves in a tick. A placeholder.
+        const float StepPerTick = 10f;
+
+        /// <summary>The point moves along the stick input by StepPerTick each tick.</summary>
+        public void Update(Player.InputPackage? input)
+        {
+            if (input.HasValue) pos += new Vector2(input.Value.x, input.Value.y) * StepPerTick;
+        }
     }
 
     /// <summary>Two chunks: the tip (0, the main chunk) and the base on the pole (1), and the tentacle from the base. Sizes are placeholders.</summary>

@@ -15,8 +15,8 @@ public partial class Scavenger : Creature
         }
 
         public virtual void Update() { age++; }
-        /// <summary>Whether the animation goes on after this tick (plain: false, so it lasts the tick it was started in).</summary>
-        public virtual bool Continue => false;
+        /// <summary>Whether the animation goes on after this tick: it does until it is stopped (replaced or dropped).</summary>
+        public virtual bool Continue => true;
         public virtual bool Active => true;
     }
 }

@@ -12,5 +12,7 @@ public partial class Scavenger
             this.thrownObject = thrownObject;
             this.flip = flip;
         }
+
+        public override bool Continue => false;
     }
 }

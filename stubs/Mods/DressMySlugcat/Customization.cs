@@ -12,13 +12,13 @@ namespace DressMySlugcat
         /// <summary>The custom sprites chosen for the player; empty when none are chosen.</summary>
         public List<CustomSprite> CustomSprites = new List<CustomSprite>();
 
-        /// <summary>The player's customization; made (and kept) when there is none and create is true, else null.</summary>
+        /// <summary>The player's customization; when there is none, a new one with no sprites (kept only when create is true).</summary>
         public static Customization For(Player player, bool create)
         {
             if (player == null) return null;
             if (byPlayer.TryGetValue(player, out var customization)) return customization;
-            if (!create) return null;
             customization = new Customization();
+            if (!create) return customization;
             byPlayer.Add(player, customization);
             return customization;
         }
