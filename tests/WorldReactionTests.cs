@@ -228,7 +228,9 @@ namespace QuasaRen.Tests
             Assert.Equal(100f, player.DeathByBiteMultiplier());
 
             AbstractCreature lizard = Place(CreatureTemplate.Type.GreenLizard);
-            Creature.Grasp grasp = player.dangerGrasp = new Creature.Grasp(lizard.realizedCreature, player, 0, 0, Creature.Grasp.Shareability.CanOnlyShareWithNonExclusive, 1f, false);
+            lizard.realizedCreature.Grab(player, 0, 0, Creature.Grasp.Shareability.CanOnlyShareWithNonExclusive, 1f, true, false);
+            Creature.Grasp grasp = player.dangerGrasp;
+            Assert.Same(lizard.realizedCreature.grasps[0], grasp);
             Creature.Grasp duringCount = grasp;
             var probe = new On.ArenaGameSession.hook_PlayersStillActive((orig, self, add, losers) => { duringCount = player.dangerGrasp; return orig(self, add, losers); });
             GameFixture.Beneath(typeof(ArenaGameSession).GetMethod("PlayersStillActive"), probe, () =>
@@ -242,7 +244,13 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J38_TheParasiteWearsAMaskAndABlinkingCameraLight()
+        public void J38_TheParasiteWearsAMaskAndABlinkingCameraLight_AlsoWithTheCustomisationPlugin()
+        {
+            DrawMaskAndLight();
+            GameFixture.WithMods(host, DrawMaskAndLight, "dressmyslugcat");
+        }
+
+        void DrawMaskAndLight()
         {
             host.StartStory(1);
             var player = (Player)host.Player1.realizedCreature;
@@ -275,6 +283,11 @@ namespace QuasaRen.Tests
             player.vars().timeinroom = 10;
             graphics.DrawSprites(leaser, cam, 1f, Vector2.zero);
             Assert.False(light.isVisible);
+
+            face.SetElementByName("FaceStunned");
+            player.vars().timeinroom = 30;
+            graphics.DrawSprites(leaser, cam, 1f, Vector2.zero);
+            Assert.Equal(new[] { "FaceA0", "FaceA0CamLight" }, new[] { face.element.name, light.element.name });
         }
 
         SSOracleBehavior Iterator(Oracle.OracleID id)
