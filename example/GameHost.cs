@@ -84,13 +84,15 @@ namespace Example
 
         /// <summary>
         /// Starts a story session as the plug-in's slugcat in one room that the host builds, with
-        /// player 1 in it.
+        /// player 1 in it: a new game at the given cycle, or, with continueSave, the game saved when
+        /// the last cycle was won.
         /// </summary>
-        public void StartStory(int cycle = 0, int width = 80, int height = 40)
+        public void StartStory(int cycle = 0, int width = 80, int height = 40, bool continueSave = false)
         {
             RainWorld.progression.miscProgressionData.currentlySelectedSinglePlayerSlugcat = Main.parasitename;
+            if (!continueSave) RainWorld.progression.savedGame = "";
             Game = new RainWorldGame(RainWorld.processManager);
-            Game.GetStorySession.saveState.cycleNumber = cycle;
+            if (!continueSave) Game.GetStorySession.saveState.cycleNumber = cycle;
             World world = new World(Game, null, "EX");
             AbstractRoom room = new AbstractRoom("EX_A01", new int[0], 0, -1, -1, -1) { size = new IntVector2(width, height), world = world };
             world.abstractRooms = new[] { room };

@@ -333,7 +333,7 @@ namespace QuasaRen.Tests
             Assert.True(scav.IsControlPointing);
 
             var player = (Player)host.Player1.realizedCreature;
-            player.Karma = 2;
+            host.Game.GetStorySession.saveState.deathPersistentSaveData.karma = 2;
             scav.abstractCreature.karmicPotential = 3;
             Assert.Equal(5, player.Karma);
         }
@@ -352,7 +352,7 @@ namespace QuasaRen.Tests
 
             var lizard = Start<Lizard>("PinkLizard");
             var player = (Player)host.Player1.realizedCreature;
-            player.Karma = 2;
+            host.Game.GetStorySession.saveState.deathPersistentSaveData.karma = 2;
             lizard.abstractCreature.karmicPotential = 3;
             Assert.Equal(2, player.Karma);
         }

@@ -30,13 +30,12 @@ namespace QuasaRen.Tests
         AbstractRoom RoomA => World.abstractRooms[0];
 
         /// <summary>
-        /// A fresh story session in region EX from the given save text, with the region state the
-        /// world loader makes and adapts the world to.
+        /// A story session in region EX, new at the given cycle or continuing the saved game, with
+        /// the region state the world loader makes and adapts the world to.
         /// </summary>
-        void Begin(int cycle = 3, string save = null)
+        void Begin(int cycle = 3, bool continueSave = false)
         {
-            host.StartStory(cycle);
-            if (save != null) host.Game.GetStorySession.saveState.LoadGame(save, host.Game);
+            host.StartStory(cycle, continueSave: continueSave);
             World.region = new Region("EX");
             new RegionState(host.Game.GetStorySession.saveState, World).AdaptWorldToRegionState();
         }
@@ -153,7 +152,8 @@ namespace QuasaRen.Tests
         /// <summary>A possessed lizard holding a rock goes into the den at node 0 of EX_A01 (no den menu: a den room is made).</summary>
         AbstractCreature LizardIntoDen(out AbstractPhysicalObject rock, string save = null)
         {
-            Begin(3, save);
+            if (save != null) host.RainWorld.progression.savedGame = save;
+            Begin(3, save != null);
             AddShelterWithRoomFile();
             AddShortcuts(RoomA.realizedRoom, (ShortcutData.Type.CreatureHole, 40));
             AbstractCreature lizard = Possess(CreatureTemplate.Type.BlueLizard, RoomA, 40, 2);
@@ -304,7 +304,7 @@ namespace QuasaRen.Tests
         public void J26_EnteringADenBuildsADenRoomFromAShelterRoomFileAndMovesTheHostIn()
         {
             AbstractCreature lizard = LizardIntoDen(out AbstractPhysicalObject rock,
-                "SAVEDDENDATA<svB>EX<denRB>Pos<denB>0.-1.-1.0<den>Room<denB>EX_A01<den>Region<denB>EX<den>Objs<denB>ID.-1.77<oA>Rock<oA>0.-1.-1.0");
+                "CYCLENUM<svB>3<svA>SAVEDDENDATA<svB>EX<denRB>Pos<denB>0.-1.-1.0<den>Room<denB>EX_A01<den>Region<denB>EX<den>Objs<denB>ID.-1.77<oA>Rock<oA>0.-1.-1.0");
             var denRoom = Assert.IsType<RoomStuff.TemporaryRooms.AbstractDenRoom>(World.abstractRooms.Last());
             Assert.Same(denRoom, Main.tempDenRooms[RoomA][0]);
             Assert.Equal(("EX_Denroom_0_0", "EX_S01", 0), (denRoom.name, denRoom.roomCopyName, denRoom.denNode));
@@ -336,7 +336,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void Hibernation_StarvingNeedsMapHeldPast260AndQueuesTheHostAsMalnourished()
+        public void J28_StarvingNeedsMapHeldPast260_TheHostIsQueuedAsMalnourishedAndRespawnsNextCycle()
         {
             AbstractCreature lizard = LizardOutInDenRoom(0);
             SaveState save = host.Game.GetStorySession.saveState;
@@ -348,6 +348,13 @@ namespace QuasaRen.Tests
             Assert.DoesNotContain(save.unrecognizedSaveStrings, e => e.StartsWith("PARASITIZEDENTITY"));
             Main.SavedCreatureData queued = Assert.Single(Main.malnourishedCreaturesToSpawn);
             Assert.Equal(("BlueLizard", lizard.ID.number, RoomA.index), (queued.template, queued.entityid, queued.room));
+
+            Begin(continueSave: true);
+            Assert.Empty(Main.malnourishedCreaturesToSpawn);
+            Assert.Same(queued, Main.creaturesToSpawn.Single());
+            Ticks(1);
+            Assert.Equal((CreatureTemplate.Type.BlueLizard, lizard.ID.number), (host.Host.creatureTemplate.type, host.Host.ID.number));
+            Assert.True(queued.used);
         }
 
         [Fact]
@@ -360,10 +367,9 @@ namespace QuasaRen.Tests
             Ticks(1);
             first.vars().food = 6;
             host.Game.Win(false, false);
-            string saved = host.Game.GetStorySession.saveState.SaveToString();
-            Assert.Contains($"PARASITIZEDENTITY<svB>4<svB>BlueLizard<svB>{first.ID.number}<svB>{roomB.index}<svB>20<svB>2<svB>", saved);
+            Assert.Contains($"PARASITIZEDENTITY<svB>4<svB>BlueLizard<svB>{first.ID.number}<svB>{roomB.index}<svB>20<svB>2<svB>", host.RainWorld.progression.savedGame);
 
-            Begin(4, saved);
+            Begin(continueSave: true);
             roomB = AddRoom("EX_B01", new[] { RoomA });
             SaveState save = host.Game.GetStorySession.saveState;
             Assert.DoesNotContain(save.unrecognizedSaveStrings, e => e.Contains("PARASITIZEDENTITY"));

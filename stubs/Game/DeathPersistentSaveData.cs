@@ -5,6 +5,7 @@ using System.Collections.Generic;
 public partial class DeathPersistentSaveData
 {
     public int karma;
+    public int karmaCap;
     public bool theMark;
     public bool ripPebbles;
     public bool ripMoon;

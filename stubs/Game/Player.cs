@@ -177,21 +177,14 @@ public partial class Player : Creature, IOwnAHUD
         playerState.foodInStomach = Math.Max(playerState.foodInStomach - sub, 0);
     }
 
-    // ---- Karma and map (hooked getters: plain bodies return the stored value) ----
-    int karma;
-    int karmaCap;
+    // ---- Karma (the story save's) and map (hooked getters: plain bodies return the stored value) ----
     bool revealMap;
     bool mapDiscoveryActive;
-    public int Karma
-    {
-        get => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Player self) => self.karma, this);
-        set => karma = value;
-    }
-    public int KarmaCap
-    {
-        get => karmaCap;
-        set => karmaCap = value;
-    }
+    /// <summary>The karma kept in the story session's save (0 outside a story session).</summary>
+    public int Karma => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Player self) => self.StorySave != null ? self.StorySave.deathPersistentSaveData.karma : 0, this);
+    /// <summary>The karma cap kept in the story session's save (0 outside a story session).</summary>
+    public int KarmaCap => StorySave != null ? StorySave.deathPersistentSaveData.karmaCap : 0;
+    SaveState StorySave => abstractCreature != null && abstractCreature.world != null && abstractCreature.world.game != null && abstractCreature.world.game.IsStorySession ? abstractCreature.world.game.GetStorySession.saveState : null;
     public bool RevealMap
     {
         get => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Player self) => self.revealMap, this);

@@ -3,6 +3,8 @@ public partial class PlayerProgression
 {
     public RainWorld rainWorld;
     public MiscProgressionData miscProgressionData;
+    /// <summary>The story save kept on disk, as text: written when a cycle is won, read when a story session is made; empty for a new game.</summary>
+    public string savedGame = "";
 
     public PlayerProgression(RainWorld rainWorld)
     {

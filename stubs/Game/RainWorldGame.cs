@@ -122,7 +122,7 @@ public partial class RainWorldGame : MainLoopProcess
             foreach (RoomCamera cam in self.cameras) cam.Update();
     }, this);
 
-    /// <summary>The cycle is won: the save is brought up to date and the sleep screen is asked for.</summary>
+    /// <summary>The cycle is won: the save is brought up to date and kept as the progression's saved game, and the sleep screen is asked for.</summary>
     public virtual void Win(bool malnourished, bool fromWarpPoint) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (RainWorldGame self, bool malnourished, bool fromWarpPoint) =>
     {
         if (self.manager.upcomingProcess != null) return;
@@ -132,6 +132,7 @@ public partial class RainWorldGame : MainLoopProcess
             save.BringUpToDate(self);
             save.malnourished = malnourished;
             save.cycleNumber++;
+            if (save.progression != null) save.progression.savedGame = save.SaveToString();
         }
         self.manager.upcomingProcess = ProcessManager.ProcessID.SleepScreen;
     }, this, malnourished, fromWarpPoint);

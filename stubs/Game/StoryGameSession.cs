@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using MonoMod.RuntimeDetour.HookGen;
 
-/// <summary>A story (campaign) session: the character played and its save state.</summary>
+/// <summary>A story (campaign) session: the character played and its save state, loaded from the progression's saved game when the session is made.</summary>
 public partial class StoryGameSession : GameSession
 {
     public SlugcatStats.Name saveStateNumber;
@@ -15,6 +15,7 @@ public partial class StoryGameSession : GameSession
     {
         this.saveStateNumber = saveStateNumber;
         saveState = new SaveState(saveStateNumber, game != null && game.rainWorld != null ? game.rainWorld.progression : null);
+        if (saveState.progression != null) saveState.LoadGame(saveState.progression.savedGame, game);
         characterStats = new SlugcatStats(saveStateNumber, saveState.malnourished);
     }
 
