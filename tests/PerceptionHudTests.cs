@@ -60,6 +60,16 @@ namespace QuasaRen.Tests
 
         FShader Shader(string name) => host.RainWorld.Shaders[name];
 
+        static readonly Color Black = new Color(0f, 0f, 0f);
+
+        IEnumerable<Color> Palette()
+        {
+            Texture2D palette = host.Game.cameras[0].paletteTexture;
+            for (int x = 0; x < 32; x++)
+                for (int y = 0; y < 16; y++)
+                    yield return palette.GetPixel(x, y);
+        }
+
         static void GiveAI(Creature creature, bool hears)
         {
             AbstractCreature c = creature.abstractCreature;
@@ -76,11 +86,7 @@ namespace QuasaRen.Tests
                 Tick(times: 10);
                 Assert.True(Main.canApplyBlindness);
                 Assert.False(Main.movementBasedVision);
-                Texture2D palette = host.Game.cameras[0].paletteTexture;
-                Assert.True(palette.appliedCount > 0);
-                for (int x = 0; x < 32; x++)
-                    for (int y = 0; y < 16; y++)
-                        Assert.Equal(new Color(0f, 0f, 0f), palette.GetPixel(x, y));
+                Assert.All(Palette(), c => Assert.Equal(Black, c));
                 FSprite glow = Part<FSprite>("hologram");
                 Assert.True(glow.isVisible);
                 Assert.Same(Shader("BlindSilhouette"), glow.shader);
@@ -88,12 +94,16 @@ namespace QuasaRen.Tests
                 Assert.Equal(0.35f, glow.alpha, 4);
                 Assert.Equal(daddy.mainBodyChunk.pos - host.Game.cameras[0].pos, glow.GetPosition());
                 Assert.False(Part<FSprite>("movementvisionbackground").isVisible);
+                for (int i = 0; i < 400 && host.Host != null; i++) Tick("J P M");
+                Assert.Null(host.Host);
+                Tick();
+                Assert.DoesNotContain(Black, Palette());
             });
             InHost(CreatureTemplate.Type.Centipede, 1f, 1f, centipede =>
             {
                 Tick(times: 2);
                 Assert.True(Main.canApplyBlindness && Main.movementBasedVision);
-                Assert.True(host.Game.cameras[0].paletteTexture.appliedCount > 0);
+                Assert.All(Palette(), c => Assert.Equal(Black, c));
                 FSprite overlay = Part<FSprite>("movementvisionbackground");
                 Assert.True(overlay.isVisible);
                 Assert.Same(Shader("MovementVision"), overlay.shader);
@@ -112,7 +122,7 @@ namespace QuasaRen.Tests
                 {
                     Tick(times: 3);
                     Assert.False(Main.canApplyBlindness);
-                    Assert.Equal(0, host.Game.cameras[0].paletteTexture.appliedCount);
+                    Assert.DoesNotContain(Black, Palette());
                 });
             }
             finally { host.SetOption("noBlindness2", "false"); }
@@ -120,7 +130,7 @@ namespace QuasaRen.Tests
             {
                 Tick(times: 3);
                 Assert.False(Main.canApplyBlindness);
-                Assert.Equal(0, host.Game.cameras[0].paletteTexture.appliedCount);
+                Assert.DoesNotContain(Black, Palette());
                 Assert.False(Part<FSprite>("hologram").isVisible);
                 Assert.False(Part<FSprite>("movementvisionbackground").isVisible);
             });

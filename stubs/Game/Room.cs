@@ -277,11 +277,11 @@ public partial class Room
 
     public bool PointSubmerged(Vector2 pos) => water && (waterInverted ? pos.y > FloatWaterLevel(pos) : pos.y < FloatWaterLevel(pos));
 
-    // ---- light: not drawn, so no darkness and no shine ----
+    // ---- light: the darkness of the room's settings, the same at every point (light sources and shine are not rebuilt) ----
 
-    public float Darkness(Vector2 pos) => 0f;
-    public float DarknessOfPoint(RoomCamera rCam, Vector2 pos) => 0f;
-    public bool CompleteDarkness(Vector2 pos, float margin, float darknessLimit, bool checkForPlayers) => false;
+    public float Darkness(Vector2 pos) => roomSettings.Clouds;
+    public float DarknessOfPoint(RoomCamera rCam, Vector2 pos) => Darkness(pos);
+    public bool CompleteDarkness(Vector2 pos, float margin, float darknessLimit, bool checkForPlayers) => Darkness(pos) >= darknessLimit;
     public float WaterShinyness(Vector2 pos, float timeStacker) => 0f;
 
     /// <summary>The nearest chunk of another creature within range of the given chunk (a distance search over the room's objects).</summary>

@@ -79,12 +79,28 @@ public partial class RoomCamera
         if (room != null && camPos >= 0 && camPos < room.cameraPositions.Length) pos = room.cameraPositions[camPos];
     }
 
+    /// <summary>Shows another room (or the same one again): the palette of its settings is loaded into the palette texture and applied.</summary>
     public virtual void ChangeRoom(Room newRoom, int cameraPosition) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (RoomCamera self, Room newRoom, int cameraPosition) =>
     {
         self.room = newRoom;
         self.loadingCameraPos = cameraPosition;
         self.MoveCamera(cameraPosition);
+        if (newRoom == null) return;
+        self.LoadPalette(newRoom.roomSettings.Palette);
+        self.ApplyPalette();
     }, this, newRoom, cameraPosition);
+
+    /// <summary>
+    /// Fills the palette texture with palette number pal. The game's palette pictures are not here,
+    /// so each number stands for plain colours of its own: a gradient over the texture, tinted by the number.
+    /// </summary>
+    void LoadPalette(int pal)
+    {
+        for (int x = 0; x < paletteTexture.width; x++)
+            for (int y = 0; y < paletteTexture.height; y++)
+                paletteTexture.SetPixel(x, y, Color.HSVToRGB(pal * 0.137f % 1f, 0.2f + 0.5f * y / paletteTexture.height, 0.2f + 0.7f * x / paletteTexture.width));
+        paletteTexture.Apply(false);
+    }
 
     /// <summary>Follows another creature; the camera moves to its room when that room is realized.</summary>
     public virtual void ChangeCameraToPlayer(AbstractCreature cameraTarget) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (RoomCamera self, AbstractCreature cameraTarget) =>

@@ -1,11 +1,13 @@
 // Stand-in for the host game: only the members this plug-in uses; not the real game.
 using System.Collections.Generic;
 
-/// <summary>A room's settings: palette, rain danger, ceiling drips and room effects.</summary>
+/// <summary>A room's settings: palette, darkness, rain danger, ceiling drips and room effects.</summary>
 public partial class RoomSettings
 {
     public string name;
     public int Palette;
+    /// <summary>How dark the room is, from 0 (lit) to 1 (black).</summary>
+    public float Clouds;
     /// <summary>Palette to fade to per camera position, or null.</summary>
     public FadePalette fadePalette;
     public float CeilingDrips;
