@@ -17,9 +17,6 @@ namespace QuasaRen.Tests
 
         public PerceptionHudTests(GameFixture fixture) { host = fixture.Host; }
 
-        /// <summary>A host AI that reacts to noises.</summary>
-        class HearingAI : DaddyAI, IAINoiseReaction { public HearingAI(AbstractCreature c, World w) : base(c, w) { } }
-
         /// <summary>
         /// Cycle 0 with the creature lock on that type: the plug-in starts the parasite inside a new
         /// creature of it. The stand-in templates carry no vision data, so the type's vision is set
@@ -68,14 +65,6 @@ namespace QuasaRen.Tests
             for (int x = 0; x < 32; x++)
                 for (int y = 0; y < 16; y++)
                     yield return palette.GetPixel(x, y);
-        }
-
-        static void GiveAI(Creature creature, bool hears)
-        {
-            AbstractCreature c = creature.abstractCreature;
-            DaddyAI ai = hears ? new HearingAI(c, c.world) : new DaddyAI(c, c.world);
-            if (hears) ai.noiseTracker = new NoiseTracker { AI = ai };
-            creature.abstractCreature.abstractAI = new AbstractCreatureAI(creature.abstractCreature.world, creature.abstractCreature) { RealAI = ai };
         }
 
         [Fact]
@@ -141,7 +130,6 @@ namespace QuasaRen.Tests
         {
             InHost(CreatureTemplate.Type.DaddyLongLegs, 0f, 0f, daddy =>
             {
-                GiveAI(daddy, hears: true);
                 Tick();
                 daddy.room.PlaySound(SoundID.Bomb_Explode, new Vector2(600f, 300f));
                 var sounds = Part<List<PlayerHudStuff.VisualHeardSound>>("visualizeSounds");
@@ -182,12 +170,11 @@ namespace QuasaRen.Tests
                 try
                 {
                     host.SetOption("nodeaf", nodeaf ? "true" : "false");
-                    InHost(CreatureTemplate.Type.DaddyLongLegs, 0f, 0f, daddy =>
+                    InHost(CreatureTemplate.Type.Centipede, 0f, 0f, centipede =>
                     {
-                        GiveAI(daddy, hears: false);
                         Tick();
-                        Assert.Equal(nodeaf ? 0 : 49, daddy.deaf);
-                        daddy.room.PlaySound(SoundID.Bomb_Explode, new Vector2(600f, 300f));
+                        Assert.Equal(nodeaf ? 0 : 49, centipede.deaf);
+                        centipede.room.PlaySound(SoundID.Bomb_Explode, new Vector2(600f, 300f));
                         Assert.Empty(Part<List<PlayerHudStuff.VisualHeardSound>>("visualizeSounds"));
                     });
                 }
@@ -195,7 +182,6 @@ namespace QuasaRen.Tests
             }
             InHost(CreatureTemplate.Type.DaddyLongLegs, 0f, 0f, daddy =>
             {
-                GiveAI(daddy, hears: true);
                 Tick();
                 Assert.Equal(0, daddy.deaf);
                 daddy.room.PlaySound(SoundID.Bomb_Explode, new Vector2(-10f, 300f));

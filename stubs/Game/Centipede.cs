@@ -71,6 +71,7 @@ public partial class Centipede : InsectoidCreature
         {
             bodyChunkConnections[i] = new PhysicalObject.BodyChunkConnection { chunk1 = bodyChunks[i], chunk2 = bodyChunks[i + 1], distance = 12f, elasticity = 1f, type = PhysicalObject.BodyChunkConnection.Type.Normal };
         }
+        if (abstractCreature.abstractAI == null) abstractCreature.abstractAI = new AbstractCreatureAI(world, abstractCreature);
         AI = new CentipedeAI(abstractCreature, world);
     }
 

@@ -11,6 +11,7 @@ public partial class DaddyLongLegs : Creature
     public DaddyLongLegs(AbstractCreature abstractCreature, World world) : base(abstractCreature, world)
     {
         MakeDaddyBody();
+        if (abstractCreature.abstractAI == null) abstractCreature.abstractAI = new AbstractCreatureAI(world, abstractCreature);
         AI = new DaddyAI(abstractCreature, world);
     }
 

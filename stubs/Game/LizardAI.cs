@@ -6,7 +6,7 @@ using UnityEngine;
 using RWCustom;
 using MonoMod.RuntimeDetour.HookGen;
 
-public partial class LizardAI : ArtificialIntelligence
+public partial class LizardAI : ArtificialIntelligence, IAINoiseReaction
 {
     public override float CurrentPlayerAggression(AbstractCreature player) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (LizardAI self, AbstractCreature player) => base.CurrentPlayerAggression(player), this, player);
     public virtual bool DoIWantToBiteThisCreature(Tracker.CreatureRepresentation target) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (LizardAI self, Tracker.CreatureRepresentation target) => false, this, target);
@@ -18,12 +18,13 @@ public partial class LizardAI : ArtificialIntelligence
     public Lizard lizard;
     public float runSpeed;
 
-    /// <summary>The AI of a realized lizard, with its stuck tracker; red lizards also get a spit tracker.</summary>
+    /// <summary>The AI of a realized lizard, with its stuck tracker and noise tracker (it hears); red lizards also get a spit tracker.</summary>
     public LizardAI(AbstractCreature creature, World world)
     {
         this.creature = creature;
         lizard = creature.realizedCreature as Lizard;
         stuckTracker = new StuckTracker();
+        noiseTracker = new NoiseTracker { AI = this };
         if (creature.creatureTemplate.type == CreatureTemplate.Type.RedLizard) redSpitAI = new LizardAI.LizardSpitTracker();
         if (creature.abstractAI != null) creature.abstractAI.RealAI = this;
     }

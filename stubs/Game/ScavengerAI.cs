@@ -6,12 +6,12 @@ using UnityEngine;
 using RWCustom;
 using MonoMod.RuntimeDetour.HookGen;
 
-public partial class ScavengerAI : ArtificialIntelligence
+public partial class ScavengerAI : ArtificialIntelligence, IAINoiseReaction
 {
     /// <summary>The scavenger this AI runs: its creature's realized creature.</summary>
     public Scavenger scavenger => creature?.realizedCreature as Scavenger;
 
-    /// <summary>The AI of a realized scavenger, with its path finder, tracker and noise tracker.</summary>
+    /// <summary>The AI of a realized scavenger, with its path finder, tracker and noise tracker (it hears).</summary>
     public ScavengerAI(AbstractCreature creature, World world)
     {
         this.creature = creature;
