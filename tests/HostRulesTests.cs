@@ -125,6 +125,8 @@ namespace QuasaRen.Tests
                 Assert.Same(lizard, meter.creature);
                 Assert.Equal(7, meter.pips.Count);
                 Assert.True(meter.visibleCounter > 0);
+                Assert.Equal(new[] { 12f, 12f, 6f }, meter.pips.Take(3).Select(p => p.scale * 16f));
+                Assert.True(meter.pips[0].isVisible);
             }
             finally { corpse.Template.meatPoints = meatPoints; }
         }

@@ -83,6 +83,12 @@ namespace QuasaRen.Tests
                 Assert.Equal(0.35f, glow.alpha, 4);
                 Assert.Equal(daddy.mainBodyChunk.pos - host.Game.cameras[0].pos, glow.GetPosition());
                 Assert.False(Part<FSprite>("movementvisionbackground").isVisible);
+                var pup = new AbstractCreature(host.Game.world, StaticWorld.GetCreatureTemplate(MoreSlugcatsEnums.CreatureTemplateType.SlugNPC), null, daddy.abstractCreature.pos, host.Game.GetNewID());
+                daddy.room.abstractRoom.AddEntity(pup);
+                pup.RealizeInRoom();
+                Tick();
+                FSprite[] pupSprites = host.Game.cameras[0].spriteLeasers.Single(l => l.drawableObject == pup.realizedCreature.graphicsModule).sprites;
+                Assert.All(pupSprites, s => Assert.Equal(Main.black, s.color));
                 for (int i = 0; i < 400 && host.Host != null; i++) Tick("J P M");
                 Assert.Null(host.Host);
                 Tick();
@@ -159,6 +165,8 @@ namespace QuasaRen.Tests
                 PlayerHudStuff.BlindCreatureTouchSensation.GrabbedSensation felt = Assert.Single(touch.grabbedSensations);
                 Assert.Same(lizard.grasps[0], felt.grasp);
                 Assert.Equal(Vector2.Lerp(daddy.mainBodyChunk.pos, Main.AveragePos(lizard), 0.415f), felt.pos);
+                var feltSprite = (FSprite)felt.GetType().GetField("sprite", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(felt);
+                Assert.Equal(felt.pos - host.Game.cameras[0].pos, feltSprite.GetPosition());
             });
         }
 

@@ -253,17 +253,15 @@ namespace QuasaRen.Tests
         public void J38_TheParasiteWearsAMaskAndABlinkingCameraLight()
         {
             host.StartStory(1);
+            host.Tick(default);
             var player = (Player)host.Player1.realizedCreature;
             RoomCamera cam = host.Game.cameras[0];
-            var graphics = new PlayerGraphics(player);
-            var leaser = new RoomCamera.SpriteLeaser(graphics, cam);
-            graphics.InitiateSprites(leaser, cam);
-
-            FSprite[] s = leaser.sprites;
+            FSprite[] s = cam.spriteLeasers.Single(l => l.drawableObject == player.graphicsModule).sprites;
             FSprite head = s[3], face = s[9], mask = s[s.Length - 2], light = s[s.Length - 1];
             Assert.Equal(12, s.Length);
             Assert.Equal(new[] { "HeadA0ParasiteMask", "FaceA0CamLight" }, new[] { mask.element.name, light.element.name });
-            Assert.False(mask.isVisible || light.isVisible);
+            Assert.True(mask.isVisible);
+            Assert.False(light.isVisible);
             List<FNode> layer = cam.ReturnFContainer("Midground").childNodes;
             Assert.Equal(layer.IndexOf(face) - 1, layer.IndexOf(mask));
             Assert.Equal(layer.IndexOf(face) + 1, layer.IndexOf(light));
@@ -272,16 +270,14 @@ namespace QuasaRen.Tests
             head.SetPosition(12f, 34f);
             face.SetElementByName("PFaceA2");
             face.SetPosition(15f, 36f);
-            player.vars().timeinroom = 30;
-            graphics.DrawSprites(leaser, cam, 1f, Vector2.zero);
+            while (player.vars().timeinroom % 50 < 25) host.Tick(default);
             Assert.Equal("HeadA4ParasiteMask", mask.element.name);
             Assert.Equal("FaceA2CamLight", light.element.name);
             Assert.True(mask.isVisible && light.isVisible);
             Assert.Equal(head.GetPosition(), mask.GetPosition());
             Assert.Equal(face.GetPosition(), light.GetPosition());
 
-            player.vars().timeinroom = 10;
-            graphics.DrawSprites(leaser, cam, 1f, Vector2.zero);
+            while (player.vars().timeinroom % 50 >= 25) host.Tick(default);
             Assert.False(light.isVisible);
         }
 

@@ -9,7 +9,8 @@ using MonoMod.RuntimeDetour.HookGen;
 public partial class GraphicsModule : IDrawable
 {
     public virtual void Update() { }
-    public virtual void InitiateSprites(RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam) { }
+    /// <summary>Makes the module's sprites: the sprite layout of a kind is drawing and is not rebuilt, so a plain module has none.</summary>
+    public virtual void InitiateSprites(RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam) { sLeaser.sprites = new FSprite[0]; }
     public virtual void DrawSprites(RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam, float timeStacker, Vector2 camPos) { }
     public virtual void AddToContainer(RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam, FContainer newContatiner) { }
     public virtual void ApplyPalette(RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam, RoomPalette palette) { }

@@ -26,6 +26,13 @@ public partial class Lizard : AirBreatherCreature
     public virtual void EnterAnimation(Lizard.Animation anim, bool forceAnimationChange) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Lizard self, Lizard.Animation anim, bool forceAnimationChange) => { self.animation = anim; self.timeInAnimation = 0; self.timeToRemainInAnimation = -1; if (anim == Lizard.Animation.Jumping) self.jumpModule?.Jump(); }, this, anim, forceAnimationChange);
 
     // State the plug-in reads and writes back: plain fields.
+    /// <summary>Placed in a room, the lizard gets its graphics module (the drawing itself is not rebuilt).</summary>
+    public override void PlaceInRoom(Room placeRoom)
+    {
+        base.PlaceInRoom(placeRoom);
+        if (graphicsModule == null) graphicsModule = new LizardGraphics(this);
+    }
+
     public LizardAI AI;
     public LizardBreedParams lizardParams = new LizardBreedParams();
     public Lizard.Animation animation = Lizard.Animation.Standard;

@@ -8,7 +8,7 @@ using MonoMod.RuntimeDetour.HookGen;
 
 public partial class RoomCamera
 {
-    /// <summary>The sprites a camera lends a drawable object.</summary>
+    /// <summary>The sprites a camera lends a drawable object; a graphics module makes its sprites when the leaser is made and draws them on each update.</summary>
     public partial class SpriteLeaser
     {
         public IDrawable drawableObject;
@@ -18,6 +18,7 @@ public partial class RoomCamera
         public SpriteLeaser(IDrawable obj, RoomCamera rCam)
         {
             drawableObject = obj;
+            if (obj is GraphicsModule module) module.InitiateSprites(this, rCam);
         }
 
         /// <summary>Takes every sprite out of its layer and marks the leaser for removal.</summary>
@@ -29,6 +30,9 @@ public partial class RoomCamera
                 if (s != null) s.RemoveFromContainer();
         }
 
-        public virtual void Update(float timeStacker, RoomCamera rCam, Vector2 camPos) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (SpriteLeaser self, float timeStacker, RoomCamera rCam, Vector2 camPos) => { }, this, timeStacker, rCam, camPos);
+        public virtual void Update(float timeStacker, RoomCamera rCam, Vector2 camPos) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (SpriteLeaser self, float timeStacker, RoomCamera rCam, Vector2 camPos) =>
+        {
+            if (self.drawableObject is GraphicsModule module) module.DrawSprites(self, rCam, timeStacker, camPos);
+        }, this, timeStacker, rCam, camPos);
     }
 }

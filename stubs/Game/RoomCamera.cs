@@ -7,8 +7,9 @@ using RWCustom;
 using MonoMod.RuntimeDetour.HookGen;
 
 /// <summary>
-/// A camera: which room and camera position it shows, which creature it follows, its HUD, and the
-/// sprite layers (named containers). Nothing is drawn.
+/// A camera: which room and camera position it shows, which creature it follows, its HUD, the
+/// sprite layers (named containers) and the sprite leasers of the graphics modules in its room.
+/// Each tick it draws a frame after the game's update (placing and colouring sprites; nothing is rendered).
 /// </summary>
 public partial class RoomCamera
 {
@@ -117,9 +118,34 @@ public partial class RoomCamera
     /// <summary>Re-colours the room (drawing only).</summary>
     public void ApplyPalette() { }
 
-    /// <summary>One tick of the camera: its HUD is updated (following and drawing are not rebuilt).</summary>
+    /// <summary>One tick of the camera: its HUD is updated, then a frame is drawn (following is not rebuilt).</summary>
     public void Update()
     {
         if (hud != null) hud.Update();
+        DrawFrame(1f);
+    }
+
+    /// <summary>
+    /// One frame: a sprite leaser is made for each graphics module that appears in the room and
+    /// dropped when its object leaves; each leaser draws its object, then each HUD part draws.
+    /// Drawables other than graphics modules (effects, items) are not drawn here.
+    /// </summary>
+    void DrawFrame(float timeStacker)
+    {
+        if (room != null)
+            foreach (List<PhysicalObject> layer in room.physicalObjects)
+                foreach (PhysicalObject obj in layer.ToArray())
+                    if (obj.graphicsModule != null && obj.room == room && !spriteLeasers.Exists(s => s.drawableObject == obj.graphicsModule))
+                        spriteLeasers.Add(new SpriteLeaser(obj.graphicsModule, this));
+        foreach (SpriteLeaser s in spriteLeasers.ToArray())
+        {
+            if (s.drawableObject is GraphicsModule module && (module.owner == null || module.owner.room != room || module.owner.graphicsModule != module || module.owner.slatedForDeletetion))
+                s.CleanSpritesAndRemove();
+            if (s.deleteMeNextFrame) spriteLeasers.Remove(s);
+            else s.Update(timeStacker, this, pos);
+        }
+        if (hud != null)
+            foreach (global::HUD.HudPart part in hud.parts.ToArray())
+                part.Draw(timeStacker);
     }
 }
