@@ -68,7 +68,6 @@ namespace QuasaRen.Tests
                 Assert.True(right > 0f);
                 Tick("L");
                 Assert.True(bird.Head.vel.x < right);
-                Assert.Equal(0.5f, bird.neck.retractFac);
 
                 Creature corpse = Place<Creature>(CreatureTemplate.Type.Fly, bird.Head.pos + new Vector2(15f, 0f), dead: true);
                 bird.JawSlamShut();
@@ -79,6 +78,13 @@ namespace QuasaRen.Tests
                 Tick("T");
                 Assert.Null(bird.grasps[0]);
                 Assert.Empty(corpse.grabbedBy);
+
+                foreach (MirosBird.BirdLeg leg in bird.legs) leg.runMode = 1f; // running, as its gait would set
+                Tick("R");
+                Assert.Equal(0.8f, bird.neck.retractFac);
+                foreach (MirosBird.BirdLeg leg in bird.legs) leg.runMode = 0f;
+                Tick("R");
+                Assert.Equal(0.5f, bird.neck.retractFac);
             });
         }
 
@@ -309,13 +315,17 @@ namespace QuasaRen.Tests
         [Fact]
         public void J21_EggBugShowsNoEggsOnceRevived()
         {
-            AsHost<EggBug>(CreatureTemplate.Type.EggBug, bug =>
-            {
-                var graphics = new EggBugGraphics(bug);
-                Assert.True(graphics.ShowEggs);
-                bug.vars().wasrevived = true;
-                Assert.False(graphics.ShowEggs);
-            });
+            host.StartStory(cycle: 1);
+            Tick("");
+            var player = (Player)host.Player1.realizedCreature;
+            EggBug bug = Place<EggBug>(CreatureTemplate.Type.EggBug, player.mainBodyChunk.pos, dead: true);
+            bug.State.meatLeft = 3; // the stand-in's templates carry no meat points yet
+            var graphics = (EggBugGraphics)bug.graphicsModule;
+            Assert.True(graphics.ShowEggs);
+            player.Grab(bug, 0, 0, Creature.Grasp.Shareability.CanNotShare, 0.5f, false, true);
+            for (int i = 0; i < 100 && host.Host == null; i++) Tick("P");
+            Assert.Same(bug.abstractCreature, host.Host);
+            Assert.False(graphics.ShowEggs);
         }
 
         [Fact]

@@ -234,13 +234,15 @@ namespace QuasaRen.Tests
                 {
                     Tick(times: 2);
                     Assert.False(Part<FSprite>("arrow").isVisible);
+                    host.SetOption("noPlayerArrows", "false");
+                    Tick();
+                    Assert.True(Part<FSprite>("arrow").isVisible);
+                    for (int i = 0; i < 400 && host.Host != null; i++) Tick("J P M");
+                    Assert.False(Main.isParasitizing(host.Player1));
+                    Assert.False(Part<FSprite>("arrow").isVisible);
                 });
             }
             finally { host.SetOption("noPlayerArrows", "false"); }
-            host.StartStory(cycle: 1);
-            Tick("M", 2);
-            Assert.False(Main.isParasitizing(host.Player1));
-            Assert.False(Part<FSprite>("arrow").isVisible);
 
             var arenaHud = new HUD.HUD(new[] { new FContainer(), new FContainer() }, host.RainWorld, host.Player1.realizedCreature as Player);
             arenaHud.InitMultiplayerHud(null);

@@ -10,5 +10,12 @@ public partial class EggBug : InsectoidCreature
 {
     public EggBug(AbstractCreature abstractCreature, World world) : base(abstractCreature, world) { }
 
+    /// <summary>Placed in a room, the bug gets its graphics module (the drawing itself is not rebuilt).</summary>
+    public override void PlaceInRoom(Room placeRoom)
+    {
+        base.PlaceInRoom(placeRoom);
+        if (graphicsModule == null) graphicsModule = new EggBugGraphics(this);
+    }
+
     public virtual void DropEggs() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (EggBug self) => { }, this);
 }

@@ -9,8 +9,8 @@ using MonoMod.RuntimeDetour.HookGen;
 namespace HUD
 {
     /// <summary>
-    /// The heads-up display of a camera: its parts (updated each tick) and the general meters a
-    /// single-player HUD has. Nothing is drawn.
+    /// The heads-up display of a camera: its parts (updated each tick, then drawn in the camera's
+    /// frame) and the general meters a single-player HUD has.
     /// </summary>
     public partial class HUD
     {
