@@ -180,7 +180,6 @@ namespace QuasaRen.Tests
             host.StartStory(cycle: 1);
             var creature = new AbstractCreature(host.Game.world, new CreatureTemplate(HSEnums.CreatureType.FreezerLizard) { grasps = 1 }, null, Room.GetWorldCoordinate(new IntVector2(61, 13)), host.Game.GetNewID());
             var cold = new ColdLizard(creature, host.Game.world);
-            cold.graphicsModule = new LizardGraphics(cold); // drawn in view
             Possess(creature);
 
             Hold("P T", 6);
