@@ -180,7 +180,6 @@ namespace QuasaRen.Tests
             host.StartStory(cycle: 1);
             var creature = new AbstractCreature(host.Game.world, StaticWorld.GetCreatureTemplate(HSEnums.CreatureType.FreezerLizard), null, Room.GetWorldCoordinate(new IntVector2(61, 13)), host.Game.GetNewID());
             var cold = new ColdLizard(creature, host.Game.world);
-            cold.graphicsModule = new LizardGraphics(cold); // drawn in view
             Possess(creature);
 
             Hold("P T", 6);
@@ -337,7 +336,7 @@ namespace QuasaRen.Tests
             Assert.Equal(scav.mainBodyChunk.pos + new Vector2(0f, 150f), point.point);
 
             var player = (Player)host.Player1.realizedCreature;
-            player.Karma = 2;
+            host.Game.GetStorySession.saveState.deathPersistentSaveData.karma = 2;
             scav.abstractCreature.karmicPotential = 3;
             Assert.Equal(5, player.Karma);
         }
@@ -356,7 +355,7 @@ namespace QuasaRen.Tests
 
             var lizard = Start<Lizard>("PinkLizard");
             var player = (Player)host.Player1.realizedCreature;
-            player.Karma = 2;
+            host.Game.GetStorySession.saveState.deathPersistentSaveData.karma = 2;
             lizard.abstractCreature.karmicPotential = 3;
             Assert.Equal(2, player.Karma);
         }

@@ -120,6 +120,7 @@ namespace QuasaRen.Tests
             CreatureFoodMeter meter = host.Game.cameras[0].hud.parts.OfType<CreatureFoodMeter>().Single();
             Assert.Same(lizard, meter.creature);
             Assert.Equal(7, meter.pips.Count);
+            Assert.Equal(new[] { 12f, 6f }, new[] { meter.pips[meat - 2], meter.pips[meat - 1] }.Select(p => p.scale * 16f));
         }
 
         [Fact]

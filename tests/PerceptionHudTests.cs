@@ -17,9 +17,6 @@ namespace QuasaRen.Tests
 
         public PerceptionHudTests(GameFixture fixture) { host = fixture.Host; }
 
-        /// <summary>A host AI that reacts to noises.</summary>
-        class HearingAI : DaddyAI, IAINoiseReaction { public HearingAI(AbstractCreature c, World w) : base(c, w) { } }
-
         /// <summary>
         /// Cycle 0 with the creature lock on that type: the plug-in starts the parasite inside a new
         /// creature of it (a daddy long legs is blind, a centipede sees by movement, a blue lizard sees).
@@ -50,12 +47,14 @@ namespace QuasaRen.Tests
 
         FShader Shader(string name) => host.RainWorld.Shaders[name];
 
-        static void GiveAI(Creature creature, bool hears)
+        static readonly Color Black = new Color(0f, 0f, 0f);
+
+        IEnumerable<Color> Palette()
         {
-            AbstractCreature c = creature.abstractCreature;
-            DaddyAI ai = hears ? new HearingAI(c, c.world) : new DaddyAI(c, c.world);
-            if (hears) ai.noiseTracker = new NoiseTracker { AI = ai };
-            creature.abstractCreature.abstractAI = new AbstractCreatureAI(creature.abstractCreature.world, creature.abstractCreature) { RealAI = ai };
+            Texture2D palette = host.Game.cameras[0].paletteTexture;
+            for (int x = 0; x < 32; x++)
+                for (int y = 0; y < 16; y++)
+                    yield return palette.GetPixel(x, y);
         }
 
         [Fact]
@@ -66,11 +65,7 @@ namespace QuasaRen.Tests
                 Tick(times: 10);
                 Assert.True(Main.canApplyBlindness);
                 Assert.False(Main.movementBasedVision);
-                Texture2D palette = host.Game.cameras[0].paletteTexture;
-                Assert.True(palette.appliedCount > 0);
-                for (int x = 0; x < 32; x++)
-                    for (int y = 0; y < 16; y++)
-                        Assert.Equal(new Color(0f, 0f, 0f), palette.GetPixel(x, y));
+                Assert.All(Palette(), c => Assert.Equal(Black, c));
                 FSprite glow = Part<FSprite>("hologram");
                 Assert.True(glow.isVisible);
                 Assert.Same(Shader("BlindSilhouette"), glow.shader);
@@ -78,12 +73,22 @@ namespace QuasaRen.Tests
                 Assert.Equal(0.35f, glow.alpha, 4);
                 Assert.Equal(daddy.mainBodyChunk.pos - host.Game.cameras[0].pos, glow.GetPosition());
                 Assert.False(Part<FSprite>("movementvisionbackground").isVisible);
+                var pup = new AbstractCreature(host.Game.world, StaticWorld.GetCreatureTemplate(MoreSlugcatsEnums.CreatureTemplateType.SlugNPC), null, daddy.abstractCreature.pos, host.Game.GetNewID());
+                daddy.room.abstractRoom.AddEntity(pup);
+                pup.RealizeInRoom();
+                Tick();
+                FSprite[] pupSprites = host.Game.cameras[0].spriteLeasers.Single(l => l.drawableObject == pup.realizedCreature.graphicsModule).sprites;
+                Assert.All(pupSprites, s => Assert.Equal(Main.black, s.color));
+                for (int i = 0; i < 400 && host.Host != null; i++) Tick("J P M");
+                Assert.Null(host.Host);
+                Tick();
+                Assert.DoesNotContain(Black, Palette());
             });
             InHost(CreatureTemplate.Type.Centipede, centipede =>
             {
                 Tick(times: 2);
                 Assert.True(Main.canApplyBlindness && Main.movementBasedVision);
-                Assert.True(host.Game.cameras[0].paletteTexture.appliedCount > 0);
+                Assert.All(Palette(), c => Assert.Equal(Black, c));
                 FSprite overlay = Part<FSprite>("movementvisionbackground");
                 Assert.True(overlay.isVisible);
                 Assert.Same(Shader("MovementVision"), overlay.shader);
@@ -102,7 +107,7 @@ namespace QuasaRen.Tests
                 {
                     Tick(times: 3);
                     Assert.False(Main.canApplyBlindness);
-                    Assert.Equal(0, host.Game.cameras[0].paletteTexture.appliedCount);
+                    Assert.DoesNotContain(Black, Palette());
                 });
             }
             finally { host.SetOption("noBlindness2", "false"); }
@@ -110,7 +115,7 @@ namespace QuasaRen.Tests
             {
                 Tick(times: 3);
                 Assert.False(Main.canApplyBlindness);
-                Assert.Equal(0, host.Game.cameras[0].paletteTexture.appliedCount);
+                Assert.DoesNotContain(Black, Palette());
                 Assert.False(Part<FSprite>("hologram").isVisible);
                 Assert.False(Part<FSprite>("movementvisionbackground").isVisible);
             });
@@ -121,7 +126,6 @@ namespace QuasaRen.Tests
         {
             InHost(CreatureTemplate.Type.DaddyLongLegs, daddy =>
             {
-                GiveAI(daddy, hears: true);
                 Tick();
                 daddy.room.PlaySound(SoundID.Bomb_Explode, new Vector2(600f, 300f));
                 var sounds = Part<List<PlayerHudStuff.VisualHeardSound>>("visualizeSounds");
@@ -151,6 +155,8 @@ namespace QuasaRen.Tests
                 PlayerHudStuff.BlindCreatureTouchSensation.GrabbedSensation felt = Assert.Single(touch.grabbedSensations);
                 Assert.Same(lizard.grasps[0], felt.grasp);
                 Assert.Equal(Vector2.Lerp(daddy.mainBodyChunk.pos, Main.AveragePos(lizard), 0.415f), felt.pos);
+                var feltSprite = (FSprite)felt.GetType().GetField("sprite", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(felt);
+                Assert.Equal(felt.pos - host.Game.cameras[0].pos, feltSprite.GetPosition());
             });
         }
 
@@ -162,12 +168,11 @@ namespace QuasaRen.Tests
                 try
                 {
                     host.SetOption("nodeaf", nodeaf ? "true" : "false");
-                    InHost(CreatureTemplate.Type.DaddyLongLegs, daddy =>
+                    InHost(CreatureTemplate.Type.Centipede, centipede =>
                     {
-                        GiveAI(daddy, hears: false);
                         Tick();
-                        Assert.Equal(nodeaf ? 0 : 49, daddy.deaf);
-                        daddy.room.PlaySound(SoundID.Bomb_Explode, new Vector2(600f, 300f));
+                        Assert.Equal(nodeaf ? 0 : 49, centipede.deaf);
+                        centipede.room.PlaySound(SoundID.Bomb_Explode, new Vector2(600f, 300f));
                         Assert.Empty(Part<List<PlayerHudStuff.VisualHeardSound>>("visualizeSounds"));
                     });
                 }
@@ -175,7 +180,6 @@ namespace QuasaRen.Tests
             }
             InHost(CreatureTemplate.Type.DaddyLongLegs, daddy =>
             {
-                GiveAI(daddy, hears: true);
                 Tick();
                 Assert.Equal(0, daddy.deaf);
                 daddy.room.PlaySound(SoundID.Bomb_Explode, new Vector2(-10f, 300f));
@@ -220,13 +224,15 @@ namespace QuasaRen.Tests
                 {
                     Tick(times: 2);
                     Assert.False(Part<FSprite>("arrow").isVisible);
+                    host.SetOption("noPlayerArrows", "false");
+                    Tick();
+                    Assert.True(Part<FSprite>("arrow").isVisible);
+                    for (int i = 0; i < 400 && host.Host != null; i++) Tick("J P M");
+                    Assert.False(Main.isParasitizing(host.Player1));
+                    Assert.False(Part<FSprite>("arrow").isVisible);
                 });
             }
             finally { host.SetOption("noPlayerArrows", "false"); }
-            host.StartStory(cycle: 1);
-            Tick("M", 2);
-            Assert.False(Main.isParasitizing(host.Player1));
-            Assert.False(Part<FSprite>("arrow").isVisible);
 
             var arenaHud = new HUD.HUD(new[] { new FContainer(), new FContainer() }, host.RainWorld, host.Player1.realizedCreature as Player);
             arenaHud.InitMultiplayerHud(null);

@@ -7,8 +7,9 @@ using RWCustom;
 using MonoMod.RuntimeDetour.HookGen;
 
 /// <summary>
-/// A camera: which room and camera position it shows, which creature it follows, its HUD, and the
-/// sprite layers (named containers). Nothing is drawn.
+/// A camera: which room and camera position it shows, which creature it follows, its HUD, the
+/// sprite layers (named containers) and the sprite leasers of the graphics modules in its room.
+/// Each tick it draws a frame after the game's update (placing and colouring sprites; nothing is rendered).
 /// </summary>
 public partial class RoomCamera
 {
@@ -79,12 +80,28 @@ public partial class RoomCamera
         if (room != null && camPos >= 0 && camPos < room.cameraPositions.Length) pos = room.cameraPositions[camPos];
     }
 
+    /// <summary>Shows another room (or the same one again): the palette of its settings is loaded into the palette texture and applied.</summary>
     public virtual void ChangeRoom(Room newRoom, int cameraPosition) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (RoomCamera self, Room newRoom, int cameraPosition) =>
     {
         self.room = newRoom;
         self.loadingCameraPos = cameraPosition;
         self.MoveCamera(cameraPosition);
+        if (newRoom == null) return;
+        self.LoadPalette(newRoom.roomSettings.Palette);
+        self.ApplyPalette();
     }, this, newRoom, cameraPosition);
+
+    /// <summary>
+    /// Fills the palette texture with palette number pal. The game's palette pictures are not here,
+    /// so each number stands for plain colours of its own: a gradient over the texture, tinted by the number.
+    /// </summary>
+    void LoadPalette(int pal)
+    {
+        for (int x = 0; x < paletteTexture.width; x++)
+            for (int y = 0; y < paletteTexture.height; y++)
+                paletteTexture.SetPixel(x, y, Color.HSVToRGB(pal * 0.137f % 1f, 0.2f + 0.5f * y / paletteTexture.height, 0.2f + 0.7f * x / paletteTexture.width));
+        paletteTexture.Apply(false);
+    }
 
     /// <summary>Follows another creature; the camera moves to its room when that room is realized.</summary>
     public virtual void ChangeCameraToPlayer(AbstractCreature cameraTarget) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (RoomCamera self, AbstractCreature cameraTarget) =>
@@ -101,9 +118,34 @@ public partial class RoomCamera
     /// <summary>Re-colours the room (drawing only).</summary>
     public void ApplyPalette() { }
 
-    /// <summary>One tick of the camera: its HUD is updated (following and drawing are not rebuilt).</summary>
+    /// <summary>One tick of the camera: its HUD is updated, then a frame is drawn (following is not rebuilt).</summary>
     public void Update()
     {
         if (hud != null) hud.Update();
+        DrawFrame(1f);
+    }
+
+    /// <summary>
+    /// One frame: a sprite leaser is made for each graphics module that appears in the room and
+    /// dropped when its object leaves; each leaser draws its object, then each HUD part draws.
+    /// Drawables other than graphics modules (effects, items) are not drawn here.
+    /// </summary>
+    void DrawFrame(float timeStacker)
+    {
+        if (room != null)
+            foreach (List<PhysicalObject> layer in room.physicalObjects)
+                foreach (PhysicalObject obj in layer.ToArray())
+                    if (obj.graphicsModule != null && obj.room == room && !spriteLeasers.Exists(s => s.drawableObject == obj.graphicsModule))
+                        spriteLeasers.Add(new SpriteLeaser(obj.graphicsModule, this));
+        foreach (SpriteLeaser s in spriteLeasers.ToArray())
+        {
+            if (s.drawableObject is GraphicsModule module && (module.owner == null || module.owner.room != room || module.owner.graphicsModule != module || module.owner.slatedForDeletetion))
+                s.CleanSpritesAndRemove();
+            if (s.deleteMeNextFrame) spriteLeasers.Remove(s);
+            else s.Update(timeStacker, this, pos);
+        }
+        if (hud != null)
+            foreach (global::HUD.HudPart part in hud.parts.ToArray())
+                part.Draw(timeStacker);
     }
 }
