@@ -104,8 +104,11 @@ namespace QuasaRen.Tests
             Assert.Equal(Lizard.Animation.Jumping, lizard.animation);
             Assert.Equal(new Vector2(10f, 0f), lizard.bodyChunks[1].vel);
 
+            var prey = Spawn(CreatureTemplate.Type.Centipede, lizard.mainBodyChunk.pos + Custom.DegToVec(Custom.VecToDeg(lizard.vars().aim) + 20f) * 200f);
             Tick("T");
             Assert.Equal(LizardTongue.State.LashingOut, lizard.tongue.state);
+            Assert.Equal(lizard.lizardParams.tongueAttackRange, Custom.Dist(lizard.mainBodyChunk.pos, lizard.tongue.pos), 2);
+            Assert.Equal(Custom.VecToDeg(lizard.vars().aim) + 20f, Custom.AimFromOneVectorToAnother(lizard.mainBodyChunk.pos, lizard.tongue.pos), 1);
             Tick("", "P J");
             Assert.Equal(Lizard.Animation.PrepareToLounge, lizard.animation);
 

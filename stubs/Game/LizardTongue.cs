@@ -39,10 +39,12 @@ public partial class LizardTongue
     public bool Ready => state == State.Hidden;
     public bool StuckToSomething => state == State.Attatched || state == State.AttachedInSmallObject;
 
-    // IL-hooked by the plug-in (the IL is only read): plain bookkeeping bodies.
+    // IL-hooked by the plug-in (the IL is only read): plain bookkeeping bodies. The tongue's
+    // flight is not simulated: lashing out keeps the point it is sent to.
     public void LashOut(Vector2 target)
     {
         state = State.LashingOut;
+        pos = target;
     }
 
     public void Retract()
