@@ -221,9 +221,9 @@ namespace QuasaRen.Tests
             Room room = RoomA.realizedRoom;
             ShortcutData[] pipes = AddShortcuts(room, (ShortcutData.Type.NPCTransportation, 10), (ShortcutData.Type.NPCTransportation, 25),
                 (ShortcutData.Type.NPCTransportation, 70), (ShortcutData.Type.CreatureHole, 40), (ShortcutData.Type.RegionTransportation, 50));
-            var graphics = new ShortcutGraphics(host.Game.cameras[0], room);
-            graphics.GenerateSprites();
-            graphics.Draw(1f, Vector2.zero);
+            host.Game.cameras[0].ChangeRoom(room, 0);
+            ShortcutGraphics graphics = host.Game.cameras[0].shortcutGraphics;
+            Ticks(1);
             Assert.False(graphics.entranceSprites[0, 0].isVisible);
 
             Creature lizard = Possess(CreatureTemplate.Type.BlueLizard, RoomA, 12, 2).realizedCreature;
@@ -233,14 +233,14 @@ namespace QuasaRen.Tests
             Ticks(1);
             host.Game.shortcuts.SuckInCreature(lizard, room, pipes[0]);
             Assert.Equal(new IntVector2(25, 1), lizard.NPCTransportationDestination.Tile);
-            graphics.Draw(1f, Vector2.zero);
+            Ticks(1);
             Assert.Equal(new[] { false, false, false, true, true }, Enumerable.Range(0, 5).Select(i => graphics.entranceSprites[i, 0].isVisible));
 
             Possess(CreatureTemplate.Type.Scavenger, RoomA, 30, 2);
-            graphics.Draw(1f, Vector2.zero);
+            Ticks(1);
             Assert.Equal(new[] { true, true, true, true, false }, Enumerable.Range(0, 5).Select(i => graphics.entranceSprites[i, 0].isVisible));
             RoomA.scavengerOutpost = true;
-            graphics.Draw(1f, Vector2.zero);
+            Ticks(1);
             Assert.False(graphics.entranceSprites[0, 0].isVisible);
         }
 

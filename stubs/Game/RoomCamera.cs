@@ -28,6 +28,8 @@ public partial class RoomCamera
     public global::HUD.HUD hud;
     public Texture2D paletteTexture;
     public List<SpriteLeaser> spriteLeasers = new List<SpriteLeaser>();
+    /// <summary>The shortcut markers of the room shown; made anew when the camera changes room.</summary>
+    public ShortcutGraphics shortcutGraphics;
     readonly Dictionary<string, FContainer> containers = new Dictionary<string, FContainer>();
 
     public RoomCamera(RainWorldGame game, int cameraNumber)
@@ -35,6 +37,7 @@ public partial class RoomCamera
         this.game = game;
         this.cameraNumber = cameraNumber;
         paletteTexture = new Texture2D(32, 16);
+        shortcutGraphics = new ShortcutGraphics(this, null);
     }
 
     /// <summary>The sprite layer of this name ("Background", "Midground", "Items", "HUD", ...).</summary>
@@ -80,13 +83,15 @@ public partial class RoomCamera
         if (room != null && camPos >= 0 && camPos < room.cameraPositions.Length) pos = room.cameraPositions[camPos];
     }
 
-    /// <summary>Shows another room (or the same one again): the palette of its settings is loaded into the palette texture and applied.</summary>
+    /// <summary>Shows another room (or the same one again): its shortcut markers are made, and the palette of its settings is loaded into the palette texture and applied.</summary>
     public virtual void ChangeRoom(Room newRoom, int cameraPosition) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (RoomCamera self, Room newRoom, int cameraPosition) =>
     {
         self.room = newRoom;
         self.loadingCameraPos = cameraPosition;
         self.MoveCamera(cameraPosition);
         if (newRoom == null) return;
+        self.shortcutGraphics.room = newRoom;
+        self.shortcutGraphics.GenerateSprites();
         self.LoadPalette(newRoom.roomSettings.Palette);
         self.ApplyPalette();
     }, this, newRoom, cameraPosition);
@@ -127,7 +132,8 @@ public partial class RoomCamera
 
     /// <summary>
     /// One frame: a sprite leaser is made for each graphics module that appears in the room and
-    /// dropped when its object leaves; each leaser draws its object, then each HUD part draws.
+    /// dropped when its object leaves; each leaser draws its object, then the shortcut markers and
+    /// each HUD part draw.
     /// Drawables other than graphics modules (effects, items) are not drawn here.
     /// </summary>
     void DrawFrame(float timeStacker)
@@ -144,6 +150,7 @@ public partial class RoomCamera
             if (s.deleteMeNextFrame) spriteLeasers.Remove(s);
             else s.Update(timeStacker, this, pos);
         }
+        if (shortcutGraphics.room != null) shortcutGraphics.Draw(timeStacker, pos);
         if (hud != null)
             foreach (global::HUD.HudPart part in hud.parts.ToArray())
                 part.Draw(timeStacker);
