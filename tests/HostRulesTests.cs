@@ -185,8 +185,9 @@ namespace QuasaRen.Tests
             Creature lizard = Start(0);
             lizard.vars().sicktime = 3;
             var sprite = new FSprite("Futile_White") { color = Color.white };
-            var leaser = new RoomCamera.SpriteLeaser(new LizardGraphics(lizard), host.Game.cameras[0]) { sprites = new[] { sprite } };
-            leaser.Update(1f, host.Game.cameras[0], Vector2.zero);
+            Tick();
+            host.Game.cameras[0].spriteLeasers.Single(l => l.drawableObject == lizard.graphicsModule).sprites = new[] { sprite };
+            Tick();
             Assert.Equal(Color.Lerp(Color.white, new Color(0.756f, 0.44f, 0.28f), 0.375f), sprite.color);
         }
 
