@@ -118,6 +118,7 @@ namespace QuasaRen.Tests
         {
             AsHost<MirosBird>(CreatureTemplate.Type.MirosBird, bird =>
             {
+                Tick("", 40);
                 bird.abstractCreature.pos = new WorldCoordinate(Room.abstractRoom.index, -40, 5, -1);
                 Tick("L", 2);
                 Assert.Same(Room, bird.room);
@@ -189,10 +190,8 @@ namespace QuasaRen.Tests
                 Tick("R");
                 Assert.Equal(-1f, deer.lastControlX);
 
-                deer.graphicsModule = new GraphicsModule(deer, false);
                 Player pup = Place<Player>(MoreSlugcats.MoreSlugcatsEnums.CreatureTemplateType.SlugNPC, deer.antlers.pos);
                 Deer wild = Place<Deer>(CreatureTemplate.Type.Deer, deer.antlers.pos);
-                wild.graphicsModule = new GraphicsModule(wild, false);
                 Tick("", 2);
                 Assert.Single(deer.playersInAntlers, p => p.player == pup);
                 Assert.Empty(wild.playersInAntlers);

@@ -18,11 +18,12 @@ public partial class Deer : Creature
         AI.pathFinder = new DeerPather { AI = AI };
     }
 
-    /// <summary>The antlers are placed with the body.</summary>
+    /// <summary>The antlers are placed with the body, and the deer gets its graphics module.</summary>
     public override void PlaceInRoom(Room placeRoom)
     {
         base.PlaceInRoom(placeRoom);
         antlers.HardSetPosition(mainBodyChunk.pos);
+        if (graphicsModule == null) graphicsModule = new GraphicsModule(this, false);
     }
 
     public DeerAI AI;
