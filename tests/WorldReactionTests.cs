@@ -451,7 +451,7 @@ namespace QuasaRen.Tests
             Assert.Null(ScavengerCrafting.GetRecipe(Obj.Rock, Obj.Rock));
             List<AbstractPhysicalObject> Items(params Obj[] types) => types.Select(type => new AbstractPhysicalObject(host.Game.world, type, null, host.Player1.pos, host.Game.GetNewID())).ToList();
             Assert.Equal(Obj.ScavengerBomb, ScavengerCrafting.GetRecipe(Items(Obj.FirecrackerPlant, Obj.Rock)).result);
-            Assert.Null(ScavengerCrafting.GetRecipe(Items(Obj.Rock, Obj.Rock)));
+            Assert.Null(ScavengerCrafting.GetRecipe(Items()));
         }
 
         [Fact]
