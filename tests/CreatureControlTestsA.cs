@@ -234,7 +234,7 @@ namespace QuasaRen.Tests
             var vulture = Start<Vulture>("Vulture");
             var state = (Vulture.VultureState)vulture.State;
             state.mask = false; // it has lost its own mask
-            var mask = Place(new VultureMask.AbstractVultureMask(host.Game.world, null, vulture.abstractCreature.pos, host.Game.GetNewID(), 7, false), vulture.Head().pos + new Vector2(10f, 0f));
+            var mask = Place(new VultureMask.AbstractVultureMask(host.Game.world, null, vulture.abstractCreature.pos, host.Game.GetNewID(), 7, true), vulture.Head().pos + new Vector2(10f, 0f));
 
             Tick("P", "", "P");
             for (int i = 0; i < 70 && !state.mask; i++) Tick("P");
@@ -243,6 +243,12 @@ namespace QuasaRen.Tests
             Assert.True(vulture.vars().vultureOverrideMask);
             Assert.True(mask.slatedForDeletetion);
             Assert.Null(vulture.grasps[0]);
+
+            // The frame draws the worn king's mask: its arrow shows and the mask is scaled up.
+            var gfx = (VultureGraphics)vulture.graphicsModule;
+            FSprite[] sprites = host.Game.cameras[0].spriteLeasers.Single(l => l.drawableObject == gfx).sprites;
+            Assert.True(sprites[gfx.MaskArrowSprite].isVisible);
+            Assert.Equal(1.15f, sprites[gfx.MaskSprite].scaleY);
         }
 
         [Fact]

@@ -115,7 +115,7 @@ public partial class Room
         if (obj is IDrawable d) drawableObjects.Remove(d);
     }
 
-    /// <summary>Updates every object in the room once; objects slated for deletion or moved out are dropped.</summary>
+    /// <summary>Updates every object in the room once, and then its graphics module; objects slated for deletion or moved out are dropped.</summary>
     public virtual void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Room self) =>
     {
         bool eu = self.game != null && self.game.evenUpdate;
@@ -127,6 +127,7 @@ public partial class Room
                 continue;
             }
             obj.Update(eu);
+            if (obj is PhysicalObject po && po.graphicsModule != null) po.graphicsModule.Update();
         }
     }, this);
 

@@ -8,7 +8,7 @@ using MonoMod.RuntimeDetour.HookGen;
 
 public partial class RoomCamera
 {
-    /// <summary>The sprites a camera lends a drawable object; a graphics module makes its sprites when the leaser is made and draws them on each update.</summary>
+    /// <summary>The sprites a camera lends a drawable object; a graphics module makes its sprites and takes the camera's palette when the leaser is made and draws them on each update.</summary>
     public partial class SpriteLeaser
     {
         public IDrawable drawableObject;
@@ -18,7 +18,11 @@ public partial class RoomCamera
         public SpriteLeaser(IDrawable obj, RoomCamera rCam)
         {
             drawableObject = obj;
-            if (obj is GraphicsModule module) module.InitiateSprites(this, rCam);
+            if (obj is GraphicsModule module)
+            {
+                module.InitiateSprites(this, rCam);
+                module.ApplyPalette(this, rCam, rCam.currentPalette);
+            }
         }
 
         /// <summary>Takes every sprite out of its layer and marks the leaser for removal.</summary>

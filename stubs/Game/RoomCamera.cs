@@ -31,6 +31,8 @@ public partial class RoomCamera
     /// <summary>The shortcut markers of the room shown; made anew when the camera changes room.</summary>
     public ShortcutGraphics shortcutGraphics;
     readonly Dictionary<string, FContainer> containers = new Dictionary<string, FContainer>();
+    /// <summary>The colours of the loaded palette, given to each graphics module when its leaser is made.</summary>
+    RoomPalette currentPalette;
 
     public RoomCamera(RainWorldGame game, int cameraNumber)
     {
@@ -106,6 +108,7 @@ public partial class RoomCamera
             for (int y = 0; y < paletteTexture.height; y++)
                 paletteTexture.SetPixel(x, y, Color.HSVToRGB(pal * 0.137f % 1f, 0.2f + 0.5f * y / paletteTexture.height, 0.2f + 0.7f * x / paletteTexture.width));
         paletteTexture.Apply(false);
+        currentPalette = new RoomPalette { blackColor = paletteTexture.GetPixel(0, 0), fogColor = paletteTexture.GetPixel(paletteTexture.width - 1, paletteTexture.height - 1) };
     }
 
     /// <summary>Follows another creature; the camera moves to its room when that room is realized.</summary>
@@ -120,8 +123,12 @@ public partial class RoomCamera
     /// <summary>Finishes a camera position change (redrawing only).</summary>
     public virtual void ApplyPositionChange() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (RoomCamera self) => { }, this);
 
-    /// <summary>Re-colours the room (drawing only).</summary>
-    public void ApplyPalette() { }
+    /// <summary>Re-colours the room's graphics modules with the loaded palette (drawing the room itself is not rebuilt).</summary>
+    public void ApplyPalette()
+    {
+        foreach (SpriteLeaser s in spriteLeasers)
+            if (s.drawableObject is GraphicsModule module) module.ApplyPalette(s, this, currentPalette);
+    }
 
     /// <summary>One tick of the camera: its HUD is updated, then a frame is drawn (following is not rebuilt).</summary>
     public void Update()

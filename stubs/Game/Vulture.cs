@@ -38,12 +38,13 @@ public partial class Vulture : Creature
         if (IsKing) kingTusks = new KingTusks(this);
     }
 
-    /// <summary>The neck and wings are placed in the room with the body.</summary>
+    /// <summary>The neck and wings are placed in the room with the body, and the vulture gets its graphics module (the drawing itself is not rebuilt).</summary>
     public override void PlaceInRoom(Room placeRoom)
     {
         base.PlaceInRoom(placeRoom);
         neck.PlaceAtBase(placeRoom);
         foreach (VultureTentacle t in tentacles) t.PlaceAtBase(placeRoom);
+        if (graphicsModule == null) graphicsModule = new VultureGraphics(this);
     }
 
     /// <summary>Ticks left of the Miros laser.</summary>
