@@ -26,15 +26,10 @@ namespace QuasaRen.Tests
             return c;
         }
 
-        /// <summary>Gives the creature an AI whose tracker sees the given creatures.</summary>
-        static T Mind<T>(AbstractCreature c, Func<AbstractCreature, World, T> make, params AbstractCreature[] seen) where T : ArtificialIntelligence
+        /// <summary>The creature's own AI, whose tracker sees the given creatures.</summary>
+        static T Mind<T>(AbstractCreature c, params AbstractCreature[] seen) where T : ArtificialIntelligence
         {
-            c.abstractAI ??= new AbstractCreatureAI(c.world, c);
-            T ai = make(c, c.world);
-            ai.creature = c;
-            c.abstractAI.RealAI = ai;
-            if (c.realizedCreature is Scavenger scav) scav.AI = ai as ScavengerAI;
-            ai.tracker = new Tracker();
+            var ai = (T)c.abstractAI.RealAI;
             foreach (AbstractCreature s in seen) ai.tracker.SeeCreature(s);
             return ai;
         }
@@ -64,7 +59,7 @@ namespace QuasaRen.Tests
             host.StartStory();
             host.Tick(default);
             AbstractCreature lizard = host.Host;
-            List<ScavengerAI> scavs = Enumerable.Range(0, 8).Select(i => Mind(Place(CreatureTemplate.Type.Scavenger, 30 + i), (c, w) => new ScavengerAI(c, w), lizard)).ToList();
+            List<ScavengerAI> scavs = Enumerable.Range(0, 8).Select(i => Mind<ScavengerAI>(Place(CreatureTemplate.Type.Scavenger, 30 + i), lizard)).ToList();
             var rock = new AbstractPhysicalObject(host.Game.world, Obj.Rock, null, lizard.pos, host.Game.GetNewID());
             host.Player1.Room.AddEntity(rock);
             rock.RealizeInRoom();
@@ -100,7 +95,7 @@ namespace QuasaRen.Tests
 
                         Relation Toward(AbstractCreature lizard)
                         {
-                            LizardAI ai = Mind(lizard, (c, w) => new LizardAI(c, w), host.Player1);
+                            LizardAI ai = Mind<LizardAI>(lizard, host.Player1);
                             return ai.UpdateDynamicRelationship(Rel(ai, host.Player1));
                         }
                         Relation Kinds(AbstractCreature lizard) => lizard.creatureTemplate.CreatureRelationship(host.Player1.creatureTemplate);
@@ -119,8 +114,8 @@ namespace QuasaRen.Tests
             host.StartStory();
             host.Tick(default);
             AbstractCreature lizard = host.Host;
-            ScavengerAI teller = Mind(Place(CreatureTemplate.Type.Scavenger, 30), (c, w) => new ScavengerAI(c, w), lizard, host.Player1);
-            ScavengerAI other = Mind(Place(CreatureTemplate.Type.Scavenger, 32), (c, w) => new ScavengerAI(c, w), teller.creature);
+            ScavengerAI teller = Mind<ScavengerAI>(Place(CreatureTemplate.Type.Scavenger, 30), lizard, host.Player1);
+            ScavengerAI other = Mind<ScavengerAI>(Place(CreatureTemplate.Type.Scavenger, 32), teller.creature);
             Rel(teller, host.Player1);
             teller.creature.vars().knownparasitizedcreatures.Add(new Main.ParasiteVariables.RememberedParasiticCreature(lizard.ID.number, 0));
             teller.creature.vars().forcereveal = true;
@@ -148,7 +143,7 @@ namespace QuasaRen.Tests
             AbstractCreature lizard = host.Host;
             AbstractCreature pupCreature = Place(MoreSlugcatsEnums.CreatureTemplateType.SlugNPC, 32);
             var pup = (Player)pupCreature.realizedCreature;
-            SlugNPCAI ai = pup.AI = Mind(pupCreature, (c, w) => new SlugNPCAI { friendTracker = new FriendTracker() }, lizard);
+            SlugNPCAI ai = Mind<SlugNPCAI>(pupCreature, lizard);
             RelationshipTracker.DynamicRelationship seen = Rel(ai, lizard);
             seen.state = new SlugNPCAI.SlugNPCTrackState { annoyingThreat = 1f };
 

@@ -18,11 +18,12 @@ public partial class LizardAI : ArtificialIntelligence, IAINoiseReaction
     public Lizard lizard;
     public float runSpeed;
 
-    /// <summary>The AI of a realized lizard, with its stuck tracker and noise tracker (it hears); red lizards also get a spit tracker.</summary>
+    /// <summary>The AI of a realized lizard, with its tracker, stuck tracker and noise tracker (it hears); red lizards also get a spit tracker.</summary>
     public LizardAI(AbstractCreature creature, World world)
     {
         this.creature = creature;
         lizard = creature.realizedCreature as Lizard;
+        tracker = new Tracker { AI = this };
         stuckTracker = new StuckTracker();
         noiseTracker = new NoiseTracker { AI = this };
         if (creature.creatureTemplate.type == CreatureTemplate.Type.RedLizard) redSpitAI = new LizardAI.LizardSpitTracker();

@@ -17,6 +17,11 @@ public partial class Player : Creature, IOwnAHUD
             new PhysicalObject.BodyChunkConnection { chunk1 = bodyChunks[0], chunk2 = bodyChunks[1], distance = 17f, elasticity = 1f, type = PhysicalObject.BodyChunkConnection.Type.Normal },
         };
         slugcatStats = new SlugcatStats(playerState != null ? playerState.slugcatCharacter : null, false);
+        if (isNPC)
+        {
+            if (abstractCreature.abstractAI == null) abstractCreature.abstractAI = new AbstractCreatureAI(world, abstractCreature);
+            AI = new MoreSlugcats.SlugNPCAI(abstractCreature, world);
+        }
     }
 
     public override void Die() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Player self) => { self.PlainDie(); }, this);

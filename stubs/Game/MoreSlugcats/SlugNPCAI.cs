@@ -15,7 +15,15 @@ namespace MoreSlugcats
         public virtual void DecideBehavior() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (SlugNPCAI self) => { }, this);
         public virtual void Communicate(Player player) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (SlugNPCAI self, Player player) => { }, this, player);
         public virtual CreatureTemplate.Relationship UpdateDynamicRelationship(RelationshipTracker.DynamicRelationship dRelation) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (SlugNPCAI self, RelationshipTracker.DynamicRelationship dRelation) => self.StaticRelationship(dRelation.trackerRep.representedCreature), this, dRelation);
-    
+
+        /// <summary>The AI of a realized slugpup, with its tracker and friend tracker.</summary>
+        public SlugNPCAI(AbstractCreature creature, World world)
+        {
+            this.creature = creature;
+            tracker = new Tracker { AI = this };
+            friendTracker = new FriendTracker { AI = this };
+            if (creature.abstractAI != null) creature.abstractAI.RealAI = this;
+        }
 
         /// <summary>The slugpup this AI runs.</summary>
         public Player cat => creature != null ? creature.realizedCreature as Player : null;
