@@ -190,10 +190,9 @@ namespace QuasaRen.Tests
         [Fact]
         public void J31_ArrowPointsAtTheHostAndMetersFollowIt()
         {
-            InHost(CreatureTemplate.Type.BlueLizard, lizard =>
+            GameFixture.WithMods(host, () => InHost(CreatureTemplate.Type.BlueLizard, lizard =>
             {
-                var cold = new HypothermiaMeter(Hud);
-                Hud.AddPart(cold);
+                HypothermiaMeter cold = Hud.parts.OfType<HypothermiaMeter>().Single();
                 lizard.abstractCreature.Hypothermia = 0.6f;
                 Player player = host.Player1.realizedCreature as Player;
                 Tick("M");
@@ -211,7 +210,7 @@ namespace QuasaRen.Tests
                 Assert.True(player.MapDiscoveryActive);
                 Tick("M J P");
                 Assert.False(player.RevealMap);
-            });
+            }), "moreslugcats");
         }
 
         [Fact]

@@ -60,7 +60,7 @@ namespace HUD
             }
         }
 
-        /// <summary>The single-player HUD: text prompt, karma, food and rain meters, and the map.</summary>
+        /// <summary>The single-player HUD: text prompt, karma, food and rain meters, the map, and with More Slugcats the cold meter.</summary>
         public virtual void InitSinglePlayerHud(RoomCamera cam) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (HUD self, RoomCamera cam) =>
         {
             self.AddPart(self.textPrompt = new TextPrompt(self));
@@ -69,6 +69,7 @@ namespace HUD
             self.AddPart(self.foodMeter = new FoodMeter(self, stats != null ? stats.maxFood : 0, stats != null ? stats.foodToHibernate : 0));
             self.AddPart(self.rainMeter = new RainMeter(self));
             self.AddPart(self.map = new Map(self, cam != null && cam.game != null && cam.game.world != null ? cam.game.world.name : ""));
+            if (ModManager.MSC) self.AddPart(new MoreSlugcats.HypothermiaMeter(self));
         }, this, cam);
 
         /// <summary>The arena HUD: a text prompt.</summary>
