@@ -87,9 +87,10 @@ namespace QuasaRen.Tests
             Assert.Equal(new[] { 1 }, faded);
 
             // Hailstorm (the probe) wants to spit: a free cold lizard does; a controlled one never asks and never does.
-            AbstractCreature abstractLizard = new AbstractCreature(host.Game.world, StaticWorld.GetCreatureTemplate(CreatureTemplate.Type.BlueLizard), null, host.Player1.pos, host.Game.GetNewID());
-            var cold = new ColdLizard(abstractLizard, host.Game.world);
-            abstractLizard.realizedCreature = cold;
+            AbstractCreature abstractLizard = new AbstractCreature(host.Game.world, StaticWorld.GetCreatureTemplate(HSEnums.CreatureType.FreezerLizard), null, host.Player1.pos, host.Game.GetNewID());
+            camera.room.abstractRoom.AddEntity(abstractLizard);
+            abstractLizard.RealizeInRoom();
+            var cold = (ColdLizard)abstractLizard.realizedCreature;
             var prey = new Tracker.CreatureRepresentation(null, host.Player1);
             int asked = 0;
             GameFixture.Beneath(typeof(ColdLizard).GetMethod("WantsToSpit"), new Func<Main.orig_HailStormWantsToSpit, ColdLizard, Tracker.CreatureRepresentation, bool>((orig, liz, p) => { asked++; return true; }), () =>

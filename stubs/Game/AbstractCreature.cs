@@ -51,6 +51,12 @@ public partial class AbstractCreature : AbstractPhysicalObject
         this.pos = pos;
         this.ID = ID;
         state = MakeState();
+        CreatureTemplate.Type t = creatureTemplate?.type;
+        if (ScavengerKind(t))
+        {
+            // A scavenger carries some karma: 1 or 2 by its ID, one more for an elite, two more for the king.
+            karmicPotential = 1 + (ID.RandomSeed & 1) + (t == DLCSharedEnums.CreatureTemplateType.ScavengerElite ? 1 : t == MoreSlugcats.MoreSlugcatsEnums.CreatureTemplateType.ScavengerKing ? 2 : 0);
+        }
     }
 
     /// <summary>A player state for slugcats, the state class of lizards, vultures and stowaway bugs, a health state for the rest.</summary>
@@ -96,15 +102,20 @@ public partial class AbstractCreature : AbstractPhysicalObject
         return ctor?.Invoke(new object[0]);
     }
 
+    /// <summary>Whether the type is one of the scavengers.</summary>
+    static bool ScavengerKind(CreatureTemplate.Type t) =>
+        t == CreatureTemplate.Type.Scavenger || t == DLCSharedEnums.CreatureTemplateType.ScavengerElite || t == MoreSlugcats.MoreSlugcatsEnums.CreatureTemplateType.ScavengerKing;
+
     /// <summary>The creature class for this creature's template.</summary>
     System.Type RealizedClass()
     {
         CreatureTemplate.Type t = creatureTemplate?.type;
         if (t == null) return typeof(Creature);
         if (t == CreatureTemplate.Type.Slugcat || t == MoreSlugcats.MoreSlugcatsEnums.CreatureTemplateType.SlugNPC) return typeof(Player);
+        if (t == Hailstorm.HSEnums.CreatureType.FreezerLizard) return typeof(Hailstorm.ColdLizard);
         if (creatureTemplate.IsLizard) return typeof(Lizard);
         if (creatureTemplate.IsVulture) return typeof(Vulture);
-        if (t == CreatureTemplate.Type.Scavenger || t == DLCSharedEnums.CreatureTemplateType.ScavengerElite || t == MoreSlugcats.MoreSlugcatsEnums.CreatureTemplateType.ScavengerKing) return typeof(Scavenger);
+        if (ScavengerKind(t)) return typeof(Scavenger);
         if (t == CreatureTemplate.Type.Centipede) return typeof(Centipede);
         if (t == CreatureTemplate.Type.DaddyLongLegs || t == CreatureTemplate.Type.BrotherLongLegs || t == DLCSharedEnums.CreatureTemplateType.TerrorLongLegs || t == MoreSlugcats.MoreSlugcatsEnums.CreatureTemplateType.HunterDaddy) return typeof(DaddyLongLegs);
         if (t == CreatureTemplate.Type.MirosBird) return typeof(MirosBird);
@@ -138,8 +149,9 @@ public partial class AbstractCreature : AbstractPhysicalObject
         made.abstractPhysicalObject = this;
         if (made.bodyChunks.Length == 0)
         {
-            // A creature class that makes no body of its own gets a single chunk.
-            made.bodyChunks = new BodyChunk[] { new BodyChunk(made, 0, default(Vector2), 10f, 1f) };
+            // A creature class that makes no body of its own gets a single chunk, small and light for a small creature.
+            bool small = creatureTemplate != null && creatureTemplate.smallCreature;
+            made.bodyChunks = new BodyChunk[] { new BodyChunk(made, 0, default(Vector2), small ? 5f : 10f, small ? 0.1f : 1f) };
         }
         if (made.grasps.Length == 0 && creatureTemplate != null && creatureTemplate.grasps > 0)
         {

@@ -43,7 +43,8 @@ public partial class CreatureTemplate
         type == CreatureTemplate.Type.YellowLizard || type == CreatureTemplate.Type.WhiteLizard || type == CreatureTemplate.Type.RedLizard ||
         type == CreatureTemplate.Type.BlackLizard || type == CreatureTemplate.Type.Salamander || type == CreatureTemplate.Type.CyanLizard ||
         type == DLCSharedEnums.CreatureTemplateType.SpitLizard || type == DLCSharedEnums.CreatureTemplateType.EelLizard ||
-        type == DLCSharedEnums.CreatureTemplateType.ZoopLizard || type == MoreSlugcats.MoreSlugcatsEnums.CreatureTemplateType.TrainLizard;
+        type == DLCSharedEnums.CreatureTemplateType.ZoopLizard || type == MoreSlugcats.MoreSlugcatsEnums.CreatureTemplateType.TrainLizard ||
+        type == Hailstorm.HSEnums.CreatureType.FreezerLizard;
 
     public bool IsVulture =>
         type == CreatureTemplate.Type.Vulture || type == CreatureTemplate.Type.KingVulture || type == DLCSharedEnums.CreatureTemplateType.MirosVulture;
