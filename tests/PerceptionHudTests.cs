@@ -98,7 +98,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J29_NoBlindness2OrASeeingHostLeavesThePalette()
+        public void J29_NoBlindness2OrASeeingHostLeavesThePalette_AndASpiderHostGlowsInADarkRoom()
         {
             try
             {
@@ -118,6 +118,17 @@ namespace QuasaRen.Tests
                 Assert.DoesNotContain(Black, Palette());
                 Assert.False(Part<FSprite>("hologram").isVisible);
                 Assert.False(Part<FSprite>("movementvisionbackground").isVisible);
+            });
+            InHost(CreatureTemplate.Type.Spider, spider =>
+            {
+                FSprite glow = Part<FSprite>("hologram");
+                spider.room.roomSettings.Clouds = 0.1f; // a dim room
+                Tick(times: 2);
+                Assert.True(glow.isVisible);
+                Assert.Equal(0f, glow.alpha);
+                spider.room.roomSettings.Clouds = 0.5f; // a dark room: the glow rises toward 0.5 * 0.68
+                Tick(times: 2);
+                Assert.Equal(0.09f, glow.alpha, 4);
             });
         }
 
