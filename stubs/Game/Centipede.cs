@@ -57,13 +57,8 @@ public partial class Centipede : InsectoidCreature, IPlayerEdible
         Grab(obj, graspUsed, chunkGrabbed, shareability, 0f, false, false);
     }
 
-    /// <summary>Eaten in one bite: the eater's ObjectEaten runs, the grasp ends and the centipede is gone.</summary>
-    public void BitByPlayer(Creature.Grasp grasp, bool eu)
-    {
-        if (grasp != null && grasp.grabber is Player player) player.ObjectEaten(this);
-        grasp?.Release();
-        Destroy();
-    }
+    /// <summary>Eaten in one bite.</summary>
+    public void BitByPlayer(Creature.Grasp grasp, bool eu) => EatenInOneBite(grasp);
 
     public Centipede(AbstractCreature abstractCreature, World world) : base(abstractCreature, world)
     {

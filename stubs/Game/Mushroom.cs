@@ -7,14 +7,6 @@ public partial class Mushroom : PlayerCarryableItem, IDrawable, IPlayerEdible
     /// <summary>It fills no food pips.</summary>
     public int FoodPoints => 0;
 
-    /// <summary>Eaten in one bite: the eater's ObjectEaten runs, the grasp ends and the object is gone.</summary>
-    public void BitByPlayer(Creature.Grasp grasp, bool eu)
-    {
-        if (grasp != null && grasp.grabber is Player player)
-        {
-            player.ObjectEaten(this);
-        }
-        grasp?.Release();
-        Destroy();
-    }
+    /// <summary>Eaten in one bite.</summary>
+    public void BitByPlayer(Creature.Grasp grasp, bool eu) => EatenInOneBite(grasp);
 }

@@ -16,6 +16,14 @@ public partial class PhysicalObject : UpdatableAndDeletable
     public GraphicsModule graphicsModule;
     public int collisionLayer;
     public bool CollideWithObjects = true;
+
+    /// <summary>The plain bite of a one-bite edible: the eater's ObjectEaten runs, the grasp ends and the object is gone.</summary>
+    protected void EatenInOneBite(Creature.Grasp grasp)
+    {
+        if (grasp != null && grasp.grabber is Player player && this is IPlayerEdible edible) player.ObjectEaten(edible);
+        grasp?.Release();
+        Destroy();
+    }
     public bool canBeHitByWeapons = true;
     public float gravity = 0.9f;
     public float buoyancy;
