@@ -225,10 +225,12 @@ namespace QuasaRen.Tests
             Assert.Equal(0f, free.jetFuel);
         }
 
-        [Fact]
-        public void J14_HoldingPickUpSixtyTicksWearsTheHeldMask()
+        [Theory]
+        [InlineData("Vulture")]
+        [InlineData("KingVulture")]
+        public void J14_HoldingPickUpSixtyTicksWearsTheHeldMask(string kind)
         {
-            var vulture = Start<Vulture>("Vulture");
+            var vulture = Start<Vulture>(kind);
             var state = (Vulture.VultureState)vulture.State;
             state.mask = false; // it has lost its own mask
             var mask = Place(new VultureMask.AbstractVultureMask(host.Game.world, null, vulture.abstractCreature.pos, host.Game.GetNewID(), 7, true), vulture.Head().pos + new Vector2(10f, 0f));

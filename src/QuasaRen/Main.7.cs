@@ -526,8 +526,8 @@ public partial class Main
         {
             if (realizedCreature is Vulture && !(realizedCreature as Vulture).IsMiros)
             {
-                    // The mask sprite index is placed right after the vulture's own sprites.
-                    maskGfx = new VultureMaskGraphics(realizedCreature, VultureMask.MaskType.NORMAL, (graphicsModule as VultureGraphics).TotalSprites + 1, "");
+                    // The mask sprite index is placed right after the vulture's own sprites and, for a non-king, its appended arrow.
+                    maskGfx = new VultureMaskGraphics(realizedCreature, VultureMask.MaskType.NORMAL, (graphicsModule as VultureGraphics).TotalSprites + ((realizedCreature as Vulture).IsKing ? 0 : 1), "");
                     maskGfx.maskType = vultureMaskKing ? VultureMask.MaskType.KING : VultureMask.MaskType.NORMAL;
                     maskGfx.GenerateColor(this.vultureMaskColorSeed);
                     maskGfx.overrideSprite = vultureOverrideSprite;
