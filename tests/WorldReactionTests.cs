@@ -136,6 +136,18 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
+        public void J34_AVultureThatSeesTheParasiteBurstOutOfItsHostLearnsOfIt()
+        {
+            host.StartStory();
+            host.Tick(default);
+            AbstractCreature lizard = host.Host;
+            VultureAI vulture = Mind<VultureAI>(Place(CreatureTemplate.Type.Vulture), lizard);
+            for (int i = 0; i < 400 && host.Host != null; i++) host.Tick(GameHost.ParseInput("J P M"));
+            Assert.Null(host.Host);
+            Assert.True(Remembers(vulture.creature, lizard));
+        }
+
+        [Fact]
         public void J35_APupUsedToTheParasiteIgnoresAndRidesWithTheHost_AndTheCampaignAllowsThreePups()
         {
             host.StartStory();

@@ -16,6 +16,7 @@ public partial class Vulture : Creature
     public Vulture(AbstractCreature abstractCreature, World world) : base(abstractCreature, world)
     {
         MakeVultureBody();
+        if (abstractCreature.abstractAI == null) abstractCreature.abstractAI = new VultureAbstractAI(world, abstractCreature);
         AI = new VultureAI(abstractCreature, world);
     }
 

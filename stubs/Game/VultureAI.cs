@@ -10,12 +10,13 @@ public partial class VultureAI : ArtificialIntelligence
 {
     public Vulture vulture;
 
-    /// <summary>The AI of a realized vulture, with its path finder, stuck tracker and looker.</summary>
+    /// <summary>The AI of a realized vulture, with its path finder, tracker, stuck tracker and looker.</summary>
     public VultureAI(AbstractCreature creature, World world)
     {
         this.creature = creature;
         vulture = creature.realizedCreature as Vulture;
         pathFinder = new VulturePather { AI = this, world = world };
+        tracker = new Tracker { AI = this };
         stuckTracker = new StuckTracker { AI = this };
         creatureLooker = new CreatureLooker { creature = vulture };
         if (creature.abstractAI != null) creature.abstractAI.RealAI = this;
