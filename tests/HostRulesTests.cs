@@ -302,6 +302,23 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
+        public void J37_TutorialFlagsAndKarmaSurviveAWonCycleThroughTheSave()
+        {
+            host.RainWorld.progression.savedGame = "CYCLENUM<svB>1<svA>DEATHPERSISTENTSAVEDATA<svB>KARMA<dpB>2<dpA>KARMACAP<dpB>4<dpA>";
+            host.StartStory(continueSave: true);
+            Tick();
+            Assert.StartsWith("To control creatures, you must kill them", host.Game.cameras[0].hud.textPrompt.messages.Single().text);
+            host.Game.world.region = new Region("EX");
+            host.Game.Win(false, false);
+
+            host.StartStory(continueSave: true);
+            Tick();
+            Assert.DoesNotContain(host.Game.cameras[0].hud.textPrompt.messages, m => m.text.StartsWith("To control creatures"));
+            Assert.Contains(Main.ParasiteControlTutorial, host.Game.GetStorySession.saveState.deathPersistentSaveData.tutorialMessages);
+            Assert.Equal((2, 4), (Parasite.Karma, Parasite.KarmaCap));
+        }
+
+        [Fact]
         public void J43_CreatureLockPutsAFreeParasiteIntoTheLockedCreature()
         {
             WithOptions(() =>

@@ -43,7 +43,7 @@ public partial class SaveState
     /// <summary>The save as text (the format <see cref="LoadGame"/> reads).</summary>
     public string SaveToString()
     {
-        string s = "CYCLENUM<svB>" + cycleNumber + "<svA>DENPOS<svB>" + denPosition + "<svA>MALNOURISHED<svB>" + malnourished + "<svA>";
+        string s = "CYCLENUM<svB>" + cycleNumber + "<svA>DENPOS<svB>" + denPosition + "<svA>MALNOURISHED<svB>" + malnourished + "<svA>DEATHPERSISTENTSAVEDATA<svB>" + deathPersistentSaveData.SaveToString() + "<svA>";
         foreach (string u in unrecognizedSaveStrings) s += u + "<svA>";
         return s;
     }
@@ -62,6 +62,7 @@ public partial class SaveState
                 case "CYCLENUM": if (kv.Length > 1) int.TryParse(kv[1], out self.cycleNumber); break;
                 case "DENPOS": self.denPosition = kv.Length > 1 ? kv[1] : ""; break;
                 case "MALNOURISHED": if (kv.Length > 1) bool.TryParse(kv[1], out self.malnourished); break;
+                case "DEATHPERSISTENTSAVEDATA": if (kv.Length > 1) self.deathPersistentSaveData.FromString(kv[1]); break;
                 default: self.unrecognizedSaveStrings.Add(entry); break;
             }
         }
