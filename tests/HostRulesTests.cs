@@ -124,6 +124,22 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
+        public void J10_OutsideADenAHostThatEatsShowsItsMeter_WhileTheParasitesMeterShows()
+        {
+            Creature lizard = Start(0);
+            Creature corpse = Place(CreatureTemplate.Type.JetFish, Room, lizard.mainBodyChunk.pos);
+            corpse.Die();
+            Assert.True(lizard.Grab(corpse, 0, 0, Creature.Grasp.Shareability.CanNotShare, 1f, true, false));
+            Tick("", 100);
+            CreatureFoodMeter meter = host.Game.cameras[0].hud.parts.OfType<CreatureFoodMeter>().Single();
+            Assert.Equal(0f, meter.fade);
+
+            int food = Parasite.FoodInStomach;
+            for (int i = 0; i < 100 && Parasite.FoodInStomach == food; i++) Tick("P");
+            Assert.True(meter.fade > 0f);
+        }
+
+        [Fact]
         public void J10_MapWithThrowOrJumpMovesFoodBetweenParasiteAndHost_OnlyInADen()
         {
             Creature lizard = Start(0);

@@ -14,6 +14,8 @@ namespace HUD
         public int visibleCounter;
         /// <summary>Ticks counted while the meter is updated.</summary>
         public int timeCounter;
+        /// <summary>The owner's food when last updated.</summary>
+        public int lastFood;
         public List<MeterCircle> circles = new List<MeterCircle>();
 
         public FoodMeter(HUD hud, int maxFood, int survivalLimit) : base(hud)
@@ -30,9 +32,12 @@ namespace HUD
             visibleCounter = System.Math.Max(visibleCounter, 40);
         }
 
+        /// <summary>The meter shows for a while when the owner's food changes, and while the owner holds Map.</summary>
         public override void Update()
         {
             timeCounter++;
+            if (hud.owner is Player p && (p.CurrentFood != lastFood || p.mapInput.mp)) visibleCounter = System.Math.Max(visibleCounter, 80);
+            if (hud.owner is Player o) lastFood = o.CurrentFood;
             if (visibleCounter > 0) visibleCounter--;
             foreach (MeterCircle c in circles) c.Update();
         }
