@@ -163,6 +163,30 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
+        public void J13_PickUpBitesACreatureInFrontOfTheLizardsHead()
+        {
+            var lizard = Start<Lizard>("GreenLizard");
+            Vector2 at = lizard.mainBodyChunk.pos;
+            lizard.bodyChunks[1].HardSetPosition(at - new Vector2(17f, 0f)); // the body's pose is the game's physics: it faces right
+            lizard.bodyChunks[2].HardSetPosition(at - new Vector2(34f, 0f));
+            var snail = Spawn(CreatureTemplate.Type.Snail, at + new Vector2(40f, 0f));
+            lizard.JawReadyForBite = true;
+            Tick("", "P");
+            Assert.Same(snail, lizard.grasps[0]?.grabbed);
+        }
+
+        [Fact]
+        public void J13_ControlledYellowLizardBitesAYellowOfAnotherPack_WhichKeepsItsPack()
+        {
+            var lizard = Start<Lizard>("YellowLizard");
+            var other = (Lizard)Spawn(CreatureTemplate.Type.YellowLizard, lizard.mainBodyChunk.pos + new Vector2(10f, 0f));
+            lizard.JawReadyForBite = true;
+            Tick("P");
+            Assert.True(other.LizardState.health < 1f);
+            Assert.Contains(other.AI.yellowAI.pack.members, m => m.lizard == other.abstractCreature);
+        }
+
+        [Fact]
         public void J13_TweakedMovementLetsALizardWithOnlyItsHeadInTheRoomFall()
         {
             foreach (bool tweaked in new[] { false, true })

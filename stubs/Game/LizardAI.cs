@@ -18,7 +18,7 @@ public partial class LizardAI : ArtificialIntelligence, IAINoiseReaction
     public Lizard lizard;
     public float runSpeed;
 
-    /// <summary>The AI of a realized lizard, with its tracker, stuck tracker and noise tracker (it hears); red lizards also get a spit tracker.</summary>
+    /// <summary>The AI of a realized lizard, with its tracker, stuck tracker and noise tracker (it hears); red lizards also get a spit tracker, yellow lizards their pack AI.</summary>
     public LizardAI(AbstractCreature creature, World world)
     {
         this.creature = creature;
@@ -27,6 +27,7 @@ public partial class LizardAI : ArtificialIntelligence, IAINoiseReaction
         stuckTracker = new StuckTracker();
         noiseTracker = new NoiseTracker { AI = this };
         if (creature.creatureTemplate.type == CreatureTemplate.Type.RedLizard) redSpitAI = new LizardAI.LizardSpitTracker();
+        if (creature.creatureTemplate.type == CreatureTemplate.Type.YellowLizard) yellowAI = new YellowAI(this);
         if (creature.abstractAI != null) creature.abstractAI.RealAI = this;
     }
     public Tracker.CreatureRepresentation casualAggressionTarget;

@@ -8,7 +8,7 @@ using MonoMod.RuntimeDetour.HookGen;
 
 public partial class LizardGraphics : GraphicsModule
 {
-    public override void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (LizardGraphics self) => base.Update(), this);
+    public override void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (LizardGraphics self) => self.FollowChunks(), this);
 
     public Lizard lizard;
     public GenericBodyPart head;
@@ -33,6 +33,18 @@ public partial class LizardGraphics : GraphicsModule
                 drawPositions[i, 1] = ow.bodyChunks[i].pos;
             }
         }
+    }
+
+    /// <summary>The drawn body follows the chunks: each draw position moves to its chunk (the last one kept), and the head sits in front of the head chunk, along the body.</summary>
+    void FollowChunks()
+    {
+        base.Update();
+        for (int i = 0; i < drawPositions.GetLength(0); i++)
+        {
+            drawPositions[i, 1] = drawPositions[i, 0];
+            drawPositions[i, 0] = owner.bodyChunks[i].pos;
+        }
+        head.pos = owner.bodyChunks[0].pos + Custom.DirVec(owner.bodyChunks[1].pos, owner.bodyChunks[0].pos) * owner.bodyChunks[0].rad;
     }
 
     // The stun twitch of the drawn body is not rebuilt here.
