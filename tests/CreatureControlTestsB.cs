@@ -89,6 +89,19 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
+        public void J18_MirosBirdBitesALizardThatOutlastsTheBiteWithoutHoldingIt()
+        {
+            AsHost<MirosBird>(CreatureTemplate.Type.MirosBird, bird =>
+            {
+                Lizard lizard = Place<Lizard>(CreatureTemplate.Type.GreenLizard, bird.Head.pos + new Vector2(15f, 0f));
+                bird.JawSlamShut();
+                Assert.InRange(((HealthState)lizard.State).health, 0.01f, 0.99f);
+                Assert.False(lizard.dead);
+                Assert.Null(bird.grasps[0]);
+            });
+        }
+
+        [Fact]
         public void J18_MirosBirdPushesIntoAShortcutOnlyWithRoomTransitionsOn()
         {
             AsHost<MirosBird>(CreatureTemplate.Type.MirosBird, bird =>

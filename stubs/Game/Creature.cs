@@ -174,7 +174,7 @@ public partial class Creature : PhysicalObject
         }
     }
 
-    /// <summary>Takes the damage off a health state's health; the source's creature becomes the kill tag.</summary>
+    /// <summary>Takes the damage, divided by the kind's damage resistance, off a health state's health; the source's creature becomes the kill tag.</summary>
     void CreatureViolence(BodyChunk source, float damage)
     {
         if (source != null && source.owner is Creature attacker && attacker.abstractCreature != null)
@@ -183,7 +183,7 @@ public partial class Creature : PhysicalObject
         }
         if (State is HealthState health)
         {
-            health.health -= damage;
+            health.health -= damage / Template.baseDamageResistance;
         }
     }
 

@@ -83,6 +83,21 @@ public static partial class StaticWorld
                 (_, template.grasps, template.meatPoints, template.visualRadius, template.lungCapacity, template.smallCreature, template.usesRegionTransportation) = kind;
             }
         }
+        // Damage resistance (violence divides the damage by it): small creatures below 1, big and armoured ones above; every other kind, slugcats and scavengers among them, 1.
+        foreach ((T[] types, float resistance) kind in new (T[], float)[]
+        {
+            (new[] { T.Fly, T.Leech, T.SeaLeech, DLC.JungleLeech, T.Spider }, 0.2f),
+            (new[] { T.TubeWorm, T.Snail, T.EggBug, T.CicadaA, T.CicadaB, T.JetFish }, 0.6f),
+            (new[] { T.BlueLizard, DLC.ZoopLizard }, 1.4f), (new[] { T.YellowLizard, T.BigSpider, DLC.ScavengerElite }, 1.5f),
+            (new[] { T.PinkLizard, T.BlackLizard, T.Salamander, T.TentaclePlant, T.PoleMimic }, 1.8f),
+            (new[] { T.WhiteLizard, T.CyanLizard, DLC.EelLizard, Hailstorm.HSEnums.CreatureType.FreezerLizard }, 2f),
+            (new[] { DLC.SpitLizard, T.MirosBird, DLC.StowawayBug, MSC.ScavengerKing, T.BrotherLongLegs }, 3f), (new[] { T.GreenLizard }, 3.5f),
+            (new[] { T.RedLizard, T.Vulture, DLC.MirosVulture }, 4.5f), (new[] { T.KingVulture, T.DaddyLongLegs, MSC.HunterDaddy }, 6f),
+            (new[] { MSC.TrainLizard, DLC.TerrorLongLegs, T.Deer }, 8f), (new[] { T.BigEel }, 12f),
+        })
+        {
+            foreach (CreatureTemplate template in Kinds(kind.types)) template.baseDamageResistance = kind.resistance;
+        }
         // Centipedes see only what moves; scavengers also travel through the NPC pipes.
         foreach (CreatureTemplate template in Kinds(T.Centipede)) template.movementBasedVision = 0.9f;
         foreach (CreatureTemplate template in Kinds(T.Scavenger, DLC.ScavengerElite)) template.usesNPCTransportation = true;
