@@ -104,6 +104,7 @@ namespace Example
             World world = new World(Game, null, "EX");
             AbstractRoom room = new AbstractRoom("EX_A01", new int[0], 0, -1, -1, -1) { size = new IntVector2(width, height), world = world };
             world.abstractRooms = new[] { room };
+            world.mirosBirdRooms.Add(room.name);
             world.firstRoomIndex = 0;
             Game.world = world;
             world.ActivateRoom(room);

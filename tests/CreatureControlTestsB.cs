@@ -114,15 +114,20 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J18_MirosBirdPastTheBorderOfARoomOffItsRoomListsStaysThere()
+        public void J18_MirosBirdPastTheBorderOfARoomItsRegionAllowsLeavesIt()
         {
             AsHost<MirosBird>(CreatureTemplate.Type.MirosBird, bird =>
             {
+                AbstractRoom room = Room.abstractRoom;
+                var next = new AbstractRoom("EX_B01", new[] { room.index }, room.index + 1, -1, -1, -1) { size = room.size, world = room.world };
+                room.world.abstractRooms = new[] { room, next };
+                room.connections = new[] { next.index };
+                room.nodes = new[] { new AbstractRoomNode(AbstractRoomNode.Type.Exit, next.index, 1), new AbstractRoomNode(AbstractRoomNode.Type.SideExit, -1, 10) };
                 Tick("", 40);
-                bird.abstractCreature.pos = new WorldCoordinate(Room.abstractRoom.index, -40, 5, -1);
-                Tick("L", 2);
-                Assert.Same(Room, bird.room);
-                Assert.Same(bird.abstractCreature, host.Host);
+                bird.abstractCreature.pos = new WorldCoordinate(room.index, -40, 5, -1);
+                Tick("L");
+                Assert.DoesNotContain(bird.abstractCreature, room.entities);
+                Assert.True(bird.vars().creatureTookFlight);
             });
         }
 
