@@ -101,10 +101,10 @@ namespace Example
             if (!continueSave) RainWorld.progression.savedGame = "";
             Game = new RainWorldGame(RainWorld.processManager);
             if (!continueSave) Game.GetStorySession.saveState.cycleNumber = cycle;
-            World world = new World(Game, null, "EX");
+            World world = new World(Game, new Region("EX"), "EX");
             AbstractRoom room = new AbstractRoom("EX_A01", new int[0], 0, -1, -1, -1) { size = new IntVector2(width, height), world = world };
             world.abstractRooms = new[] { room };
-            world.mirosBirdRooms.Add(room.name);
+            world.region.mirosBirdRooms.Add(room.name);
             world.firstRoomIndex = 0;
             Game.world = world;
             world.ActivateRoom(room);

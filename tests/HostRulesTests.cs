@@ -56,7 +56,6 @@ namespace QuasaRen.Tests
         /// <summary>Ends the cycle in a region and gives back the saved host's "sick next cycle" field.</summary>
         string WinAndReadSickNext(int cycle)
         {
-            host.Game.world.region = new Region("EX");
             host.Game.manager.upcomingProcess = null;
             host.Game.GetStorySession.saveState.cycleNumber = cycle;
             host.Game.Win(false, false);
@@ -324,7 +323,6 @@ namespace QuasaRen.Tests
             host.StartStory(continueSave: true);
             Tick();
             Assert.StartsWith("To control creatures, you must kill them", host.Game.cameras[0].hud.textPrompt.messages.Single().text);
-            host.Game.world.region = new Region("EX");
             host.Game.Win(false, false);
 
             host.StartStory(continueSave: true);

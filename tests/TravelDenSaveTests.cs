@@ -36,7 +36,6 @@ namespace QuasaRen.Tests
         void Begin(int cycle = 3, bool continueSave = false)
         {
             host.StartStory(cycle, continueSave: continueSave);
-            World.region = new Region("EX");
             new RegionState(host.Game.GetStorySession.saveState, World).AdaptWorldToRegionState();
         }
 

@@ -10,6 +10,6 @@ public partial class MirosBirdAbstractAI : AbstractCreatureAI
     /// <summary>Names of the rooms a Miros bird may always enter (none in the stand-in).</summary>
     public static string[] UGLYHARDCODEDALLOWEDROOMS = new string[0];
 
-    /// <summary>Rooms the region data allows for Miros birds: those its world names.</summary>
-    public List<string> GetDehardcodedRooms() => world.mirosBirdRooms;
+    /// <summary>Rooms the region data allows for Miros birds: those its world's region names.</summary>
+    public List<string> GetDehardcodedRooms() => world.region.mirosBirdRooms;
 }

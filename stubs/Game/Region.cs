@@ -3,6 +3,8 @@
 public partial class Region
 {
     public string name;
+    /// <summary>Names of the rooms that the region data lets Miros birds enter.</summary>
+    public System.Collections.Generic.List<string> mirosBirdRooms = new System.Collections.Generic.List<string>();
 
     public Region(string name)
     {

@@ -19,8 +19,6 @@ public partial class World
     public int firstRoomIndex;
     /// <summary>Room indices of the shelters.</summary>
     public int[] shelters = new int[0];
-    /// <summary>Names of the rooms that the region data lets Miros birds enter.</summary>
-    public List<string> mirosBirdRooms = new List<string>();
     public WorldCoordinate[] skyAccessNodes = new WorldCoordinate[0];
     public WorldCoordinate[] sideAccessNodes = new WorldCoordinate[0];
     public WorldCoordinate[] seaAccessNodes = new WorldCoordinate[0];
