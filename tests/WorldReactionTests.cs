@@ -150,12 +150,15 @@ namespace QuasaRen.Tests
             Assert.Equal(Relation.Type.Afraid, ai.UpdateDynamicRelationship(seen).type);
             Assert.Equal(1f, ((SlugNPCAI.SlugNPCTrackState)seen.state).annoyingThreat);
             Assert.False(pupCreature.vars().usedToParasite);
+            foreach (BodyChunk chunk in pup.bodyChunks) chunk.HardSetPosition(lizard.realizedCreature.mainBodyChunk.pos);
+            lizard.realizedCreature.Grab(pup, 0, 0, Creature.Grasp.Shareability.CanOnlyShareWithNonExclusive, 1f, true, true);
+            host.Tick(default);
+            Assert.Equal(1, pupCreature.vars().usedToParasiteCounter);
             ai.friendTracker.friend = host.Player1.realizedCreature;
             Assert.Equal(new Relation(Relation.Type.Ignores, 0f), ai.UpdateDynamicRelationship(seen));
             Assert.Equal(0f, ((SlugNPCAI.SlugNPCTrackState)seen.state).annoyingThreat);
             Assert.True(pupCreature.vars().usedToParasite);
 
-            lizard.realizedCreature.Grab(pup, 0, 0, Creature.Grasp.Shareability.CanOnlyShareWithNonExclusive, 1f, true, true);
             ai.DecideBehavior();
             Assert.Equal(SlugNPCAI.BehaviorType.BeingHeld, ai.behaviorType);
             lizard.realizedCreature.inputWithDiagonals = GameHost.ParseInput("R J");

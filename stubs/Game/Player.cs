@@ -21,6 +21,7 @@ public partial class Player : Creature, IOwnAHUD
         {
             if (abstractCreature.abstractAI == null) abstractCreature.abstractAI = new AbstractCreatureAI(world, abstractCreature);
             AI = new MoreSlugcats.SlugNPCAI(abstractCreature, world);
+            setPupStatus(true);
         }
     }
 
