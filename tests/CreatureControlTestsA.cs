@@ -140,8 +140,8 @@ namespace QuasaRen.Tests
             Assert.Equal(0.3f, lizard.JawOpen, 3);
             Assert.Null(lizard.grasps[0]);
 
-            lizard.JawReadyForBite = true; // judged by the game from its jaw; the stand-in keeps what is set
-            Tick("", "P");
+            Hold("P", 5); // the jaw opens fully
+            Tick("P");
             Assert.Same(rock, lizard.grasps[0]?.grabbed);
         }
 
@@ -154,7 +154,7 @@ namespace QuasaRen.Tests
                 var lizard = Start<Lizard>("PinkLizard");
                 Spawn(CreatureTemplate.Type.PinkLizard, lizard.mainBodyChunk.pos + new Vector2(50f, 0f));
                 lizard.LegsGripping = 1;
-                lizard.JawReadyForBite = true;
+                Hold("P", 7); // the jaw opens fully
                 float before = lizard.mainBodyChunk.vel.x;
                 Tick("R P");
                 return lizard.mainBodyChunk.vel.x - before;
@@ -170,8 +170,8 @@ namespace QuasaRen.Tests
             lizard.bodyChunks[1].HardSetPosition(at - new Vector2(17f, 0f)); // the body's pose is the game's physics: it faces right
             lizard.bodyChunks[2].HardSetPosition(at - new Vector2(34f, 0f));
             var snail = Spawn(CreatureTemplate.Type.Snail, at + new Vector2(40f, 0f));
-            lizard.JawReadyForBite = true;
-            Tick("", "P");
+            Hold("P", 7); // the jaw opens fully
+            Tick("P");
             Assert.Same(snail, lizard.grasps[0]?.grabbed);
         }
 
@@ -180,7 +180,7 @@ namespace QuasaRen.Tests
         {
             var lizard = Start<Lizard>("YellowLizard");
             var other = (Lizard)Spawn(CreatureTemplate.Type.YellowLizard, lizard.mainBodyChunk.pos + new Vector2(10f, 0f));
-            lizard.JawReadyForBite = true;
+            Hold("P", 7); // the jaw opens fully
             Tick("P");
             Assert.True(other.LizardState.health < 1f);
             Assert.Contains(other.AI.yellowAI.pack.members, m => m.lizard == other.abstractCreature);

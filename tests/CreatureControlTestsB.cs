@@ -382,6 +382,8 @@ namespace QuasaRen.Tests
         {
             AsHost<Lizard>(CreatureTemplate.Type.CyanLizard, lizard =>
             {
+                lizard.bodyChunks[1].HardSetPosition(lizard.mainBodyChunk.pos - new Vector2(25f, 0f)); // the body's pose is the game's physics: it faces right,
+                lizard.bodyChunks[2].HardSetPosition(lizard.mainBodyChunk.pos - new Vector2(50f, 0f)); // so a rider sitting up on its back is out of its jaws' reach
                 Player pup = Place<Player>(MoreSlugcats.MoreSlugcatsEnums.CreatureTemplateType.SlugNPC, lizard.mainBodyChunk.pos);
                 lizard.Grab(pup, 0, 0, Creature.Grasp.Shareability.CanOnlyShareWithNonExclusive, 1f, true, false);
                 Tick("P", 60);
@@ -392,6 +394,7 @@ namespace QuasaRen.Tests
                 Assert.Null(lizard.grasps[0]);
                 Tick("");
                 Assert.Equal(lizard.bodyChunks[1].pos + new Vector2(0f, 7f), pup.bodyChunks[1].pos);
+                pup.bodyChunks[0].HardSetPosition(pup.bodyChunks[1].pos + new Vector2(0f, 17f));
                 Tick("P", 60);
                 Assert.Same(pup, lizard.vars().carrying[0]);
                 Tick("P");

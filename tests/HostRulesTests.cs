@@ -108,9 +108,9 @@ namespace QuasaRen.Tests
             corpse.Die();
             Parasite.playerState.foodInStomach = Parasite.MaxFoodInStomach - 1;
             (lizard.State as HealthState).health = 0.5f;
-            Assert.True(lizard.Grab(corpse, 0, 0, Creature.Grasp.Shareability.CanNotShare, 1f, true, false));
 
-            Tick("P", 100);
+            Tick("P", 108); // the jaw opens fully, bites the corpse and eats it
+            Assert.Same(corpse, lizard.grasps[0]?.grabbed);
             Assert.Equal(0, corpse.State.meatLeft);
             Assert.Equal(Parasite.MaxFoodInStomach, Parasite.FoodInStomach);
             Assert.Equal(meat - 1, lizard.vars().food);
@@ -128,7 +128,8 @@ namespace QuasaRen.Tests
             Creature lizard = Start(0);
             Creature corpse = Place(CreatureTemplate.Type.JetFish, Room, lizard.mainBodyChunk.pos);
             corpse.Die();
-            Assert.True(lizard.Grab(corpse, 0, 0, Creature.Grasp.Shareability.CanNotShare, 1f, true, false));
+            Tick("P", 8); // the jaw opens fully and bites the corpse
+            Assert.Same(corpse, lizard.grasps[0]?.grabbed);
             Tick("", 100);
             CreatureFoodMeter meter = host.Game.cameras[0].hud.parts.OfType<CreatureFoodMeter>().Single();
             Assert.Equal(0f, meter.fade);

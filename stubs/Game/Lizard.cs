@@ -69,7 +69,8 @@ public partial class Lizard : AirBreatherCreature
 
     // Values the real game derives from its own simulation; here they hold what was last set.
     public float JawOpen { get; set; }
-    public bool JawReadyForBite { get; set; }
+    /// <summary>The jaw is ready to bite once it is fully open.</summary>
+    public bool JawReadyForBite => JawOpen >= 1f;
     public int LegsGripping { get; set; }
     public int NoGripCounter { get; set; }
     public bool IsWallClimber { get; set; }
@@ -112,7 +113,7 @@ public partial class Lizard : AirBreatherCreature
         if (!Consious) return;
         Act();
         jumpModule?.Update();
-        if (safariControlled && inputWithDiagonals.HasValue && inputWithDiagonals.Value.pckp) AttemptBite(null);
+        if (safariControlled && inputWithDiagonals.HasValue && inputWithDiagonals.Value.pckp && grasps[0] == null) AttemptBite(null);
         if (grasps.Length > 0 && grasps[0] != null) CarryObject(eu);
     }
 
