@@ -70,7 +70,7 @@ namespace QuasaRen.Tests
                 Assert.True(bird.Head.vel.x < right);
 
                 Creature corpse = Place<Creature>(CreatureTemplate.Type.Fly, bird.Head.pos + new Vector2(15f, 0f), dead: true);
-                bird.JawSlamShut();
+                Tick("P");
                 Assert.Same(corpse, bird.grasps[0].grabbed);
                 Tick("");
                 bird.LoseAllGrasps();
@@ -94,7 +94,8 @@ namespace QuasaRen.Tests
             AsHost<MirosBird>(CreatureTemplate.Type.MirosBird, bird =>
             {
                 Lizard lizard = Place<Lizard>(CreatureTemplate.Type.GreenLizard, bird.Head.pos + new Vector2(15f, 0f));
-                bird.JawSlamShut();
+                Tick("");
+                Tick("P");
                 Assert.InRange(((HealthState)lizard.State).health, 0.01f, 0.99f);
                 Assert.False(lizard.dead);
                 Assert.Null(bird.grasps[0]);
@@ -152,7 +153,7 @@ namespace QuasaRen.Tests
                 Tick("U");
                 Assert.Equal(0f, bird.bodyChunks[1].vel.y);
                 Room.GetTile(bird.Head.pos).verticalBeam = true;
-                bird.JawSlamShut();
+                Tick("P");
                 Assert.Equal(Room.MiddleOfTile(bird.Head.pos), bird.vars().mirosbirdGrabbedTerrain);
                 Tick("U");
                 Assert.Equal(0.45f, bird.bodyChunks[1].vel.y, 3);

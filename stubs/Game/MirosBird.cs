@@ -39,8 +39,8 @@ public partial class MirosBird : Creature
     /// <summary>The head is body chunk 4 (the chunk the neck ends in).</summary>
     public BodyChunk Head => bodyChunks[4];
 
-    /// <summary>The creature update, then the bird acts while conscious and moves its neck.</summary>
-    public override void Update(bool eu) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (MirosBird self, bool eu) => { base.Update(eu); if (self.Consious) self.Act(); self.UpdateNeck(); }, this, eu);
+    /// <summary>The creature update, then the bird acts while conscious (a controlled one snaps its jaw shut when Pick up is pressed) and moves its neck.</summary>
+    public override void Update(bool eu) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (MirosBird self, bool eu) => { base.Update(eu); if (self.Consious) { self.Act(); if (self.safariControlled && self.inputWithDiagonals?.pckp == true && self.lastInputWithDiagonals?.pckp != true) self.JawSlamShut(); } self.UpdateNeck(); }, this, eu);
     public virtual void Act() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (MirosBird self) => { }, this);
     public virtual void JawSlamShut() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (MirosBird self) => { }, this);
     public virtual void UpdateNeck() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (MirosBird self) => { }, this);
