@@ -36,8 +36,11 @@ namespace HUD
         public override void Update()
         {
             timeCounter++;
-            if (hud.owner is Player p && (p.CurrentFood != lastFood || p.mapInput.mp)) visibleCounter = System.Math.Max(visibleCounter, 80);
-            if (hud.owner is Player o) lastFood = o.CurrentFood;
+            if (hud.owner is Player p)
+            {
+                if (p.CurrentFood != lastFood || p.mapInput.mp) visibleCounter = System.Math.Max(visibleCounter, 80);
+                lastFood = p.CurrentFood;
+            }
             if (visibleCounter > 0) visibleCounter--;
             foreach (MeterCircle c in circles) c.Update();
         }
