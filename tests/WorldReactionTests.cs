@@ -120,9 +120,9 @@ namespace QuasaRen.Tests
             teller.creature.vars().knownparasitizedcreatures.Add(new Main.ParasiteVariables.RememberedParasiticCreature(lizard.ID.number, 0));
             teller.creature.vars().forcereveal = true;
 
-            teller.Update();
-            var gesture = Assert.IsType<ScavengerStuff.RevealingParasite>(teller.scavenger.animation);
-            for (int i = 0; i < 42; i++) gesture.Update();
+            host.Tick(default);
+            Assert.IsType<ScavengerStuff.RevealingParasite>(teller.scavenger.animation);
+            for (int i = 0; i < 100 && !Remembers(other.creature, lizard); i++) host.Tick(default);
             Assert.True(Remembers(other.creature, lizard));
             Assert.Null(host.Player1.realizedCreature.room);
 
@@ -171,10 +171,8 @@ namespace QuasaRen.Tests
             Assert.Equal(0f, ((SlugNPCAI.SlugNPCTrackState)seen.state).annoyingThreat);
             Assert.True(pupCreature.vars().usedToParasite);
 
-            ai.DecideBehavior();
+            host.Tick(GameHost.ParseInput("R J"));
             Assert.Equal(SlugNPCAI.BehaviorType.BeingHeld, ai.behaviorType);
-            lizard.realizedCreature.inputWithDiagonals = GameHost.ParseInput("R J");
-            ai.Move();
             Assert.True(pup.input[0].x == 1 && pup.input[0].jmp && !pup.input[0].pckp);
 
             var progress = host.RainWorld.progression.miscProgressionData;
@@ -322,6 +320,13 @@ namespace QuasaRen.Tests
             Assert.True(Vector2.Dot(lizard.mainBodyChunk.vel, towardIterator) > 0f);
             Assert.True(lizard.stun > 0);
             Assert.Null(iterator.player.room);
+
+            host.Game.GetStorySession.saveState.deathPersistentSaveData.theMark = true;
+            iterator = Iterator(Oracle.OracleID.SS);
+            iterator.NewAction(SSOracleBehavior.Action.MeetWhite_Shocked);
+            iterator.currSubBehavior = new SSOracleBehavior.SSOracleMeetWhite(iterator);
+            for (int i = 0; i < 21; i++) iterator.Update(false);
+            Assert.Equal(SSOracleBehavior.Action.General_MarkTalk, iterator.action);
         }
 
         [Fact]

@@ -63,6 +63,7 @@ public partial class Player : Creature, IOwnAHUD
     void PlainUpdate(bool eu)
     {
         base.Update(eu);
+        if (AI != null && !dead) AI.Update();
         checkInput();
         GrabUpdate(eu);
         DangerGraspUpdate();
@@ -119,7 +120,7 @@ public partial class Player : Creature, IOwnAHUD
 
     /// <summary>
     /// Shifts the input history one step and reads this tick's package: from the player's
-    /// controller when it has one, else from the player's input device; an empty package while
+    /// controller when it has one, else from the player's input device, else a pup's AI moves it; an empty package while
     /// stunned or dead.
     /// </summary>
     public virtual void checkInput()
@@ -129,6 +130,7 @@ public partial class Player : Creature, IOwnAHUD
         {
             if (controller != null) input[0] = controller.GetInput();
             else if (AI == null) input[0] = RWInput.PlayerInput(playerState != null ? playerState.playerNumber : 0);
+            else AI.Move();
         }
         else
         {

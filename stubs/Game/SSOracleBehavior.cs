@@ -38,6 +38,7 @@ public partial class SSOracleBehavior
     public SSOracleBehavior(Oracle oracle)
     {
         this.oracle = oracle;
+        if (oracle.room != null && oracle.room.game != null && oracle.room.game.IsStorySession) playerEnteredWithMark = oracle.room.game.GetStorySession.saveState.deathPersistentSaveData.theMark;
     }
 
     public RainWorld rainWorld => oracle.room.game.rainWorld;

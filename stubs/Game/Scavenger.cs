@@ -159,13 +159,22 @@ public partial class Scavenger : Creature
     public virtual void TryThrow(BodyChunk aimChunk, ScavengerAI.ViolenceType violenceType) => TryThrow(aimChunk, violenceType, null);
     public virtual void TryThrow(BodyChunk aimChunk, ScavengerAI.ViolenceType violenceType, Vector2? aimPosition) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Scavenger self, BodyChunk aimChunk, ScavengerAI.ViolenceType violenceType, Vector2? aimPosition) => { }, this, aimChunk, violenceType, aimPosition);
     public override void GraphicsModuleUpdated(bool actuallyViewed, bool eu) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Scavenger self, bool actuallyViewed, bool eu) => base.GraphicsModuleUpdated(actuallyViewed, eu), this, actuallyViewed, eu);
-    public virtual void Act() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Scavenger self) => { }, this);
+    public virtual void Act() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Scavenger self) => self.PlainAct(), this);
     public virtual void JumpLogicUpdate() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Scavenger self) => { }, this);
     public virtual void InitiateJump(Scavenger.JumpFinder jump, int jumpTime) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Scavenger self, Scavenger.JumpFinder jump, int jumpTime) => { }, this, jump, jumpTime);
     public virtual void Jump() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Scavenger self) => { }, this);
     public override void Violence(BodyChunk source, Vector2? directionAndMomentum, BodyChunk hitChunk, PhysicalObject.Appendage.Pos hitAppendage, Creature.DamageType type, float damage, float stunBonus) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (Scavenger self, BodyChunk source, Vector2? directionAndMomentum, BodyChunk hitChunk, PhysicalObject.Appendage.Pos hitAppendage, Creature.DamageType type, float damage, float stunBonus) => base.Violence(source, directionAndMomentum, hitChunk, hitAppendage, type, damage, stunBonus), this, source, directionAndMomentum, hitChunk, hitAppendage, type, damage, stunBonus);
 
     void BaseUpdate(bool eu) => base.Update(eu);
+
+    /// <summary>Plain body of <see cref="Act"/>: the AI thinks, then the animation plays while it continues and is dropped when it stops.</summary>
+    void PlainAct()
+    {
+        AI?.Update();
+        if (animation == null) return;
+        if (!animation.Continue) animation = null;
+        else animation.Update();
+    }
 
     /// <summary>Plain body of <see cref="MoveItemBetweenGrasps"/>: the grasp at fromGrasp becomes grasp toGrasp when that one is free.</summary>
     void MoveGraspEntry(int fromGrasp, int toGrasp)
