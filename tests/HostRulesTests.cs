@@ -122,10 +122,13 @@ namespace QuasaRen.Tests
             Assert.Equal(new[] { 12f, 6f }, new[] { meter.pips[meat - 2], meter.pips[meat - 1] }.Select(p => p.scale * 16f));
         }
 
-        [Fact]
-        public void J10_OutsideADenAHostThatEatsShowsItsMeter_WhileTheParasitesMeterShows()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void J10_OutsideADenAHostThatEatsShowsItsMeter_WhetherTheParasiteOrTheHostIsFed(bool parasiteFull)
         {
             Creature lizard = Start(0);
+            if (parasiteFull) Parasite.playerState.foodInStomach = Parasite.MaxFoodInStomach;
             Creature corpse = Place(CreatureTemplate.Type.JetFish, Room, lizard.mainBodyChunk.pos);
             corpse.Die();
             Tick("P", 8); // the jaw opens fully and bites the corpse
@@ -134,8 +137,9 @@ namespace QuasaRen.Tests
             CreatureFoodMeter meter = host.Game.cameras[0].hud.parts.OfType<CreatureFoodMeter>().Single();
             Assert.Equal(0f, meter.fade);
 
-            int food = Parasite.FoodInStomach;
-            for (int i = 0; i < 100 && Parasite.FoodInStomach == food; i++) Tick("P");
+            int food = Parasite.FoodInStomach, hostFood = lizard.vars().food * 4 + lizard.vars().quarterfood;
+            for (int i = 0; i < 100 && Parasite.FoodInStomach == food && lizard.vars().food * 4 + lizard.vars().quarterfood == hostFood; i++) Tick("P");
+            Assert.NotEqual(parasiteFull, Parasite.FoodInStomach != food);
             Assert.True(meter.fade > 0f);
         }
 

@@ -8,13 +8,16 @@ namespace QuasaRen;
 /// (vars().maxFood), solid up to vars().food, the next pip growing with the quarter points, and a
 /// bar after the pips needed to hibernate (vars().foodToHibernate). The row sits above the
 /// player's own food meter; several hosts' meters stack upwards in the order CreatureFoodMeterIndex
-/// gives. It shows while visibleCounter runs (set to 80 by the den code)
-/// or while the player's food meter shows, and only while the host is controlled.
+/// gives. It shows while visibleCounter runs (set to 80 by the den code, and when the host's food or
+/// quarter food changes) or while the player's food meter shows, and only while the host is
+/// controlled.
 /// </summary>
 public class CreatureFoodMeter : HUD.HudPart
 {
     public Creature creature;
     public int visibleCounter;
+    public int lastFood;
+    public int lastQuarterFood;
     public float fade;
     public float lastFade;
     public Vector2 pos;
@@ -35,6 +38,8 @@ public class CreatureFoodMeter : HUD.HudPart
         container.AddChild(hibernateBar);
         pos = MeterPos();
         lastPos = pos;
+        lastFood = creature.vars().food;
+        lastQuarterFood = creature.vars().quarterfood;
     }
 
     /// <summary>
@@ -73,6 +78,12 @@ public class CreatureFoodMeter : HUD.HudPart
         {
             pips[pips.Count - 1].RemoveFromContainer();
             pips.RemoveAt(pips.Count - 1);
+        }
+        if (vars.food != lastFood || vars.quarterfood != lastQuarterFood)
+        {
+            visibleCounter = 80;
+            lastFood = vars.food;
+            lastQuarterFood = vars.quarterfood;
         }
         bool show = Main.isParasiteControlled(creature) && (visibleCounter > 0 || (hud.foodMeter != null && hud.foodMeter.visibleCounter > 0));
         if (visibleCounter > 0)
