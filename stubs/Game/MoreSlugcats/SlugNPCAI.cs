@@ -10,14 +10,14 @@ namespace MoreSlugcats
 {
     public partial class SlugNPCAI : ArtificialIntelligence
     {
+        // Plain bodies: the AI decides its behaviour on each update; the pup's own movement is not
+        // rebuilt, so its plain move writes an empty input package.
         public override void Update() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (SlugNPCAI self) => { self.BaseUpdate(); self.DecideBehavior(); }, this);
         public virtual void Move() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (SlugNPCAI self) => { self.cat.input[0] = default(Player.InputPackage); }, this);
         public virtual void DecideBehavior() => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (SlugNPCAI self) => { }, this);
         public virtual void Communicate(Player player) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (SlugNPCAI self, Player player) => { }, this, player);
         public virtual CreatureTemplate.Relationship UpdateDynamicRelationship(RelationshipTracker.DynamicRelationship dRelation) => HookEndpointManager.Run(MethodBase.GetCurrentMethod(), (SlugNPCAI self, RelationshipTracker.DynamicRelationship dRelation) => self.StaticRelationship(dRelation.trackerRep.representedCreature), this, dRelation);
         void BaseUpdate() => base.Update();
-        // Plain bodies: the AI decides its behaviour on each update; the pup's own movement is not
-        // rebuilt, so its plain move writes an empty input package.
 
         /// <summary>The AI of a realized slugpup, with its tracker and friend tracker.</summary>
         public SlugNPCAI(AbstractCreature creature, World world)
