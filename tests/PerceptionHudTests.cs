@@ -221,6 +221,13 @@ namespace QuasaRen.Tests
                 Assert.True(player.MapDiscoveryActive);
                 Tick("M J P");
                 Assert.False(player.RevealMap);
+
+                // A second parasitizing player with no body in a room: the map still draws and gives the room back.
+                var p2 = new AbstractCreature(host.Game.world, StaticWorld.GetCreatureTemplate(CreatureTemplate.Type.Slugcat), null, lizard.abstractCreature.pos, new EntityID(-1, 1));
+                host.Game.session.Players.Add(p2);
+                p2.vars().setControlled(new AbstractCreature(host.Game.world, StaticWorld.GetCreatureTemplate(CreatureTemplate.Type.BlueLizard), null, lizard.abstractCreature.pos, host.Game.GetNewID()));
+                Hud.map.Draw(1f);
+                Assert.Null(player.room);
             }), "moreslugcats");
         }
 

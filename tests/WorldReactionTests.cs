@@ -407,6 +407,13 @@ namespace QuasaRen.Tests
             Assert.Contains(free, sedated);
             Assert.DoesNotContain(host.Host, sedated);
             Assert.Contains(host.Host, room.abstractRoom.creatures);
+
+            // An expedition's vista check with a second parasitizing player that has no body in a room.
+            var p2 = new AbstractCreature(host.Game.world, StaticWorld.GetCreatureTemplate(CreatureTemplate.Type.Slugcat), null, host.Player1.pos, new EntityID(-1, 1));
+            host.Game.session.Players.Add(p2);
+            p2.vars().setControlled(new AbstractCreature(host.Game.world, StaticWorld.GetCreatureTemplate(CreatureTemplate.Type.GreenLizard), null, host.Player1.pos, host.Game.GetNewID()));
+            new Expedition.VistaChallenge().Update();
+            Assert.Null(host.Player1.realizedCreature.room);
         }
 
         [Fact]

@@ -515,11 +515,11 @@ namespace QuasaRen
                 foreach(AbstractCreature ply in Main.game.Players)
                 {
                     if (ply == null) continue;
-                    if (Main.isParasitizing(ply))
+                    if (Main.isParasitizing(ply) && ply.realizedCreature != null)
                     {
-                        // Cleared for every parasitizing player, including ones skipped above,
-                        // which relies on those players having no room of their own while
-                        // parasitizing.
+                        // Cleared for every parasitizing player with a realized creature, including
+                        // ones skipped above, which relies on those players having no room of their
+                        // own while parasitizing.
                         ply.realizedCreature.room = null;
                     }
                 }
@@ -1295,7 +1295,7 @@ namespace QuasaRen
                 foreach (AbstractCreature ply in Main.game.Players)
                 {
                     if (ply == null) continue;
-                    if (Main.isParasitizing(ply))
+                    if (Main.isParasitizing(ply) && ply.realizedCreature != null)
                     {
                         ply.realizedCreature.room = null;
                     }
