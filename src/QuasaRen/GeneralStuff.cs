@@ -206,6 +206,7 @@ namespace QuasaRen
             }
             // Local 0 is taken to be the scavenger whose squad mission was just set; the delegate
             // runs after set_missionType so it sees the new mission.
+            c.Index++;
             c.Emit(OpCodes.Ldloc_0);
             c.EmitDelegate((ScavengerAbstractAI scavenger) =>
             {
