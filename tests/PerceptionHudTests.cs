@@ -168,6 +168,9 @@ namespace QuasaRen.Tests
                 Assert.Equal(Vector2.Lerp(daddy.mainBodyChunk.pos, Main.AveragePos(lizard), 0.415f), felt.pos);
                 var feltSprite = (FSprite)felt.GetType().GetField("sprite", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(felt);
                 Assert.Equal(felt.pos - host.Game.cameras[0].pos, feltSprite.GetPosition());
+                for (int i = 0; i < 400 && host.Host != null; i++) Tick("J P M");
+                Assert.False(Main.isParasitizing(host.Player1));
+                Assert.Null(feltSprite.container);
             });
         }
 

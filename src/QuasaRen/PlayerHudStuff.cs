@@ -630,6 +630,7 @@ namespace QuasaRen
             public void RemoveSprites()
             {
                 foreach (FSprite sprite in sprites) sprite.RemoveFromContainer();
+                foreach (GrabbedSensation sensation in grabbedSensations) sensation.ClearSprites();
             }
 
             public bool AlreadySensing(Creature.Grasp grasp)
