@@ -209,7 +209,7 @@ public class DenData
                     //world.regionState.loadedCreatures is a list of creatures who are loaded into a region, but not active in a room
                     //at this stage of region loading, the creatures just at this point went unloaded, which is irrelevant to them being in the den
                     //since they shouldn't be spawned anyway, so it can be ignored for our purposes.
-                    if (world.regionState.loadedCreatures.Count != 0)
+                    if (createdCreatures.Count != 0 && world.regionState.loadedCreatures.Count != 0)
                     {
                         for (int i = 0; i < world.regionState.loadedCreatures.Count; i++)
                         {
