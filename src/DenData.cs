@@ -219,7 +219,7 @@ public class DenData
                             {
                                 // Only one place is freed, however many creatures match, because
                                 // the loop breaks after it.
-                                createdCreatures.RemoveAt(UnityEngine.Random.Range(0,createdCreatures.Count - 1));
+                                createdCreatures.RemoveAt(UnityEngine.Random.Range(0,createdCreatures.Count));
                                 //spawned creatures must have a creature to leave empty for themselves. This will render it unable 
                                 //to accept the spawned creature, but not mess up anything because of how the existing infrastructure works.
                                 break;
