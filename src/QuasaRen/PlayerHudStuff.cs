@@ -247,9 +247,8 @@ namespace QuasaRen
                     gradient.color = arrow.color;
                     gradient.isVisible = true;
                     arrow.alpha = Mathf.Min(arrow.alpha + 0.01f, 1f);
-                    // Gradient alpha is added to every tick with no upper clamp, so it keeps
-                    // growing while the arrow stays visible; only the hide branches reset it.
-                    gradient.alpha += arrow.alpha * 0.4f;
+                    // Gradient alpha stays at 0.4 of the arrow's alpha.
+                    gradient.alpha = arrow.alpha * 0.4f;
                 }
             }
             else
