@@ -598,11 +598,10 @@ namespace QuasaRen
                     this.denNode = denNode;
                     // Seeds from the parent index followed by the den node, so a given den always
                     // picks the same shelter layout. The global random state is restored
-                    // afterwards. Range's upper bound is exclusive, so the last shelter in the
-                    // list is never chosen. For example, room 12 with node 3 seeds with 123.
+                    // afterwards. For example, room 12 with node 3 seeds with 123.
                     UnityEngine.Random.State state = UnityEngine.Random.state;
                     UnityEngine.Random.InitState(int.Parse(connections[0].ToString() + denNode.ToString()));
-                    roomCopyName = Main.validShelterDens[UnityEngine.Random.Range(0, Main.validShelterDens.Count - 1)];
+                    roomCopyName = Main.validShelterDens[UnityEngine.Random.Range(0, Main.validShelterDens.Count)];
                     UnityEngine.Random.state = state;
                 }
             }
