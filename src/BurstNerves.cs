@@ -180,7 +180,7 @@ public class BurstNerves : CosmeticSprite {
         }
         float num4 = 0f;
         float num5 = 1f;
-        bool inDarkness = rCam.room.Darkness(this.pos) > 0.2f;
+        bool inDarkness = rCam.room.Darkness(vector) > 0.2f;
 
         for (int k = 0; k < this.points.GetLength(0); k++) {
             float t = Mathf.InverseLerp(0f, this.points.GetLength(0) - 1, k);
