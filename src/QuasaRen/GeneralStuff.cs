@@ -657,7 +657,7 @@ namespace QuasaRen
             // All timings below follow the rain meter of the host creature's room rather than the
             // parasite's; the circle formulas mirror the game's own meter.
             bool disableRain = realplayer != null && null != realplayer.room && (realplayer.room.game.setupValues).disableRain;
-            if (ModManager.MSC && realplayer != null && realplayer.room != null && self.hud.map.RegionName != "HR")
+            if (ModManager.MSC && realplayer != null && realplayer.room != null && self.hud.map.RegionName == "HR")
             {
                 self.halfTimeShown = true;
             }
