@@ -511,9 +511,13 @@ public class VultureRoomPicker : HUD.HudPart
             for (int i = 0; i < Main.game.Players.Count; i++)
             {
                 AbstractCreature abstractone = Main.game.Players[i];
+                // Players without a realized creature were skipped above, so they may have no
+                // visualizer and are not counted in numactive.
+                if(abstractone.realizedCreature == null)
+                {
+                    continue;
+                }
                 int playerNumber = abstractone.plyState().playerNumber;
-                // Indexes by player number without checking. Visualizers are created only for
-                // realized players, so this assumes every player reached line 50 earlier.
                 DenVisualizer thevulture = denlabels[playerNumber];
                 if(!thevulture.active)
                 {

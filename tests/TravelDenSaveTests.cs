@@ -209,6 +209,10 @@ namespace QuasaRen.Tests
         {
             Begin();
             SwimOut(out _, seaExitInA: false);
+            // A second player whose slugcat is not realized gets no menu.
+            var p2 = new AbstractCreature(World, StaticWorld.GetCreatureTemplate(CreatureTemplate.Type.Slugcat), null, host.Player1.pos, new EntityID(-1, 1));
+            p2.state = new PlayerState(p2, 1, Main.parasitename, false);
+            host.Game.session.Players.Add(p2);
             Keys("");
             Assert.Equal(new[] { "Mode: Goto Chosen Room", "Room: EX_B01" }, MenuLabels());
         }
