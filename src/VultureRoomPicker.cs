@@ -109,6 +109,7 @@ public class VultureRoomPicker : HUD.HudPart
                     if (!realizedone.updateInput(thevulture.owner.vars().ctrledreal) || denData == null)
                     {
                         realizedone.vars().controlling.Room.MoveEntityOutOfDen(realizedone.vars().controlling);
+                        numactive--;
                         thevulture.DisabledBehavior();
                         continue;
                     }
@@ -450,8 +451,8 @@ public class VultureRoomPicker : HUD.HudPart
                                 abstractone.vars().ctrledvars.creatureFlyingToRoom = true;
                             } else if (thevulture.mode == 1)
                             {
-                                // Every room with a slugcat or slug NPC adds its own travel entry,
-                                // so several rooms can queue several trips for one creature.
+                                // The first room with a slugcat or slug NPC gets the one travel
+                                // entry for the creature.
                                 foreach (AbstractRoom room in thevulture.currentRooms)
                                 {
                                     if (!Extensions.HasCreatureTemplate(room, CreatureTemplate.Type.Slugcat) && !Extensions.HasCreatureTemplate(room, MoreSlugcats.MoreSlugcatsEnums.CreatureTemplateType.SlugNPC))
@@ -462,13 +463,14 @@ public class VultureRoomPicker : HUD.HudPart
                                         WorldCoordinate worldCoordinate = thevulture.getRandomBorderExitOfType(room, realizedone.vars().ctrledvars.creatureFlightType);
                                         Main.travellingCreatures.Add(new TravellingCreature(abstractone.vars().controlling, Main.game.world.SkyHighwayDistanceBetweenNodes(abstractone.vars().controlling.pos, worldCoordinate)/2, worldCoordinate));
                                         abstractone.vars().ctrledvars.creatureFlyingToRoom = true;
+                                        break;
                                     }
                                 }
                             } else if(thevulture.mode == 2)
                             {
-                                // Range with int bounds excludes the maximum, so the last room in
-                                // the list is never picked at random.
-                                WorldCoordinate worldCoordinate = thevulture.getRandomBorderExitOfType(thevulture.currentRooms[UnityEngine.Random.Range(0, thevulture.currentRooms.Count - 1)], realizedone.vars().ctrledvars.creatureFlightType);
+                                // Range with int bounds excludes the maximum, so passing the count
+                                // lets any room in the list be picked at random.
+                                WorldCoordinate worldCoordinate = thevulture.getRandomBorderExitOfType(thevulture.currentRooms[UnityEngine.Random.Range(0, thevulture.currentRooms.Count)], realizedone.vars().ctrledvars.creatureFlightType);
                                 Main.travellingCreatures.Add(new TravellingCreature(abstractone.vars().controlling, Main.game.world.SkyHighwayDistanceBetweenNodes(abstractone.vars().controlling.pos, worldCoordinate)/2, worldCoordinate));
                                 abstractone.vars().ctrledvars.creatureFlyingToRoom = true;
                             } else if(thevulture.mode == 3)
