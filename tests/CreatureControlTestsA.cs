@@ -383,6 +383,15 @@ namespace QuasaRen.Tests
             Hold("P D", 6);
             Assert.Null(scav.grasps[0]);
             Assert.Equal(Weapon.Mode.Free, rock.mode);
+
+            // A free scavenger keeps a lizard in its off hand after its graphics update (the game's call),
+            // and the steered one's wormgrass rule is not left on the kind's template.
+            var free = (Scavenger)Spawn(CreatureTemplate.Type.Scavenger, scav.mainBodyChunk.pos + new Vector2(100f, 0f));
+            var lizard = Spawn(CreatureTemplate.Type.GreenLizard, free.mainBodyChunk.pos);
+            free.Grab(lizard, 1, 0, Creature.Grasp.Shareability.CanOnlyShareWithNonExclusive, 1f, true, false);
+            free.GraphicsModuleUpdated(true, false);
+            Assert.Same(lizard, free.grasps[1]?.grabbed);
+            Assert.False(free.Template.wormgrassTilesIgnored);
         }
 
         // ---- J16 centipedes ----

@@ -1819,19 +1819,20 @@ namespace QuasaRen
 
         public static void ScavengerSocialEvent(On.ScavengerAI.orig_SocialEvent orig, ScavengerAI self, SocialEventRecognizer.EventID ID, Creature subjectCrit, Creature objectCrit, PhysicalObject involvedItem)
         {
-            // The original social event handler only runs when the subject is parasitizing and
-            // already known to this scavenger. Every other event is logged and dropped, so a null
-            // subjectCrit would throw here.
-            if (Main.isParasitizing(subjectCrit.abstractCreature) && self.creature.vars().KnowsItsParasite(subjectCrit.abstractCreature)) orig(self, ID, subjectCrit, objectCrit, involvedItem);
+            // The original social event handler runs unless the subject is parasitizing and not
+            // yet known to this scavenger. Every event is logged, so a null subjectCrit would
+            // throw here.
+            if (!Main.isParasitizing(subjectCrit.abstractCreature) || self.creature.vars().KnowsItsParasite(subjectCrit.abstractCreature)) orig(self, ID, subjectCrit, objectCrit, involvedItem);
             Main.CustomLog(ID);
             Main.CustomLog(subjectCrit);
         }
         public static void ScavengerUpdate(On.Scavenger.orig_Update orig, Scavenger self, bool eu)
         {
+            bool wormgrassTilesIgnored = self.abstractCreature.creatureTemplate.wormgrassTilesIgnored;
             if (Main.isParasiteControlled(self.abstractCreature))
             {
-                // This flag is set on the template object. Any other creature that shares the same
-                // template object would also see the change.
+                // This flag is set on the template object, which other creatures share, so it is
+                // set back after this scavenger's own update.
                 self.abstractCreature.creatureTemplate.wormgrassTilesIgnored = true;
                 self.dodgeSkill = 1f;
                 self.blockingSkill = 1f;
@@ -1877,6 +1878,7 @@ namespace QuasaRen
                 }
             }
             orig(self, eu);
+            self.abstractCreature.creatureTemplate.wormgrassTilesIgnored = wormgrassTilesIgnored;
         }
 
         public static void ScavGraphicsModuleUpdated(On.Scavenger.orig_GraphicsModuleUpdated orig, Scavenger self, bool actuallyViewed, bool eu)
@@ -1884,6 +1886,7 @@ namespace QuasaRen
             if (!Main.isParasiteControlled(self))
             {
                 orig(self, actuallyViewed, eu);
+                return;
             }
             for (int i = 0; i < self.grasps.Length; i++)
             {
