@@ -1148,7 +1148,7 @@ namespace QuasaRen
                     )
                 {
                     self.scavenger.animation = new Scavenger.ThrowAnimation(self.scavenger, self.scavenger.grasps[0].grabbed, self.scavenger.vars().aim.normalized.x);
-                    (self.scavenger.grasps[0].grabbed as Weapon).Thrown(self.scavenger, self.scavenger.bodyChunks[0].pos, null, new IntVector2(0, (self.scavenger.vars().aim.x < 0 ? -1 : 1)), self.scavenger.Elite ? 0.75f : ModManager.MSC ? 0.35f : 1.3f, false);
+                    (self.scavenger.grasps[0].grabbed as Weapon).Thrown(self.scavenger, self.scavenger.bodyChunks[0].pos, null, new IntVector2((self.scavenger.vars().aim.x < 0 ? -1 : 1), 0), self.scavenger.Elite ? 0.75f : ModManager.MSC ? 0.35f : 1.3f, false);
                     Spear spear = self.scavenger.NearestSpearInMeleeRange();
                     BodyChunk b = (spear != null) ? spear.firstChunk : Main.getNearestCreatureBodyChunkTo(self.scavenger.room, self.scavenger.bodyChunks[0], 77f, false, true, default, false, self.scavenger.vars().aim.normalized, true);
                     if (b != null)
@@ -1872,9 +1872,7 @@ namespace QuasaRen
                 if (self.Consious && self.occupyTile == new IntVector2(-1, -1) && self.EffectiveRoomGravity == 0)
                 {
                     self.bodyChunks[1].vel.x *= 0.97f;
-                    // This runs only when the effective gravity is zero, so the added input term
-                    // is always zero.
-                    self.bodyChunks[1].vel.x += self.getInput()[0].x * 0.43f * self.EffectiveRoomGravity;
+                    self.bodyChunks[1].vel.x += self.getInput()[0].x * 0.43f;
                 }
             }
             orig(self, eu);
@@ -2206,7 +2204,10 @@ namespace QuasaRen
                         self.grasps[0].grabbed.firstChunk.vel = throwDir * Mathf.Max(20f, (self.grasps[0].grabbed as Weapon).exitThrownModeSpeed);
                     }
                 }
-                self.grasps[0].grabbed.firstChunk.vel = throwDir * Mathf.Max(20f, (self.grasps[0].grabbed as Weapon).exitThrownModeSpeed + 5f);
+                else
+                {
+                    self.grasps[0].grabbed.firstChunk.vel = throwDir * Mathf.Max(20f, (self.grasps[0].grabbed as Weapon).exitThrownModeSpeed + 5f);
+                }
             }
             else
             {
