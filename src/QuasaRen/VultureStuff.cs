@@ -38,10 +38,9 @@ namespace QuasaRen
             // When no sky access node qualifies, the vulture's current position is returned, so
             // callers get a valid coordinate rather than null.
             if (allowedrooms.Count <= 0) return self.abstractCreature.pos;
-            // Random.Range with int bounds excludes the upper bound, so passing Count - 1 means
-            // the last viable room is never picked; with exactly one viable room index 0 is still
-            // returned.
-            return allowedrooms[UnityEngine.Random.Range(0, allowedrooms.Count - 1)];
+            // Random.Range with int bounds excludes the upper bound, so passing Count lets any
+            // viable room be picked.
+            return allowedrooms[UnityEngine.Random.Range(0, allowedrooms.Count)];
         }
         /// <summary>
         /// Picks a random sky-access node whose room is an offscreen den; falls back to the current
@@ -56,8 +55,8 @@ namespace QuasaRen
                 if (vultureAI.RoomViableRoamDestination(vultureAI.world.skyAccessNodes[i].room) && self.abstractCreature.world.GetAbstractRoom(vultureAI.world.skyAccessNodes[i].room).offScreenDen) allowedrooms.Add(vultureAI.world.skyAccessNodes[i]);
             }
             if (allowedrooms.Count <= 0) return self.abstractCreature.pos;
-            // Same int Random.Range as above: the last candidate in the list is never chosen.
-            return allowedrooms[UnityEngine.Random.Range(0, allowedrooms.Count - 1)];
+            // Same int Random.Range as above: any candidate in the list may be chosen.
+            return allowedrooms[UnityEngine.Random.Range(0, allowedrooms.Count)];
         }
         /// <summary>
         /// Prefers sky-access nodes in other non-den rooms holding a slugcat or slug NPC; if none
@@ -81,7 +80,7 @@ namespace QuasaRen
                 }
                 if (allowedrooms.Count <= 0) return self.abstractCreature.pos;
             }
-            return allowedrooms[UnityEngine.Random.Range(0, allowedrooms.Count - 1)];
+            return allowedrooms[UnityEngine.Random.Range(0, allowedrooms.Count)];
         }
         /// <summary>
         /// For an uncontrolled vulture, a controlled vulture that is exposed to it is always
@@ -443,11 +442,11 @@ namespace QuasaRen
                 }
                 else if (type == 1)
                 {
-                    self.room.PlaySound(SoundID.Miros_Beak_Snap_Hit_Slugcat, self.Head());
+                    self.room.PlaySound(SoundID.Miros_Beak_Snap_Hit_Other, self.Head());
                 }
                 else
                 {
-                    self.room.PlaySound(SoundID.Miros_Beak_Snap_Hit_Other, self.Head());
+                    self.room.PlaySound(SoundID.Miros_Beak_Snap_Hit_Slugcat, self.Head());
                 }
             }
         }
