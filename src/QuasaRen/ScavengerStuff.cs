@@ -1148,7 +1148,7 @@ namespace QuasaRen
                     )
                 {
                     self.scavenger.animation = new Scavenger.ThrowAnimation(self.scavenger, self.scavenger.grasps[0].grabbed, self.scavenger.vars().aim.normalized.x);
-                    (self.scavenger.grasps[0].grabbed as Weapon).Thrown(self.scavenger, self.scavenger.bodyChunks[0].pos, null, new IntVector2(0, (self.scavenger.vars().aim.x < 0 ? -1 : 1)), self.scavenger.Elite ? 0.75f : ModManager.MSC ? 0.35f : 1.3f, false);
+                    (self.scavenger.grasps[0].grabbed as Weapon).Thrown(self.scavenger, self.scavenger.bodyChunks[0].pos, null, new IntVector2((self.scavenger.vars().aim.x < 0 ? -1 : 1), 0), self.scavenger.Elite ? 0.75f : ModManager.MSC ? 0.35f : 1.3f, false);
                     Spear spear = self.scavenger.NearestSpearInMeleeRange();
                     BodyChunk b = (spear != null) ? spear.firstChunk : Main.getNearestCreatureBodyChunkTo(self.scavenger.room, self.scavenger.bodyChunks[0], 77f, false, true, default, false, self.scavenger.vars().aim.normalized, true);
                     if (b != null)
@@ -1819,19 +1819,20 @@ namespace QuasaRen
 
         public static void ScavengerSocialEvent(On.ScavengerAI.orig_SocialEvent orig, ScavengerAI self, SocialEventRecognizer.EventID ID, Creature subjectCrit, Creature objectCrit, PhysicalObject involvedItem)
         {
-            // The original social event handler only runs when the subject is parasitizing and
-            // already known to this scavenger. Every other event is logged and dropped, so a null
-            // subjectCrit would throw here.
-            if (Main.isParasitizing(subjectCrit.abstractCreature) && self.creature.vars().KnowsItsParasite(subjectCrit.abstractCreature)) orig(self, ID, subjectCrit, objectCrit, involvedItem);
+            // The original social event handler runs unless the subject is parasitizing and not
+            // yet known to this scavenger. Every event is logged, so a null subjectCrit would
+            // throw here.
+            if (!Main.isParasitizing(subjectCrit.abstractCreature) || self.creature.vars().KnowsItsParasite(subjectCrit.abstractCreature)) orig(self, ID, subjectCrit, objectCrit, involvedItem);
             Main.CustomLog(ID);
             Main.CustomLog(subjectCrit);
         }
         public static void ScavengerUpdate(On.Scavenger.orig_Update orig, Scavenger self, bool eu)
         {
+            bool wormgrassTilesIgnored = self.abstractCreature.creatureTemplate.wormgrassTilesIgnored;
             if (Main.isParasiteControlled(self.abstractCreature))
             {
-                // This flag is set on the template object. Any other creature that shares the same
-                // template object would also see the change.
+                // This flag is set on the template object, which other creatures share, so it is
+                // set back after this scavenger's own update.
                 self.abstractCreature.creatureTemplate.wormgrassTilesIgnored = true;
                 self.dodgeSkill = 1f;
                 self.blockingSkill = 1f;
@@ -1871,12 +1872,11 @@ namespace QuasaRen
                 if (self.Consious && self.occupyTile == new IntVector2(-1, -1) && self.EffectiveRoomGravity == 0)
                 {
                     self.bodyChunks[1].vel.x *= 0.97f;
-                    // This runs only when the effective gravity is zero, so the added input term
-                    // is always zero.
-                    self.bodyChunks[1].vel.x += self.getInput()[0].x * 0.43f * self.EffectiveRoomGravity;
+                    self.bodyChunks[1].vel.x += self.getInput()[0].x * 0.43f;
                 }
             }
             orig(self, eu);
+            self.abstractCreature.creatureTemplate.wormgrassTilesIgnored = wormgrassTilesIgnored;
         }
 
         public static void ScavGraphicsModuleUpdated(On.Scavenger.orig_GraphicsModuleUpdated orig, Scavenger self, bool actuallyViewed, bool eu)
@@ -1884,6 +1884,7 @@ namespace QuasaRen
             if (!Main.isParasiteControlled(self))
             {
                 orig(self, actuallyViewed, eu);
+                return;
             }
             for (int i = 0; i < self.grasps.Length; i++)
             {
@@ -2203,7 +2204,10 @@ namespace QuasaRen
                         self.grasps[0].grabbed.firstChunk.vel = throwDir * Mathf.Max(20f, (self.grasps[0].grabbed as Weapon).exitThrownModeSpeed);
                     }
                 }
-                self.grasps[0].grabbed.firstChunk.vel = throwDir * Mathf.Max(20f, (self.grasps[0].grabbed as Weapon).exitThrownModeSpeed + 5f);
+                else
+                {
+                    self.grasps[0].grabbed.firstChunk.vel = throwDir * Mathf.Max(20f, (self.grasps[0].grabbed as Weapon).exitThrownModeSpeed + 5f);
+                }
             }
             else
             {
