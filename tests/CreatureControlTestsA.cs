@@ -459,14 +459,17 @@ namespace QuasaRen.Tests
         [Fact]
         public void J17_TentaclesGrabTouchedPreyOnlyWhilePickUpIsHeld()
         {
-            var daddy = Start<DaddyLongLegs>("DaddyLongLegs");
-            var prey = Spawn(CreatureTemplate.Type.PinkLizard, daddy.mainBodyChunk.pos);
-            daddy.AI.tracker.SeeCreature(prey.abstractCreature);
+            foreach (var type in new[] { CreatureTemplate.Type.PinkLizard, CreatureTemplate.Type.Fly }) // a fly is a single body chunk
+            {
+                var daddy = Start<DaddyLongLegs>("DaddyLongLegs");
+                var prey = Spawn(type, daddy.mainBodyChunk.pos);
+                daddy.AI.tracker.SeeCreature(prey.abstractCreature);
 
-            Tick("", "");
-            Assert.All(daddy.tentacles, t => Assert.Null(t.grabChunk));
-            Tick("P");
-            Assert.Contains(daddy.tentacles, t => t.grabChunk?.owner == prey && t.task == DaddyTentacle.Task.Grabbing);
+                Tick("", "");
+                Assert.All(daddy.tentacles, t => Assert.Null(t.grabChunk));
+                Tick("P");
+                Assert.Contains(daddy.tentacles, t => t.grabChunk?.owner == prey && t.task == DaddyTentacle.Task.Grabbing);
+            }
         }
 
         [Fact]

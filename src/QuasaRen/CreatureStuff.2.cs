@@ -23,9 +23,9 @@ namespace QuasaRen
                     if (self.room.abstractRoom.creatures[i].realizedCreature != null && !self.room.abstractRoom.creatures[i].realizedCreature.inShortcut && self.room.abstractRoom.creatures[i].realizedCreature != self.daddy && !self.room.abstractRoom.creatures[i].tentacleImmune && safariGrab)
                     {
                         Creature creature = self.room.abstractRoom.creatures[i].realizedCreature;
-                        // Creatures made of a single body chunk are never touched by this
-                        // controlled path.
-                        if (creature.bodyChunks.Length > 1)
+                        // Creatures without body chunks are never touched by this controlled
+                        // path.
+                        if (creature.bodyChunks.Length > 0)
                         {
                             for (int j = 0; j < self.tChunks.Length; j++)
                             {
