@@ -20,6 +20,7 @@ namespace QuasaRen.Tests
         public void Dispose()
         {
             host.SetOption("UICreatureDens", "false");
+            host.SetOption("controlOnConsumption", "false");
             Main.malnourishedCreaturesToSpawn.Clear();
             if (worldFolder == null) return;
             ModManager.ActiveMods.RemoveAll(m => m.path == worldFolder);
@@ -336,6 +337,27 @@ namespace QuasaRen.Tests
             Assert.Equal((AbstractPhysicalObject.AbstractObjectType.Rock, new WorldCoordinate(denRoom.index, 15, 25, -1)), (stored.type, stored.pos));
             Assert.Empty(Main.GetDenDataWithPos(new WorldCoordinate(RoomA.index, -1, -1, 0)).objects);
             Assert.Equal(Path.Combine(worldFolder, "world", "ex-rooms", "ex_s01.txt"), WorldLoader.FindRoomFile(denRoom.name, false, ".txt"));
+        }
+
+        [Fact]
+        public void J26_AFreeLizardCarryingTheHostIntoItsDenMakesNoDenRoom()
+        {
+            host.SetOption("controlOnConsumption", "true");
+            host.RainWorld.progression.savedGame = "CYCLENUM<svB>3<svA>SAVEDDENDATA<svB>EX<denRB>Pos<denB>0.-1.-1.0<den>Room<denB>EX_A01<den>Region<denB>EX<den>Objs<denB>";
+            Begin(3, true);
+            AddShelterWithRoomFile();
+            AbstractCreature fly = Possess(CreatureTemplate.Type.Fly, RoomA, 40, 2);
+            var lizard = new AbstractCreature(World, StaticWorld.GetCreatureTemplate(CreatureTemplate.Type.BlueLizard), null, fly.pos, host.Game.GetNewID());
+            RoomA.AddEntity(lizard);
+            lizard.RealizeInRoom();
+            lizard.realizedCreature.Grab(fly.realizedCreature, 0, 0, Creature.Grasp.Shareability.CanNotShare, 1f, true, false);
+            lizard.realizedCreature.RemoveFromRoom();
+            lizard.pos = new WorldCoordinate(RoomA.index, -1, -1, 0);
+            RoomA.MoveEntityToDen(lizard); // the shortcut handler's part: the free lizard reaches its den
+            Ticks(2);
+            Assert.Same(lizard, host.Host);
+            Assert.True(lizard.InDen && RoomA.entitiesInDens.Contains(lizard));
+            Assert.DoesNotContain(World.abstractRooms, r => r is RoomStuff.TemporaryRooms.AbstractDenRoom);
         }
 
         [Fact]

@@ -498,7 +498,7 @@ namespace QuasaRen
                             }
                             else
                             {
-                                npcab.vars().queuedcontrol = self.vars().controller;
+                                npcab.vars().queuedcontrol = ctrlab.vars().controller;
                                 RoomCamera c = Main.GetMyCameraOrUnused(ctrlab);
                                 // The camera only moves to the entering creature when one is found
                                 // for the carried creature.
