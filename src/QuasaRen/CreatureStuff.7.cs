@@ -44,15 +44,14 @@ namespace QuasaRen
 							self.headCooldown[l] -= (float) 1 / 10f;
 							if (self.headFired[l] && self.heads[l].retractFac < 1f && self.spitCooldown <=0) {
 								if (self.grasps[l] == null) {
-									self.heads[l].retractFac += 0.0055f;
+									self.heads[l].retractFac = Mathf.Min(1f, self.heads[l].retractFac + 0.0055f);
 								}
 								else {
-									self.heads[l].retractFac += 0.0025f;
+									self.heads[l].retractFac = Mathf.Min(1f, self.heads[l].retractFac + 0.0025f);
 								}
 							}
-							// Exact equality only holds once retractFac has been brought to
-							// exactly 1; the increments of 0.0055 or 0.0025 above stop adding once
-							// it reaches 1, so they do not set it there by themselves.
+							// The increments of 0.0055 or 0.0025 above are capped at 1, so a
+							// retracting head ends at exactly 1.
 							if (self.headFired[l] && self.heads[l].retractFac == 1f) {
 								self.headFired[l] = false;
 								self.headCooldown[l] = UnityEngine.Random.Range(12, 20);
