@@ -204,6 +204,8 @@ namespace QuasaRen.Tests
             {
                 StartCycle();
                 eel = (BigEel)Place(CreatureTemplate.Type.BigEel);
+                Room.RemoveObject(Player);
+                Room.AddObject(Player); // the parasite comes into the room after the leviathan
                 eel.JawsSnap();
                 Assert.Same(eel.abstractCreature, host.Host);
                 Assert.Same(eel.abstractCreature, host.Game.cameras[0].followAbstractCreature);

@@ -177,6 +177,9 @@ namespace QuasaRen
                                         self.room.physicalObjects[i].Remove(p);
                                         p.RemoveFromRoom();
                                         p.abstractCreature.Room.RemoveEntity(p.abstractCreature);
+                                        // The player is gone from the list, so its other chunks
+                                        // are not checked.
+                                        break;
                                     }
                                     else
                                     {
