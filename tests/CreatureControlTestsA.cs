@@ -114,6 +114,7 @@ namespace QuasaRen.Tests
 
             Assert.Null(free.jumpModule);
             Assert.Equal(default(MovementConnection), free.followingConnection);
+            Assert.False(free.Template.wormgrassTilesIgnored);
         }
 
         [Fact]

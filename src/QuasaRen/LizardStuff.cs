@@ -766,6 +766,7 @@ namespace QuasaRen
             }
 
             bool gottaDoYourJob = Main.isParasiteControlled(self);
+            bool wormgrassTilesIgnored = self.abstractCreature.creatureTemplate.wormgrassTilesIgnored;
 
             if (gottaDoYourJob || self.Template.type == CreatureTemplate.Type.RedLizard || self.Template.type == CreatureTemplate.Type.GreenLizard || self.Template.type == DLCSharedEnums.CreatureTemplateType.SpitLizard || self.Template.type == MoreSlugcats.MoreSlugcatsEnums.CreatureTemplateType.TrainLizard)
             {
@@ -843,8 +844,8 @@ namespace QuasaRen
                 // This stops the vanilla counter-attack timer while grabbed, so only the player's
                 // input bites back.
                 self.grabbedAttackCounter = 0;
-                // This sets the flag on the shared template, so it can affect other creatures that
-                // use the same template.
+                // This sets the flag on the shared template for this lizard's own update only; it
+                // is put back after the original update.
                 self.abstractCreature.creatureTemplate.wormgrassTilesIgnored = true;
 
                 // A controlled lizard that is grabbed and lightly stunned struggles. This does not
@@ -873,6 +874,7 @@ namespace QuasaRen
             if (self.vars().grasptime > 0 && self.grasps[0] == null) self.vars().grasptime = 0;
 
             orig(self, eu);
+            self.abstractCreature.creatureTemplate.wormgrassTilesIgnored = wormgrassTilesIgnored;
         }
 
         /// <summary>
