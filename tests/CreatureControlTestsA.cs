@@ -130,6 +130,10 @@ namespace QuasaRen.Tests
             Tick("", "P T");
             Assert.Equal(LizardTongue.State.LashingOut, lizard.tongue.state);
             Assert.Single(lizard.room.updateList.OfType<LizardSpit>());
+
+            lizard.tongue.state = LizardTongue.State.Attatched; // the tongue's hit is the game's physics
+            Tick("", "T");
+            Assert.Equal(LizardTongue.State.Retracting, lizard.tongue.state);
         }
 
         [Fact]

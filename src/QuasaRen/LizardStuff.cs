@@ -74,8 +74,8 @@ namespace QuasaRen
                     self.bodyChunks[1].vel -= Custom.DirVec(self.mainBodyChunk.pos, self.mainBodyChunk.pos + aim) * 0.9f * (float)self.LegsGripping;
                     self.bodyChunks[2].vel -= Custom.DirVec(self.mainBodyChunk.pos, self.mainBodyChunk.pos + aim) * (self.IsWallClimber ? 0.9f : 1.1f) * (float)self.LegsGripping;
                     // The original is skipped for this animation, so the stored tongue state is
-                    // never restored on this path. The tongue-hiding branch above only runs
-                    // outside ShootTongue and can still have hidden it.
+                    // restored here.
+                    if (tongueStateChanged) self.tongue.state = tongueStateStorage;
                     return 1f;
                 }
                 else
@@ -124,6 +124,7 @@ namespace QuasaRen
                             self.EnterAnimation(Lizard.Animation.Standard, true);
                         }
                         // The original is skipped while preparing to jump.
+                        if (tongueStateChanged) self.tongue.state = tongueStateStorage;
                         return 0f;
                     }
                     else
@@ -221,6 +222,7 @@ namespace QuasaRen
                                     }
                                 }
                                 // The original is skipped for Spit.
+                                if (tongueStateChanged) self.tongue.state = tongueStateStorage;
                                 return 0f;
                             }
                         }
