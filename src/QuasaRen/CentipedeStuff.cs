@@ -132,7 +132,7 @@ namespace QuasaRen
                                     vector2 = RWCustom.Custom.DirVec(bodyChunk2.pos, bodyChunk3.pos);
                                     rad = bodyChunk3.rad;
                                     num2 = 0.95f;
-                                    num3 = bodyChunk3.mass / (self.grasps[g].grabbedChunk.mass + bodyChunk2.mass);
+                                    num3 = bodyChunk3.mass / (bodyChunk3.mass + bodyChunk2.mass);
                                     bodyChunk2.pos -= (rad - num) * vector2 * num3 * num2;
                                     bodyChunk2.vel -= (rad - num) * vector2 * num3 * num2;
                                     bodyChunk3.pos += (rad - num) * vector2 * (1f - num3) * num2;
