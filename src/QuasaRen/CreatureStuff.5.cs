@@ -337,7 +337,7 @@ namespace QuasaRen
                 && Main.isParasitizing(self.killTag.realizedCreature as Player);
                 if (killedByPlayerParasite && self.room is not null && self.room.game is not null && self.room.game.IsStorySession && !self.room.game.GetStorySession.saveState.deathPersistentSaveData.tutorialMessages.Contains(Main.ParasiteLizardVultureTutorial))
                 {
-                    if (self.killTag.creatureTemplate.IsVulture)
+                    if (self.killTag.vars().controlling.creatureTemplate.IsVulture)
                     {
                         Main.PlyTutorialMessage("After killing a creature, you can consume them as easily as before. You can also bring them into the sky to consume them.", 80, 350);
                     }
