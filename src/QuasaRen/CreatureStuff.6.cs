@@ -441,8 +441,8 @@ static partial class CreatureStuff
     {
         ILCursor c = new(context);
         // The match is the early "if room is null, return" guard followed by the loads of this and
-        // eu; the cursor lands before those two loads, so the injected branch runs only when the
-        // bug still has a room.
+        // eu; the cursor is then moved before those two loads, after the guard's branch label, so
+        // the injected branch runs only when the bug still has a room.
         if (!c.TryGotoNext(
             i => i.MatchLdarg(0),
             i => i.MatchLdfld<UpdatableAndDeletable>(nameof(UpdatableAndDeletable.room)),
@@ -456,6 +456,7 @@ static partial class CreatureStuff
             Main.runtimelogs += "\nPARASITE FAILED TO MATCH ILCURSOR FOR STOWAWAY BUG!";
             return;
         }
+        c.TryGotoNext(MoveType.AfterLabel, i => i.MatchLdarg(0), i => i.MatchLdarg(1));
         // Injected code: if the bug is parasite controlled, call ParasiticStowawayUpdate(self, eu)
         // and return, skipping the rest of the original Update; otherwise jump to the label and
         // fall through to the original body unchanged.
