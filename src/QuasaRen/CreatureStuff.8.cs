@@ -101,10 +101,10 @@ namespace QuasaRen
                 }
                 else if (num == 1)
                 {
-                    self.room.PlaySound(SoundID.Miros_Beak_Snap_Hit_Slugcat, self.Head);
+                    self.room.PlaySound(SoundID.Miros_Beak_Snap_Hit_Other, self.Head);
                 }
                 else
-                    self.room.PlaySound(SoundID.Miros_Beak_Snap_Hit_Other, self.Head);
+                    self.room.PlaySound(SoundID.Miros_Beak_Snap_Hit_Slugcat, self.Head);
             }
         }
 
