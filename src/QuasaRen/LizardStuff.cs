@@ -565,9 +565,9 @@ namespace QuasaRen
 
                             grabbedChunk.pos -= (headSegLength - dist) * pullDir * (1f - ratio);
                             grabbedChunk.vel -= (headSegLength - dist) * pullDir * (1f - ratio);
-                            // This assignment also moves goalPos, so goalFinal equals goalPos and
-                            // the direction from one to the other is the normalized zero vector.
-                            Vector2 goalFinal = goalPos += (headSegLength - dist) * pullDir * ratio;
+                            // goalFinal is goalPos moved by the held chunk's share, so the
+                            // direction from one to the other is pullDir.
+                            Vector2 goalFinal = goalPos + (headSegLength - dist) * pullDir * ratio;
                             Vector2 correctionDir = (goalPos - goalFinal).normalized;
                             self.mainBodyChunk.pos += (headSegLength - dist) * correctionDir * ratio;
                             self.mainBodyChunk.vel += (headSegLength - dist) * pullDir * ratio;
