@@ -302,7 +302,7 @@ namespace QuasaRen
                             if ((c as Player).adrenalineEffect == null)
                             {
                                 (c as Player).adrenalineEffect = new AdrenalineEffect((Player)c);
-                                c.room.AddObject((c as Player).adrenalineEffect);
+                                self.room.AddObject((c as Player).adrenalineEffect);
                             }
                             else if ((c as Player).adrenalineEffect!.slatedForDeletetion)
                             {
