@@ -536,16 +536,15 @@ namespace QuasaRen
                             game.Win(c.FoodInStomach < c.slugcatStats.foodToHibernate, false);
                             Main.setTutorial(Main.ParasiteCreatureDens, true);
                         }
-                        // Readiness is dropped again when map is released early: starving below 65
-                        // ticks, fed below 140. This does not happen while the shelter door is
-                        // closing.
+                        // Readiness is dropped again when map is released early, below 65 ticks,
+                        // starving or fed. This does not happen while the shelter door is closing.
                         if ((
                             ((c.FoodInStomach < c.slugcatStats.foodToHibernate
                             || c.vars().ctrledvars.food < c.vars().ctrledvars.foodToHibernate)
                             && vars.mpheld <= 65)
                             || (!(c.FoodInStomach < c.slugcatStats.foodToHibernate)
                              && !(c.vars().ctrledvars.food < c.vars().ctrledvars.foodToHibernate)
-                             && vars.mpheld <= 140)) && !Main.shelterdoorclosing)
+                             && vars.mpheld <= 65)) && !Main.shelterdoorclosing)
                         {
                             c.ReadyForWinJolly = false;
                             c.ReadyForStarveJolly = false;
