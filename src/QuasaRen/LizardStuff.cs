@@ -1234,9 +1234,8 @@ namespace QuasaRen
                     if (vars.freezerSpitTimer >= 80)
                     {
                         self.room.PlaySound(SoundID.Red_Lizard_Spit, spitPos, 1.5f, 1.25f);
-                        // The spit speed is 40 to 50. The distance is measured between DangerPos
-                        // and a unit direction vector.
-                        self.room.AddObject(new Hailstorm.FreezerSpit(spitPos, spitAim * Mathf.Lerp(40f, 50f, Mathf.InverseLerp(500f, 900f, Custom.Dist(self.DangerPos, spitAim))), self));
+                        // The spit speed is 40 to 50, faster for a target 500 to 900 away.
+                        self.room.AddObject(new Hailstorm.FreezerSpit(spitPos, spitAim * Mathf.Lerp(40f, 50f, Mathf.InverseLerp(500f, 900f, Custom.Dist(self.DangerPos, creatureCheckPos.Value))), self));
 
                         self.bodyChunks[2].pos -= spitAim * 8f * 2.5f;
                         self.bodyChunks[1].pos -= spitAim * 4f * 2.5f;
