@@ -1424,9 +1424,9 @@ namespace QuasaRen
                     }
                 }
                 // The footing counter climbs up to 100 while any chunk is on allowed terrain.
-                if ((headInTerrain || bodyInTerrain) && self.inAllowedTerrainCounter < 100)
+                if (headInTerrain || bodyInTerrain)
                 {
-                    self.inAllowedTerrainCounter++;
+                    if (self.inAllowedTerrainCounter < 100) self.inAllowedTerrainCounter++;
                 }
                 else
                 {
