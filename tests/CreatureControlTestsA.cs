@@ -114,6 +114,7 @@ namespace QuasaRen.Tests
 
             Assert.Null(free.jumpModule);
             Assert.Equal(default(MovementConnection), free.followingConnection);
+            Assert.False(free.Template.wormgrassTilesIgnored);
         }
 
         [Fact]
@@ -129,6 +130,10 @@ namespace QuasaRen.Tests
             Tick("", "P T");
             Assert.Equal(LizardTongue.State.LashingOut, lizard.tongue.state);
             Assert.Single(lizard.room.updateList.OfType<LizardSpit>());
+
+            lizard.tongue.state = LizardTongue.State.Attatched; // the tongue's hit is the game's physics
+            Tick("", "T");
+            Assert.Equal(LizardTongue.State.Retracting, lizard.tongue.state);
         }
 
         [Fact]
@@ -468,14 +473,17 @@ namespace QuasaRen.Tests
         [Fact]
         public void J17_TentaclesGrabTouchedPreyOnlyWhilePickUpIsHeld()
         {
-            var daddy = Start<DaddyLongLegs>("DaddyLongLegs");
-            var prey = Spawn(CreatureTemplate.Type.PinkLizard, daddy.mainBodyChunk.pos);
-            daddy.AI.tracker.SeeCreature(prey.abstractCreature);
+            foreach (var type in new[] { CreatureTemplate.Type.PinkLizard, CreatureTemplate.Type.Fly }) // a fly is a single body chunk
+            {
+                var daddy = Start<DaddyLongLegs>("DaddyLongLegs");
+                var prey = Spawn(type, daddy.mainBodyChunk.pos);
+                daddy.AI.tracker.SeeCreature(prey.abstractCreature);
 
-            Tick("", "");
-            Assert.All(daddy.tentacles, t => Assert.Null(t.grabChunk));
-            Tick("P");
-            Assert.Contains(daddy.tentacles, t => t.grabChunk?.owner == prey && t.task == DaddyTentacle.Task.Grabbing);
+                Tick("", "");
+                Assert.All(daddy.tentacles, t => Assert.Null(t.grabChunk));
+                Tick("P");
+                Assert.Contains(daddy.tentacles, t => t.grabChunk?.owner == prey && t.task == DaddyTentacle.Task.Grabbing);
+            }
         }
 
         [Fact]

@@ -101,10 +101,10 @@ namespace QuasaRen
                 }
                 else if (num == 1)
                 {
-                    self.room.PlaySound(SoundID.Miros_Beak_Snap_Hit_Slugcat, self.Head);
+                    self.room.PlaySound(SoundID.Miros_Beak_Snap_Hit_Other, self.Head);
                 }
                 else
-                    self.room.PlaySound(SoundID.Miros_Beak_Snap_Hit_Other, self.Head);
+                    self.room.PlaySound(SoundID.Miros_Beak_Snap_Hit_Slugcat, self.Head);
             }
         }
 
@@ -177,6 +177,9 @@ namespace QuasaRen
                                         self.room.physicalObjects[i].Remove(p);
                                         p.RemoveFromRoom();
                                         p.abstractCreature.Room.RemoveEntity(p.abstractCreature);
+                                        // The player is gone from the list, so its other chunks
+                                        // are not checked.
+                                        break;
                                     }
                                     else
                                     {

@@ -74,8 +74,8 @@ namespace QuasaRen
                     self.bodyChunks[1].vel -= Custom.DirVec(self.mainBodyChunk.pos, self.mainBodyChunk.pos + aim) * 0.9f * (float)self.LegsGripping;
                     self.bodyChunks[2].vel -= Custom.DirVec(self.mainBodyChunk.pos, self.mainBodyChunk.pos + aim) * (self.IsWallClimber ? 0.9f : 1.1f) * (float)self.LegsGripping;
                     // The original is skipped for this animation, so the stored tongue state is
-                    // never restored on this path. The tongue-hiding branch above only runs
-                    // outside ShootTongue and can still have hidden it.
+                    // restored here.
+                    if (tongueStateChanged) self.tongue.state = tongueStateStorage;
                     return 1f;
                 }
                 else
@@ -124,6 +124,7 @@ namespace QuasaRen
                             self.EnterAnimation(Lizard.Animation.Standard, true);
                         }
                         // The original is skipped while preparing to jump.
+                        if (tongueStateChanged) self.tongue.state = tongueStateStorage;
                         return 0f;
                     }
                     else
@@ -221,6 +222,7 @@ namespace QuasaRen
                                     }
                                 }
                                 // The original is skipped for Spit.
+                                if (tongueStateChanged) self.tongue.state = tongueStateStorage;
                                 return 0f;
                             }
                         }
@@ -563,9 +565,9 @@ namespace QuasaRen
 
                             grabbedChunk.pos -= (headSegLength - dist) * pullDir * (1f - ratio);
                             grabbedChunk.vel -= (headSegLength - dist) * pullDir * (1f - ratio);
-                            // This assignment also moves goalPos, so goalFinal equals goalPos and
-                            // the direction from one to the other is the normalized zero vector.
-                            Vector2 goalFinal = goalPos += (headSegLength - dist) * pullDir * ratio;
+                            // goalFinal is goalPos moved by the held chunk's share, so the
+                            // direction from one to the other is pullDir.
+                            Vector2 goalFinal = goalPos + (headSegLength - dist) * pullDir * ratio;
                             Vector2 correctionDir = (goalPos - goalFinal).normalized;
                             self.mainBodyChunk.pos += (headSegLength - dist) * correctionDir * ratio;
                             self.mainBodyChunk.vel += (headSegLength - dist) * pullDir * ratio;
@@ -766,6 +768,7 @@ namespace QuasaRen
             }
 
             bool gottaDoYourJob = Main.isParasiteControlled(self);
+            bool wormgrassTilesIgnored = self.abstractCreature.creatureTemplate.wormgrassTilesIgnored;
 
             if (gottaDoYourJob || self.Template.type == CreatureTemplate.Type.RedLizard || self.Template.type == CreatureTemplate.Type.GreenLizard || self.Template.type == DLCSharedEnums.CreatureTemplateType.SpitLizard || self.Template.type == MoreSlugcats.MoreSlugcatsEnums.CreatureTemplateType.TrainLizard)
             {
@@ -843,8 +846,8 @@ namespace QuasaRen
                 // This stops the vanilla counter-attack timer while grabbed, so only the player's
                 // input bites back.
                 self.grabbedAttackCounter = 0;
-                // This sets the flag on the shared template, so it can affect other creatures that
-                // use the same template.
+                // This sets the flag on the shared template for this lizard's own update only; it
+                // is put back after the original update.
                 self.abstractCreature.creatureTemplate.wormgrassTilesIgnored = true;
 
                 // A controlled lizard that is grabbed and lightly stunned struggles. This does not
@@ -873,6 +876,7 @@ namespace QuasaRen
             if (self.vars().grasptime > 0 && self.grasps[0] == null) self.vars().grasptime = 0;
 
             orig(self, eu);
+            self.abstractCreature.creatureTemplate.wormgrassTilesIgnored = wormgrassTilesIgnored;
         }
 
         /// <summary>
@@ -1230,9 +1234,8 @@ namespace QuasaRen
                     if (vars.freezerSpitTimer >= 80)
                     {
                         self.room.PlaySound(SoundID.Red_Lizard_Spit, spitPos, 1.5f, 1.25f);
-                        // The spit speed is 40 to 50. The distance is measured between DangerPos
-                        // and a unit direction vector.
-                        self.room.AddObject(new Hailstorm.FreezerSpit(spitPos, spitAim * Mathf.Lerp(40f, 50f, Mathf.InverseLerp(500f, 900f, Custom.Dist(self.DangerPos, spitAim))), self));
+                        // The spit speed is 40 to 50, faster for a target 500 to 900 away.
+                        self.room.AddObject(new Hailstorm.FreezerSpit(spitPos, spitAim * Mathf.Lerp(40f, 50f, Mathf.InverseLerp(500f, 900f, Custom.Dist(self.DangerPos, creatureCheckPos.Value))), self));
 
                         self.bodyChunks[2].pos -= spitAim * 8f * 2.5f;
                         self.bodyChunks[1].pos -= spitAim * 4f * 2.5f;
@@ -1421,9 +1424,9 @@ namespace QuasaRen
                     }
                 }
                 // The footing counter climbs up to 100 while any chunk is on allowed terrain.
-                if ((headInTerrain || bodyInTerrain) && self.inAllowedTerrainCounter < 100)
+                if (headInTerrain || bodyInTerrain)
                 {
-                    self.inAllowedTerrainCounter++;
+                    if (self.inAllowedTerrainCounter < 100) self.inAllowedTerrainCounter++;
                 }
                 else
                 {
