@@ -120,6 +120,23 @@ namespace QuasaRen.Tests
             Assert.Same(lizard, meter.creature);
             Assert.Equal(7, meter.pips.Count);
             Assert.Equal(new[] { 12f, 6f }, new[] { meter.pips[meat - 2], meter.pips[meat - 1] }.Select(p => p.scale * 16f));
+
+            WithOptions(() => // a full parasite's scavenger picks up an open seed cob: the host is fed, the parasite's body stays out of rooms
+            {
+                Start(0);
+                Tick();
+                Creature scav = host.Host.realizedCreature;
+                Parasite.playerState.foodInStomach = Parasite.MaxFoodInStomach;
+                var cob = new SeedCob.AbstractSeedCob(host.Game.world, null, scav.abstractCreature.pos, host.Game.GetNewID(), false, true);
+                Room.abstractRoom.AddEntity(cob);
+                cob.RealizeInRoom();
+                foreach (BodyChunk c in cob.realizedObject.bodyChunks) c.pos = c.lastPos = scav.mainBodyChunk.pos;
+                Room seen = null; // the room the HUD's food meter finds the parasite's body in
+                var probe = new On.HUD.FoodMeter.MeterCircle.hook_Update((orig, self) => { seen = seen ?? Parasite.room; orig(self); });
+                GameFixture.Beneath(typeof(HUD.FoodMeter.MeterCircle).GetMethod("Update"), probe, () => { Tick("P", 6); Tick(); });
+                Assert.Equal(1, scav.vars().food);
+                Assert.Null(seen);
+            }, "creatureLock", "Scavenger");
         }
 
         [Theory]

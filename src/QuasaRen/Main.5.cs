@@ -340,9 +340,8 @@ namespace QuasaRen
                     ply.AddQuarterFood();
                 }
                 ply.AddFood(foodadd);
-                // The player's room is restored only in the player branch.
-                ply.room = oldRoom;
             }
+            ply.room = oldRoom;
         }
         public static void AddFood(AbstractCreature controlled, Player ply, float add)
         {
@@ -373,8 +372,8 @@ namespace QuasaRen
                     ply.AddQuarterFood();
                 }
                 ply.AddFood(foodadd);
-                ply.room = oldRoom;
             }
+            ply.room = oldRoom;
         }
         public static void AddEat(Player ply, PhysicalObject eatenObject)
         {
