@@ -137,6 +137,22 @@ namespace QuasaRen.Tests
                 Assert.Equal(1, scav.vars().food);
                 Assert.Null(seen);
             }, "creatureLock", "Scavenger");
+
+            WithOptions(() => // a centipede eats a mushroom held at its forward end while its other end's grasp is empty
+            {
+                Start(0);
+                Tick();
+                var centi = (Centipede)host.Host.realizedCreature;
+                BodyChunk head = centi.bodyChunks[centi.bodyDirection ? 0 : centi.bodyChunks.Length - 1];
+                head.pos = head.lastPos = head.pos + new Vector2(100f, 0f);
+                var shroom = new AbstractPhysicalObject(host.Game.world, AbstractPhysicalObject.AbstractObjectType.Mushroom, null, centi.abstractCreature.pos, host.Game.GetNewID());
+                Room.abstractRoom.AddEntity(shroom);
+                shroom.RealizeInRoom();
+                shroom.realizedObject.firstChunk.pos = shroom.realizedObject.firstChunk.lastPos = head.pos;
+                Tick("P", 70);
+                Assert.True(shroom.realizedObject.slatedForDeletetion);
+                Assert.All(centi.grasps, Assert.Null);
+            }, "creatureLock", "Centipede");
         }
 
         [Theory]

@@ -415,7 +415,7 @@ namespace QuasaRen
                 {
                     // The first real grasp on the same object is released. If the owner holds
                     // nothing matching, nothing happens.
-                    if (grasp.grabbed == grabbed)
+                    if (grasp != null && grasp.grabbed == grabbed)
                     {
                         realgrasp = grasp;
                         break;

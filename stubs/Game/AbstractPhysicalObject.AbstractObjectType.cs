@@ -20,5 +20,6 @@ public partial class AbstractPhysicalObject
         public static readonly AbstractPhysicalObject.AbstractObjectType OverseerCarcass = new AbstractPhysicalObject.AbstractObjectType("OverseerCarcass", true);
         public static readonly AbstractPhysicalObject.AbstractObjectType EggBugEgg = new AbstractPhysicalObject.AbstractObjectType("EggBugEgg", true);
         public static readonly AbstractPhysicalObject.AbstractObjectType ScavengerBomb = new AbstractPhysicalObject.AbstractObjectType("ScavengerBomb", true);
+        public static readonly AbstractPhysicalObject.AbstractObjectType Mushroom = new AbstractPhysicalObject.AbstractObjectType("Mushroom", true);
     }
 }

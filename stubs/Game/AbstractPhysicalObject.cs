@@ -86,6 +86,7 @@ public partial class AbstractPhysicalObject : AbstractWorldEntity
         else if (type == AbstractPhysicalObject.AbstractObjectType.EggBugEgg) realizedObject = new EggBugEgg(this);
         else if (type == AbstractPhysicalObject.AbstractObjectType.SSOracleSwarmer || type == AbstractPhysicalObject.AbstractObjectType.SLOracleSwarmer) realizedObject = new OracleSwarmer(this, world);
         else if (type == AbstractPhysicalObject.AbstractObjectType.VultureMask) realizedObject = new VultureMask(this, world);
+        else if (type == AbstractPhysicalObject.AbstractObjectType.Mushroom) realizedObject = new Mushroom(this);
         else realizedObject = new PlayerCarryableItem(this);
     }
 

@@ -2,6 +2,8 @@
 /// <summary>A mushroom that slows the eater's world down.</summary>
 public partial class Mushroom : PlayerCarryableItem, IDrawable, IPlayerEdible
 {
+    public Mushroom(AbstractPhysicalObject abstractPhysicalObject) : base(abstractPhysicalObject) { }
+
     public bool Edible => true;
 
     /// <summary>It fills no food pips.</summary>
