@@ -339,6 +339,12 @@ namespace QuasaRen.Tests
             Assert.True(first.gravOn && first.firstMetOnThisCycle && iterator.shortcutsLocked);
             Assert.Equal(1f, iterator.getToWorking);
             Assert.True(iterator.voice.requireActiveUpkeep);
+            iterator.currSubBehavior = first;
+            iterator.NewAction(MoreSlugcatsEnums.SSOracleBehaviorAction.Moon_SlumberParty);
+            iterator.Update(false); // met without the mark: the first visit with it still gets the full meeting
+            Assert.Equal((1, 0), (save.miscWorldSaveData.SLOracleState.playerEncounters, save.miscWorldSaveData.SLOracleState.playerEncountersWithMark));
+            save.deathPersistentSaveData.theMark = true;
+            Assert.True(new SSOracleBehavior.SSSleepoverBehavior(iterator).firstMetOnThisCycle);
 
             save.miscWorldSaveData.SLOracleState.playerEncounters = 1;
             save.miscWorldSaveData.SLOracleState.playerEncountersWithMark = 1;

@@ -235,13 +235,17 @@ namespace QuasaRen {
             }
             if (self.action == MoreSlugcatsEnums.SSOracleBehaviorAction.Moon_SlumberParty && Main.isParasite(self.oracle.room.game.StoryCharacter))
             {
-                // This is the same first-encounter test as in the constructor. Both counters rise
-                // right after, so the introduction is chosen only once.
+                // This is the same first-encounter test as in the constructor. The counters rise
+                // right after (the with-mark one only with the mark), so the introduction is
+                // chosen only once.
                 if (Main.game.GetStorySession.saveState.miscWorldSaveData.SLOracleState.playerEncounters <= 0 || Main.game.GetStorySession.saveState.miscWorldSaveData.SLOracleState.playerEncountersWithMark <= 0 && Main.game.GetStorySession.saveState.deathPersistentSaveData.theMark)
                 {
                     self.owner.NewAction(self.owner.playerEnteredWithMark ? MoreSlugcatsEnums.SSOracleBehaviorAction.Moon_AfterGiveMark : MoreSlugcatsEnums.SSOracleBehaviorAction.Moon_BeforeGiveMark);
                     Main.game.GetStorySession.saveState.miscWorldSaveData.SLOracleState.playerEncounters++;
-                    Main.game.GetStorySession.saveState.miscWorldSaveData.SLOracleState.playerEncountersWithMark++;
+                    if (Main.game.GetStorySession.saveState.deathPersistentSaveData.theMark)
+                    {
+                        Main.game.GetStorySession.saveState.miscWorldSaveData.SLOracleState.playerEncountersWithMark++;
+                    }
                 }
                 if (self.panicObject == null)
                 {
