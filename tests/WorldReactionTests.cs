@@ -365,6 +365,13 @@ namespace QuasaRen.Tests
             talk.owner.NewAction(SSOracleBehavior.Action.MeetWhite_Talking);
             talk.NextCommunication();
             Assert.Equal(4, talk.communicationIndex);
+
+            iterator = Iterator(MoreSlugcatsEnums.OracleID.DM);
+            iterator.NewAction(MoreSlugcatsEnums.SSOracleBehaviorAction.Moon_AfterGiveMark);
+            iterator.currSubBehavior = new SSOracleBehavior.SSOracleMeetWhite(iterator);
+            for (int i = 0; i < 80; i++) iterator.Update(false);
+            Assert.Equal(MoreSlugcatsEnums.ConversationID.MoonGiveMarkAfter, iterator.conversation.id);
+            Assert.Equal(7, iterator.conversation.events.Count); // the plug-in's own warning
         }
 
         [Fact]

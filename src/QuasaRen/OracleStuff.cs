@@ -463,8 +463,7 @@ namespace QuasaRen {
                 orig.Invoke(self);
                 return;
             }
-            if (self.owner.oracle.room.game.IsStorySession && self.owner.oracle.room.game.StoryCharacter == new SlugcatStats.Name("MelnozoParasite") && 
-                self.owner.oracle.room.game.StoryCharacter != new SlugcatStats.Name("MelnozoParasite"))
+            if (self.owner.oracle.room.game.IsStorySession && self.owner.oracle.room.game.StoryCharacter == new SlugcatStats.Name("MelnozoParasite"))
             {
                 if (self.id == Conversation.ID.Pebbles_White && self.owner.oracle.ID != MoreSlugcats.MoreSlugcatsEnums.OracleID.DM)
                 {
