@@ -125,6 +125,12 @@ namespace QuasaRen.Tests
             for (int i = 0; i < 100 && !Remembers(other.creature, lizard); i++) host.Tick(default);
             Assert.True(Remembers(other.creature, lizard));
             Assert.Null(host.Player1.realizedCreature.room);
+            var p2 = new AbstractCreature(host.Game.world, StaticWorld.GetCreatureTemplate(CreatureTemplate.Type.Slugcat), null, host.Player1.pos, new EntityID(-1, 1));
+            host.Game.session.Players.Add(p2); // a second parasite whose body is not realized
+            p2.vars().setControlled(new AbstractCreature(host.Game.world, StaticWorld.GetCreatureTemplate(CreatureTemplate.Type.GreenLizard), null, p2.pos, host.Game.GetNewID()));
+            teller.Update();
+            Assert.Null(host.Player1.realizedCreature.room);
+            host.Game.session.Players.Remove(p2);
 
             Scavenger steered = other.scavenger;
             host.Player1.vars().setControlled(other.creature);

@@ -152,7 +152,7 @@ namespace QuasaRen
             {
                 foreach (AbstractCreature cscug in game.Players)
                 {
-                    if (cscug != null && isParasitizing(cscug))
+                    if (cscug != null && isParasitizing(cscug) && cscug.realizedCreature != null)
                     {
                         if (self.creature.Room.creatures.Contains(cscug))
                         {
