@@ -739,7 +739,7 @@ namespace QuasaRen
                     {
                         lastTriColors[t] = new Dictionary<int, Color>();
                     }
-                    for (int j = 0; j < t.triangles.Length; j++)
+                    for (int j = 0; j < t.verticeColors.Length; j++)
                     {
                         // Same rule per vertex: re-cache only when the vertex colour differs from
                         // what this method last wrote.
