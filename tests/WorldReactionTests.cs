@@ -125,6 +125,12 @@ namespace QuasaRen.Tests
             for (int i = 0; i < 100 && !Remembers(other.creature, lizard); i++) host.Tick(default);
             Assert.True(Remembers(other.creature, lizard));
             Assert.Null(host.Player1.realizedCreature.room);
+            var p2 = new AbstractCreature(host.Game.world, StaticWorld.GetCreatureTemplate(CreatureTemplate.Type.Slugcat), null, host.Player1.pos, new EntityID(-1, 1));
+            host.Game.session.Players.Add(p2); // a second parasite whose body is not realized
+            p2.vars().setControlled(new AbstractCreature(host.Game.world, StaticWorld.GetCreatureTemplate(CreatureTemplate.Type.GreenLizard), null, p2.pos, host.Game.GetNewID()));
+            teller.Update();
+            Assert.Null(host.Player1.realizedCreature.room);
+            host.Game.session.Players.Remove(p2);
 
             Scavenger steered = other.scavenger;
             host.Player1.vars().setControlled(other.creature);
@@ -339,6 +345,12 @@ namespace QuasaRen.Tests
             Assert.True(first.gravOn && first.firstMetOnThisCycle && iterator.shortcutsLocked);
             Assert.Equal(1f, iterator.getToWorking);
             Assert.True(iterator.voice.requireActiveUpkeep);
+            iterator.currSubBehavior = first;
+            iterator.NewAction(MoreSlugcatsEnums.SSOracleBehaviorAction.Moon_SlumberParty);
+            iterator.Update(false); // met without the mark: the first visit with it still gets the full meeting
+            Assert.Equal((1, 0), (save.miscWorldSaveData.SLOracleState.playerEncounters, save.miscWorldSaveData.SLOracleState.playerEncountersWithMark));
+            save.deathPersistentSaveData.theMark = true;
+            Assert.True(new SSOracleBehavior.SSSleepoverBehavior(iterator).firstMetOnThisCycle);
 
             save.miscWorldSaveData.SLOracleState.playerEncounters = 1;
             save.miscWorldSaveData.SLOracleState.playerEncountersWithMark = 1;
@@ -359,6 +371,13 @@ namespace QuasaRen.Tests
             talk.owner.NewAction(SSOracleBehavior.Action.MeetWhite_Talking);
             talk.NextCommunication();
             Assert.Equal(4, talk.communicationIndex);
+
+            iterator = Iterator(MoreSlugcatsEnums.OracleID.DM);
+            iterator.NewAction(MoreSlugcatsEnums.SSOracleBehaviorAction.Moon_AfterGiveMark);
+            iterator.currSubBehavior = new SSOracleBehavior.SSOracleMeetWhite(iterator);
+            for (int i = 0; i < 80; i++) iterator.Update(false);
+            Assert.Equal(MoreSlugcatsEnums.ConversationID.MoonGiveMarkAfter, iterator.conversation.id);
+            Assert.Equal(7, iterator.conversation.events.Count); // the plug-in's own warning
         }
 
         [Fact]

@@ -340,9 +340,8 @@ namespace QuasaRen
                     ply.AddQuarterFood();
                 }
                 ply.AddFood(foodadd);
-                // The player's room is restored only in the player branch.
-                ply.room = oldRoom;
             }
+            ply.room = oldRoom;
         }
         public static void AddFood(AbstractCreature controlled, Player ply, float add)
         {
@@ -373,8 +372,8 @@ namespace QuasaRen
                     ply.AddQuarterFood();
                 }
                 ply.AddFood(foodadd);
-                ply.room = oldRoom;
             }
+            ply.room = oldRoom;
         }
         public static void AddEat(Player ply, PhysicalObject eatenObject)
         {
@@ -740,7 +739,7 @@ namespace QuasaRen
                     {
                         lastTriColors[t] = new Dictionary<int, Color>();
                     }
-                    for (int j = 0; j < t.triangles.Length; j++)
+                    for (int j = 0; j < t.verticeColors.Length; j++)
                     {
                         // Same rule per vertex: re-cache only when the vertex colour differs from
                         // what this method last wrote.
