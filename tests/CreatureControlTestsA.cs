@@ -11,7 +11,7 @@ using Xunit;
 
 namespace QuasaRen.Tests
 {
-    /// <summary>Jobs J13-J17: steering lizards, vultures, scavengers, centipedes and daddy-long-legs.</summary>
+    /// <summary>Steering lizards, vultures, scavengers, centipedes and daddy-long-legs.</summary>
     [Collection("game")]
     public class CreatureControlTestsA : IDisposable
     {
@@ -83,10 +83,10 @@ namespace QuasaRen.Tests
 
         static Vector2 Tile(Creature c, int dx, int dy) => c.room.MiddleOfTile(c.room.GetTilePosition(c.mainBodyChunk.pos) + new IntVector2(dx, dy));
 
-        // ---- J13 lizards ----
+        // ---- lizards ----
 
         [Fact]
-        public void J13_LizardWalksJumpsLashesItsTongueAndLungesFromInput()
+        public void LizardWalksJumpsLashesItsTongueAndLungesFromInput()
         {
             var lizard = Start<Lizard>("BlueLizard");
             var free = (Lizard)Spawn(CreatureTemplate.Type.BlueLizard, Tile(lizard, -10, 0));
@@ -118,7 +118,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J13_ThrowSpitsFromASpittingLizard_OrLashesTheTongueWithPickUpHeld()
+        public void ThrowSpitsFromASpittingLizard_OrLashesTheTongueWithPickUpHeld()
         {
             var lizard = Start<Lizard>("RedLizard");
             Tick("T");
@@ -137,7 +137,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J13_PickUpOpensTheJawThenBitesANearbyItem()
+        public void PickUpOpensTheJawThenBitesANearbyItem()
         {
             var lizard = Start<Lizard>("PinkLizard");
             var rock = Item(AbstractPhysicalObject.AbstractObjectType.Rock, lizard.mainBodyChunk.pos + new Vector2(10f, 0f));
@@ -151,7 +151,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J13_BiteAttractionHomesOnACreatureInTheAim_UnlessSwitchedOff()
+        public void BiteAttractionHomesOnACreatureInTheAim_UnlessSwitchedOff()
         {
             float[] gained = new[] { false, true }.Select(off =>
             {
@@ -168,7 +168,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J13_PickUpBitesACreatureInFrontOfTheLizardsHead()
+        public void PickUpBitesACreatureInFrontOfTheLizardsHead()
         {
             var lizard = Start<Lizard>("GreenLizard");
             Vector2 at = lizard.mainBodyChunk.pos;
@@ -181,7 +181,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J13_ControlledYellowLizardBitesAYellowOfAnotherPack_WhichKeepsItsPack()
+        public void ControlledYellowLizardBitesAYellowOfAnotherPack_WhichKeepsItsPack()
         {
             var lizard = Start<Lizard>("YellowLizard");
             var other = (Lizard)Spawn(CreatureTemplate.Type.YellowLizard, lizard.mainBodyChunk.pos + new Vector2(10f, 0f));
@@ -192,7 +192,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J13_TweakedMovementLetsALizardWithOnlyItsHeadInTheRoomFall()
+        public void TweakedMovementLetsALizardWithOnlyItsHeadInTheRoomFall()
         {
             foreach (bool tweaked in new[] { false, true })
             {
@@ -207,7 +207,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J13_ColdLizardBreathesMistWithPickUpAndThrow_AndSpitsIceAfterHoldingThrow()
+        public void ColdLizardBreathesMistWithPickUpAndThrow_AndSpitsIceAfterHoldingThrow()
         {
             var cold = Start<ColdLizard>("FreezerLizard");
 
@@ -221,10 +221,10 @@ namespace QuasaRen.Tests
             Assert.Equal(200, cold.vars().freezerSpitCooldown);
         }
 
-        // ---- J14 vultures ----
+        // ---- vultures ----
 
         [Fact]
-        public void J14_VultureFliesSnapsGrabsAndDropsFromInput()
+        public void VultureFliesSnapsGrabsAndDropsFromInput()
         {
             var vulture = Start<Vulture>("Vulture");
             var free = (Vulture)Spawn(CreatureTemplate.Type.Vulture, Tile(vulture, -15, 0));
@@ -257,7 +257,7 @@ namespace QuasaRen.Tests
         [Theory]
         [InlineData("Vulture")]
         [InlineData("KingVulture")]
-        public void J14_HoldingPickUpSixtyTicksWearsTheHeldMask(string kind)
+        public void HoldingPickUpSixtyTicksWearsTheHeldMask(string kind)
         {
             var vulture = Start<Vulture>(kind);
             var state = (Vulture.VultureState)vulture.State;
@@ -280,7 +280,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J14_KingTusksShootWhileThrowIsHeld_AndMirosFiresItsLaser()
+        public void KingTusksShootWhileThrowIsHeld_AndMirosFiresItsLaser()
         {
             var king = Start<Vulture>("KingVulture");
             KingTusks.Tusk[] tusks = king.kingTusks.tusks;
@@ -303,7 +303,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J14_OldVultureFlightFlapsOnItsOwn_NewFlightFollowsTheStick()
+        public void OldVultureFlightFlapsOnItsOwn_NewFlightFollowsTheStick()
         {
             foreach (bool old in new[] { false, true })
             {
@@ -316,7 +316,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J14_VultureLeavesByARoomExitOnlyWhenRoomExitsOrGatesAllowIt()
+        public void VultureLeavesByARoomExitOnlyWhenRoomExitsOrGatesAllowIt()
         {
             foreach (var (roomExits, gates, gateRoom, leaves) in new[] { (false, false, false, false), (true, false, false, true), (false, true, false, false), (false, true, true, true) })
             {
@@ -339,10 +339,10 @@ namespace QuasaRen.Tests
             }
         }
 
-        // ---- J15 scavengers ----
+        // ---- scavengers ----
 
         [Fact]
-        public void J15_ScavengerWalksJumpsPicksUpThrowsAndPoints_AndRaisesKarma()
+        public void ScavengerWalksJumpsPicksUpThrowsAndPoints_AndRaisesKarma()
         {
             var scav = Start<Scavenger>("Scavenger");
             var rock = (Weapon)Item(AbstractPhysicalObject.AbstractObjectType.Rock, scav.mainBodyChunk.pos + new Vector2(5f, 0f));
@@ -378,7 +378,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J15_PickUpHeldWithDownDropsTheHeldItem()
+        public void PickUpHeldWithDownDropsTheHeldItem()
         {
             var scav = Start<Scavenger>("Scavenger");
             var rock = (Weapon)Item(AbstractPhysicalObject.AbstractObjectType.Rock, scav.mainBodyChunk.pos + new Vector2(5f, 0f));
@@ -399,10 +399,10 @@ namespace QuasaRen.Tests
             Assert.False(free.Template.wormgrassTilesIgnored);
         }
 
-        // ---- J16 centipedes ----
+        // ---- centipedes ----
 
         [Fact]
-        public void J16_CentipedeCrawlsTurnsGrabsShocksAndDrops_SizedByItsGrowth()
+        public void CentipedeCrawlsTurnsGrabsShocksAndDrops_SizedByItsGrowth()
         {
             host.StartStory(cycle: 1);
             Centipede centipede = null, free = null;
@@ -434,7 +434,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J16_HeldObjectPulledFarAwayIsLetGo()
+        public void HeldObjectPulledFarAwayIsLetGo()
         {
             var centipede = Start<Centipede>("Centipede");
             var rock = Item(AbstractPhysicalObject.AbstractObjectType.Rock, centipede.mainBodyChunk.pos);
@@ -445,10 +445,10 @@ namespace QuasaRen.Tests
             Assert.Null(centipede.grasps[0]);
         }
 
-        // ---- J17 daddy-long-legs ----
+        // ---- daddy-long-legs ----
 
         [Fact]
-        public void J17_DaddyWalksAimsATentacleAndLetsGoFromInput()
+        public void DaddyWalksAimsATentacleAndLetsGoFromInput()
         {
             var daddy = Start<DaddyLongLegs>("DaddyLongLegs");
             Vector2 direction = daddy.moveDirection;
@@ -471,7 +471,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J17_TentaclesGrabTouchedPreyOnlyWhilePickUpIsHeld()
+        public void TentaclesGrabTouchedPreyOnlyWhilePickUpIsHeld()
         {
             foreach (var type in new[] { CreatureTemplate.Type.PinkLizard, CreatureTemplate.Type.Fly }) // a fly is a single body chunk
             {
@@ -487,7 +487,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J17_ControlledDaddySeeksPreyOnlyWhileGrabbing_AndNeverExaminesSounds()
+        public void ControlledDaddySeeksPreyOnlyWhileGrabbing_AndNeverExaminesSounds()
         {
             var daddy = Start<DaddyLongLegs>("DaddyLongLegs");
             var free = (DaddyLongLegs)Spawn(CreatureTemplate.Type.DaddyLongLegs, Tile(daddy, -20, 0));

@@ -59,7 +59,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J18_MirosBirdAimsItsHeadSnapsUpACorpseAndDropsItOnThrow()
+        public void MirosBirdAimsItsHeadSnapsUpACorpseAndDropsItOnThrow()
         {
             AsHost<MirosBird>(CreatureTemplate.Type.MirosBird, bird =>
             {
@@ -89,7 +89,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J18_MirosBirdBitesALizardThatOutlastsTheBiteWithoutHoldingIt()
+        public void MirosBirdBitesALizardThatOutlastsTheBiteWithoutHoldingIt()
         {
             AsHost<MirosBird>(CreatureTemplate.Type.MirosBird, bird =>
             {
@@ -103,7 +103,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J18_MirosBirdPushesIntoAShortcutOnlyWithRoomTransitionsOn()
+        public void MirosBirdPushesIntoAShortcutOnlyWithRoomTransitionsOn()
         {
             AsHost<MirosBird>(CreatureTemplate.Type.MirosBird, bird =>
             {
@@ -128,7 +128,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J18_MirosBirdPastTheBorderOfARoomItsRegionAllowsLeavesIt()
+        public void MirosBirdPastTheBorderOfARoomItsRegionAllowsLeavesIt()
         {
             AsHost<MirosBird>(CreatureTemplate.Type.MirosBird, bird =>
             {
@@ -146,7 +146,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J18_MirosBirdSnappingAtABeamHangsFromItUntilThrow()
+        public void MirosBirdSnappingAtABeamHangsFromItUntilThrow()
         {
             AsHost<MirosBird>(CreatureTemplate.Type.MirosBird, bird =>
             {
@@ -164,7 +164,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J19_LeviathanSwallowsWhatItsJawsHoldAndLeavesThroughTheSea()
+        public void LeviathanSwallowsWhatItsJawsHoldAndLeavesThroughTheSea()
         {
             AsHost<BigEel>(CreatureTemplate.Type.BigEel, eel =>
             {
@@ -193,7 +193,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J19_DeerWalksWhereSteeredRoarsOnThrowAndTakesPupsOntoItsAntlers()
+        public void DeerWalksWhereSteeredRoarsOnThrowAndTakesPupsOntoItsAntlers()
         {
             AsHost<Deer>(CreatureTemplate.Type.Deer, deer =>
             {
@@ -218,7 +218,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J20_TentaclePlantAimsAndChargesWithPickUpLetsGoWithoutItAndRetractsOnJump()
+        public void TentaclePlantAimsAndChargesWithPickUpLetsGoWithoutItAndRetractsOnJump()
         {
             AsHost<TentaclePlant>(CreatureTemplate.Type.TentaclePlant, plant =>
             {
@@ -248,7 +248,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J20_PoleMimicHuntsWhereSteeredSettlesOnJumpAndRetractsIntoItsShortcutOnThrow()
+        public void PoleMimicHuntsWhereSteeredSettlesOnJumpAndRetractsIntoItsShortcutOnThrow()
         {
             AsHost<PoleMimic>(CreatureTemplate.Type.PoleMimic, mimic =>
             {
@@ -276,7 +276,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J20_StowawayBugAttacksOnJumpAndHidesWhilePickUpIsHeld()
+        public void StowawayBugAttacksOnJumpAndHidesWhilePickUpIsHeld()
         {
             AsHost<MoreSlugcats.StowawayBug>(DLCSharedEnums.CreatureTemplateType.StowawayBug, bug =>
             {
@@ -297,7 +297,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J21_SpiderSwarmIsSteeredByItsFirstSpiderIntoAShortcutTogetherAndHuntsWithPickUp()
+        public void SpiderSwarmIsSteeredByItsFirstSpiderIntoAShortcutTogetherAndHuntsWithPickUp()
         {
             AsHost<Spider>(CreatureTemplate.Type.Spider, first =>
             {
@@ -330,7 +330,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J21_DropBugDropsWhatItHoldsOnThrow()
+        public void DropBugDropsWhatItHoldsOnThrow()
         {
             AsHost<DropBug>(CreatureTemplate.Type.DropBug, bug =>
             {
@@ -345,7 +345,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J21_EggBugShowsNoEggsOnceRevived()
+        public void EggBugShowsNoEggsOnceRevived()
         {
             host.StartStory(cycle: 1);
             Tick("");
@@ -360,7 +360,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J21_AirBreatherHostRefillsItsLungsInAirAndDrainsThemUnderWater()
+        public void AirBreatherHostRefillsItsLungsInAirAndDrainsThemUnderWater()
         {
             AsHost<Lizard>(CreatureTemplate.Type.CyanLizard, lizard =>
             {
@@ -379,7 +379,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J22_HostPutsAHeldSlugcatOnItsBackAndLetsItOffAfterHoldingPickUp()
+        public void HostPutsAHeldSlugcatOnItsBackAndLetsItOffAfterHoldingPickUp()
         {
             AsHost<Lizard>(CreatureTemplate.Type.CyanLizard, lizard =>
             {
@@ -405,7 +405,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J22_HostClimbsAVineItReachesUpForAndLetsGoOnJump()
+        public void HostClimbsAVineItReachesUpForAndLetsGoOnJump()
         {
             AsHost<Lizard>(CreatureTemplate.Type.CyanLizard, lizard =>
             {
@@ -424,7 +424,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J22_HostBreaksAHeldSpearAfterHoldingPickUpUnbroken()
+        public void HostBreaksAHeldSpearAfterHoldingPickUpUnbroken()
         {
             AsHost<Lizard>(CreatureTemplate.Type.CyanLizard, lizard =>
             {

@@ -64,7 +64,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J8_ControllerInputSteersTheHost_WithItsAiMuted()
+        public void ControllerInputSteersTheHost_WithItsAiMuted()
         {
             Creature lizard = Start(0);
             Assert.True(lizard.safariControlled);
@@ -82,7 +82,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J8_MalnourishedParasiteSteersLate_DiagonalsSplitAndFreeCreaturesAreNotSteered()
+        public void MalnourishedParasiteSteersLate_DiagonalsSplitAndFreeCreaturesAreNotSteered()
         {
             Creature lizard = Start(0);
             Parasite.slugcatStats.malnourished = true;
@@ -100,7 +100,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J10_HostEatsAHeldCorpseBiteByBite_FoodFillsTheParasiteThenTheHostMeter()
+        public void HostEatsAHeldCorpseBiteByBite_FoodFillsTheParasiteThenTheHostMeter()
         {
             Creature lizard = Start(0);
             Creature corpse = Place(CreatureTemplate.Type.JetFish, Room, lizard.mainBodyChunk.pos);
@@ -158,7 +158,7 @@ namespace QuasaRen.Tests
         [Theory]
         [InlineData(false)]
         [InlineData(true)]
-        public void J10_OutsideADenAHostThatEatsShowsItsMeter_WhetherTheParasiteOrTheHostIsFed(bool parasiteFull)
+        public void OutsideADenAHostThatEatsShowsItsMeter_WhetherTheParasiteOrTheHostIsFed(bool parasiteFull)
         {
             Creature lizard = Start(0);
             if (parasiteFull) Parasite.playerState.foodInStomach = Parasite.MaxFoodInStomach;
@@ -177,7 +177,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J10_MapWithThrowOrJumpMovesFoodBetweenParasiteAndHost_OnlyInADen()
+        public void MapWithThrowOrJumpMovesFoodBetweenParasiteAndHost_OnlyInADen()
         {
             Creature lizard = Start(0);
             Parasite.playerState.foodInStomach = 3;
@@ -202,7 +202,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J11_HostHealsToHalfHealthEvery60Ticks_AndASickHostWastesAway()
+        public void HostHealsToHalfHealthEvery60Ticks_AndASickHostWastesAway()
         {
             Creature lizard = Start(0);
             var health = (HealthState)lizard.State;
@@ -223,7 +223,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J11_HostGrowsSickAfterEnoughCycles_UnlessControlTimeIsInfinite_AndSicknessTints()
+        public void HostGrowsSickAfterEnoughCycles_UnlessControlTimeIsInfinite_AndSicknessTints()
         {
             Start(0);
             Assert.Equal("False", WinAndReadSickNext(2));
@@ -245,7 +245,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J12_FreeParasiteSurvivesADeathOnce_ThenTheSpentChanceLetsItDie()
+        public void FreeParasiteSurvivesADeathOnce_ThenTheSpentChanceLetsItDie()
         {
             Assert.Null(Start(1));
             Parasite.Die();
@@ -265,7 +265,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J12_ParasiteTakesAThirdOfStuns_AndBitesKillItOnlyWithLizardsInstaKill()
+        public void ParasiteTakesAThirdOfStuns_AndBitesKillItOnlyWithLizardsInstaKill()
         {
             Start(1);
             Parasite.Stun(100);
@@ -280,7 +280,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J12_SpearsMissControlledHostsWithNoFriendlyFire_AndHostsHarmSlugcatsOnlyWhenAllowed()
+        public void SpearsMissControlledHostsWithNoFriendlyFire_AndHostsHarmSlugcatsOnlyWhenAllowed()
         {
             Creature lizard = Start(0);
             Creature free = Place(CreatureTemplate.Type.GreenLizard, Room, new Vector2(300, 50));
@@ -312,7 +312,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J37_FirstCycleStartsTheParasiteInsideANewBlueLizard()
+        public void FirstCycleStartsTheParasiteInsideANewBlueLizard()
         {
             Creature lizard = Start(0);
             Assert.Equal(CreatureTemplate.Type.BlueLizard, lizard.Template.type);
@@ -328,7 +328,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J37_TutorialsAreShownOnceAndTheirFlagsSaved()
+        public void TutorialsAreShownOnceAndTheirFlagsSaved()
         {
             var prompt = (Func<HUD.TextPrompt>)(() => host.Game.cameras[0].hud.textPrompt);
             var flags = (Func<System.Collections.Generic.List<DeathPersistentSaveData.Tutorial>>)(() => host.Game.GetStorySession.saveState.deathPersistentSaveData.tutorialMessages);
@@ -355,7 +355,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J37_TutorialFlagsAndKarmaSurviveAWonCycleThroughTheSave()
+        public void TutorialFlagsAndKarmaSurviveAWonCycleThroughTheSave()
         {
             host.RainWorld.progression.savedGame = "CYCLENUM<svB>1<svA>DEATHPERSISTENTSAVEDATA<svB>KARMA<dpB>2<dpA>KARMACAP<dpB>4<dpA>";
             host.StartStory(continueSave: true);
@@ -371,7 +371,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J43_CreatureLockPutsAFreeParasiteIntoTheLockedCreature()
+        public void CreatureLockPutsAFreeParasiteIntoTheLockedCreature()
         {
             WithOptions(() =>
             {
@@ -387,7 +387,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J43_LockedHostsCannotBurstNorGrowSick()
+        public void LockedHostsCannotBurstNorGrowSick()
         {
             WithOptions(() =>
             {

@@ -67,7 +67,7 @@ namespace QuasaRen.Tests
         bool InRoom(Creature c) => Room.updateList.Contains(c) || Room.abstractRoom.creatures.Contains(c.abstractCreature);
 
         [Fact]
-        public void J5_HoldingPickUpOnACorpseRevivesAndPossessesIt()
+        public void HoldingPickUpOnACorpseRevivesAndPossessesIt()
         {
             StartCycle();
             var lizard = (Lizard)Corpse(CreatureTemplate.Type.BlueLizard);
@@ -85,7 +85,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J5_UnrevivableCorpseStunsThePlayer_MalnourishedRevivalIsLongerAndWeaker_CentipedesCostOneMeat()
+        public void UnrevivableCorpseStunsThePlayer_MalnourishedRevivalIsLongerAndWeaker_CentipedesCostOneMeat()
         {
             StartCycle();
             Creature snail = Corpse(CreatureTemplate.Type.Snail);
@@ -108,7 +108,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J6_ParasiteDyingInAGraspTakesOverTheHolder_AndAKilledHostPassesControlToItsKiller()
+        public void ParasiteDyingInAGraspTakesOverTheHolder_AndAKilledHostPassesControlToItsKiller()
         {
             WithOption("controlOnConsumption", "true", "false", () =>
             {
@@ -135,7 +135,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J6_WithoutControlOnConsumptionTheKillerIsNotTakenAndDeathEndsTheGame_WithItGameOverIsSkipped()
+        public void WithoutControlOnConsumptionTheKillerIsNotTakenAndDeathEndsTheGame_WithItGameOverIsSkipped()
         {
             StartCycle();
             Creature lizard = Place(CreatureTemplate.Type.GreenLizard);
@@ -158,7 +158,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J6_HostDyingWithoutKiller_FedParasiteBurstsOut_HungryOneDiesWithIt()
+        public void HostDyingWithoutKiller_FedParasiteBurstsOut_HungryOneDiesWithIt()
         {
             Lizard lizard = Revive();
             Player.AddFood(4);
@@ -174,7 +174,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J6_DaddyLongLegsEatingTheParasiteBecomesItsHostOnlyWhenAllowed()
+        public void DaddyLongLegsEatingTheParasiteBecomesItsHostOnlyWhenAllowed()
         {
             StartCycle();
             var daddy = (DaddyLongLegs)Place(CreatureTemplate.Type.DaddyLongLegs);
@@ -193,7 +193,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J6_LeviathanSnappingItsJawsOnTheParasiteBecomesItsHostOnlyWhenAllowed()
+        public void LeviathanSnappingItsJawsOnTheParasiteBecomesItsHostOnlyWhenAllowed()
         {
             StartCycle();
             var eel = (BigEel)Place(CreatureTemplate.Type.BigEel);
@@ -214,7 +214,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J7_ParasiteStaysOutOfTheRoomFollowsItsHost_AndAFallenHostComesBackThroughAShortcut()
+        public void ParasiteStaysOutOfTheRoomFollowsItsHost_AndAFallenHostComesBackThroughAShortcut()
         {
             Lizard lizard = Revive();
             lizard.mainBodyChunk.HardSetPosition(new Vector2(610f, 90f));
@@ -233,7 +233,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J9_FedParasiteHoldingJumpMapAndPickUpBurstsOutAndKillsTheHost()
+        public void FedParasiteHoldingJumpMapAndPickUpBurstsOutAndKillsTheHost()
         {
             Lizard lizard = Revive();
             Player.AddFood(4);
@@ -248,7 +248,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J9_WithTheBloodPluginTheBurstSpraysTheHostsBloodInsteadOfSparks()
+        public void WithTheBloodPluginTheBurstSpraysTheHostsBloodInsteadOfSparks()
         {
             GameFixture.WithMods(host, () =>
             {
@@ -261,7 +261,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J9_HungryBurstTakesLongerAndLeavesTheHostStunnedAndAware_CreatureLockRefusesIt()
+        public void HungryBurstTakesLongerAndLeavesTheHostStunnedAndAware_CreatureLockRefusesIt()
         {
             Lizard lizard = Revive();
             Assert.Equal(321, Hold("J P M", 400, () => host.Host == null));

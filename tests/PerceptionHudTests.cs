@@ -58,7 +58,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J29_BlindHostBlackensPaletteAndGlows_MovementVisionHostGetsOverlay()
+        public void BlindHostBlackensPaletteAndGlows_MovementVisionHostGetsOverlay()
         {
             InHost(CreatureTemplate.Type.DaddyLongLegs, daddy =>
             {
@@ -98,7 +98,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J29_NoBlindness2OrASeeingHostLeavesThePalette_AndASpiderHostGlowsInADarkRoom()
+        public void NoBlindness2OrASeeingHostLeavesThePalette_AndASpiderHostGlowsInADarkRoom()
         {
             try
             {
@@ -133,7 +133,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J30_BlindHearingHostSeesSoundsAndFeelsGrabs()
+        public void BlindHearingHostSeesSoundsAndFeelsGrabs()
         {
             InHost(CreatureTemplate.Type.DaddyLongLegs, daddy =>
             {
@@ -175,7 +175,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J30_HostThatCannotHearIsDeafUnlessNodeaf_AndSeesNoSounds()
+        public void HostThatCannotHearIsDeafUnlessNodeaf_AndSeesNoSounds()
         {
             foreach (bool nodeaf in new[] { false, true })
             {
@@ -202,7 +202,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J31_ArrowPointsAtTheHostAndMetersFollowIt()
+        public void ArrowPointsAtTheHostAndMetersFollowIt()
         {
             GameFixture.WithMods(host, () => InHost(CreatureTemplate.Type.BlueLizard, lizard =>
             {
@@ -235,7 +235,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J31_NoPlayerArrowsOrNoHostHidesTheArrow()
+        public void NoPlayerArrowsOrNoHostHidesTheArrow()
         {
             try
             {
@@ -260,7 +260,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J32_CameraFollowsTheHostForItsParasite()
+        public void CameraFollowsTheHostForItsParasite()
         {
             InHost(CreatureTemplate.Type.BlueLizard, lizard =>
             {
@@ -286,7 +286,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J33_PauseMenuControlTextDescribesTheHost()
+        public void PauseMenuControlTextDescribesTheHost()
         {
             string Text(Menu.Menu menu = null) => new Menu.ControlMap(menu ?? new Menu.Menu(host.RainWorld.processManager), null, Vector2.zero, Options.ControlSetup.Preset.KeyboardSinglePlayer, true).pickupButtonInstructions.text;
             const string title = "Pick up / Eat button interactions:\r\n\r\n";

@@ -18,7 +18,7 @@ namespace QuasaRen.Tests
         public StartTests(GameFixture fixture) { host = fixture.Host; }
 
         [Fact]
-        public void J1_LoadRegistersHooksResourcesAndOptions_AndDisableRemovesThem()
+        public void LoadRegistersHooksResourcesAndOptions_AndDisableRemovesThem()
         {
             Assert.True(host.RainWorld.Shaders.ContainsKey("BlindSilhouette"));
             Assert.True(host.RainWorld.Shaders.ContainsKey("MovementVision"));
@@ -45,7 +45,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J2_OptionsMenuHasBothTabsAndAChangedValueIsReadBack()
+        public void OptionsMenuHasBothTabsAndAChangedValueIsReadBack()
         {
             Assert.Equal(new[] { "Options", "Red Options" }, Array.ConvertAll(host.Options.Tabs, t => t.name));
             Assert.Contains("OpCheckBox noBlindness2 = False", host.DescribeOptions());
@@ -66,7 +66,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J3_OtherPluginsAreSeenAndTheirTargetsChanged()
+        public void OtherPluginsAreSeenAndTheirTargetsChanged()
         {
             Assert.True(Main.cameraScroll && Main.theIncandescent && Main.POMmod && Main.lineOfSightmod);
             host.StartStory();
@@ -122,7 +122,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J4_NewSessionResetsStateAndRoomRefusesDuplicates()
+        public void NewSessionResetsStateAndRoomRefusesDuplicates()
         {
             host.StartStory();
             host.Tick(default(Player.InputPackage));

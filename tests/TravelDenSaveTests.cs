@@ -183,7 +183,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J23_BorderExitOpensRoomPickerAndTheHostArrivesInTheChosenRoom()
+        public void BorderExitOpensRoomPickerAndTheHostArrivesInTheChosenRoom()
         {
             Begin();
             AbstractCreature eel = SwimOut(out AbstractRoom sea);
@@ -206,7 +206,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J23_RoomPickerStartsAtTheFirstRoomWhenTheHostLeftARoomWithoutASeaExit()
+        public void RoomPickerStartsAtTheFirstRoomWhenTheHostLeftARoomWithoutASeaExit()
         {
             Begin();
             SwimOut(out _, seaExitInA: false);
@@ -219,7 +219,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J24_NpcPipeLeadsToTheNearestOrFarthestPipeAndMarkersFollowTheHost()
+        public void NpcPipeLeadsToTheNearestOrFarthestPipeAndMarkersFollowTheHost()
         {
             Begin();
             Room room = RoomA.realizedRoom;
@@ -249,7 +249,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J25_DenMenuStoresTheHeldObjectSavesTheRegionsDensAndLeaves()
+        public void DenMenuStoresTheHeldObjectSavesTheRegionsDensAndLeaves()
         {
             AbstractCreature lizard = LizardInMenuDen(out WorldCoordinate den);
             AbstractPhysicalObject rock = GiveRock(lizard);
@@ -322,7 +322,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J26_EnteringADenBuildsADenRoomFromAShelterRoomFileAndMovesTheHostIn()
+        public void EnteringADenBuildsADenRoomFromAShelterRoomFileAndMovesTheHostIn()
         {
             AbstractCreature lizard = LizardIntoDen(out AbstractPhysicalObject rock,
                 "CYCLENUM<svB>3<svA>SAVEDDENDATA<svB>EX<denRB>Pos<denB>0.-1.-1.0<den>Room<denB>EX_A01<den>Region<denB>EX<den>Objs<denB>ID.-1.77<oA>Rock<oA>0.-1.-1.0");
@@ -344,7 +344,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J26_AFreeLizardCarryingTheHostIntoItsDenMakesNoDenRoom()
+        public void AFreeLizardCarryingTheHostIntoItsDenMakesNoDenRoom()
         {
             host.SetOption("controlOnConsumption", "true");
             host.RainWorld.progression.savedGame = "CYCLENUM<svB>3<svA>SAVEDDENDATA<svB>EX<denRB>Pos<denB>0.-1.-1.0<den>Room<denB>EX_A01<den>Region<denB>EX<den>Objs<denB>";
@@ -365,7 +365,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J27_HoldingMapInADenRoomEndsTheCycleThroughWin()
+        public void HoldingMapInADenRoomEndsTheCycleThroughWin()
         {
             AbstractCreature lizard = LizardOutInDenRoom(4);
             SaveState save = host.Game.GetStorySession.saveState;
@@ -378,7 +378,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J28_StarvingNeedsMapHeldPast260_TheHostIsQueuedAsMalnourishedAndRespawnsNextCycle()
+        public void StarvingNeedsMapHeldPast260_TheHostIsQueuedAsMalnourishedAndRespawnsNextCycle()
         {
             AbstractCreature lizard = LizardOutInDenRoom(0);
             SaveState save = host.Game.GetStorySession.saveState;
@@ -400,7 +400,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J28_HostSavedOnWinRespawnsUnderControlAfterLoad()
+        public void HostSavedOnWinRespawnsUnderControlAfterLoad()
         {
             Begin();
             AbstractRoom roomB = AddRoom("EX_B01", new[] { RoomA });

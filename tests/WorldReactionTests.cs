@@ -54,7 +54,7 @@ namespace QuasaRen.Tests
             onlooker.vars().knownparasitizedcreatures.Any(m => m.id == host.ID.number);
 
         [Fact]
-        public void J34_OnlookersOfAHostBreakingAnItemMayLearnOfTheParasiteAndThenIgnoreTheHost()
+        public void OnlookersOfAHostBreakingAnItemMayLearnOfTheParasiteAndThenIgnoreTheHost()
         {
             host.StartStory();
             host.Tick(default);
@@ -76,7 +76,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J34_KnowledgeIsRolledOnlyWithRandomKnowledge_AndLizardsThatKnowTurnOnTheParasite()
+        public void KnowledgeIsRolledOnlyWithRandomKnowledge_AndLizardsThatKnowTurnOnTheParasite()
         {
             With("controlOnConsumption", "true", "false", () =>
             {
@@ -109,7 +109,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J34_AScavengerThatKnowsPointsTheHostOutToTheOthers_AndASteeredOnePointsOnJumpAndPickUp()
+        public void AScavengerThatKnowsPointsTheHostOutToTheOthers_AndASteeredOnePointsOnJumpAndPickUp()
         {
             host.StartStory();
             host.Tick(default);
@@ -142,7 +142,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J34_AVultureThatSeesTheParasiteBurstOutOfItsHostLearnsOfIt()
+        public void AVultureThatSeesTheParasiteBurstOutOfItsHostLearnsOfIt()
         {
             host.StartStory();
             host.Tick(default);
@@ -154,7 +154,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J35_APupUsedToTheParasiteIgnoresAndRidesWithTheHost_AndTheCampaignAllowsThreePups()
+        public void APupUsedToTheParasiteIgnoresAndRidesWithTheHost_AndTheCampaignAllowsThreePups()
         {
             host.StartStory();
             host.Tick(default);
@@ -191,7 +191,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J35_ThePupCapNeedsSlugpupSpawnsAndAnUnlock()
+        public void ThePupCapNeedsSlugpupSpawnsAndAnUnlock()
         {
             host.StartStory(1);
             StoryGameSession session = host.Game.GetStorySession;
@@ -206,7 +206,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J36_InCoopTheFirstFreePlayerIsPickedOverTheParasitizingOne()
+        public void InCoopTheFirstFreePlayerIsPickedOverTheParasitizingOne()
         {
             host.StartStory();
             host.Tick(default);
@@ -231,7 +231,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J36_InArenaABiteAlwaysKillsTheParasite_AndItsDangerGraspIsHiddenFromTheActivePlayerCount()
+        public void InArenaABiteAlwaysKillsTheParasite_AndItsDangerGraspIsHiddenFromTheActivePlayerCount()
         {
             host.StartStory(1);
             var player = (Player)host.Player1.realizedCreature;
@@ -258,7 +258,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J38_TheParasiteWearsAMaskAndABlinkingCameraLight_AlsoWithTheCustomisationPlugin()
+        public void TheParasiteWearsAMaskAndABlinkingCameraLight_AlsoWithTheCustomisationPlugin()
         {
             DrawMaskAndLight();
             GameFixture.WithMods(host, DrawMaskAndLight, "dressmyslugcat");
@@ -308,7 +308,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J39_TheIteratorGivesTheParasiteTheMarkAndPullsItsHostIn()
+        public void TheIteratorGivesTheParasiteTheMarkAndPullsItsHostIn()
         {
             host.StartStory();
             host.Tick(default);
@@ -336,7 +336,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J39_FirstVisitLocksTheParasiteInAndLaterVisitsGreetIt_AndTheMoonOnlyHums()
+        public void FirstVisitLocksTheParasiteInAndLaterVisitsGreetIt_AndTheMoonOnlyHums()
         {
             host.StartStory(1);
             SaveState save = host.Game.GetStorySession.saveState;
@@ -381,7 +381,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J40_TheOuterExpanseGateOpensForTheParasiteAfterGourmand_AndAnEchoAtTheDenIsSentAway()
+        public void TheOuterExpanseGateOpensForTheParasiteAfterGourmand_AndAnEchoAtTheDenIsSentAway()
         {
             host.StartStory(1);
             var gate = new RegionGate(host.Player1.Room.realizedRoom);
@@ -406,7 +406,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J40_TheVoidSeaRoomScriptIsLeftOut_AndAnEchoSedatesOnlyFreeCreatures()
+        public void TheVoidSeaRoomScriptIsLeftOut_AndAnEchoSedatesOnlyFreeCreatures()
         {
             host.StartStory();
             host.Tick(default);
@@ -436,7 +436,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J41_ThreatIsReadWithTheParasiteInItsHostsRoom()
+        public void ThreatIsReadWithTheParasiteInItsHostsRoom()
         {
             host.StartStory();
             host.Tick(default);
@@ -455,7 +455,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J42_AVoidSeaTreatmentMarksTheParasite_AndTheCreatureLockNoLongerPutsItInAHost()
+        public void AVoidSeaTreatmentMarksTheParasite_AndTheCreatureLockNoLongerPutsItInAHost()
         {
             With("creatureLock", "CyanLizard", "", () =>
             {
@@ -481,7 +481,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J44_ScavengerRecipesAreFoundForTheirItemsAndNoneForAWrongSet()
+        public void ScavengerRecipesAreFoundForTheirItemsAndNoneForAWrongSet()
         {
             host.StartStory(1);
             ScavengerCrafting.InitCraftingRecipes();
@@ -496,7 +496,7 @@ namespace QuasaRen.Tests
         }
 
         [Fact]
-        public void J44_ElectricSpearRecipesComeOnlyWithMoreSlugcats()
+        public void ElectricSpearRecipesComeOnlyWithMoreSlugcats()
         {
             host.StartStory(1);
             ScavengerCrafting.InitCraftingRecipes();
