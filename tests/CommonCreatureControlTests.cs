@@ -13,12 +13,12 @@ namespace QuasaRen.Tests
 {
     /// <summary>Steering lizards, vultures, scavengers, centipedes and daddy-long-legs.</summary>
     [Collection("game")]
-    public class CreatureControlTestsA : IDisposable
+    public class CommonCreatureControlTests : IDisposable
     {
         readonly GameHost host;
         readonly Dictionary<string, string> restore = new Dictionary<string, string>();
 
-        public CreatureControlTestsA(GameFixture fixture) { host = fixture.Host; }
+        public CommonCreatureControlTests(GameFixture fixture) { host = fixture.Host; }
 
         public void Dispose()
         {

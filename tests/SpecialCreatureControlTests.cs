@@ -7,12 +7,13 @@ using Xunit;
 
 namespace QuasaRen.Tests
 {
+    /// <summary>Steering Miros birds, leviathans, deer, tentacle plants, pole mimics, stowaway bugs, spiders, drop bugs and egg bugs, and what any host does: breathing air, carrying a slugcat, climbing a vine, breaking a spear.</summary>
     [Collection("game")]
-    public class CreatureControlTestsB
+    public class SpecialCreatureControlTests
     {
         readonly GameHost host;
 
-        public CreatureControlTestsB(GameFixture fixture) { host = fixture.Host; }
+        public SpecialCreatureControlTests(GameFixture fixture) { host = fixture.Host; }
 
         Room Room => host.Game.world.abstractRooms[0].realizedRoom;
 
