@@ -121,7 +121,7 @@ public static partial class StaticWorld
             };
         }
 
-        // Who eats, fears, rivals or packs with whom, for the pairs the plug-in's jobs meet; every other pair stays neutral.
+        // Who eats, fears, rivals or packs with whom, for the pairs the plug-in meets; every other pair stays neutral.
         CreatureTemplate[] lizards = all.Where(t => t.breedParameters != null).ToArray();
         CreatureTemplate[] slugcats = Kinds(T.Slugcat, MSC.SlugNPC), scavengers = Kinds(T.Scavenger, DLC.ScavengerElite, MSC.ScavengerKing), small = all.Where(t => t.smallCreature).ToArray();
         CreatureTemplate[] birds = Kinds(T.Vulture, T.KingVulture, DLC.MirosVulture, T.MirosBird), daddies = Kinds(T.DaddyLongLegs, T.BrotherLongLegs, DLC.TerrorLongLegs, MSC.HunterDaddy);
