@@ -32,11 +32,11 @@ namespace QuasaRen.Tests
 
         Creature Place(CreatureTemplate.Type type, Room room, Vector2 pos)
         {
-            var a = new AbstractCreature(host.Game.world, StaticWorld.GetCreatureTemplate(type), null, room.GetWorldCoordinate(pos), host.Game.GetNewID());
-            room.abstractRoom.AddEntity(a);
-            a.RealizeInRoom();
-            foreach (BodyChunk c in a.realizedCreature.bodyChunks) c.pos = c.lastPos = pos;
-            return a.realizedCreature;
+            var abstractCreature = new AbstractCreature(host.Game.world, StaticWorld.GetCreatureTemplate(type), null, room.GetWorldCoordinate(pos), host.Game.GetNewID());
+            room.abstractRoom.AddEntity(abstractCreature);
+            abstractCreature.RealizeInRoom();
+            foreach (BodyChunk chunk in abstractCreature.realizedCreature.bodyChunks) chunk.pos = chunk.lastPos = pos;
+            return abstractCreature.realizedCreature;
         }
 
         void WithOptions(Action body, params string[] keyValues)
@@ -330,8 +330,8 @@ namespace QuasaRen.Tests
         [Fact]
         public void TutorialsAreShownOnceAndTheirFlagsSaved()
         {
-            var prompt = (Func<HUD.TextPrompt>)(() => host.Game.cameras[0].hud.textPrompt);
-            var flags = (Func<System.Collections.Generic.List<DeathPersistentSaveData.Tutorial>>)(() => host.Game.GetStorySession.saveState.deathPersistentSaveData.tutorialMessages);
+            Func<HUD.TextPrompt> prompt = () => host.Game.cameras[0].hud.textPrompt;
+            Func<System.Collections.Generic.List<DeathPersistentSaveData.Tutorial>> flags = () => host.Game.GetStorySession.saveState.deathPersistentSaveData.tutorialMessages;
             Start(1);
             Assert.StartsWith("To control creatures, you must kill them", prompt().messages.Single().text);
             Assert.Contains(Main.ParasiteControlTutorial, flags());

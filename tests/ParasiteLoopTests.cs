@@ -27,10 +27,10 @@ namespace QuasaRen.Tests
 
         Creature Place(CreatureTemplate.Type type, int x = 22)
         {
-            var c = new AbstractCreature(host.Game.world, StaticWorld.GetCreatureTemplate(type), null, new WorldCoordinate(0, x, 2, -1), host.Game.GetNewID());
-            host.Player1.Room.AddEntity(c);
-            c.RealizeInRoom();
-            return c.realizedCreature;
+            var abstractCreature = new AbstractCreature(host.Game.world, StaticWorld.GetCreatureTemplate(type), null, new WorldCoordinate(0, x, 2, -1), host.Game.GetNewID());
+            host.Player1.Room.AddEntity(abstractCreature);
+            abstractCreature.RealizeInRoom();
+            return abstractCreature.realizedCreature;
         }
 
         Creature Corpse(CreatureTemplate.Type type)

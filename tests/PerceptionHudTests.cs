@@ -52,8 +52,8 @@ namespace QuasaRen.Tests
         IEnumerable<Color> Palette()
         {
             Texture2D palette = host.Game.cameras[0].paletteTexture;
-            for (int x = 0; x < 32; x++)
-                for (int y = 0; y < 16; y++)
+            for (int x = 0; x < palette.width; x++)
+                for (int y = 0; y < palette.height; y++)
                     yield return palette.GetPixel(x, y);
         }
 

@@ -20,17 +20,17 @@ namespace QuasaRen.Tests
 
         AbstractCreature Place(CreatureTemplate.Type type, int x = 30)
         {
-            var c = new AbstractCreature(host.Game.world, StaticWorld.GetCreatureTemplate(type), null, new WorldCoordinate(host.Player1.Room.index, x, 2, -1), host.Game.GetNewID());
-            host.Player1.Room.AddEntity(c);
-            c.RealizeInRoom();
-            return c;
+            var creature = new AbstractCreature(host.Game.world, StaticWorld.GetCreatureTemplate(type), null, new WorldCoordinate(host.Player1.Room.index, x, 2, -1), host.Game.GetNewID());
+            host.Player1.Room.AddEntity(creature);
+            creature.RealizeInRoom();
+            return creature;
         }
 
         /// <summary>The creature's own AI, whose tracker sees the given creatures.</summary>
-        static T Mind<T>(AbstractCreature c, params AbstractCreature[] seen) where T : ArtificialIntelligence
+        static T Mind<T>(AbstractCreature creature, params AbstractCreature[] seen) where T : ArtificialIntelligence
         {
-            var ai = (T)c.abstractAI.RealAI;
-            foreach (AbstractCreature s in seen) ai.tracker.SeeCreature(s);
+            var ai = (T)creature.abstractAI.RealAI;
+            foreach (AbstractCreature other in seen) ai.tracker.SeeCreature(other);
             return ai;
         }
 
@@ -270,9 +270,9 @@ namespace QuasaRen.Tests
             host.Tick(default);
             var player = (Player)host.Player1.realizedCreature;
             RoomCamera cam = host.Game.cameras[0];
-            FSprite[] s = cam.spriteLeasers.Single(l => l.drawableObject == player.graphicsModule).sprites;
-            FSprite head = s[3], face = s[9], mask = s[s.Length - 2], light = s[s.Length - 1];
-            Assert.Equal(12, s.Length);
+            FSprite[] sprites = cam.spriteLeasers.Single(l => l.drawableObject == player.graphicsModule).sprites;
+            FSprite head = sprites[3], face = sprites[9], mask = sprites[sprites.Length - 2], light = sprites[sprites.Length - 1];
+            Assert.Equal(12, sprites.Length);
             Assert.Equal(new[] { "HeadA0ParasiteMask", "FaceA0CamLight" }, new[] { mask.element.name, light.element.name });
             Assert.True(mask.isVisible);
             Assert.False(light.isVisible);
