@@ -8,17 +8,17 @@ using QuasaRen;
 /// </summary>
 public class TravellingCreature
 {
-    public AbstractCreature thevultureinquestion;
+    public AbstractCreature creature;
     public int traveltime;
     public bool moveintoden;
     public bool hastravelled = false;
     public WorldCoordinate dest;
-    public TravellingCreature(AbstractCreature vulture, int traveltime, WorldCoordinate dest, bool moveintoden = false)
+    public TravellingCreature(AbstractCreature creature, int traveltime, WorldCoordinate dest, bool moveintoden = false)
     {
         this.traveltime = traveltime;
         this.dest = dest;
         this.moveintoden = moveintoden;
-        thevultureinquestion = vulture;
+        this.creature = creature;
     }
     /// <summary>
     /// Returns true only once the creature has been placed, so the caller removes it the frame
@@ -33,46 +33,46 @@ public class TravellingCreature
         traveltime--;
         if (traveltime <= 0)
         {
-            AbstractRoom arealroom = Main.game.world.GetAbstractRoom(dest.room);
-            if (arealroom.realizedRoom != null)
+            AbstractRoom destRoom = Main.game.world.GetAbstractRoom(dest.room);
+            if (destRoom.realizedRoom != null)
             {
                 // Waits while the room is realized but not ready for AI; the countdown keeps
                 // running below zero meanwhile.
-                if (!arealroom.realizedRoom.readyForAI)
+                if (!destRoom.realizedRoom.readyForAI)
                 {
                     return false;
                 }
-                WorldCoordinate localnodeposition = arealroom.realizedRoom.LocalCoordinateOfNode(dest.abstractNode);
-                localnodeposition.abstractNode = dest.abstractNode;
-                IntVector2 intVector3 = new IntVector2(0, 1);
+                WorldCoordinate entrancePos = destRoom.realizedRoom.LocalCoordinateOfNode(dest.abstractNode);
+                entrancePos.abstractNode = dest.abstractNode;
+                IntVector2 pushDir = new IntVector2(0, 1);
                 // The push direction follows which edge the node lies on: left, right, bottom, or
                 // upward for any other node.
-                if (localnodeposition.x == 0)
+                if (entrancePos.x == 0)
                 {
-                    intVector3 = new IntVector2(-1, 0);
+                    pushDir = new IntVector2(-1, 0);
                 }
-                else if (localnodeposition.x == arealroom.realizedRoom.TileWidth - 1)
+                else if (entrancePos.x == destRoom.realizedRoom.TileWidth - 1)
                 {
-                    intVector3 = new IntVector2(1, 0);
+                    pushDir = new IntVector2(1, 0);
                 }
-                else if (localnodeposition.y == 0)
+                else if (entrancePos.y == 0)
                 {
-                    intVector3 = new IntVector2(0, -1);
+                    pushDir = new IntVector2(0, -1);
                 }
                 // The entrance is pushed well outside the room, 99 tiles upward or 59 sideways or
                 // down, so the creature enters from off-screen.
-                localnodeposition.Tile += intVector3 * ((intVector3.y == 1) ? 99 : 59);
-                arealroom.AddEntity(thevultureinquestion);
-                thevultureinquestion.vars().vultureabnormalfly = true;
-                if(!moveintoden && thevultureinquestion.abstractAI != null && thevultureinquestion.abstractAI.RealAI != null && thevultureinquestion.abstractAI.RealAI.pathFinder != null)
-                thevultureinquestion.abstractAI.RealAI.pathFinder.nonShortcutRoomEntrancePos = new WorldCoordinate?(localnodeposition);
-                thevultureinquestion.realizedCreature.EnterFromBorderExit(localnodeposition, arealroom.realizedRoom, moveintoden);
+                entrancePos.Tile += pushDir * ((pushDir.y == 1) ? 99 : 59);
+                destRoom.AddEntity(creature);
+                creature.vars().vultureabnormalfly = true;
+                if(!moveintoden && creature.abstractAI != null && creature.abstractAI.RealAI != null && creature.abstractAI.RealAI.pathFinder != null)
+                creature.abstractAI.RealAI.pathFinder.nonShortcutRoomEntrancePos = new WorldCoordinate?(entrancePos);
+                creature.realizedCreature.EnterFromBorderExit(entrancePos, destRoom.realizedRoom, moveintoden);
                 hastravelled = true;
             } else
             {
                 // Only requests activation; the arrival is retried on later frames until the room
                 // is realized.
-                Main.game.world.ActivateRoom(arealroom);
+                Main.game.world.ActivateRoom(destRoom);
             }
         }
         return false;
