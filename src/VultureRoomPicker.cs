@@ -12,7 +12,7 @@ using Random = UnityEngine.Random;
 /// </summary>
 public class VultureRoomPicker : HUD.HudPart
 {
-    private Dictionary<int, DenVisualizer> denlabels = new Dictionary<int, DenVisualizer>();
+    private Dictionary<int, DenVisualizer> visualizers = new Dictionary<int, DenVisualizer>();
     public VultureRoomPicker(HUD.HUD hud) : base(hud){ }
 
     /// <summary>
@@ -53,71 +53,71 @@ public class VultureRoomPicker : HUD.HudPart
                 int playerNumber = abstractone.plyState().playerNumber;
                 // Visualizers are keyed by player number, not list index, so one player's menu
                 // state survives reordering of the player list.
-                if(!denlabels.ContainsKey(playerNumber))
+                if(!visualizers.ContainsKey(playerNumber))
                 {
-                    denlabels[playerNumber] = new DenVisualizer(abstractone);
+                    visualizers[playerNumber] = new DenVisualizer(abstractone);
                 }
-                DenVisualizer thevulture = denlabels[playerNumber];
+                DenVisualizer visualizer = visualizers[playerNumber];
                 // Labels are created and added to the HUD container once per visualizer.
                 // Recreating them every frame would stack duplicate labels.
-                if (!thevulture.initiated)
+                if (!visualizer.initiated)
                 {
-                    thevulture.labels[0] = new FLabel(RWCustom.Custom.GetFont(), "DenText");
-                    thevulture.labels[1] = new FLabel(RWCustom.Custom.GetFont(), "DenText");
-                    thevulture.labels[2] = new FLabel(RWCustom.Custom.GetFont(), "DenText");
-                    thevulture.labels[0].isVisible = false;
-                    thevulture.labels[1].isVisible = false;
-                    thevulture.labels[2].isVisible = false;
+                    visualizer.labels[0] = new FLabel(RWCustom.Custom.GetFont(), "DenText");
+                    visualizer.labels[1] = new FLabel(RWCustom.Custom.GetFont(), "DenText");
+                    visualizer.labels[2] = new FLabel(RWCustom.Custom.GetFont(), "DenText");
+                    visualizer.labels[0].isVisible = false;
+                    visualizer.labels[1].isVisible = false;
+                    visualizer.labels[2].isVisible = false;
                     // With co-op available the labels take the player's shortcut colour so players
                     // can tell their menus apart; otherwise they use a fixed pale yellow.
-                    thevulture.labels[0].color = ModManager.CoopAvailable ? realizedone.ShortCutColor() : new Color(1f, 1f, 0.5f);
-                    thevulture.labels[1].color = thevulture.labels[0].color;
-                    thevulture.labels[2].color = thevulture.labels[0].color;
-                    hud.fContainers[0].AddChild(thevulture.labels[0]);
-                    hud.fContainers[0].AddChild(thevulture.labels[1]);
-                    hud.fContainers[0].AddChild(thevulture.labels[2]);
-                    thevulture.initiated = true;
+                    visualizer.labels[0].color = ModManager.CoopAvailable ? realizedone.ShortCutColor() : new Color(1f, 1f, 0.5f);
+                    visualizer.labels[1].color = visualizer.labels[0].color;
+                    visualizer.labels[2].color = visualizer.labels[0].color;
+                    hud.fContainers[0].AddChild(visualizer.labels[0]);
+                    hud.fContainers[0].AddChild(visualizer.labels[1]);
+                    hud.fContainers[0].AddChild(visualizer.labels[2]);
+                    visualizer.initiated = true;
                 }
                 // The mode is recomputed from scratch each frame. Flight is checked after the den
                 // test, so a creature that took flight shows the room picker even while in a den.
-                thevulture.visualizerMode = DenVisualizer.VisualizerMode.Idle;
+                visualizer.visualizerMode = DenVisualizer.VisualizerMode.Idle;
                 if (Main.isParasitizing(abstractone) && abstractone.vars().ctrledreal != null)
                 {
                     // Ordinary creature dens only open the menu when the config allows it; border
                     // dens always do.
                     if (abstractone.vars().controlling.InDen && (abstractone.vars().ctrledvars.inborderden || Main.config.UICreatureDens.Value))
                     {
-                        thevulture.visualizerMode = DenVisualizer.VisualizerMode.InDen;
+                        visualizer.visualizerMode = DenVisualizer.VisualizerMode.InDen;
                     }
                     if(abstractone.vars().ctrledvars.creatureTookFlight)
                     {
-                        thevulture.visualizerMode = DenVisualizer.VisualizerMode.RoomTeleport;
+                        visualizer.visualizerMode = DenVisualizer.VisualizerMode.RoomTeleport;
                     }
                 }
                 // When the cycle is ending every menu is hidden and reset, even mid-selection.
-                if (Main.cycleEnding || thevulture.visualizerMode == DenVisualizer.VisualizerMode.Idle)
+                if (Main.cycleEnding || visualizer.visualizerMode == DenVisualizer.VisualizerMode.Idle)
                 {
-                    thevulture.DisabledBehavior();
+                    visualizer.DisabledBehavior();
                     continue;
                 }
                 numactive++;
-                thevulture.active = true;
-                if(thevulture.visualizerMode == DenVisualizer.VisualizerMode.InDen)
+                visualizer.active = true;
+                if(visualizer.visualizerMode == DenVisualizer.VisualizerMode.InDen)
                 {
                     // Update input
-                    DenData denData = thevulture.owner.vars().ctrledvars.accessOffscreenDen ? Main.GetOffScreenDenData() : Main.GetDenDataWithPos(realizedone.vars().ctrledvars.denpos);
-                    if (!realizedone.updateInput(thevulture.owner.vars().ctrledreal) || denData == null)
+                    DenData denData = visualizer.owner.vars().ctrledvars.accessOffscreenDen ? Main.GetOffScreenDenData() : Main.GetDenDataWithPos(realizedone.vars().ctrledvars.denpos);
+                    if (!realizedone.updateInput(visualizer.owner.vars().ctrledreal) || denData == null)
                     {
                         realizedone.vars().controlling.Room.MoveEntityOutOfDen(realizedone.vars().controlling);
                         numactive--;
-                        thevulture.DisabledBehavior();
+                        visualizer.DisabledBehavior();
                         continue;
                     }
 
-                    thevulture.labels[0].isVisible = true;
+                    visualizer.labels[0].isVisible = true;
                     // Mode 4 is the "waiting for others" state. Left and right are ignored there,
                     // so the player must confirm to cancel it.
-                    if (thevulture.mode != 4)
+                    if (visualizer.mode != 4)
                     {
                         // input[0] is this frame and input[1] the last, so this reacts only on the
                         // press edge. Holding right moves one step, not one per frame.
@@ -125,11 +125,11 @@ public class VultureRoomPicker : HUD.HudPart
                         {
                             // Left/right cycles only modes 0 to 3. Modes 4 and 5 are reached only
                             // through the hibernate logic.
-                            thevulture.mode = Mathf.Clamp(thevulture.mode + 1, 0, 3);
+                            visualizer.mode = Mathf.Clamp(visualizer.mode + 1, 0, 3);
                         }
                         else if (realizedone.input[0].x == -1 && realizedone.input[1].x == 0)
                         {
-                            thevulture.mode = Mathf.Clamp(thevulture.mode - 1, 0, 3);
+                            visualizer.mode = Mathf.Clamp(visualizer.mode - 1, 0, 3);
                         }
                     }
 
@@ -137,28 +137,28 @@ public class VultureRoomPicker : HUD.HudPart
                     // state every frame.
                     if (realizedone.ReadyForWinJolly)
                     {
-                        thevulture.mode = 4;
+                        visualizer.mode = 4;
                     }
                     if (denData.offscreenDen)
-                        denData.Room = thevulture.owner.vars().controlling.Room;
-                    List<AbstractPhysicalObject> listofabstract = denData.storedObjects;
-                    thevulture.labels[2].isVisible = thevulture.mode == 2;
+                        denData.Room = visualizer.owner.vars().controlling.Room;
+                    List<AbstractPhysicalObject> storedObjects = denData.storedObjects;
+                    visualizer.labels[2].isVisible = visualizer.mode == 2;
                     PhysicalObject physicalObject = null;
                     int graspNum = -1;
                     // Creatures with no grasps can never pick up. This skips AnyGrasp entirely, so
                     // physicalObject stays null and graspNum -1.
                     bool canpickup = realizedone.vars().controlling.creatureTemplate.grasps > 0 && realizedone.vars().ctrledreal.AnyGrasp(out physicalObject, out graspNum);
-                    switch (thevulture.mode)
+                    switch (visualizer.mode)
                     {
                         case 0: // Leave
-                            thevulture.labels[0].text = "Mode: Leave";
+                            visualizer.labels[0].text = "Mode: Leave";
                             if (realizedone.input[0].mp && !realizedone.input[1].mp)
                             {
                                 realizedone.vars().controlling.Room.MoveEntityOutOfDen(realizedone.vars().controlling);
                             }
                             break;
                         case 1: // Consume
-                            thevulture.labels[0].text = "Mode: Consume";
+                            visualizer.labels[0].text = "Mode: Consume";
                             if (realizedone.input[0].mp
                                 && !realizedone.input[1].mp
                                 && realizedone.vars().controlling.creatureTemplate.grasps > 0
@@ -194,21 +194,21 @@ public class VultureRoomPicker : HUD.HudPart
                             }
                             break;
                         case 2: // Store something
-                            thevulture.labels[2].text = $"Capacity: {listofabstract.Count}/{denData.storageCapacity}";
+                            visualizer.labels[2].text = $"Capacity: {storedObjects.Count}/{denData.storageCapacity}";
                             if (canpickup)
                             {
                                 // A full den blocks storing. For example, 3 of capacity 3 shows
                                 // "Max Storage Reached".
-                                if (!(listofabstract.Count < denData.storageCapacity))
+                                if (!(storedObjects.Count < denData.storageCapacity))
                                 {
-                                    thevulture.labels[1].text = "Max Storage Reached";
+                                    visualizer.labels[1].text = "Max Storage Reached";
                                 } else if ((physicalObject is Player player && !player.isNPC) || (physicalObject is Creature creature && Main.isParasiteControlled(creature)))
                                 {
-                                    thevulture.labels[1].text = "Cannot store players";
+                                    visualizer.labels[1].text = "Cannot store players";
                                     
                                 } else
                                 {
-                                    thevulture.labels[1].text = $"Store Held Object?";
+                                    visualizer.labels[1].text = $"Store Held Object?";
                                     if (realizedone.input[0].mp && !realizedone.input[1].mp)
                                     {
                                         if(physicalObject is Creature)
@@ -227,19 +227,19 @@ public class VultureRoomPicker : HUD.HudPart
                                 // With empty hands, up/down browses stored items. The index is
                                 // clamped to the list each frame because storing and retrieving
                                 // change the list size.
-                                if (listofabstract.Count > 0)
+                                if (storedObjects.Count > 0)
                                 {
                                     if (realizedone.input[0].y == 1 && realizedone.input[1].y == 0)
                                     {
-                                        thevulture.storageindex++;
+                                        visualizer.storageindex++;
                                     } else if (realizedone.input[0].y == -1 && realizedone.input[1].y == 0) {
-                                        thevulture.storageindex--;
+                                        visualizer.storageindex--;
                                     }
-                                    thevulture.storageindex = Mathf.Clamp(thevulture.storageindex, 0, listofabstract.Count - 1);
-                                    thevulture.labels[1].isVisible = true;
+                                    visualizer.storageindex = Mathf.Clamp(visualizer.storageindex, 0, storedObjects.Count - 1);
+                                    visualizer.labels[1].isVisible = true;
                                     // Creatures show their template name; other objects show their
                                     // realized object or abstract object text.
-                                    thevulture.labels[1].text = $"Item {thevulture.storageindex}: {(listofabstract[thevulture.storageindex].realizedObject != null ? (listofabstract[thevulture.storageindex] is AbstractCreature ? (listofabstract[thevulture.storageindex] as AbstractCreature).creatureTemplate.name : listofabstract[thevulture.storageindex].realizedObject.ToString()) : listofabstract[thevulture.storageindex].ToString())}";
+                                    visualizer.labels[1].text = $"Item {visualizer.storageindex}: {(storedObjects[visualizer.storageindex].realizedObject != null ? (storedObjects[visualizer.storageindex] is AbstractCreature ? (storedObjects[visualizer.storageindex] as AbstractCreature).creatureTemplate.name : storedObjects[visualizer.storageindex].realizedObject.ToString()) : storedObjects[visualizer.storageindex].ToString())}";
                                     int freegraspindex = -1;
                                     // The first empty or discontinued grasp receives the item. If
                                     // none is free, retrieval is blocked.
@@ -255,7 +255,7 @@ public class VultureRoomPicker : HUD.HudPart
                                     {
                                         // obtainObj may return null or an unrealized object. In
                                         // either case nothing is grabbed and the menu stays put.
-                                        AbstractPhysicalObject retrieve = denData.obtainObj(listofabstract[thevulture.storageindex]);
+                                        AbstractPhysicalObject retrieve = denData.obtainObj(storedObjects[visualizer.storageindex]);
                                         if(retrieve != null && retrieve.realizedObject != null)
                                         {
                                             // Grab runs with the creature's room set to the den's
@@ -267,33 +267,33 @@ public class VultureRoomPicker : HUD.HudPart
                                             realizedone.vars().ctrledreal.room = saveroom;
                                             // After a successful retrieval the menu returns to
                                             // Leave with the browse index at 0.
-                                            thevulture.storageindex = 0;
-                                            thevulture.mode = 0;
+                                            visualizer.storageindex = 0;
+                                            visualizer.mode = 0;
                                         }
                                     }
                                 } else
                                 {
-                                    thevulture.labels[1].isVisible = false;
-                                    thevulture.storageindex = 0;
+                                    visualizer.labels[1].isVisible = false;
+                                    visualizer.storageindex = 0;
                                 }
                             }
-                            thevulture.labels[0].text = "Mode: Storage";
+                            visualizer.labels[0].text = "Mode: Storage";
                             break;
                         case 3: // Hibernate
                         // Mode 5 is the confirmation step of hibernate. It shares this case so a
                         // second press can go through.
                         case 5:
-                            thevulture.labels[0].text = "Mode: Hibernate";
-                            if (thevulture.mode == 5)
+                            visualizer.labels[0].text = "Mode: Hibernate";
+                            if (visualizer.mode == 5)
                             {
-                                thevulture.labels[1].isVisible = true;
+                                visualizer.labels[1].isVisible = true;
                                 if (realizedone.Malnourished || realizedone.vars().ctrledvars.Malnourished)
                                 {
-                                    thevulture.labels[1].text = "Not enough food!";
+                                    visualizer.labels[1].text = "Not enough food!";
                                 }
                                 else
                                 {
-                                    thevulture.labels[1].text = "Are you sure?";
+                                    visualizer.labels[1].text = "Are you sure?";
                                 }
                             }
                             if (realizedone.input[0].mp && !realizedone.input[1].mp)
@@ -304,7 +304,7 @@ public class VultureRoomPicker : HUD.HudPart
                                     // controlled creature's food at their hibernate thresholds.
                                     // Otherwise the first press only asks for confirmation with
                                     // mode 5, and the second press forces it.
-                                    if (((Main.game.Players[0].state as PlayerState).foodInStomach >= Main.game.GetStorySession.characterStats.foodToHibernate && realizedone.vars().ctrledvars.food >= realizedone.vars().ctrledvars.foodToHibernate) || thevulture.mode == 5)
+                                    if (((Main.game.Players[0].state as PlayerState).foodInStomach >= Main.game.GetStorySession.characterStats.foodToHibernate && realizedone.vars().ctrledvars.food >= realizedone.vars().ctrledvars.foodToHibernate) || visualizer.mode == 5)
                                     {
                                         realizedone.ReadyForWinJolly = true;
                                         realizedone.ReadyForStarveJolly = true;
@@ -324,7 +324,7 @@ public class VultureRoomPicker : HUD.HudPart
                                     }
                                     else
                                     {
-                                        thevulture.mode = 5;
+                                        visualizer.mode = 5;
                                     }
                                 }
                                 else
@@ -345,30 +345,30 @@ public class VultureRoomPicker : HUD.HudPart
                                     }
                                     else
                                     {
-                                        thevulture.mode = 5;
+                                        visualizer.mode = 5;
                                     }
                                 }
                             }
                             break;
                         case 4:
-                            thevulture.labels[0].text = "Waiting for others...";
-                            thevulture.labels[1].isVisible = false;
+                            visualizer.labels[0].text = "Waiting for others...";
+                            visualizer.labels[1].isVisible = false;
                             // Confirming while waiting clears both ready flags and returns to
                             // Hibernate. This is blocked once the cycle is ending.
                             if (realizedone.input[0].mp && !realizedone.input[1].mp && !Main.cycleEnding)
                             {
                                 realizedone.ReadyForWinJolly = false;
                                 realizedone.ReadyForStarveJolly = false;
-                                thevulture.mode = 3;
+                                visualizer.mode = 3;
                             }
                             break;
                     }
                     // Outside storage and confirmation, line 1 lists everything held and is shown
                     // only when something is grasped.
-                    if (thevulture.mode != 2 && thevulture.mode != 5)
+                    if (visualizer.mode != 2 && visualizer.mode != 5)
                     {
-                        thevulture.labels[1].isVisible = canpickup;
-                        if (thevulture.labels[1].isVisible)
+                        visualizer.labels[1].isVisible = canpickup;
+                        if (visualizer.labels[1].isVisible)
                         {
                             string grabstring = "";
                             foreach (Creature.Grasp grasp in realizedone.vars().ctrledreal.grasps)
@@ -380,100 +380,100 @@ public class VultureRoomPicker : HUD.HudPart
                                 // Items are joined with commas, e.g. "Holding: Fly, Rock".
                                 grabstring += (grabstring != "" ? ", " : "")+(grasp.grabbed is Creature ? (grasp.grabbed as Creature).Template.name : grasp.grabbed.ToString());
                             }
-                            thevulture.labels[1].text = $"Holding: {grabstring}";
+                            visualizer.labels[1].text = $"Holding: {grabstring}";
                         }
                     }
-                } else if(thevulture.visualizerMode == DenVisualizer.VisualizerMode.RoomTeleport)
+                } else if(visualizer.visualizerMode == DenVisualizer.VisualizerMode.RoomTeleport)
                 {
                     if (realizedone.vars().ctrledvars.creatureFlyingToRoom)
                     {
-                        thevulture.labels[0].text = "Travelling...";
-                        thevulture.labels[0].isVisible = true;
-                        thevulture.labels[1].isVisible = false;
-                        thevulture.labels[2].isVisible = false;
+                        visualizer.labels[0].text = "Travelling...";
+                        visualizer.labels[0].isVisible = true;
+                        visualizer.labels[1].isVisible = false;
+                        visualizer.labels[2].isVisible = false;
                     } else
                     {
                         // Flyable rooms are gathered once per flight and kept until
                         // DisabledBehavior clears them. The index starts at the current room, or
                         // at the first room if that room isn't in the list.
-                        if (thevulture.currentRooms.Count == 0)
+                        if (visualizer.currentRooms.Count == 0)
                         {
-                            thevulture.currentRooms = thevulture.getFlyableRooms(realizedone.vars().controlling.Room, realizedone.vars().ctrledvars.creatureFlightType, realizedone.vars().controlling);
-                            thevulture.storageindex = Mathf.Max(thevulture.currentRooms.IndexOf(realizedone.vars().controlling.Room), 0);
+                            visualizer.currentRooms = visualizer.getFlyableRooms(realizedone.vars().controlling.Room, realizedone.vars().ctrledvars.creatureFlightType, realizedone.vars().controlling);
+                            visualizer.storageindex = Mathf.Max(visualizer.currentRooms.IndexOf(realizedone.vars().controlling.Room), 0);
                         }
-                        realizedone.updateInput(thevulture.owner.vars().ctrledreal);
-                        thevulture.labels[0].isVisible = true;
-                        thevulture.labels[2].isVisible = false;
+                        realizedone.updateInput(visualizer.owner.vars().ctrledreal);
+                        visualizer.labels[0].isVisible = true;
+                        visualizer.labels[2].isVisible = false;
                         // In the flight menu up/down picks the mode and left/right picks the room,
                         // the reverse of the den menu.
                         if (realizedone.input[0].y == 1 && realizedone.input[1].y == 0)
                         {
-                            thevulture.mode = Mathf.Clamp(thevulture.mode + 1, 0, 3);
+                            visualizer.mode = Mathf.Clamp(visualizer.mode + 1, 0, 3);
                         }
                         else if (realizedone.input[0].y == -1 && realizedone.input[1].y == 0)
                         {
-                            thevulture.mode = Mathf.Clamp(thevulture.mode - 1, 0, 3);
+                            visualizer.mode = Mathf.Clamp(visualizer.mode - 1, 0, 3);
                         }
-                        switch (thevulture.mode)
+                        switch (visualizer.mode)
                         {
                             case 0:
-                                thevulture.labels[0].text = "Mode: Goto Chosen Room";
+                                visualizer.labels[0].text = "Mode: Goto Chosen Room";
                                 if (realizedone.input[0].x == 1 && realizedone.input[1].x == 0)
                                 {
                                     // The room index is clamped to the list rather than wrapping,
                                     // so it stops at the first and last room.
-                                    thevulture.storageindex = Mathf.Min(thevulture.storageindex + 1, thevulture.currentRooms.Count - 1);
+                                    visualizer.storageindex = Mathf.Min(visualizer.storageindex + 1, visualizer.currentRooms.Count - 1);
                                 } else if (realizedone.input[0].x == -1 && realizedone.input[1].x == 0)
                                 {
-                                    thevulture.storageindex = Mathf.Max(thevulture.storageindex - 1, 0);
+                                    visualizer.storageindex = Mathf.Max(visualizer.storageindex - 1, 0);
                                 }
-                                thevulture.labels[1].text = $"Room: {thevulture.currentRooms[thevulture.storageindex].name}";
+                                visualizer.labels[1].text = $"Room: {visualizer.currentRooms[visualizer.storageindex].name}";
                                 break;
                             case 1:
-                                thevulture.labels[0].text = "Mode: Goto Room with Slugcats";
+                                visualizer.labels[0].text = "Mode: Goto Room with Slugcats";
                                 break;
                             case 2:
-                                thevulture.labels[0].text = "Mode: Goto Random Room";
+                                visualizer.labels[0].text = "Mode: Goto Random Room";
                                 break;
                             case 3:
-                                thevulture.labels[0].text = "Mode: Enter Den";
+                                visualizer.labels[0].text = "Mode: Enter Den";
                                 break;
                         }
-                        thevulture.labels[1].isVisible = thevulture.mode <= 0;
+                        visualizer.labels[1].isVisible = visualizer.mode <= 0;
                         if(realizedone.input[0].mp && !realizedone.input[1].mp)
                         {
-                            if(thevulture.mode == 0)
+                            if(visualizer.mode == 0)
                             {
-                                WorldCoordinate worldCoordinate = thevulture.getRandomBorderExitOfType(thevulture.currentRooms[thevulture.storageindex], realizedone.vars().ctrledvars.creatureFlightType);
+                                WorldCoordinate worldCoordinate = visualizer.getRandomBorderExitOfType(visualizer.currentRooms[visualizer.storageindex], realizedone.vars().ctrledvars.creatureFlightType);
                                 // The travel time in frames is half the sky-highway node distance
                                 // to the chosen exit.
                                 Main.travellingCreatures.Add(new TravellingCreature(abstractone.vars().controlling, Main.game.world.SkyHighwayDistanceBetweenNodes(abstractone.vars().controlling.pos, worldCoordinate)/2, worldCoordinate));
                                 abstractone.vars().ctrledvars.creatureFlyingToRoom = true;
-                            } else if (thevulture.mode == 1)
+                            } else if (visualizer.mode == 1)
                             {
                                 // The first room with a slugcat or slug NPC gets the one travel
                                 // entry for the creature.
-                                foreach (AbstractRoom room in thevulture.currentRooms)
+                                foreach (AbstractRoom room in visualizer.currentRooms)
                                 {
                                     if (!Extensions.HasCreatureTemplate(room, CreatureTemplate.Type.Slugcat) && !Extensions.HasCreatureTemplate(room, MoreSlugcats.MoreSlugcatsEnums.CreatureTemplateType.SlugNPC))
                                     {
                                         continue;
                                     } else
                                     {
-                                        WorldCoordinate worldCoordinate = thevulture.getRandomBorderExitOfType(room, realizedone.vars().ctrledvars.creatureFlightType);
+                                        WorldCoordinate worldCoordinate = visualizer.getRandomBorderExitOfType(room, realizedone.vars().ctrledvars.creatureFlightType);
                                         Main.travellingCreatures.Add(new TravellingCreature(abstractone.vars().controlling, Main.game.world.SkyHighwayDistanceBetweenNodes(abstractone.vars().controlling.pos, worldCoordinate)/2, worldCoordinate));
                                         abstractone.vars().ctrledvars.creatureFlyingToRoom = true;
                                         break;
                                     }
                                 }
-                            } else if(thevulture.mode == 2)
+                            } else if(visualizer.mode == 2)
                             {
                                 // Range with int bounds excludes the maximum, so passing the count
                                 // lets any room in the list be picked at random.
-                                WorldCoordinate worldCoordinate = thevulture.getRandomBorderExitOfType(thevulture.currentRooms[UnityEngine.Random.Range(0, thevulture.currentRooms.Count)], realizedone.vars().ctrledvars.creatureFlightType);
+                                WorldCoordinate worldCoordinate = visualizer.getRandomBorderExitOfType(visualizer.currentRooms[UnityEngine.Random.Range(0, visualizer.currentRooms.Count)], realizedone.vars().ctrledvars.creatureFlightType);
                                 Main.travellingCreatures.Add(new TravellingCreature(abstractone.vars().controlling, Main.game.world.SkyHighwayDistanceBetweenNodes(abstractone.vars().controlling.pos, worldCoordinate)/2, worldCoordinate));
                                 abstractone.vars().ctrledvars.creatureFlyingToRoom = true;
-                            } else if(thevulture.mode == 3)
+                            } else if(visualizer.mode == 3)
                             {
                                 // The creature is added to its room and moved into a den, then
                                 // marked as in a border den, so next frame's checks open the den
@@ -491,8 +491,8 @@ public class VultureRoomPicker : HUD.HudPart
                                 realizedone.vars().ctrledvars.creatureTookFlight = false;
                                 realizedone.vars().ctrledvars.creatureFlightType = null;
                                 realizedone.vars().ctrledvars.accessOffscreenDen = true;
-                                thevulture.mode = 0;
-                                thevulture.storageindex = 0;
+                                visualizer.mode = 0;
+                                visualizer.storageindex = 0;
                             }
                         }
                     }
@@ -501,7 +501,7 @@ public class VultureRoomPicker : HUD.HudPart
                     // Cancels the earlier increment so an inactive visualizer does not widen the
                     // label layout.
                     numactive--;
-                    thevulture.DisabledBehavior();
+                    visualizer.DisabledBehavior();
                     continue;
                 }
             }
@@ -520,19 +520,19 @@ public class VultureRoomPicker : HUD.HudPart
                     continue;
                 }
                 int playerNumber = abstractone.plyState().playerNumber;
-                DenVisualizer thevulture = denlabels[playerNumber];
-                if(!thevulture.active)
+                DenVisualizer visualizer = visualizers[playerNumber];
+                if(!visualizer.active)
                 {
                     continue;
                 }
                 float adjust = numactive == 1 ? 0 : ((float)artificialindex / (float)((numactive-1) > 0 ? (numactive - 1) : 1));
                 // The 0.01 offsets nudge labels off exact pixel coordinates.
-                thevulture.labels[0].x = hud.rainWorld.options.ScreenSize.x / 2f + 0.01f + (-sep + sep * 2f * adjust);
-                thevulture.labels[0].y = 25.01f;
-                thevulture.labels[1].x = thevulture.labels[0].x;
-                thevulture.labels[1].y = thevulture.labels[0].y + 30f;
-                thevulture.labels[2].x = thevulture.labels[1].x;
-                thevulture.labels[2].y = thevulture.labels[1].y + 30f;
+                visualizer.labels[0].x = hud.rainWorld.options.ScreenSize.x / 2f + 0.01f + (-sep + sep * 2f * adjust);
+                visualizer.labels[0].y = 25.01f;
+                visualizer.labels[1].x = visualizer.labels[0].x;
+                visualizer.labels[1].y = visualizer.labels[0].y + 30f;
+                visualizer.labels[2].x = visualizer.labels[1].x;
+                visualizer.labels[2].y = visualizer.labels[1].y + 30f;
                 artificialindex++;
             }
         }
