@@ -96,7 +96,7 @@ namespace QuasaRen
             }
             // Non-creatures, dead creatures and other controlled creatures return false, so those
             // fall through to grabbing.
-            if (!(testObj as Creature != null) || (testObj as Creature).dead || Main.isParasiteControlled(testObj as Creature)) return false;
+            if (!(testObj is Creature) || (testObj as Creature).dead || Main.isParasiteControlled(testObj as Creature)) return false;
             return true;
 
         }
@@ -373,21 +373,21 @@ namespace QuasaRen
         /// </summary>
         public static void KingTuskUpdate (On.KingTusks.orig_Update orig, KingTusks self)
         {
-            bool test = Main.isParasiteControlled(self.vulture);
+            bool controlled = Main.isParasiteControlled(self.vulture);
             VultureAI.Behavior old = null;
-            if (test)
+            if (controlled)
             {
                 // Eyes fully homed in before and after orig, so the aim display stays locked
                 // regardless of what orig sets.
                 self.eyesHomeIn = 1f;
-                old = self.vulture.AI.behavior as VultureAI.Behavior;
+                old = self.vulture.AI.behavior;
                 self.vulture.AI.behavior = VultureAI.Behavior.Idle;
                 self.targetRep = null;
             }
             orig(self);
-            if (test)
+            if (controlled)
             {
-                self.vulture.AI.behavior = old as VultureAI.Behavior;
+                self.vulture.AI.behavior = old;
                 self.eyesHomeIn = 1f;
             }
         }
@@ -467,14 +467,14 @@ namespace QuasaRen
                 Vector2 a2;
                 if (self.grasps[0] == null || self.grasps[0].discontinued)
                 {
-                    BodyChunk? cCreaturChunk = self.getCreatureInAimPosition(35f);
-                    bool kTusk = self.kingTusks != null;
-                    if (cCreaturChunk != null)
+                    BodyChunk? aimedChunk = self.getCreatureInAimPosition(35f);
+                    bool hasTusks = self.kingTusks != null;
+                    if (aimedChunk != null)
                     {
-                        bodyChunk = cCreaturChunk;
-                        if (kTusk)
+                        bodyChunk = aimedChunk;
+                        if (hasTusks)
                         {
-                            self.kingTusks.preyVelEstimate = Custom.MoveTowards(self.kingTusks.preyVelEstimate, cCreaturChunk.pos - cCreaturChunk.lastPos, 0.1f);
+                            self.kingTusks.preyVelEstimate = Custom.MoveTowards(self.kingTusks.preyVelEstimate, aimedChunk.pos - aimedChunk.lastPos, 0.1f);
                             // targetTrail is shifted one step each frame so its last entry lags
                             // behind the newest target position by the trail length.
                             for (int l = self.kingTusks.targetTrail.Length - 1; l > 0; l--)
@@ -486,7 +486,7 @@ namespace QuasaRen
                     }
                     else
                     {
-                        if (kTusk)
+                        if (hasTusks)
                         {
                             // With no creature in view the prey speed estimate decays by 1% per
                             // frame and the trail follows a point three aim lengths ahead of the
@@ -499,7 +499,7 @@ namespace QuasaRen
                             self.kingTusks.targetTrail[0] = self.mainBodyChunk.pos + self.vars().aim * 3f;
                         }
                     }
-                    if (kTusk)
+                    if (hasTusks)
                     {
                         // Predicted prey position is the oldest trail point plus velocity times
                         // trail length, scaled from 1x at 100 units to 1.5x at 500 units from the
@@ -782,33 +782,33 @@ namespace QuasaRen
                 {
                     Main.CustomLog(ex);
                 }
-                int num = 0;
+                int attachedTips = 0;
                 foreach (VultureTentacle tentacle in self.tentacles)
                 {
-                    if (tentacle.attachedAtTip) num++;
+                    if (tentacle.attachedAtTip) attachedTips++;
                 }
                 // With directional input and more than one attached tentacle (two for Miros), the
                 // tentacle farthest from a point 700 units ahead is released, unless every tip is
                 // already closer to that point than the body is.
-                if ((self.IsMiros && num > 2 || !self.IsMiros && num > 1) && self.inputWithDiagonals.Value.AnyDirectionalInput)
+                if ((self.IsMiros && attachedTips > 2 || !self.IsMiros && attachedTips > 1) && self.inputWithDiagonals.Value.AnyDirectionalInput)
                 {
                     VultureTentacle? detachingTentacle = null;
-                    float num2 = float.MinValue;
-                    bool b = true;
+                    float farthestTipDist = float.MinValue;
+                    bool allTipsCloser = true;
                     foreach (VultureTentacle vultureTentacle in self.tentacles)
                     {
                         Vector2 desiredDirection = self.mainBodyChunk.pos + self.moveDirection * 700f;
-                        if (vultureTentacle.attachedAtTip && !Custom.DistLess(vultureTentacle.Tip.pos, desiredDirection, num2))
+                        if (vultureTentacle.attachedAtTip && !Custom.DistLess(vultureTentacle.Tip.pos, desiredDirection, farthestTipDist))
                         {
                             detachingTentacle = vultureTentacle;
-                            num2 = Custom.Dist(vultureTentacle.Tip.pos, desiredDirection);
+                            farthestTipDist = Custom.Dist(vultureTentacle.Tip.pos, desiredDirection);
                         }
                         if (!Custom.DistLess(vultureTentacle.Tip.pos, desiredDirection, Custom.Dist(self.mainBodyChunk.pos, desiredDirection)))
                         {
-                            b = false;
+                            allTipsCloser = false;
                         }
                     }
-                    if (detachingTentacle != null && !b)
+                    if (detachingTentacle != null && !allTipsCloser)
                     {
                         detachingTentacle.ReleaseGrip();
                     }
@@ -1109,14 +1109,14 @@ namespace QuasaRen
                 }
                 if (!self.hoverStill && movementConnection != default(MovementConnection))
                 {
-                    bool b2 = true;
+                    bool climbersAllGrip = true;
                     for (int num12 = 0; num12 < self.tentacles.Length; num12++)
                     {
-                        b2 = (b2 && (self.tentacles[num12].hasAnyGrip || self.tentacles[num12].mode != VultureTentacle.Mode.Climb));
+                        climbersAllGrip = (climbersAllGrip && (self.tentacles[num12].hasAnyGrip || self.tentacles[num12].mode != VultureTentacle.Mode.Climb));
                     }
                     // While hanging and every climbing tentacle grips, the furthest-reaching grip
                     // is released after 5 frames if all climb, or after 50 frames otherwise.
-                    if (self.hangingInTentacle && b2)
+                    if (self.hangingInTentacle && climbersAllGrip)
                     {
                         self.releaseGrippingTentacle += 1;
                         if (self.releaseGrippingTentacle > 5 && self.CheckTentacleModeAnd(VultureTentacle.Mode.Climb))
@@ -1132,10 +1132,10 @@ namespace QuasaRen
                     {
                         self.releaseGrippingTentacle = 0;
                     }
-                    bool b3 = true;
+                    bool wingSpace = true;
                     for (int num13 = 0; num13 < self.tentacles.Length; num13++)
                     {
-                        b3 = (b3 && self.tentacles[num13].WingSpace());
+                        wingSpace = (wingSpace && self.tentacles[num13].WingSpace());
                     }
                     if (!self.safariControlled && self.IsMiros && self.isLaserActive() && self.CheckTentacleModeOr(VultureTentacle.Mode.Climb))
                     {
@@ -1163,7 +1163,7 @@ namespace QuasaRen
                     {
                         // Takeoff needs open space (terrain proximity over 5), climbing tentacles,
                         // upward speed above 4, clear line 400 units ahead and room for the wings.
-                        if (!self.hoverStill && self.room.aimap.getTerrainProximity(movementConnection.DestTile) > 5 && self.CheckTentacleModeAnd(VultureTentacle.Mode.Climb) && self.mainBodyChunk.vel.y > 4f && self.moveDirection.y > 0f && SharedPhysics.RayTraceTilesForTerrain(self.room, self.room.GetTilePosition(self.mainBodyChunk.pos), self.room.GetTilePosition(self.mainBodyChunk.pos + self.moveDirection * 400f)) && b3)
+                        if (!self.hoverStill && self.room.aimap.getTerrainProximity(movementConnection.DestTile) > 5 && self.CheckTentacleModeAnd(VultureTentacle.Mode.Climb) && self.mainBodyChunk.vel.y > 4f && self.moveDirection.y > 0f && SharedPhysics.RayTraceTilesForTerrain(self.room, self.room.GetTilePosition(self.mainBodyChunk.pos), self.room.GetTilePosition(self.mainBodyChunk.pos + self.moveDirection * 400f)) && wingSpace)
                         {
                             self.TakeOff();
                             self.dontSwitchModesCounter = 200;
@@ -1195,20 +1195,20 @@ namespace QuasaRen
                         self.AirBrake(30);
                         self.dontSwitchModesCounter = 200;
                     }
-                    else if (!self.hoverStill && self.room.aimap.getTerrainProximity(movementConnection.DestTile) > 5 && self.CheckTentacleModeAnd(VultureTentacle.Mode.Climb) && self.mainBodyChunk.vel.y > 4f && self.moveDirection.y > 0f && SharedPhysics.RayTraceTilesForTerrain(self.room, self.room.GetTilePosition(self.mainBodyChunk.pos), self.room.GetTilePosition(self.mainBodyChunk.pos + self.moveDirection * 400f)) && b3 && (!self.safariControlled || destMode == VultureTentacle.Mode.Fly))
+                    else if (!self.hoverStill && self.room.aimap.getTerrainProximity(movementConnection.DestTile) > 5 && self.CheckTentacleModeAnd(VultureTentacle.Mode.Climb) && self.mainBodyChunk.vel.y > 4f && self.moveDirection.y > 0f && SharedPhysics.RayTraceTilesForTerrain(self.room, self.room.GetTilePosition(self.mainBodyChunk.pos), self.room.GetTilePosition(self.mainBodyChunk.pos + self.moveDirection * 400f)) && wingSpace && (!self.safariControlled || destMode == VultureTentacle.Mode.Fly))
                     {
                         self.TakeOff();
                         self.dontSwitchModesCounter = 200;
                     }
                 }
-                bool b4 = true;
+                bool noGrip = true;
                 for (int num22 = 0; num22 < self.tentacles.Length; num22++)
                 {
-                    b4 = (b4 && !self.tentacles[num22].hasAnyGrip);
+                    noGrip = (noGrip && !self.tentacles[num22].hasAnyGrip);
                 }
                 // Falling faster than 10 while climbing with no grip switches to flight and, when
                 // drawn, shows a color wave of 10 to 19 frames.
-                if (self.mainBodyChunk.vel.y < -10f && self.CheckTentacleModeAnd(VultureTentacle.Mode.Climb) && b4 && self.landingBrake < 1 && (!self.safariControlled || destMode == VultureTentacle.Mode.Fly))
+                if (self.mainBodyChunk.vel.y < -10f && self.CheckTentacleModeAnd(VultureTentacle.Mode.Climb) && noGrip && self.landingBrake < 1 && (!self.safariControlled || destMode == VultureTentacle.Mode.Fly))
                 {
                     for (int num24 = 0; num24 < self.tentacles.Length; num24++)
                     {
@@ -1220,10 +1220,10 @@ namespace QuasaRen
                     }
                 }
                 
-                bool b5 = true;
+                bool noneFlying = true;
                 for (int num25 = 0; num25 < self.tentacles.Length; num25++)
                 {
-                    b5 = (b5 && self.tentacles[num25].mode != VultureTentacle.Mode.Fly);
+                    noneFlying = (noneFlying && self.tentacles[num25].mode != VultureTentacle.Mode.Fly);
                 }
                 // Any flying tentacle raises flap amplitude toward 1; all climbing sets it to 0; a
                 // mix caps it at 0.5.
@@ -1231,7 +1231,7 @@ namespace QuasaRen
                 {
                     self.wingFlapAmplitude = Mathf.Clamp(self.wingFlapAmplitude + 0.033333335f, 0f, 1f);
                 }
-                else if (b5)
+                else if (noneFlying)
                 {
                     self.wingFlapAmplitude = 0f;
                 }
@@ -2033,8 +2033,7 @@ namespace QuasaRen
                     }
                     else
                     {
-                        float num;
-                        (num) = self.attached;
+                        float lastAttached = self.attached;
                         if (self.attached < 1f)
                         {
                             self.attached = Mathf.Min(1f, self.attached + 0.05f);
@@ -2043,7 +2042,7 @@ namespace QuasaRen
                         {
                             self.SwitchMode(KingTusks.Tusk.Mode.Attached);
                         }
-                        if (num < 0.5f && self.attached >= 0.5f)
+                        if (lastAttached < 0.5f && self.attached >= 0.5f)
                         {
                             self.room.PlaySound(SoundID.King_Vulture_Tusk_Reattach, self.chunkPoints[0, 0]);
                         }
@@ -2493,8 +2492,8 @@ namespace QuasaRen
             }
             if (!self.IsMiros)
             {
-                bool testChara = (self.vulture.State as Vulture.VultureState).mask;
-                if (!self.IsKing || (testChara && self.vulture.vars().vultureOverrideMask))
+                bool hasMask = (self.vulture.State as Vulture.VultureState).mask;
+                if (!self.IsKing || (hasMask && self.vulture.vars().vultureOverrideMask))
                 {
                     if (self.vulture.vars().vultureMaskKing)
                     {
@@ -2507,7 +2506,7 @@ namespace QuasaRen
                 }
                 // The overriding mask's graphics are drawn hidden and only its colors and sprite
                 // shape are copied to the stock mask sprites.
-                if (testChara && self.vulture.vars().vultureOverrideMask && self.vulture.vars().maskGfx != null)
+                if (hasMask && self.vulture.vars().vultureOverrideMask && self.vulture.vars().maskGfx != null)
                 {
                     self.vulture.vars().maskGfx.overrideAnchorVector = new Vector2?(Custom.DirVec(self.vulture.Head().pos, self.vulture.neck.tChunks[self.vulture.neck.tChunks.Length - 1].pos));
                     self.vulture.vars().maskGfx.overrideDrawVector = new Vector2?(sLeaser.sprites[self.MaskSprite].GetPosition());
@@ -2524,7 +2523,7 @@ namespace QuasaRen
                     // Arrow angle is offset by 22.5 degrees per step that the head graphic index
                     // is below 8.
                     float num2 = (8 - self.headGraphic) * Mathf.Sign(num) * 22.5f;
-                    if (!self.IsKing && testChara && self.vulture.vars().vultureOverrideMask && self.vulture.vars().vultureMaskKing && sLeaser.sprites[self.MaskArrowSprite] != null)
+                    if (!self.IsKing && hasMask && self.vulture.vars().vultureOverrideMask && self.vulture.vars().vultureMaskKing && sLeaser.sprites[self.MaskArrowSprite] != null)
                     {
                         sLeaser.sprites[self.MaskArrowSprite].x = sLeaser.sprites[self.HeadSprite].x;
                         sLeaser.sprites[self.MaskArrowSprite].y = sLeaser.sprites[self.HeadSprite].y;
@@ -2630,8 +2629,8 @@ namespace QuasaRen
         /// </summary>
         public static void VultureOverrideSkyGate(On.Vulture.orig_AccessSkyGate orig, Vulture self, WorldCoordinate start, WorldCoordinate dest)
         {
-            bool test = Main.isParasiteControlled(self);
-            if (!test)
+            bool controlled = Main.isParasiteControlled(self);
+            if (!controlled)
             {
                 if (self.grasps != null)
                 {
@@ -2639,7 +2638,7 @@ namespace QuasaRen
                     {
                         if (grasp != null)
                         {
-                            if (grasp.grabbed as Creature != null)
+                            if (grasp.grabbed is Creature)
                             {
                                 Creature grabbed = grasp.grabbed as Creature;
                                 if (Main.isParasiteControlled(grabbed.abstractCreature))
@@ -2659,10 +2658,10 @@ namespace QuasaRen
                                     }
                                     else
                                     {
-                                        Player PlayerCont = grabbed.vars().controller;
-                                        PlayerCont.vars().clearControlled();
-                                        PlayerCont.vars().deathchances = 0;
-                                        PlayerCont.Die();
+                                        Player controller = grabbed.vars().controller;
+                                        controller.vars().clearControlled();
+                                        controller.vars().deathchances = 0;
+                                        controller.Die();
                                         grabbed.vars().clearController();
                                         grabbed.Die();
                                         grabbed.Destroy();
@@ -2671,7 +2670,7 @@ namespace QuasaRen
                                 }
                                 else
                                 {
-                                    if (grabbed.abstractCreature.creatureTemplate.type == CreatureTemplate.Type.Slugcat && grabbed as Player != null && !grabbed.dead && Main.isParasite(grabbed as Player))
+                                    if (grabbed.abstractCreature.creatureTemplate.type == CreatureTemplate.Type.Slugcat && grabbed is Player && !grabbed.dead && Main.isParasite(grabbed as Player))
                                     {
                                         if (Main.controlondeath)
                                         {
@@ -2735,7 +2734,7 @@ namespace QuasaRen
             }
             else
             {
-                bool hunterValid = Main.knowsAboutParasite(self.creature) && (dRelation.trackerRep.representedCreature.creatureTemplate.type == CreatureTemplate.Type.Slugcat) && dRelation.trackerRep.representedCreature.realizedCreature != null && !dRelation.trackerRep.representedCreature.realizedCreature.dead && dRelation.trackerRep.representedCreature.realizedCreature as Player != null && Main.isParasite(dRelation.trackerRep.representedCreature.realizedCreature as Player);
+                bool hunterValid = Main.knowsAboutParasite(self.creature) && (dRelation.trackerRep.representedCreature.creatureTemplate.type == CreatureTemplate.Type.Slugcat) && dRelation.trackerRep.representedCreature.realizedCreature != null && !dRelation.trackerRep.representedCreature.realizedCreature.dead && dRelation.trackerRep.representedCreature.realizedCreature is Player && Main.isParasite(dRelation.trackerRep.representedCreature.realizedCreature as Player);
                 bool isControlled = Main.isParasiteControlled(dRelation.trackerRep.representedCreature) && Main.creatureIsHalfEaten(dRelation.trackerRep.representedCreature.state);
                 if (relationship.type != Main.attacks && dRelation.trackerRep.representedCreature.realizedCreature is Vulture && Main.isParasiteControlled(dRelation.trackerRep.representedCreature) && dRelation.trackerRep.representedCreature.vars().exposure.isExposed(self.creature))
                 {
@@ -2748,7 +2747,7 @@ namespace QuasaRen
                 else if (isControlled || hunterValid)
                 {
                     float distance = float.MaxValue;
-                    bool kingtest = self.creature.creatureTemplate.type == CreatureTemplate.Type.KingVulture;
+                    bool isKing = self.creature.creatureTemplate.type == CreatureTemplate.Type.KingVulture;
                     bool charging = false;
                     if (self.creature.realizedCreature != null)
                     {
@@ -2756,7 +2755,7 @@ namespace QuasaRen
                         {
                             distance = Vector2.Distance(dRelation.trackerRep.representedCreature.realizedCreature.mainBodyChunk.pos, (self.creature.realizedCreature as Vulture).Head().pos);
                         }
-                        if (kingtest && (self.creature.realizedCreature as Vulture).kingTusks != null && (self.creature.realizedCreature as Vulture).kingTusks.tusks.Length > 0)
+                        if (isKing && (self.creature.realizedCreature as Vulture).kingTusks != null && (self.creature.realizedCreature as Vulture).kingTusks.tusks.Length > 0)
                         {
                             foreach (KingTusks.Tusk tusk in (self.creature.realizedCreature as Vulture).kingTusks.tusks)
                             {
@@ -2770,7 +2769,7 @@ namespace QuasaRen
                     }
                     // Kings switch to a weak hunt instead of fear when farther than 300, charging
                     // a tusk, or out of sight.
-                    if (kingtest && (distance > 300f || charging || !dRelation.trackerRep.VisualContact))
+                    if (isKing && (distance > 300f || charging || !dRelation.trackerRep.VisualContact))
                     {
                         return new CreatureTemplate.Relationship(CreatureTemplate.Relationship.Type.Eats, 0.1f);
                     }
