@@ -72,35 +72,35 @@ namespace QuasaRen
             {
                 // The skill factor is fixed at 1, so the detection ranges below use their widest
                 // values.
-                float num2 = 1f;
+                float skill = 1f;
                 
                 // Only heavy weapons are handled, and only when all of these hold: dodging is off
                 // cooldown, the weapon is within 120 vertically and 800 overall, and it moves at
                 // least 1 unit horizontally per frame toward the body.
-                if (!(self.dodgeDelay <= 0 && !(Mathf.Abs(weapon.firstChunk.pos.y - self.mainBodyChunk.pos.y) > 120f) && (Custom.DistLess(weapon.firstChunk.pos, self.mainBodyChunk.pos, 400f + 400f * num2) && !(Mathf.Abs(weapon.firstChunk.pos.x - weapon.firstChunk.lastPos.x) < 1f)) && weapon.HeavyWeapon) || (weapon.firstChunk.pos.x < weapon.firstChunk.lastPos.x) != (self.mainBodyChunk.pos.x < weapon.firstChunk.pos.x))
+                if (!(self.dodgeDelay <= 0 && !(Mathf.Abs(weapon.firstChunk.pos.y - self.mainBodyChunk.pos.y) > 120f) && (Custom.DistLess(weapon.firstChunk.pos, self.mainBodyChunk.pos, 400f + 400f * skill) && !(Mathf.Abs(weapon.firstChunk.pos.x - weapon.firstChunk.lastPos.x) < 1f)) && weapon.HeavyWeapon) || (weapon.firstChunk.pos.x < weapon.firstChunk.lastPos.x) != (self.mainBodyChunk.pos.x < weapon.firstChunk.pos.x))
                 {
                     return;
                 }
                 // This is the number of frames until the weapon reaches the body horizontally. For
                 // example, a gap of 300 at 50 per frame gives 6. Frame counts near 6 pass; with a
                 // factor of 1 the window is 6 ± (11 + 10 × agitation).
-                float num = Mathf.Abs(self.mainBodyChunk.pos.x - weapon.firstChunk.pos.x) / Mathf.Abs(weapon.firstChunk.pos.x - weapon.firstChunk.lastPos.x);
-                if (Mathf.Abs(num - 6f) > 1f + num2 * 10f + num2 * self.AI.agitation * 10f)
+                float framesToReach = Mathf.Abs(self.mainBodyChunk.pos.x - weapon.firstChunk.pos.x) / Mathf.Abs(weapon.firstChunk.pos.x - weapon.firstChunk.lastPos.x);
+                if (Mathf.Abs(framesToReach - 6f) > 1f + skill * 10f + skill * self.AI.agitation * 10f)
                 {
                     return;
                 }
-                bool flag = false;
+                bool onCourse = false;
                 for (int i = 0; i < self.bodyChunks.Length; i++)
                 {
                     // The padding is 35 units beyond both radii. Spears use 0.45 in the trajectory
                     // test and other weapons use 0.9.
                     if (self.BallisticCollision(self.bodyChunks[i].pos, weapon.firstChunk.lastPos, weapon.firstChunk.pos, self.bodyChunks[i].rad + weapon.firstChunk.rad + 5f + 30f, (weapon is Spear) ? 0.45f : 0.9f))
                     {
-                        flag = true;
+                        onCourse = true;
                         break;
                     }
                 }
-                if (!flag)
+                if (!onCourse)
                 {
                     return;
                 }
@@ -111,7 +111,7 @@ namespace QuasaRen
 
                 // This is the weapon's height as it crosses the scavenger's x position. It decides
                 // between ducking, lifting up and dropping.
-                float num3 = self.CrossHeight(self.mainBodyChunk.pos.x, weapon.firstChunk.lastPos, weapon.firstChunk.pos, (weapon is Spear) ? 0.45f : 0.9f);
+                float crossHeight = self.CrossHeight(self.mainBodyChunk.pos.x, weapon.firstChunk.lastPos, weapon.firstChunk.pos, (weapon is Spear) ? 0.45f : 0.9f);
                 Vector2[] array = new Vector2[]
                 {
                     self.bodyChunks[0].pos,
@@ -123,7 +123,7 @@ namespace QuasaRen
                 if (self.room.aimap.getAItile(self.bodyChunks[1].pos).acc == AItile.Accessibility.Floor && self.inputWithDiagonals.HasValue && self.inputWithDiagonals.Value.mp && !self.lastInputWithDiagonals.Value.mp)
                 {
                     float y = self.room.MiddleOfTile(self.bodyChunks[1].pos).y - 10f;
-                    if (num3 > y)
+                    if (crossHeight > y)
                     {
                         for (int j = 0; j < self.bodyChunks.Length; j++)
                         {
@@ -144,7 +144,7 @@ namespace QuasaRen
                 }
                 // Up dodge: the weapon passes below the highest of the first two chunks, and there
                 // is room one or two tiles above.
-                if (num3 < Mathf.Max(self.bodyChunks[0].pos.y, self.bodyChunks[1].pos.y) && (self.room.aimap.TileAccessibleToCreature(self.bodyChunks[0].pos + new Vector2(0f, 20f), self.Template) || self.room.aimap.TileAccessibleToCreature(self.bodyChunks[1].pos + new Vector2(0f, 20f), self.Template) || !self.room.GetTile(self.firstChunk.pos + new Vector2(0f, 20f)).Solid && self.room.aimap.TileAccessibleToCreature(self.firstChunk.pos + new Vector2(0f, 40f), self.Template)))
+                if (crossHeight < Mathf.Max(self.bodyChunks[0].pos.y, self.bodyChunks[1].pos.y) && (self.room.aimap.TileAccessibleToCreature(self.bodyChunks[0].pos + new Vector2(0f, 20f), self.Template) || self.room.aimap.TileAccessibleToCreature(self.bodyChunks[1].pos + new Vector2(0f, 20f), self.Template) || !self.room.GetTile(self.firstChunk.pos + new Vector2(0f, 20f)).Solid && self.room.aimap.TileAccessibleToCreature(self.firstChunk.pos + new Vector2(0f, 40f), self.Template)))
                 {
                     // This weighted centre counts chunks 0 and 1 twice and chunk 2 once, giving
                     // weights 2, 2, 1 over 5.
@@ -181,7 +181,7 @@ namespace QuasaRen
                 // Drop dodge: the weapon crosses above the lowest of the first two chunks and the
                 // tile below chunk 1 is open. Drop mode clears the swing and footing and commits
                 // the move for 20 frames.
-                if (num3 > Mathf.Min(self.bodyChunks[0].pos.y, self.bodyChunks[1].pos.y) && !self.room.GetTile(self.bodyChunks[1].pos + new Vector2(0f, -20f)).Solid && self.inputWithDiagonals.HasValue && self.inputWithDiagonals.Value.mp && !self.lastInputWithDiagonals.Value.mp)
+                if (crossHeight > Mathf.Min(self.bodyChunks[0].pos.y, self.bodyChunks[1].pos.y) && !self.room.GetTile(self.bodyChunks[1].pos + new Vector2(0f, -20f)).Solid && self.inputWithDiagonals.HasValue && self.inputWithDiagonals.Value.mp && !self.lastInputWithDiagonals.Value.mp)
                 {
                     for (int n = 0; n < self.bodyChunks.Length; n++)
                     {
@@ -212,7 +212,7 @@ namespace QuasaRen
                 }
                 // Hop: the weapon would hit chunk 1 in under 6 frames, chunk 1 stands on solid
                 // ground, and there is headroom above.
-                if (self.BallisticCollision(self.bodyChunks[1].pos, weapon.firstChunk.lastPos, weapon.firstChunk.pos, self.bodyChunks[1].rad + weapon.firstChunk.rad + 5f, (weapon is Spear) ? 0.45f : 0.9f) && num < 6f && self.room.GetTile(self.bodyChunks[1].pos + new Vector2(0f, -self.bodyChunks[1].rad - 10f)).Solid && !self.room.GetTile(self.mainBodyChunk.pos + new Vector2(0f, 20f)).Solid)
+                if (self.BallisticCollision(self.bodyChunks[1].pos, weapon.firstChunk.lastPos, weapon.firstChunk.pos, self.bodyChunks[1].rad + weapon.firstChunk.rad + 5f, (weapon is Spear) ? 0.45f : 0.9f) && framesToReach < 6f && self.room.GetTile(self.bodyChunks[1].pos + new Vector2(0f, -self.bodyChunks[1].rad - 10f)).Solid && !self.room.GetTile(self.mainBodyChunk.pos + new Vector2(0f, 20f)).Solid)
                 {
                     for (int num5 = 0; num5 < self.bodyChunks.Length; num5++)
                     {
@@ -318,7 +318,7 @@ namespace QuasaRen
                     // (-1, -1) marks "no tile held". Jumping, beam centering and several other
                     // checks test for this value.
                     self.occupyTile = new IntVector2(-1, -1);
-                    bool flag = false;
+                    bool crawl = false;
                     self.shortcutComingUp = default(MovementConnection);
                     if (self.movMode != Scavenger.MovementMode.Climb)
                     {
@@ -334,15 +334,15 @@ namespace QuasaRen
                             // chunk reaches the committed destination tile. After that the counter
                             // is set to -5 and counts back up, which blocks a new commit for 5
                             // frames.
-                            bool flag2 = self.commitToMoveCounter > 0 && self.room.GetTilePosition(self.bodyChunks[self.commitedMoveFollowChunk].pos) != self.commitedToMove.DestTile;
-                            for (int i = 0; i < self.connections.Count && !flag2; i++)
+                            bool keepCommit = self.commitToMoveCounter > 0 && self.room.GetTilePosition(self.bodyChunks[self.commitedMoveFollowChunk].pos) != self.commitedToMove.DestTile;
+                            for (int i = 0; i < self.connections.Count && !keepCommit; i++)
                             {
                                 if (self.room.GetTilePosition(self.bodyChunks[self.commitedMoveFollowChunk].pos) != self.connections[i].DestTile)
                                 {
-                                    flag2 = false;
+                                    keepCommit = false;
                                 }
                             }
-                            if (flag2)
+                            if (keepCommit)
                             {
                                 self.occupyTile = self.commitedToMove.StartTile;
                                 follow = self.commitedToMove;
@@ -396,7 +396,7 @@ namespace QuasaRen
                             // The destination is set one 80-unit step in the input direction,
                             // taken from the swing point when swinging and from the main body
                             // otherwise.
-                            self.abstractCreature.abstractAI.SetDestination(self.room.GetWorldCoordinate(goal + new Vector2((float)self.inputWithDiagonals.Value.x, (float)self.inputWithDiagonals.Value.y) * 80f));
+                            self.abstractCreature.abstractAI.SetDestination(self.room.GetWorldCoordinate(goal + new Vector2(self.inputWithDiagonals.Value.x, self.inputWithDiagonals.Value.y) * 80f));
                         }
                     }
                     // Moving is first worked out from the distance to the destination and then
@@ -477,9 +477,9 @@ namespace QuasaRen
                             // horizontally, switches to crawling.
                             for (int m = 0; m < 5; m++)
                             {
-                                if (!flag && (self.room.GetTile(movementConnection.destinationCoord + new IntVector2(0, 1)).Solid && self.room.GetTile(movementConnection.destinationCoord + new IntVector2(0, -1)).Solid || (self.room.GetTile(movementConnection.destinationCoord + new IntVector2(1, 0)).Solid && self.room.GetTile(movementConnection.destinationCoord + new IntVector2(-1, 0)).Solid)))
+                                if (!crawl && (self.room.GetTile(movementConnection.destinationCoord + new IntVector2(0, 1)).Solid && self.room.GetTile(movementConnection.destinationCoord + new IntVector2(0, -1)).Solid || (self.room.GetTile(movementConnection.destinationCoord + new IntVector2(1, 0)).Solid && self.room.GetTile(movementConnection.destinationCoord + new IntVector2(-1, 0)).Solid)))
                                 {
-                                    flag = true;
+                                    crawl = true;
                                 }
                                 if (!self.climbingUpComing && self.moving && self.room.aimap.getAItile(movementConnection.destinationCoord).acc == AItile.Accessibility.Climb)
                                 {
@@ -528,7 +528,7 @@ namespace QuasaRen
                         // crawling or when partly stuck.
                         self.bodyChunkConnections[0].type = ((self.movMode == Scavenger.MovementMode.Crawl || self.LittleStuck > 0.5f) ? PhysicalObject.BodyChunkConnection.Type.Pull : PhysicalObject.BodyChunkConnection.Type.Normal);
                         Scavenger.MovementMode tempMovMode = Scavenger.MovementMode.Run;
-                        if (flag)
+                        if (crawl)
                         {
                             tempMovMode = Scavenger.MovementMode.Crawl;
                         }
@@ -630,14 +630,14 @@ namespace QuasaRen
                             }
                             if (self.commitToMoveCounter == 0 && follow.type != MovementConnection.MovementType.Standard)
                             {
-                                bool flag3 = true;
+                                bool commit = true;
                                 // Reaching down onto a tile with solid ground under it is not
                                 // committed, so it stays an ordinary step.
                                 if (follow.type == MovementConnection.MovementType.ReachDown && self.room.GetTile(follow.DestTile + new IntVector2(0, -1)).Solid)
                                 {
-                                    flag3 = false;
+                                    commit = false;
                                 }
-                                if (flag3)
+                                if (commit)
                                 {
                                     self.commitedToMove = follow;
                                     self.commitToMoveCounter = 20;
@@ -657,24 +657,24 @@ namespace QuasaRen
                                 for (int num10 = 0; num10 < 2; num10++)
                                 {
                                     Vector2 a2 = Custom.DirVec(self.room.MiddleOfTile(follow.startCoord), self.room.MiddleOfTile(follow.destinationCoord));
-                                    bool flag4 = false;
+                                    bool foundTarget = false;
                                     if (num10 == 0)
                                     {
-                                        for (int num11 = self.connections.Count - 1; num11 >= 0 && !flag4; num11--)
+                                        for (int num11 = self.connections.Count - 1; num11 >= 0 && !foundTarget; num11--)
                                         {
                                             if (self.room.GetTilePosition(self.bodyChunks[num10].pos).FloatDist(self.connections[num11].DestTile + new IntVector2(0, 1)) < 5f && self.room.VisualContact(self.bodyChunks[num10].pos, self.room.MiddleOfTile(self.connections[num11].DestTile + new IntVector2(0, 1))))
                                             {
                                                 a2 = Vector2.ClampMagnitude(self.room.MiddleOfTile(self.connections[num11].DestTile + new IntVector2(0, 1)) - self.bodyChunks[num10].pos, 5f) / 5f;
-                                                flag4 = true;
+                                                foundTarget = true;
                                             }
                                         }
                                     }
-                                    for (int num12 = self.connections.Count - 1; num12 >= 0 && !flag4; num12--)
+                                    for (int num12 = self.connections.Count - 1; num12 >= 0 && !foundTarget; num12--)
                                     {
                                         if (self.room.GetTilePosition(self.bodyChunks[num10].pos).FloatDist(self.connections[num12].DestTile) < 5f && self.room.VisualContact(self.bodyChunks[0].pos, self.room.MiddleOfTile(self.connections[num12].DestTile)) && self.room.VisualContact(self.bodyChunks[1].pos, self.room.MiddleOfTile(self.connections[num12].DestTile)))
                                         {
                                             a2 = Vector2.ClampMagnitude(self.room.MiddleOfTile(self.connections[num12].DestTile) - self.bodyChunks[num10].pos, 5f) / 5f;
-                                            flag4 = true;
+                                            foundTarget = true;
                                         }
                                     }
                                     if (!self.GoThroughFloors)
@@ -761,7 +761,7 @@ namespace QuasaRen
                             }
                             else if (self.swingClimbCounter < 30 && self.connections.Count > 0)
                             {
-                                self.TightClimbing(follow, flag);
+                                self.TightClimbing(follow, crawl);
                             }
                             if (self.swingingForbidden > 0)
                             {
@@ -906,7 +906,7 @@ namespace QuasaRen
                                     {
                                         if (self.room.GetTile(vector3.Value + new Vector2(0f, -10f)).Solid)
                                         {
-                                            self.room.PlaySound(((self.graphicsModule as ScavengerGraphics).spearSound && self.graphicsModule != null && (float)(self.graphicsModule as ScavengerGraphics).hands[0].spearPosAdd.magnitude > 1f) ? SoundID.Scavenger_Spear_Blunt_Hit_Ground : SoundID.Scavenger_Knuckle_Hit_Ground, vector3.Value);
+                                            self.room.PlaySound(((self.graphicsModule as ScavengerGraphics).spearSound && self.graphicsModule != null && (self.graphicsModule as ScavengerGraphics).hands[0].spearPosAdd.magnitude > 1f) ? SoundID.Scavenger_Spear_Blunt_Hit_Ground : SoundID.Scavenger_Knuckle_Hit_Ground, vector3.Value);
                                         }
                                         else
                                         {
@@ -1089,11 +1089,8 @@ namespace QuasaRen
                         // movement has nowhere to go.
                         return new MovementConnection(MovementConnection.MovementType.Standard, origin, origin, 0);
                     }
-                    MovementConnection.MovementType movementType = MovementConnection.MovementType.Standard;
-
                     IntVector2 intVector = new IntVector2(self.inputWithDiagonals.Value.x, self.inputWithDiagonals.Value.y);
-                    MovementConnection t = new MovementConnection(movementType, origin, self.room.GetWorldCoordinate(origin.Tile + intVector), 1);
-                    return t;
+                    return new MovementConnection(MovementConnection.MovementType.Standard, origin, self.room.GetWorldCoordinate(origin.Tile + intVector), 1);
                 }
             }
             return original;
@@ -1170,12 +1167,12 @@ namespace QuasaRen
                                 (self.scavenger.grasps[0].grabbed as Weapon).abstractPhysicalObject.world.game.GetArenaGameSession.arenaSitting.players[0].parries++;
                             }
                             Vector2 vector = Vector2.Lerp(spear.firstChunk.lastPos, (self.scavenger.grasps[0].grabbed as Weapon).firstChunk.lastPos, 0.5f);
-                            int num = 7;
+                            int sparkCount = 7;
                             // There are 7 sparks, and the outward speed is also multiplied by 7.
                             // This gives 14 to 49 units per frame.
-                            for (int i = 0; i < num; i++)
+                            for (int i = 0; i < sparkCount; i++)
                             {
-                                (self.scavenger.grasps[0].grabbed as Weapon).room.AddObject(new Spark(vector + Custom.DegToVec(UnityEngine.Random.value * 360f) * 5f * UnityEngine.Random.value, Custom.DegToVec(UnityEngine.Random.value * 360f) * Mathf.Lerp(2f, 7f, UnityEngine.Random.value) * (float)num, new Color(1f, 1f, 1f), null, 10, 170));
+                                (self.scavenger.grasps[0].grabbed as Weapon).room.AddObject(new Spark(vector + Custom.DegToVec(UnityEngine.Random.value * 360f) * 5f * UnityEngine.Random.value, Custom.DegToVec(UnityEngine.Random.value * 360f) * Mathf.Lerp(2f, 7f, UnityEngine.Random.value) * sparkCount, new Color(1f, 1f, 1f), null, 10, 170));
                             }
                             Vector2 vector2 = Custom.DegToVec(UnityEngine.Random.value * 360f);
                             (self.scavenger.grasps[0].grabbed as Weapon).WeaponDeflect(vector, vector2, (self.scavenger.grasps[0].grabbed as Weapon).firstChunk.vel.magnitude);
@@ -1267,7 +1264,7 @@ namespace QuasaRen
                     if (self.scavenger.inputWithDiagonals.Value.thrw)
                     {
                         self.scavenger.CycleItemIntoPrimaryHand();
-                        float num = -1f;
+                        float bestScore = -1f;
                         Creature creature = null;
                         for (int i = 0; i < self.tracker.CreaturesCount; i++)
                         {
@@ -1276,35 +1273,35 @@ namespace QuasaRen
                             // the horizontal share goes from 0.5 to 0.7.
                             if (self.tracker.GetRep(i).VisualContact && self.tracker.GetRep(i).representedCreature.realizedCreature != null && self.tracker.GetRep(i).representedCreature.creatureTemplate.type != CreatureTemplate.Type.Scavenger && self.tracker.GetRep(i).dynamicRelationship.currentRelationship.type != CreatureTemplate.Relationship.Type.Pack)
                             {
-                                float num2 = self.WantToThrowSpearAtCreature(self.tracker.GetRep(i));
-                                num2 *= 0.2f + 0.8f * Mathf.InverseLerp(0.5f, 0.7f, Mathf.Abs(Custom.DirVec(self.scavenger.mainBodyChunk.pos, self.tracker.GetRep(i).representedCreature.realizedCreature.DangerPos).x));
-                                if (num2 > num)
+                                float score = self.WantToThrowSpearAtCreature(self.tracker.GetRep(i));
+                                score *= 0.2f + 0.8f * Mathf.InverseLerp(0.5f, 0.7f, Mathf.Abs(Custom.DirVec(self.scavenger.mainBodyChunk.pos, self.tracker.GetRep(i).representedCreature.realizedCreature.DangerPos).x));
+                                if (score > bestScore)
                                 {
-                                    num = num2;
+                                    bestScore = score;
                                     creature = self.tracker.GetRep(i).representedCreature.realizedCreature;
                                 }
                             }
                         }
-                        int num3 = -1;
+                        int aimChunkIndex = -1;
                         if (creature != null)
                         {
-                            float num4 = 0f;
+                            float bestHorizontal = 0f;
                             for (int j = 0; j < creature.bodyChunks.Length; j++)
                             {
-                                float num5 = Mathf.Abs(Custom.DirVec(self.scavenger.mainBodyChunk.pos, creature.bodyChunks[j].pos).x);
+                                float horizontal = Mathf.Abs(Custom.DirVec(self.scavenger.mainBodyChunk.pos, creature.bodyChunks[j].pos).x);
                                 // A body chunk is aimable if it is within 1000, has a clear line
                                 // of sight, and is mostly horizontal or within 40 vertically. The
                                 // most horizontal such chunk is chosen.
-                                if (num5 > num4 && (num5 > 0.5f || Mathf.Abs(self.scavenger.mainBodyChunk.pos.y - creature.bodyChunks[j].pos.y) < 40f) && Custom.DistLess(self.scavenger.mainBodyChunk.pos, creature.bodyChunks[j].pos, 1000f) && SharedPhysics.RayTraceTilesForTerrain(self.scavenger.room, self.scavenger.mainBodyChunk.pos, creature.bodyChunks[j].pos))
+                                if (horizontal > bestHorizontal && (horizontal > 0.5f || Mathf.Abs(self.scavenger.mainBodyChunk.pos.y - creature.bodyChunks[j].pos.y) < 40f) && Custom.DistLess(self.scavenger.mainBodyChunk.pos, creature.bodyChunks[j].pos, 1000f) && SharedPhysics.RayTraceTilesForTerrain(self.scavenger.room, self.scavenger.mainBodyChunk.pos, creature.bodyChunks[j].pos))
                                 {
-                                    num4 = num5;
-                                    num3 = j;
+                                    bestHorizontal = horizontal;
+                                    aimChunkIndex = j;
                                 }
                             }
                         }
-                        if (num3 >= 0)
+                        if (aimChunkIndex >= 0)
                         {
-                            self.scavenger.TryThrow(creature.bodyChunks[num3], ScavengerAI.ViolenceType.Lethal);
+                            self.scavenger.TryThrow(creature.bodyChunks[aimChunkIndex], ScavengerAI.ViolenceType.Lethal);
                         }
                         else
                         {
@@ -1332,8 +1329,7 @@ namespace QuasaRen
                         {
                             // Pointing with a direction aims 150 units along the input. Without a
                             // direction it points where the head looks.
-                            Vector2 point = self.scavenger.mainBodyChunk.pos + new Vector2((float)self.scavenger.inputWithDiagonals.Value.x, (float)self.scavenger.inputWithDiagonals.Value.y) * 150f;
-                            generalPointAnimation.point = point;
+                            generalPointAnimation.point = self.scavenger.mainBodyChunk.pos + new Vector2(self.scavenger.inputWithDiagonals.Value.x, self.scavenger.inputWithDiagonals.Value.y) * 150f;
                         }
                     }
                     else if (self.scavenger.inputWithDiagonals.Value.x != 0 || self.scavenger.inputWithDiagonals.Value.y != 0)
@@ -1367,7 +1363,7 @@ namespace QuasaRen
                                             // NPC transport entrance in the room becomes the
                                             // destination. If none exists the destination stays as
                                             // it was.
-                                            bool itsme = false;
+                                            bool fromNPCTransport = false;
                                             List<IntVector2> options = new List<IntVector2>();
                                             foreach (ShortcutData shortcut in self.scavenger.room.shortcuts)
                                             {
@@ -1379,10 +1375,10 @@ namespace QuasaRen
                                                 if (shortcut.shortCutType == ShortcutData.Type.NPCTransportation && 
                                                     shortcut.StartTile == self.scavenger.room.GetTilePosition(self.scavenger.bodyChunks[k].pos))
                                                 {
-                                                    itsme = true;
+                                                    fromNPCTransport = true;
                                                 }
                                             }
-                                            if (itsme)
+                                            if (fromNPCTransport)
                                             {
                                                 if (options.Count > 0)
                                                 {
@@ -1423,7 +1419,7 @@ namespace QuasaRen
             {
                 if (self.safariControlled)
                 {
-                    bool flag2 = false;
+                    bool pickedUp = false;
                     for (int m = 0; m < self.room.physicalObjects.Length; m++)
                     {
                         for (int n = 0; n < self.room.physicalObjects[m].Count; n++)
@@ -1454,16 +1450,16 @@ namespace QuasaRen
                                 }
                                 physicalObject.abstractPhysicalObject.LoseAllStuckObjects();
                                 self.PickUpAndPlaceInInventory(physicalObject, false);
-                                flag2 = true;
+                                pickedUp = true;
                                 break;
                             }
                         }
-                        if (flag2)
+                        if (pickedUp)
                         {
                             break;
                         }
                     }
-                    if (flag2)
+                    if (pickedUp)
                     {
                         return;
                     }
@@ -1477,12 +1473,12 @@ namespace QuasaRen
                                 // Taking a carcass always empties the main hand first.
                                 self.ReleaseGrasp(0);
                                 self.PickUpAndPlaceInInventory(physicalObject, false);
-                                flag2 = true;
+                                pickedUp = true;
                                 break;
                             }
                             
                         }
-                        if (flag2)
+                        if (pickedUp)
                         {
                             break;
                         }
@@ -1716,20 +1712,20 @@ namespace QuasaRen
             // The player is simulated in the room only for scavengers the parasite is not
             // steering. The same flag decides whether the reveal scan runs and what
             // simulatePlayerReset undoes, so both calls must receive the value computed here.
-            bool flag = !Main.isParasiteControlled(self.scavenger) && Extensions.simulatePlayerInRoom(self, true);
+            bool simulatedPlayer = !Main.isParasiteControlled(self.scavenger) && Extensions.simulatePlayerInRoom(self, true);
             try
             {
                 orig(self);
             }
             catch (SystemException e)
             {
-                Extensions.simulatePlayerReset(self, flag);
+                Extensions.simulatePlayerReset(self, simulatedPlayer);
                 CustomLog("Exception? " + e);
                 // A bare rethrow keeps the original stack trace. Only SystemException is caught,
                 // so any other exception type skips the reset.
                 throw;
             }
-            if (flag)
+            if (simulatedPlayer)
             {
                 // At most one reveal starts per update, because the loop breaks once a
                 // RevealingParasite animation is assigned. Only players that are parasitizing, in
@@ -1750,7 +1746,7 @@ namespace QuasaRen
             }
             // This reset runs on the normal path. The catch block runs it on the failure path, so
             // it happens exactly once per update either way.
-            self.simulatePlayerReset(flag);
+            self.simulatePlayerReset(simulatedPlayer);
         }
 
         /// <summary>
@@ -1984,7 +1980,7 @@ namespace QuasaRen
             {
                 // While steered, the aim is far along the input direction, 20000 units. At that
                 // distance the drop compensation below becomes very large.
-                aimPosition = new Vector2?(new Vector2((float)self.inputWithDiagonals.Value.x, (float)self.inputWithDiagonals.Value.y) * 20000f);
+                aimPosition = new Vector2?(new Vector2(self.inputWithDiagonals.Value.x, self.inputWithDiagonals.Value.y) * 20000f);
                 flag2 = false;
             }
             Vector2 vector = Vector2.zero;
