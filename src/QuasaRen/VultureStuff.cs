@@ -664,7 +664,7 @@ namespace QuasaRen
                             {
                                 // Without a focus creature the snap targets 200 units in the input
                                 // direction, or a random direction with no input.
-                                self.SnapTowards(self.mainBodyChunk.pos + new Vector2((float)self.inputWithDiagonals.Value.x, (float)self.inputWithDiagonals.Value.y) * 200f);
+                                self.SnapTowards(self.mainBodyChunk.pos + new Vector2(self.inputWithDiagonals.Value.x, self.inputWithDiagonals.Value.y) * 200f);
                             }
                             else
                             {
@@ -994,7 +994,7 @@ namespace QuasaRen
                         // is given and the throw button is not aiming a Miros laser.
                         if (!(!(self.IsMiros && self.isLaserActive() == false) && self.inputWithDiagonals.Value.thrw) && !(self.inputWithDiagonals.Value.x == 0 && self.inputWithDiagonals.Value.y == 0) && moveDirNeeded)
                         {
-                            movementConnection = new MovementConnection(movType, self.room.GetWorldCoordinate(self.mainBodyChunk.pos), self.room.GetWorldCoordinate(self.mainBodyChunk.pos + new Vector2((float)self.inputWithDiagonals.Value.x, (float)self.inputWithDiagonals.Value.y) * 40f), 2);
+                            movementConnection = new MovementConnection(movType, self.room.GetWorldCoordinate(self.mainBodyChunk.pos), self.room.GetWorldCoordinate(self.mainBodyChunk.pos + new Vector2(self.inputWithDiagonals.Value.x, self.inputWithDiagonals.Value.y) * 40f), 2);
                         }
                         if (self.inputWithDiagonals.Value.jmp)
                         {
