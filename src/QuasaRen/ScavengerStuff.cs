@@ -1974,7 +1974,7 @@ namespace QuasaRen
             {
                 return;
             }
-            bool flag = self.grasps[0].grabbed is Spear;
+            bool isSpear = self.grasps[0].grabbed is Spear;
             bool flag2 = self.AI.RealWeapon(self.grasps[0].grabbed) && violenceType != ScavengerAI.ViolenceType.Lethal && violenceType != ScavengerAI.ViolenceType.ForFun;
             if (self.safariControlled)
             {
@@ -1999,7 +1999,7 @@ namespace QuasaRen
             {
                 // Beyond 200 units the aim is raised by distance to the power 1.5, or 1 for elite,
                 // scaled by 0.05 or 0.35 and a random factor per weapon type.
-                vector.y += Mathf.Pow(Vector2.Distance(self.mainBodyChunk.pos, vector), num2) * num3 * (flag ? (0.08f + UnityEngine.Random.value * 0.1f) : (0.15f + UnityEngine.Random.value * 0.2f));
+                vector.y += Mathf.Pow(Vector2.Distance(self.mainBodyChunk.pos, vector), num2) * num3 * (isSpear ? (0.08f + UnityEngine.Random.value * 0.1f) : (0.15f + UnityEngine.Random.value * 0.2f));
             }
             if (aimChunk != null)
             {
@@ -2043,7 +2043,7 @@ namespace QuasaRen
             {
                 vector3 = aimChunk.lastPos - aimChunk.pos;
             }
-            if (violenceType != ScavengerAI.ViolenceType.Warning || !flag)
+            if (violenceType != ScavengerAI.ViolenceType.Warning || !isSpear)
             {
                 vector3.x *= 0.1f;
             }
@@ -2136,12 +2136,12 @@ namespace QuasaRen
                 // The charge needs 10 frames for a rock, 20 for elite and 40 otherwise, falling
                 // toward 2 as aggression or injury grows. An MSC Jumping animation makes it ready
                 // at once.
-                bool flag4 = self.animation.age > UnityEngine.Mathf.Lerp((self.grasps[0].grabbed is Rock) ? 10 : (self.Elite ? 20 : 40), 2f, Mathf.Pow(Mathf.Max(self.abstractCreature.personality.aggression, 1f - (self.abstractCreature.state as HealthState).health), 0.93f));
+                bool chargeReady = self.animation.age > UnityEngine.Mathf.Lerp((self.grasps[0].grabbed is Rock) ? 10 : (self.Elite ? 20 : 40), 2f, Mathf.Pow(Mathf.Max(self.abstractCreature.personality.aggression, 1f - (self.abstractCreature.state as HealthState).health), 0.93f));
                 if( self.animation.id == DLCSharedEnums.ScavengerAnimationID.Jumping)
                 {
-                    flag4 = true; //Fast throwing
+                    chargeReady = true; //Fast throwing
                 }
-                if (self.safariControlled && flag4)
+                if (self.safariControlled && chargeReady)
                 {
                     // The steered throw direction comes from the controller's aim alone and
                     // replaces the computed aim point.
