@@ -228,9 +228,9 @@ public partial class Main : BaseUnityPlugin
     {
         // Pins the shared helper chunk to pos with zero velocity, so the connection pulls chunk
         // toward a fixed point.
-        chunky.pos = pos;
-        chunky.vel *= 0;
-        SharedPhysics.ConnectChunks(chunk, chunky, dist, skewtomassfac, massfacskew, elasticity);
+        anchorChunk.pos = pos;
+        anchorChunk.vel *= 0;
+        SharedPhysics.ConnectChunks(chunk, anchorChunk, dist, skewtomassfac, massfacskew, elasticity);
     }
 
     public static bool isTutorialSet(DeathPersistentSaveData.Tutorial tutorial) { return game.GetStorySession.saveState.deathPersistentSaveData.tutorialMessages.Contains(tutorial); }
@@ -345,21 +345,21 @@ public partial class Main : BaseUnityPlugin
                 if (!malnourished)
                 {
                     CustomLog("ADDING PARASITIZED ENTITY TO SAVE FILE");
-                    string saveddatadata = "";
+                    string carriedData = "";
                     if (carryablesString.Count > 0)
                     {
-                        foreach (string creatureof in carryablesString)
+                        foreach (string carriedCreature in carryablesString)
                         {
-                            if (creatureof == "") { continue; }
-                            if (saveddatadata != "") {saveddatadata += "<carry>"; }
-                            saveddatadata += creatureof;
+                            if (carriedCreature == "") { continue; }
+                            if (carriedData != "") {carriedData += "<carry>"; }
+                            carriedData += carriedCreature;
                         }
                     }
                     else
                     {
                         // "Empty" marks that nothing was carried, so the carried field is never
                         // blank in the entry.
-                        saveddatadata = "Empty";
+                        carriedData = "Empty";
                     }
                     // Field order matters to the loader. The cycle is stored as the next cycle
                     // number, the den node is -1 when the host is not in a den, and the sick time
@@ -380,7 +380,7 @@ public partial class Main : BaseUnityPlugin
                     ctrlvars.ctrledvars.cyclesincecontrol.ToString(),
                     sicknext.ToString(),
                     (ctrlvars.ctrledvars.sick ? ctrlvars.ctrledvars.sicktime + 1 : ctrlvars.ctrledvars.sicktime).ToString(),
-                    saveddatadata,
+                    carriedData,
                     saveddata})}");
                 }
                 else

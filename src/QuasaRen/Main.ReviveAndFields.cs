@@ -40,34 +40,34 @@ namespace QuasaRen
                 self.Blink(5);
                 if (self.eatMeat % 5 == 0)
                 {
-                    Vector2 vector2 = RWCustom.Custom.RNV() * 3f;
-                    self.mainBodyChunk.pos += vector2;
-                    self.mainBodyChunk.vel += vector2;
+                    Vector2 shake = RWCustom.Custom.RNV() * 3f;
+                    self.mainBodyChunk.pos += shake;
+                    self.mainBodyChunk.vel += shake;
                 }
                 // Mass-weighted centre of the grabbed chunk and every chunk directly connected to
                 // it. For example, chunk mass 1 at x=0 plus a connected chunk of mass 3 at x=4
-                // gives b.x = 12/4 = 3. s starts at the grabbed chunk's mass, so the division
+                // gives centre.x = 12/4 = 3. totalMass starts at the grabbed chunk's mass, so the division
                 // never sees zero unless that mass is zero.
-                Vector2 b = self.grasps[graspIndex].grabbedChunk.pos * self.grasps[graspIndex].grabbedChunk.mass;
-                float s = self.grasps[graspIndex].grabbedChunk.mass;
+                Vector2 centre = self.grasps[graspIndex].grabbedChunk.pos * self.grasps[graspIndex].grabbedChunk.mass;
+                float totalMass = self.grasps[graspIndex].grabbedChunk.mass;
                 for (int i = 0; i < self.grasps[graspIndex].grabbed.bodyChunkConnections.Length; i++)
                 {
                     if (self.grasps[graspIndex].grabbed.bodyChunkConnections[i].chunk1 == self.grasps[graspIndex].grabbedChunk)
                     {
-                        b += self.grasps[graspIndex].grabbed.bodyChunkConnections[i].chunk2.pos * self.grasps[graspIndex].grabbed.bodyChunkConnections[i].chunk2.mass;
-                        s += self.grasps[graspIndex].grabbed.bodyChunkConnections[i].chunk2.mass;
+                        centre += self.grasps[graspIndex].grabbed.bodyChunkConnections[i].chunk2.pos * self.grasps[graspIndex].grabbed.bodyChunkConnections[i].chunk2.mass;
+                        totalMass += self.grasps[graspIndex].grabbed.bodyChunkConnections[i].chunk2.mass;
                     }
                     else if (self.grasps[graspIndex].grabbed.bodyChunkConnections[i].chunk2 == self.grasps[graspIndex].grabbedChunk)
                     {
-                        b += self.grasps[graspIndex].grabbed.bodyChunkConnections[i].chunk1.pos * self.grasps[graspIndex].grabbed.bodyChunkConnections[i].chunk1.mass;
-                        s += self.grasps[graspIndex].grabbed.bodyChunkConnections[i].chunk1.mass;
+                        centre += self.grasps[graspIndex].grabbed.bodyChunkConnections[i].chunk1.pos * self.grasps[graspIndex].grabbed.bodyChunkConnections[i].chunk1.mass;
+                        totalMass += self.grasps[graspIndex].grabbed.bodyChunkConnections[i].chunk1.mass;
                     }
                 }
-                b /= s;
+                centre /= totalMass;
                 // The head is pulled toward the centre and the lower body pushed away, bending the
                 // player over the body.
-                self.mainBodyChunk.vel += RWCustom.Custom.DirVec(self.mainBodyChunk.pos, b) * 0.5f;
-                self.bodyChunks[1].vel -= RWCustom.Custom.DirVec(self.mainBodyChunk.pos, b) * 0.6f;
+                self.mainBodyChunk.vel += RWCustom.Custom.DirVec(self.mainBodyChunk.pos, centre) * 0.5f;
+                self.bodyChunks[1].vel -= RWCustom.Custom.DirVec(self.mainBodyChunk.pos, centre) * 0.6f;
                 // Chewing effects only run while the host still has meat and the player is not
                 // full, so a full stomach revives silently.
                 if (self.graphicsModule != null && (self.grasps[graspIndex].grabbed as Creature).State.meatLeft > 0 && self.FoodInStomach < self.MaxFoodInStomach)
@@ -86,12 +86,12 @@ namespace QuasaRen
                     if (self.eatMeat > 40 && self.eatMeat % 15 == 3)
                     {
                         self.mainBodyChunk.pos += RWCustom.Custom.DegToVec(Mathf.Lerp(-90f, 90f, Random.value)) * 4f;
-                        self.grasps[graspIndex].grabbedChunk.vel += RWCustom.Custom.DirVec(b, self.mainBodyChunk.pos) * 0.9f / self.grasps[graspIndex].grabbedChunk.mass;
+                        self.grasps[graspIndex].grabbedChunk.vel += RWCustom.Custom.DirVec(centre, self.mainBodyChunk.pos) * 0.9f / self.grasps[graspIndex].grabbedChunk.mass;
                         // Random.Range(0, 3) yields 0 to 2, and the loop runs from j down to 0, so
                         // each bite spawns 1 to 3 drips.
                         for (int j = UnityEngine.Random.Range(0, 3); j >= 0; j--)
                         {
-                            self.room.AddObject(new WaterDrip(Vector2.Lerp(self.grasps[graspIndex].grabbedChunk.pos, self.mainBodyChunk.pos, UnityEngine.Random.value) + self.grasps[graspIndex].grabbedChunk.rad * RWCustom.Custom.RNV() * UnityEngine.Random.value, RWCustom.Custom.RNV() * 6f * UnityEngine.Random.value + RWCustom.Custom.DirVec(b, (self.mainBodyChunk.pos + (self.graphicsModule as PlayerGraphics).head.pos) / 2f) * 7f * UnityEngine.Random.value + RWCustom.Custom.DegToVec(Mathf.Lerp(-90f, 90f, Random.value)) * UnityEngine.Random.value * self.EffectiveRoomGravity * 7f, false));
+                            self.room.AddObject(new WaterDrip(Vector2.Lerp(self.grasps[graspIndex].grabbedChunk.pos, self.mainBodyChunk.pos, UnityEngine.Random.value) + self.grasps[graspIndex].grabbedChunk.rad * RWCustom.Custom.RNV() * UnityEngine.Random.value, RWCustom.Custom.RNV() * 6f * UnityEngine.Random.value + RWCustom.Custom.DirVec(centre, (self.mainBodyChunk.pos + (self.graphicsModule as PlayerGraphics).head.pos) / 2f) * 7f * UnityEngine.Random.value + RWCustom.Custom.DegToVec(Mathf.Lerp(-90f, 90f, Random.value)) * UnityEngine.Random.value * self.EffectiveRoomGravity * 7f, false));
                         }
                         self.room.PlaySound(SoundID.Slugcat_Eat_Meat_B, self.mainBodyChunk);
                         return;
@@ -122,7 +122,7 @@ namespace QuasaRen
                     // Captured before any state is changed, so the later health choice and the
                     // revived flags reflect the creature as it was when grabbed, not after dead is
                     // cleared.
-                    var deadOrBrainged = (self.grasps[graspIndex].grabbed as Creature).canForceParasitize();
+                    var forceParasitized = (self.grasps[graspIndex].grabbed as Creature).canForceParasitize();
                     Creature controlled = self.grasps[graspIndex].grabbed as Creature;
                     // Checked before anything is dropped or the sound plays, so a creature with no
                     // room leaves the player untouched and eatMeat keeps counting.
@@ -157,7 +157,7 @@ namespace QuasaRen
                     self.vars().setControlled(controlled);
                     // Only creatures that could not be force-parasitized are marked revived;
                     // force-parasitized ones keep their flags.
-                    if (!deadOrBrainged)
+                    if (!forceParasitized)
                     {
                         controlled.vars().revived = true;
                         controlled.vars().wasrevived = true;
@@ -187,7 +187,7 @@ namespace QuasaRen
                     {
                         controlled.State.alive = true;
                         if (controlled.State as HealthState != null && ((controlled.State as HealthState).health <= 0 || !(controlled.State as HealthState).alive))
-                            (controlled.State as HealthState).health = deadOrBrainged ? 0.005f : arenasession ? 0.685f : self.Malnourished ? 0.18f : 0.385f;
+                            (controlled.State as HealthState).health = forceParasitized ? 0.005f : arenasession ? 0.685f : self.Malnourished ? 0.18f : 0.385f;
                         // Each revival costs one meat point, two unless the host is a scavenger or
                         // centipede. meatLeft can go below zero when a meatless revival is
                         // allowed.
@@ -210,9 +210,9 @@ namespace QuasaRen
                     // The room and abstract creature are saved first because RemoveFromRoom clears
                     // the player's link to its room.
                     AbstractRoom room = self.room.abstractRoom;
-                    AbstractCreature self2 = self.abstractCreature;
+                    AbstractCreature abstractPlayer = self.abstractCreature;
                     self.RemoveFromRoom();
-                    room.RemoveEntity(self2);
+                    room.RemoveEntity(abstractPlayer);
                     // self.room is read after RemoveFromRoom, so what ParasiticReveal receives
                     // depends on what RemoveFromRoom leaves in that field.
                     controlled.vars().ParasiticReveal(self, self.room, 1);
@@ -573,7 +573,7 @@ namespace QuasaRen
         /// <summary>
         /// Shared placeholder chunk with no owner; any code using it must not reach its owner.
         /// </summary>
-        public static BodyChunk chunky = new BodyChunk(null, 0, new Vector2(), 1, 1);
+        public static BodyChunk anchorChunk = new BodyChunk(null, 0, new Vector2(), 1, 1);
         public static bool scavSquadLeaderInformed = false;
         public static bool thefungus = true;
 

@@ -115,13 +115,13 @@ namespace QuasaRen
                 }
             }
 
-            public bool KnowsItsParasite(AbstractCreature creatura)
+            public bool KnowsItsParasite(AbstractCreature suspect)
             {
                 // True when this creature has already been remembered as parasitized, or when it
                 // stands in a region other than its native one. It is also true for everyone when
                 // the Expedition "bur-hunted" unlock is active. The Expedition check appears
                 // twice, and the second one is bound outside the null guard on the creature.
-                return (creatura != null && (knownparasitizedcontains(creatura.ID) || ((creatura.world != null && creatura.world.region != null) && creatura.vars().nativeregion != creatura.world.region.name))) || (ModManager.Expedition && game.rainWorld.ExpeditionMode && Expedition.ExpeditionGame.activeUnlocks.Contains("bur-hunted")) && game.rainWorld.ExpeditionMode && Expedition.ExpeditionGame.activeUnlocks.Contains("bur-hunted");
+                return (suspect != null && (knownparasitizedcontains(suspect.ID) || ((suspect.world != null && suspect.world.region != null) && suspect.vars().nativeregion != suspect.world.region.name))) || (ModManager.Expedition && game.rainWorld.ExpeditionMode && Expedition.ExpeditionGame.activeUnlocks.Contains("bur-hunted")) && game.rainWorld.ExpeditionMode && Expedition.ExpeditionGame.activeUnlocks.Contains("bur-hunted");
             }
 
             public void RefreshThisParasiticCreature(EntityID id)

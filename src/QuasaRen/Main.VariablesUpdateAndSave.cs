@@ -573,10 +573,10 @@ public partial class Main
 
                         foreach(string parasite in splittedparasitecreatures)
                         {
-                            RememberedParasiticCreature? remberedPara;
-                            if(RememberedParasiticCreature.FromString(parasite, out remberedPara))
+                            RememberedParasiticCreature? rememberedPara;
+                            if(RememberedParasiticCreature.FromString(parasite, out rememberedPara))
                             {
-                                knownparasitizedcreatures.Add(remberedPara.Value);
+                                knownparasitizedcreatures.Add(rememberedPara.Value);
                             }
                         }
                     }
