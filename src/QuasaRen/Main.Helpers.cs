@@ -424,8 +424,7 @@ namespace QuasaRen
             // Meat, karma flowers and mushrooms are edible for any host; other IPlayerEdible items
             // count only for hosts that CanEatPlants accepts. Items whose EdibleOverride is false
             // are never edible here.
-            bool b = edible is IPlayerEdible ede && ede.EdibleOverride() && ((isMeat(edible) || CanEatPlants(creature) || edible is KarmaFlower) || edible is Mushroom);
-            return b;
+            return edible is IPlayerEdible ede && ede.EdibleOverride() && ((isMeat(edible) || CanEatPlants(creature) || edible is KarmaFlower) || edible is Mushroom);
         }
         public static bool isMeat(PhysicalObject obj)
         {
@@ -621,7 +620,7 @@ namespace QuasaRen
                             continue;
                         }
                         if (tempDenRooms[den.Room][den.pos.abstractNode].entities[p] is AbstractCreature crit)
-                            den.creatures.Add(tempDenRooms[den.Room][den.pos.abstractNode].entities[p] as AbstractCreature);
+                            den.creatures.Add(crit);
                         else
                             den.objects.Add(tempDenRooms[den.Room][den.pos.abstractNode].entities[p] as AbstractPhysicalObject);
                         p++;

@@ -589,9 +589,9 @@ public partial class Main : BaseUnityPlugin
         // Example: with nutrition 1 and full meat, threshold2 is 7, threshold3 is 3 and threshold4
         // is 12. With nutrition 2, Lerp gives 1.5, so the values become 10, 6 and 24. With half
         // the meat left, threshold2 at nutrition 1 drops to 3.
-        int threshold2 = (int)(((float)7) * Mathf.Lerp(addedpower, 1f, 0.5f) * Mathf.Max(creature.Template.meatPoints > 1 ? (float)creature.State.meatLeft / creature.Template.meatPoints : 1f, 0f));
-        int threshold3 = (int)(((float)3) * addedpower);
-        int threshold4 = (int)(((float)12) * addedpower);
+        int threshold2 = (int)(7f * Mathf.Lerp(addedpower, 1f, 0.5f) * Mathf.Max(creature.Template.meatPoints > 1 ? (float)creature.State.meatLeft / creature.Template.meatPoints : 1f, 0f));
+        int threshold3 = (int)(3f * addedpower);
+        int threshold4 = (int)(12f * addedpower);
 
         // A host that is already sick stays sick. A revived host turns sick once it reaches
         // threshold2. A host that was not revived has a 17.5% chance per cycle from threshold3 and

@@ -141,7 +141,7 @@ namespace QuasaRen
                     // Clears insect poison so a revived insectoid is not killed again by the
                     // poison that took it down.
                     if (controlled is InsectoidCreature) (controlled as InsectoidCreature).poison = 0;
-                    (self as Creature).abstractCreature.LoseAllStuckObjects();
+                    self.abstractCreature.LoseAllStuckObjects();
                     controlled.abstractCreature.controlled = true;
                     // Malnourished parasites leave the host stunned longer (530 against 330 ticks,
                     // spasms 450 against 230). Arena sessions and a disabled option skip the stun

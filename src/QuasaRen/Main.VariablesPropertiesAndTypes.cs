@@ -202,9 +202,8 @@ namespace QuasaRen
 
             public void DropSlugcatOnBack(Creature creature, int index)
             {
-                object[] cargoes = carrying;
                 // An empty cargo list returns early, before any index into carrying is used.
-                if (cargoes.ItemCount() == 0)
+                if (carrying.ItemCount() == 0)
                 {
                     return;
                 }
@@ -212,7 +211,7 @@ namespace QuasaRen
                 { 
                     // Only the carry stick that links this creature to this particular passenger
                     // is removed. Other sticks on the creature are left in place.
-                    if (stickObj is CreatureCarryingPlayer && stickObj.B == (carrying[index] as Creature).abstractCreature)
+                    if (stickObj is CreatureCarryingPlayer && stickObj.B == carrying[index].abstractCreature)
                     {
                         stickObj.Deactivate();
                         break;
@@ -224,7 +223,7 @@ namespace QuasaRen
                 // The creature and the passenger overlap again, the passenger's back-link is
                 // cleared, and the slot is freed, so all three sides stay consistent.
                 creature.ChangeOverlapCreature( carrying[index], true);
-                (carrying[index] as Creature).vars().carrier = null;
+                carrying[index].vars().carrier = null;
                 carrying[index] = null;
             }
 

@@ -352,7 +352,7 @@ namespace QuasaRen
                     }
                     if (vineGrabbing)
                     {
-                        Vector2 cont = new Vector2((float)controller.input[0].x, (float)controller.input[0].y).normalized;
+                        Vector2 cont = new Vector2(controller.input[0].x, controller.input[0].y).normalized;
                         self.room.climbableVines.VineBeingClimbedOn(vinePos, self);
                         if (cont.magnitude > 0f)
                         {
@@ -444,7 +444,7 @@ namespace QuasaRen
                                 }
                                 // The 20-unit swing is converted to a vine fraction by dividing by
                                 // the total length.
-                                float num2 = 20f * ((lizardLimb.limbNumber == 0) ? -1f : 1f) * Mathf.Sin((float)animationframe / 30f * 2f * 3.1415927f);
+                                float num2 = 20f * ((lizardLimb.limbNumber == 0) ? -1f : 1f) * Mathf.Sin(animationframe / 30f * 2f * Mathf.PI);
                                 num2 /= self.room.climbableVines.TotalLength(vinePos.vine);
                                 Vector2 vector7 = self.room.climbableVines.OnVinePos(new ClimbableVinesSystem.VinePosition(vinePos.vine, vinePos.floatPos + num2));
                                 vector7 += Custom.PerpendicularVector(self.room.climbableVines.VineDir(vinePos)) * self.room.climbableVines.VineRad(vinePos) * ((lizardLimb.limbNumber == 0) ? -1f : 1f);
@@ -460,7 +460,7 @@ namespace QuasaRen
                                 {
                                     continue;
                                 }
-                                float num2 = 30f * ((scavengerHand.limbNumber == 0) ? -1f : 1f) * Mathf.Sin((float)animationframe / 30f * 2f * 3.1415927f);
+                                float num2 = 30f * ((scavengerHand.limbNumber == 0) ? -1f : 1f) * Mathf.Sin(animationframe / 30f * 2f * Mathf.PI);
                                 num2 /= self.room.climbableVines.TotalLength(vinePos.vine);
                                 Vector2 vector7 = self.room.climbableVines.OnVinePos(new ClimbableVinesSystem.VinePosition(vinePos.vine, vinePos.floatPos + num2));
                                 vector7 += Custom.PerpendicularVector(self.room.climbableVines.VineDir(vinePos)) * self.room.climbableVines.VineRad(vinePos) * ((scavengerHand.limbNumber == 0) ? -1f : 1f);

@@ -97,7 +97,7 @@ public partial class Main
             // (1,1) becomes (300,300).
             if (self.inputWithDiagonals.HasValue && self.inputWithDiagonals.Value.AnyDirectionalInput)
             {
-                this.aim = new Vector2((float)self.inputWithDiagonals.Value.x, (float)self.inputWithDiagonals.Value.y) * 300f;
+                this.aim = new Vector2(self.inputWithDiagonals.Value.x, self.inputWithDiagonals.Value.y) * 300f;
             }
             if (controldelay > 0)
             {
