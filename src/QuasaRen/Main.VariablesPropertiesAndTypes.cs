@@ -334,7 +334,7 @@ namespace QuasaRen
                         (obj as Creature).enteringShortCut = null;
                     }
 
-                    float a = progress;
+                    float lastProgress = progress;
                     // Each call advances the swallow by 0.0125, so a full swallow takes 80 updates
                     // (0.0125 * 80 = 1); the object is deleted on the update after progress
                     // reaches 1.
@@ -342,7 +342,7 @@ namespace QuasaRen
                     // Fires on exactly one update, the one where progress crosses one half;
                     // comparing the value before and after the step keeps the death and the joint
                     // change from repeating.
-                    if (a <= .5f && progress > .5f)
+                    if (lastProgress <= .5f && progress > .5f)
                     {
                         if (obj is Creature)
                         {
@@ -359,7 +359,7 @@ namespace QuasaRen
                     // Allowed distance from the head falls linearly to zero. With a stored
                     // distance of 20 (40 passed to the constructor), it is 10 at progress 0.5 and
                     // 2 at progress 0.9.
-                    float minX = distance * (1 - progress);
+                    float allowedDist = distance * (1 - progress);
 
 
                     for (int i = 0; i < obj.bodyChunks.Length; i++)
@@ -370,10 +370,10 @@ namespace QuasaRen
                         // Blends each chunk toward a point on the shrinking circle around the
                         // head, weighted by progress, so the pull is weak at first and strong near
                         // the end.
-                        Vector2 ideal = Vector2.Lerp(obj.bodyChunks[i].pos, head.pos + Custom.DirVec(head.pos, obj.bodyChunks[i].pos) * minX, progress);
+                        Vector2 ideal = Vector2.Lerp(obj.bodyChunks[i].pos, head.pos + Custom.DirVec(head.pos, obj.bodyChunks[i].pos) * allowedDist, progress);
                         // The clamp is a hard limit. Even if the blend leaves a chunk outside the
-                        // radius, the chunk is placed no farther than minX from the head.
-                        ideal = Vector2.ClampMagnitude(ideal - head.pos, minX) + head.pos;
+                        // radius, the chunk is placed no farther than allowedDist from the head.
+                        ideal = Vector2.ClampMagnitude(ideal - head.pos, allowedDist) + head.pos;
                         obj.bodyChunks[i].MoveFromOutsideMyUpdate(eu, ideal);
                     }
                     if (obj.graphicsModule != null && obj.graphicsModule.bodyParts != null)

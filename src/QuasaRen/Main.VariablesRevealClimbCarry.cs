@@ -295,11 +295,11 @@ namespace QuasaRen
                             // The chunk's path this frame is sampled in 5-unit steps, clamped to 1
                             // to 10 samples. A 23-unit move gives 4 samples at t = 0, 1/3, 2/3 and
                             // 1, so a fast chunk cannot skip past a thin vine.
-                            int m = Custom.IntClamp((int)(Vector2.Distance(vineChunk.lastPos, vineChunk.pos) / 5f), 1, 10);
-                            for (int i = 0; i < m; i++)
+                            int samples = Custom.IntClamp((int)(Vector2.Distance(vineChunk.lastPos, vineChunk.pos) / 5f), 1, 10);
+                            for (int i = 0; i < samples; i++)
                             {
-                                Vector2 vector3 = Vector2.Lerp(vineChunk.lastPos, vineChunk.pos, (m > 1) ? ((float)i / (float)(m - 1)) : 0f);
-                                ClimbableVinesSystem.VinePosition vinePosition = self.room.climbableVines.VineOverlap(vector3, vineChunk.rad);
+                                Vector2 samplePos = Vector2.Lerp(vineChunk.lastPos, vineChunk.pos, (samples > 1) ? ((float)i / (samples - 1)) : 0f);
+                                ClimbableVinesSystem.VinePosition vinePosition = self.room.climbableVines.VineOverlap(samplePos, vineChunk.rad);
                                 if (vinePosition != null)
                                 {
                                     if (self.room.climbableVines.GetVineObject(vinePosition) is CoralBrain.CoralNeuron)
@@ -359,7 +359,7 @@ namespace QuasaRen
                             // The cursor grows faster when input turns against it: 10 per frame
                             // when opposite, 3 when aligned. Its length is capped at 30.
                             vineClimbCursor = Vector2.ClampMagnitude(vineClimbCursor + cont * Custom.LerpMap(Vector2.Dot(cont, vineClimbCursor.normalized), -1f, 1f, 10f, 3f), 30f);
-                            Vector2 vector5 = self.room.climbableVines.OnVinePos(vinePos);
+                            Vector2 lastOnVinePos = self.room.climbableVines.OnVinePos(vinePos);
                             // Speed is divided by the vine's total length because the position is
                             // a 0 to 1 fraction. Scavengers climb twice as fast, and zero gravity
                             // is quicker (2.1 against 1.5).
@@ -367,7 +367,7 @@ namespace QuasaRen
                             vinePos.floatPos = Mathf.Clamp(vinePos.floatPos, 0f, 1f);
                             // The vine is pushed back by the host's movement along it, scaled to
                             // 5%.
-                            self.room.climbableVines.PushAtVine(vinePos, (vector5 - self.room.climbableVines.OnVinePos(vinePos)) * 0.05f);
+                            self.room.climbableVines.PushAtVine(vinePos, (lastOnVinePos - self.room.climbableVines.OnVinePos(vinePos)) * 0.05f);
                             IClimbableVine vineObject = self.room.climbableVines.GetVineObject(vinePos);
                             if (vineObject != null && vineObject is MoreSlugcats.ClimbableVine && Random.value < 0.05f)
                             {
@@ -399,12 +399,12 @@ namespace QuasaRen
                         }
                         vineChunk.vel += vineClimbCursor / 190f;
                         Vector2 pos = self.room.climbableVines.OnVinePos(vinePos);
-                        bool flag = false;
+                        bool letGo = false;
                         // Only the frame jump is first pressed counts, so a held jump does not
                         // release repeatedly.
                         if (controller.input[0].jmp && !controller.input[1].jmp)
                         {
-                            flag = true;
+                            letGo = true;
                             // Jumping with a direction flings every chunk 15 units that way and
                             // kicks the vine the opposite way. A plain jump just lets go.
                             if (cont.magnitude > 0f)
@@ -420,18 +420,17 @@ namespace QuasaRen
                         }
                         else if (!self.room.climbableVines.VineCurrentlyClimbable(vinePos))
                         {
-                            flag = true;
+                            letGo = true;
                             vineGrabDelay = 10;
                         }
                         // The grip also breaks when the chunk strays more than 40 units plus the
                         // vine radius from its spot.
-                        if (flag || !Custom.DistLess(vineChunk.pos, pos, 40f + self.room.climbableVines.VineRad(vinePos)))
+                        if (letGo || !Custom.DistLess(vineChunk.pos, pos, 40f + self.room.climbableVines.VineRad(vinePos)))
                         {
                             vineGrabbing = false;
                             return;
                         }
                         self.room.climbableVines.ConnectChunkToVine(vineChunk, vinePos, self.room.climbableVines.VineRad(vinePos));
-                        Vector2 vector6 = Custom.PerpendicularVector(self.room.climbableVines.VineDir(vinePos));
                         if (self.graphicsModule != null && self.graphicsModule is LizardGraphics)
                         {
                             foreach (LizardLimb lizardLimb in (self.graphicsModule as LizardGraphics).limbs)
@@ -444,12 +443,12 @@ namespace QuasaRen
                                 }
                                 // The 20-unit swing is converted to a vine fraction by dividing by
                                 // the total length.
-                                float num2 = 20f * ((lizardLimb.limbNumber == 0) ? -1f : 1f) * Mathf.Sin(animationframe / 30f * 2f * Mathf.PI);
-                                num2 /= self.room.climbableVines.TotalLength(vinePos.vine);
-                                Vector2 vector7 = self.room.climbableVines.OnVinePos(new ClimbableVinesSystem.VinePosition(vinePos.vine, vinePos.floatPos + num2));
-                                vector7 += Custom.PerpendicularVector(self.room.climbableVines.VineDir(vinePos)) * self.room.climbableVines.VineRad(vinePos) * ((lizardLimb.limbNumber == 0) ? -1f : 1f);
+                                float swing = 20f * ((lizardLimb.limbNumber == 0) ? -1f : 1f) * Mathf.Sin(animationframe / 30f * 2f * Mathf.PI);
+                                swing /= self.room.climbableVines.TotalLength(vinePos.vine);
+                                Vector2 limbTarget = self.room.climbableVines.OnVinePos(new ClimbableVinesSystem.VinePosition(vinePos.vine, vinePos.floatPos + swing));
+                                limbTarget += Custom.PerpendicularVector(self.room.climbableVines.VineDir(vinePos)) * self.room.climbableVines.VineRad(vinePos) * ((lizardLimb.limbNumber == 0) ? -1f : 1f);
                                 lizardLimb.mode = Limb.Mode.HuntAbsolutePosition;
-                                lizardLimb.absoluteHuntPos = vector7;
+                                lizardLimb.absoluteHuntPos = limbTarget;
                             }
                         }
                         if (self.graphicsModule != null && self.graphicsModule is ScavengerGraphics)
@@ -460,12 +459,12 @@ namespace QuasaRen
                                 {
                                     continue;
                                 }
-                                float num2 = 30f * ((scavengerHand.limbNumber == 0) ? -1f : 1f) * Mathf.Sin(animationframe / 30f * 2f * Mathf.PI);
-                                num2 /= self.room.climbableVines.TotalLength(vinePos.vine);
-                                Vector2 vector7 = self.room.climbableVines.OnVinePos(new ClimbableVinesSystem.VinePosition(vinePos.vine, vinePos.floatPos + num2));
-                                vector7 += Custom.PerpendicularVector(self.room.climbableVines.VineDir(vinePos)) * self.room.climbableVines.VineRad(vinePos) * ((scavengerHand.limbNumber == 0) ? -1f : 1f);
+                                float swing = 30f * ((scavengerHand.limbNumber == 0) ? -1f : 1f) * Mathf.Sin(animationframe / 30f * 2f * Mathf.PI);
+                                swing /= self.room.climbableVines.TotalLength(vinePos.vine);
+                                Vector2 limbTarget = self.room.climbableVines.OnVinePos(new ClimbableVinesSystem.VinePosition(vinePos.vine, vinePos.floatPos + swing));
+                                limbTarget += Custom.PerpendicularVector(self.room.climbableVines.VineDir(vinePos)) * self.room.climbableVines.VineRad(vinePos) * ((scavengerHand.limbNumber == 0) ? -1f : 1f);
                                 scavengerHand.mode = Limb.Mode.HuntAbsolutePosition;
-                                scavengerHand.absoluteHuntPos = vector7;
+                                scavengerHand.absoluteHuntPos = limbTarget;
                             }
                         }
                         if (self.EffectiveRoomGravity == 0f)
@@ -473,14 +472,14 @@ namespace QuasaRen
                             // In zero gravity the chunk is drawn toward whichever point 20 units
                             // along the vine lies nearer the second body chunk. This keeps the
                             // body aligned along the vine.
-                            Vector2 vector8 = self.room.climbableVines.OnVinePos(new ClimbableVinesSystem.VinePosition(vinePos.vine, vinePos.floatPos - 20f / self.room.climbableVines.TotalLength(vinePos.vine)));
-                            Vector2 vector9 = self.room.climbableVines.OnVinePos(new ClimbableVinesSystem.VinePosition(vinePos.vine, vinePos.floatPos + 20f / self.room.climbableVines.TotalLength(vinePos.vine)));
-                            if (Vector2.Distance(self.bodyChunks[1].pos, vector8) < Vector2.Distance(self.bodyChunks[1].pos, vector9))
+                            Vector2 behind = self.room.climbableVines.OnVinePos(new ClimbableVinesSystem.VinePosition(vinePos.vine, vinePos.floatPos - 20f / self.room.climbableVines.TotalLength(vinePos.vine)));
+                            Vector2 ahead = self.room.climbableVines.OnVinePos(new ClimbableVinesSystem.VinePosition(vinePos.vine, vinePos.floatPos + 20f / self.room.climbableVines.TotalLength(vinePos.vine)));
+                            if (Vector2.Distance(self.bodyChunks[1].pos, behind) < Vector2.Distance(self.bodyChunks[1].pos, ahead))
                             {
-                                vineChunk.vel -= Vector2.ClampMagnitude(vector8 - vineChunk.pos, 5f) / 20f;
+                                vineChunk.vel -= Vector2.ClampMagnitude(behind - vineChunk.pos, 5f) / 20f;
                                 return;
                             }
-                            else vineChunk.vel -= Vector2.ClampMagnitude(vector9 - vineChunk.pos, 5f) / 20f;
+                            else vineChunk.vel -= Vector2.ClampMagnitude(ahead - vineChunk.pos, 5f) / 20f;
                             return;
                         }
                     }
