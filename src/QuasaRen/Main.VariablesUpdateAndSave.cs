@@ -418,15 +418,15 @@ public partial class Main
         /// </summary>
         public override string ToString()
         {
-            string a = "";
+            string saved = "";
 
             if (this.creature.creatureTemplate.type == MoreSlugcatsEnums.CreatureTemplateType.SlugNPC)
             {
-                a = a + "UsedToParasite<cC>" + this.usedToParasite.ToString() + "<cB>";
+                saved = saved + "UsedToParasite<cC>" + this.usedToParasite.ToString() + "<cB>";
             }
-            a = a + "NativeRegion<cC>" + nativeregion + "<cB>";
+            saved = saved + "NativeRegion<cC>" + nativeregion + "<cB>";
             if(knowledgeset)
-            a = a + "KnowsAboutParasite<cC>" + knowsAboutParasite.ToString() + "<cB>";
+            saved = saved + "KnowsAboutParasite<cC>" + knowsAboutParasite.ToString() + "<cB>";
             string attackOnSightStr = "AttackOnSight<cC>";
             bool hasPersisted = false;
             foreach (AttackThisCreature attk in attackOnSight)
@@ -442,7 +442,7 @@ public partial class Main
             attackOnSightStr += "<cB>";
             if (hasPersisted)
             {
-                a += attackOnSightStr;
+                saved += attackOnSightStr;
             }
             if (this.creature.creatureTemplate.IsScavenger() && this.knownparasitizedcreatures.Count > 0 && Main.storysession)
             {
@@ -459,7 +459,7 @@ public partial class Main
                         firstknownpara = false;
                     }
                     if(!firstknownpara)
-                a += knownparacreatures + "<cB>";
+                saved += knownparacreatures + "<cB>";
             }
             if (this.creature.creatureTemplate.IsVulture)
             {
@@ -467,38 +467,38 @@ public partial class Main
                 // vulture's own removed mask.
                 if(this.vultureOverrideMask && !vultureUsedRemovedMask && vultureMaskColorA != null && vultureMaskColorB != null)
                 {
-                    a = a + "OverrideMask<cC>" + true.ToString() + "<cB>";
-                    a = a + "MaskKing<cC>" + vultureMaskKing + "<cB>";
-                    a = a + "MaskColorA<cC>" + vultureMaskColorA.Value.hue.ToString() + "<hslC>" 
+                    saved = saved + "OverrideMask<cC>" + true.ToString() + "<cB>";
+                    saved = saved + "MaskKing<cC>" + vultureMaskKing + "<cB>";
+                    saved = saved + "MaskColorA<cC>" + vultureMaskColorA.Value.hue.ToString() + "<hslC>" 
                     + vultureMaskColorA.Value.saturation.ToString() + "<hslC>" 
                     + vultureMaskColorA.Value.lightness.ToString() + "<cB>";
-                    a = a + "MaskColorB<cC>" + vultureMaskColorB.Value.hue.ToString() + "<hslC>" 
+                    saved = saved + "MaskColorB<cC>" + vultureMaskColorB.Value.hue.ToString() + "<hslC>" 
                     + vultureMaskColorB.Value.saturation.ToString() + "<hslC>" 
                     + vultureMaskColorB.Value.lightness.ToString() + "<cB>";
-                    a = a + "MaskColorSeed<cC>" + vultureMaskColorSeed + "<cB>";
+                    saved = saved + "MaskColorSeed<cC>" + vultureMaskColorSeed + "<cB>";
                     if(vultureOverrideSprite != "")
                     {
-                        a = a + "SpriteOverride<cC>" + vultureOverrideSprite + "<cB>";
+                        saved = saved + "SpriteOverride<cC>" + vultureOverrideSprite + "<cB>";
                     }    
                 }
                 if(vultureSeenMasks.Count > 0)
                 {
-                    a += "SeenMasks<cC>";
+                    saved += "SeenMasks<cC>";
 
                     for (int i = 0; i < vultureSeenMasks.Count; i++)
                     {
-                        a = a + (i == 0 ? "" : "<cnMask>") + vultureSeenMasks[i];
+                        saved = saved + (i == 0 ? "" : "<cnMask>") + vultureSeenMasks[i];
                     }
 
-                    a += "<cB>";
+                    saved += "<cB>";
                 }
             }
             if (this.creature.creatureTemplate.type == CreatureTemplate.Type.Centipede)
             {
-                a = a + "AddSize<cC>" + this.centipedeAddSize.ToString() + "<cB>";
+                saved = saved + "AddSize<cC>" + this.centipedeAddSize.ToString() + "<cB>";
                 // Centipede growth is flagged for the next cycle when a controlled centipede is
                 // full. On load this adds 0.095 to its size.
-                a = a + "GrowNextCycle<cC>" + (this.controller != null && this.food >= this.maxFood).ToString() + "<cB>";
+                saved = saved + "GrowNextCycle<cC>" + (this.controller != null && this.food >= this.maxFood).ToString() + "<cB>";
                 if(this.controller != null && this.food >= this.maxFood)
                 {
                     CustomLog("CENTIPEDE GROWTH!");
@@ -509,15 +509,15 @@ public partial class Main
                 // A negative food value is not saved.
                 if (this.food >= 0)
                 {
-                    a = a + "Food<cC>" + this.food.ToString() + "<cB>";
-                    a = a + "FoodDecrement<cC>" + this.foodToHibernate.ToString() + "<cB>";
+                    saved = saved + "Food<cC>" + this.food.ToString() + "<cB>";
+                    saved = saved + "FoodDecrement<cC>" + this.foodToHibernate.ToString() + "<cB>";
                 }
             }
             if (this.malnourished >= 0)
             {
-                a = a + "MalnourishedTime<cC>" + this.malnourished.ToString() + "<cB>";
+                saved = saved + "MalnourishedTime<cC>" + this.malnourished.ToString() + "<cB>";
             }
-            return a;
+            return saved;
         }
         public void onRealized(Creature realizedCreature)
         {
@@ -552,22 +552,22 @@ public partial class Main
             // The last entry of s is never read, since the loop stops one short of the end.
             for (int i = 0; i < s.Length - 1; i++)
             {
-                string[] array = Regex.Split(s[i], "<cC>");
-                string a = array[0];
-                    if(a == "UsedToParasite")
+                string[] keyValue = Regex.Split(s[i], "<cC>");
+                string key = keyValue[0];
+                    if(key == "UsedToParasite")
                     {
-                        bool.TryParse(array[1], out this.usedToParasite);
+                        bool.TryParse(keyValue[1], out this.usedToParasite);
                     }
                     else
-                    if(a == "KnowsAboutParasite")
+                    if(key == "KnowsAboutParasite")
                     {
                         knowledgeset = true;
-                        bool.TryParse(array[1], out knowsAboutParasite);
+                        bool.TryParse(keyValue[1], out knowsAboutParasite);
                     }
                     else
-                    if(a == "KnownParasiticCreatures")
+                    if(key == "KnownParasiticCreatures")
                     {
-                        string[] splittedparasitecreatures = Regex.Split(array[1], "<rparacB>");
+                        string[] splittedparasitecreatures = Regex.Split(keyValue[1], "<rparacB>");
                         if(splittedparasitecreatures.Length == 0)
                             continue;
 
@@ -581,9 +581,9 @@ public partial class Main
                         }
                     }
                     else
-                    if(a == "AttackOnSight")
+                    if(key == "AttackOnSight")
                     {
-                        string[] attackOnSights = Regex.Split(array[1], "<atkB>");
+                        string[] attackOnSights = Regex.Split(keyValue[1], "<atkB>");
                         foreach(string attack in attackOnSights)
                         {
                             int id = -1;
@@ -594,13 +594,13 @@ public partial class Main
                         }
                     }
                     else
-                    if(a == "NativeRegion")
+                    if(key == "NativeRegion")
                     {
                         // A value that contains the key itself is rejected so a corrupted region
                         // name is not kept.
-                        if(!array[1].Contains("NativeRegion"))
+                        if(!keyValue[1].Contains("NativeRegion"))
                         {
-                            nativeregion = array[1];
+                            nativeregion = keyValue[1];
                             CustomLog(this.creature + " saved Native Region? " + nativeregion);
                         }
                         else
@@ -609,29 +609,29 @@ public partial class Main
                         }
                     }
                     else
-                    if(a == "OverrideMask")
+                    if(key == "OverrideMask")
                     {
                         overridevmask = true;
                     }
-                    else if(a == "MaskKing")
+                    else if(key == "MaskKing")
                     {
-                        bool kng;
-                        if(bool.TryParse(array[1], out kng))
+                        bool king;
+                        if(bool.TryParse(keyValue[1], out king))
                         {
-                            vultureKing = kng;
+                            vultureKing = king;
                         }
                     }
                     else
-                    if(a == "MaskColorSeed")
+                    if(key == "MaskColorSeed")
                     {
                         int seed;
-                        if(int.TryParse(array[1], out seed))
+                        if(int.TryParse(keyValue[1], out seed))
                         vultureSeed = seed;
                     }
                     else
-                    if(a == "MaskColorA")
+                    if(key == "MaskColorA")
                     {
-                        string[] hslvalues = Regex.Split(array[1], "<hslC>");
+                        string[] hslvalues = Regex.Split(keyValue[1], "<hslC>");
                         if(hslvalues != null && hslvalues.Length == 3)
                         {
                             float hue, sat, light;
@@ -642,9 +642,9 @@ public partial class Main
                         }
                     }
                     else
-                    if(a == "MaskColorB")
+                    if(key == "MaskColorB")
                     {
-                        string[] hslvalues = Regex.Split(array[1], "<hslC>");
+                        string[] hslvalues = Regex.Split(keyValue[1], "<hslC>");
                         if(hslvalues != null && hslvalues.Length == 3)
                         {
                             float hue, sat, light;
@@ -655,48 +655,48 @@ public partial class Main
                         }
                     }
                     else
-                    if(a == "SpriteOverride")
+                    if(key == "SpriteOverride")
                     {
-                        spriteOverride = array[1];
+                        spriteOverride = keyValue[1];
                     }
                     else
-                    if (a == "AddSize")
+                    if (key == "AddSize")
                     {
-                        float.TryParse(array[1], out this.centipedeAddSize);
+                        float.TryParse(keyValue[1], out this.centipedeAddSize);
                     }
                     else
-                    if (a == "GrowNextCycle")
+                    if (key == "GrowNextCycle")
                     {
-                        bool.TryParse(array[1], out growthnextcycle);
+                        bool.TryParse(keyValue[1], out growthnextcycle);
                         centipedeClearShells = growthnextcycle;
                     }
                     else
-                    if (a == "Exposed")
+                    if (key == "Exposed")
                     {
-                        bool.TryParse(array[1], out exposure.exposed);
+                        bool.TryParse(keyValue[1], out exposure.exposed);
                     }
                     else
-                    if (a == "Food")
+                    if (key == "Food")
                     {
                         // foodLoaded is set only when the number parses, so a bad entry keeps the
                         // default food.
-                        if(int.TryParse(array[1], out foo))
+                        if(int.TryParse(keyValue[1], out foo))
                         foodLoaded = true;
                     }
                     else
-                    if (a == "FoodDecrement")
+                    if (key == "FoodDecrement")
                     {
-                        int.TryParse(array[1], out fooddecrement);
+                        int.TryParse(keyValue[1], out fooddecrement);
                     }
                     else
-                    if (a == "MalnourishedTime")
+                    if (key == "MalnourishedTime")
                     {
-                        int.TryParse(array[1], out malnourished);
+                        int.TryParse(keyValue[1], out malnourished);
                     }
                     else
-                    if(a == "SeenMasks")
+                    if(key == "SeenMasks")
                     {
-                        string[] seenMasks = Regex.Split(array[1], "<cnMask>");
+                        string[] seenMasks = Regex.Split(keyValue[1], "<cnMask>");
                         for(int j = 0; j < seenMasks.Length; j++)
                         {
                             int maskID;
