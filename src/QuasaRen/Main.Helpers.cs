@@ -177,10 +177,10 @@ namespace QuasaRen
             float food = 0;//doesnt include multis
             // Edible items are only handled here when eating all at once. In one-by-one mode they
             // fall through to the creature meat branch.
-            if (eaten is IPlayerEdible eded && eded.EdibleOverride() && !onebyone)
+            if (eaten is IPlayerEdible edibleItem && edibleItem.EdibleOverride() && !onebyone)
             {
                 if (CanEatEdible(controlled, eaten))
-                    food += eded.FoodPoints;
+                    food += edibleItem.FoodPoints;
             }
             else if (eaten is Creature crit && crit.State != null && crit.State.meatLeft > 0)
             {
@@ -250,10 +250,10 @@ namespace QuasaRen
         public static void CreatureConsumed(AbstractCreature controlled, PhysicalObject eaten, Player ply)
         {
             float food = 0;//doesnt include multis
-            if (eaten is IPlayerEdible eded && eded.EdibleOverride())
+            if (eaten is IPlayerEdible edibleItem && edibleItem.EdibleOverride())
             {
                 if (controlled.realizedCreature != null && CanEatEdible(controlled.realizedCreature, eaten))
-                    food += eded.FoodPoints;
+                    food += edibleItem.FoodPoints;
             }
             else if (eaten is Centipede centi && centi.EdibleOverride())
             {
@@ -424,7 +424,7 @@ namespace QuasaRen
             // Meat, karma flowers and mushrooms are edible for any host; other IPlayerEdible items
             // count only for hosts that CanEatPlants accepts. Items whose EdibleOverride is false
             // are never edible here.
-            return edible is IPlayerEdible ede && ede.EdibleOverride() && ((isMeat(edible) || CanEatPlants(creature) || edible is KarmaFlower) || edible is Mushroom);
+            return edible is IPlayerEdible playerEdible && playerEdible.EdibleOverride() && ((isMeat(edible) || CanEatPlants(creature) || edible is KarmaFlower) || edible is Mushroom);
         }
         public static bool isMeat(PhysicalObject obj)
         {
@@ -583,9 +583,9 @@ namespace QuasaRen
                 // Only the first two split parts are used.
                 if (!den.Contains("<denRB>"))
                     continue;
-                var denn = Regex.Split(den, "<denRB>");
-                CustomLog("loading den data for " + denn[0]);
-                inactiveDens.Add(denn[0], denn[1]);
+                var keyValue = Regex.Split(den, "<denRB>");
+                CustomLog("loading den data for " + keyValue[0]);
+                inactiveDens.Add(keyValue[0], keyValue[1]);
             }
         }
         /// <summary>

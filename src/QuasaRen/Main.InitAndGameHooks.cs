@@ -150,7 +150,7 @@ public partial class Main : BaseUnityPlugin
     }
     public static List<AbstractCreature> PlayersToProgressOrWinOverride(orig_PlayersToProgressOrWin orig, RainWorldGame self)
     {
-        List<AbstractCreature> originals = new();
+        List<AbstractCreature> remaining = new();
 
         foreach (AbstractCreature ply in orig.Invoke(self))
         {
@@ -159,11 +159,11 @@ public partial class Main : BaseUnityPlugin
             // hibernation requirement is always kept, whatever the host state.
             if (!(isParasitizing(ply) && (ply.vars().controlling.Room is RoomStuff.TemporaryRooms.AbstractDenRoom || (ply.vars().ctrledvars.inborderden)) && (ply.realizedCreature as Player).ReadyForWinJolly) || (ply.realizedCreature as Player).FoodInStomach < (ply.realizedCreature as Player).slugcatStats.foodToHibernate)
             {
-                originals.Add(ply);
+                remaining.Add(ply);
             }
         }
 
-        return originals;
+        return remaining;
     }
     public static void Bleed(Room room, Creature emitter, Vector2 vel)
     {
@@ -179,21 +179,21 @@ public partial class Main : BaseUnityPlugin
     {
         // Lines are joined with "<svB>" into one entry, with the first line as its tag. Any later
         // line equal to the first is skipped. An empty array adds nothing and returns "".
-        string svs = "";
+        string entry = "";
         if (lines.Length >= 1)
         {
-            svs = lines[0];
+            entry = lines[0];
             foreach (string s in lines)
             {
                 if (s == lines[0]) { continue; }
-                svs += ("<svB>" + s);
+                entry += ("<svB>" + s);
             }
         }
-        if (svs != "")
+        if (entry != "")
         {
-            save.unrecognizedSaveStrings.Add(svs);
+            save.unrecognizedSaveStrings.Add(entry);
         }
-        return svs;
+        return entry;
     }
     public static string CreatureToStringInDenPos(On.RegionState.orig_CreatureToStringInDenPos orig, RegionState self, AbstractCreature critter, int validSaveShelter, int activeGate)
     {
@@ -602,21 +602,21 @@ public partial class Main : BaseUnityPlugin
     {
 		// On Jolly easy difficulty only living players must be ready, otherwise every player must
 		// be.
-		foreach (AbstractCreature crit in (ModManager.JollyCoop && game.rainWorld.options.jollyDifficulty == Options.JollyDifficulty.EASY) ? game.AlivePlayers : game.Players)
+		foreach (AbstractCreature player in (ModManager.JollyCoop && game.rainWorld.options.jollyDifficulty == Options.JollyDifficulty.EASY) ? game.AlivePlayers : game.Players)
         {
 			bool denReady = false;
 			bool carriedReady = false;
 			// denReady is set when any controlled creature in this player's room is ready to win.
-			foreach (AbstractCreature crit1 in crit.Room.creatures)
+			foreach (AbstractCreature roomCreature in player.Room.creatures)
 			{
-				if (isParasiteControlled(crit1) && crit1.vars().controller.ReadyForWinJolly)
+				if (isParasiteControlled(roomCreature) && roomCreature.vars().controller.ReadyForWinJolly)
 				{
 					denReady = true;
 					break;
 				}
 			}
 
-			foreach (AbstractPhysicalObject obj in crit.GetAllConnectedObjects())
+			foreach (AbstractPhysicalObject obj in player.GetAllConnectedObjects())
 			{
 				if (obj is AbstractCreature && isParasiteControlled(obj as AbstractCreature) && ((obj as AbstractCreature).vars().inborderden || ((obj as AbstractCreature).InDen && config.UICreatureDens.Value)) && (obj as AbstractCreature).vars().controller.ReadyForWinJolly)
 				{
@@ -627,7 +627,7 @@ public partial class Main : BaseUnityPlugin
 			// Every player must be either in a den room or have its host or a carried controlled
 			// creature in a den. It must also be ready, either itself or through a grabbing,
 			// in-room or carried controlled creature. A single failure blocks hibernation.
-			if ((crit.Room is RoomStuff.TemporaryRooms.AbstractDenRoom || (isParasitizing(crit) ? crit.vars().ctrledvars.inborderden || (crit.vars().controlling.InDen && config.UICreatureDens.Value) : carriedReady)) && (isParasitizing(crit) ? (crit.realizedCreature as Player).ReadyForWinJolly : crit.realizedCreature != null && (crit.realizedCreature.grabbedByParasite() || denReady || carriedReady))) { continue; }
+			if ((player.Room is RoomStuff.TemporaryRooms.AbstractDenRoom || (isParasitizing(player) ? player.vars().ctrledvars.inborderden || (player.vars().controlling.InDen && config.UICreatureDens.Value) : carriedReady)) && (isParasitizing(player) ? (player.realizedCreature as Player).ReadyForWinJolly : player.realizedCreature != null && (player.realizedCreature.grabbedByParasite() || denReady || carriedReady))) { continue; }
             else { return false; }
         }
         return true;

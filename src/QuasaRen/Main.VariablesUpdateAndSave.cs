@@ -298,7 +298,7 @@ public partial class Main
                 for(int i = 0; i < self.bodyChunks.Length; i++)
                 {
                     var bdchnk = self.bodyChunks[i];
-                    var intp = self.room.GetTilePosition(bdchnk.pos);
+                    var tilePos = self.room.GetTilePosition(bdchnk.pos);
                     // A chunk that has entered solid terrain, or lost sight of its last valid
                     // position, is teleported back there. Both pos and lastPos are set so no
                     // velocity is inferred from the jump.
@@ -311,7 +311,7 @@ public partial class Main
                     {
                         // A new valid position is recorded only while the chunk's current tile is
                         // not solid.
-                        if (!self.room.GetTile(intp).SolidOutOfBoundsCheck(self.room, bdchnk))
+                        if (!self.room.GetTile(tilePos).SolidOutOfBoundsCheck(self.room, bdchnk))
                         {
                             positionsInBoundaries[i] = new Vector2?(bdchnk.pos);
                         }
