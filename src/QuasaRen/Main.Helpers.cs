@@ -498,14 +498,14 @@ namespace QuasaRen
         /// <summary>
         /// An empty list gives NaN.
         /// </summary>
-        public static float Merge(List<float> vecs)
+        public static float Merge(List<float> values)
         {
             var final = 0f;
-            foreach (var v in vecs)
+            foreach (var v in values)
             {
                 final += v;
             }
-            return final / vecs.Count;
+            return final / values.Count;
         }
 
         /// <summary>

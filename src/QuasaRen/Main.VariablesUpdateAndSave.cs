@@ -428,19 +428,19 @@ public partial class Main
             if(knowledgeset)
             saved = saved + "KnowsAboutParasite<cC>" + knowsAboutParasite.ToString() + "<cB>";
             string attackOnSightStr = "AttackOnSight<cC>";
-            bool hasPersisted = false;
+            bool hasTargets = false;
             foreach (AttackThisCreature attk in attackOnSight)
             {
-                // Only persistent targets are written. hasPersisted becomes true for any entry, so
+                // Only persistent targets are written. hasTargets becomes true for any entry, so
                 // the key can be written with an empty list.
                 if (attk.persist)
                 {
                     attackOnSightStr += "<atkB>" + attk.id.ToString();
                 }
-                hasPersisted = true;
+                hasTargets = true;
             }
             attackOnSightStr += "<cB>";
-            if (hasPersisted)
+            if (hasTargets)
             {
                 saved += attackOnSightStr;
             }
