@@ -150,7 +150,7 @@ public partial class Main : BaseUnityPlugin
     }
     public static List<AbstractCreature> PlayersToProgressOrWinOverride(orig_PlayersToProgressOrWin orig, RainWorldGame self)
     {
-        List<AbstractCreature> originals = new();
+        List<AbstractCreature> remaining = new();
 
         foreach (AbstractCreature ply in orig.Invoke(self))
         {
@@ -159,11 +159,11 @@ public partial class Main : BaseUnityPlugin
             // hibernation requirement is always kept, whatever the host state.
             if (!(isParasitizing(ply) && (ply.vars().controlling.Room is RoomStuff.TemporaryRooms.AbstractDenRoom || (ply.vars().ctrledvars.inborderden)) && (ply.realizedCreature as Player).ReadyForWinJolly) || (ply.realizedCreature as Player).FoodInStomach < (ply.realizedCreature as Player).slugcatStats.foodToHibernate)
             {
-                originals.Add(ply);
+                remaining.Add(ply);
             }
         }
 
-        return originals;
+        return remaining;
     }
     public static void Bleed(Room room, Creature emitter, Vector2 vel)
     {
@@ -179,21 +179,21 @@ public partial class Main : BaseUnityPlugin
     {
         // Lines are joined with "<svB>" into one entry, with the first line as its tag. Any later
         // line equal to the first is skipped. An empty array adds nothing and returns "".
-        string svs = "";
+        string entry = "";
         if (lines.Length >= 1)
         {
-            svs = lines[0];
+            entry = lines[0];
             foreach (string s in lines)
             {
                 if (s == lines[0]) { continue; }
-                svs += ("<svB>" + s);
+                entry += ("<svB>" + s);
             }
         }
-        if (svs != "")
+        if (entry != "")
         {
-            save.unrecognizedSaveStrings.Add(svs);
+            save.unrecognizedSaveStrings.Add(entry);
         }
-        return svs;
+        return entry;
     }
     public static string CreatureToStringInDenPos(On.RegionState.orig_CreatureToStringInDenPos orig, RegionState self, AbstractCreature critter, int validSaveShelter, int activeGate)
     {
@@ -228,9 +228,9 @@ public partial class Main : BaseUnityPlugin
     {
         // Pins the shared helper chunk to pos with zero velocity, so the connection pulls chunk
         // toward a fixed point.
-        chunky.pos = pos;
-        chunky.vel *= 0;
-        SharedPhysics.ConnectChunks(chunk, chunky, dist, skewtomassfac, massfacskew, elasticity);
+        anchorChunk.pos = pos;
+        anchorChunk.vel *= 0;
+        SharedPhysics.ConnectChunks(chunk, anchorChunk, dist, skewtomassfac, massfacskew, elasticity);
     }
 
     public static bool isTutorialSet(DeathPersistentSaveData.Tutorial tutorial) { return game.GetStorySession.saveState.deathPersistentSaveData.tutorialMessages.Contains(tutorial); }
@@ -345,21 +345,21 @@ public partial class Main : BaseUnityPlugin
                 if (!malnourished)
                 {
                     CustomLog("ADDING PARASITIZED ENTITY TO SAVE FILE");
-                    string saveddatadata = "";
+                    string carriedData = "";
                     if (carryablesString.Count > 0)
                     {
-                        foreach (string creatureof in carryablesString)
+                        foreach (string carriedCreature in carryablesString)
                         {
-                            if (creatureof == "") { continue; }
-                            if (saveddatadata != "") {saveddatadata += "<carry>"; }
-                            saveddatadata += creatureof;
+                            if (carriedCreature == "") { continue; }
+                            if (carriedData != "") {carriedData += "<carry>"; }
+                            carriedData += carriedCreature;
                         }
                     }
                     else
                     {
                         // "Empty" marks that nothing was carried, so the carried field is never
                         // blank in the entry.
-                        saveddatadata = "Empty";
+                        carriedData = "Empty";
                     }
                     // Field order matters to the loader. The cycle is stored as the next cycle
                     // number, the den node is -1 when the host is not in a den, and the sick time
@@ -380,7 +380,7 @@ public partial class Main : BaseUnityPlugin
                     ctrlvars.ctrledvars.cyclesincecontrol.ToString(),
                     sicknext.ToString(),
                     (ctrlvars.ctrledvars.sick ? ctrlvars.ctrledvars.sicktime + 1 : ctrlvars.ctrledvars.sicktime).ToString(),
-                    saveddatadata,
+                    carriedData,
                     saveddata})}");
                 }
                 else
@@ -589,9 +589,9 @@ public partial class Main : BaseUnityPlugin
         // Example: with nutrition 1 and full meat, threshold2 is 7, threshold3 is 3 and threshold4
         // is 12. With nutrition 2, Lerp gives 1.5, so the values become 10, 6 and 24. With half
         // the meat left, threshold2 at nutrition 1 drops to 3.
-        int threshold2 = (int)(((float)7) * Mathf.Lerp(addedpower, 1f, 0.5f) * Mathf.Max(creature.Template.meatPoints > 1 ? (float)creature.State.meatLeft / creature.Template.meatPoints : 1f, 0f));
-        int threshold3 = (int)(((float)3) * addedpower);
-        int threshold4 = (int)(((float)12) * addedpower);
+        int threshold2 = (int)(7f * Mathf.Lerp(addedpower, 1f, 0.5f) * Mathf.Max(creature.Template.meatPoints > 1 ? (float)creature.State.meatLeft / creature.Template.meatPoints : 1f, 0f));
+        int threshold3 = (int)(3f * addedpower);
+        int threshold4 = (int)(12f * addedpower);
 
         // A host that is already sick stays sick. A revived host turns sick once it reaches
         // threshold2. A host that was not revived has a 17.5% chance per cycle from threshold3 and
@@ -602,21 +602,21 @@ public partial class Main : BaseUnityPlugin
     {
 		// On Jolly easy difficulty only living players must be ready, otherwise every player must
 		// be.
-		foreach (AbstractCreature crit in (ModManager.JollyCoop && game.rainWorld.options.jollyDifficulty == Options.JollyDifficulty.EASY) ? game.AlivePlayers : game.Players)
+		foreach (AbstractCreature player in (ModManager.JollyCoop && game.rainWorld.options.jollyDifficulty == Options.JollyDifficulty.EASY) ? game.AlivePlayers : game.Players)
         {
 			bool denReady = false;
 			bool carriedReady = false;
 			// denReady is set when any controlled creature in this player's room is ready to win.
-			foreach (AbstractCreature crit1 in crit.Room.creatures)
+			foreach (AbstractCreature roomCreature in player.Room.creatures)
 			{
-				if (isParasiteControlled(crit1) && crit1.vars().controller.ReadyForWinJolly)
+				if (isParasiteControlled(roomCreature) && roomCreature.vars().controller.ReadyForWinJolly)
 				{
 					denReady = true;
 					break;
 				}
 			}
 
-			foreach (AbstractPhysicalObject obj in crit.GetAllConnectedObjects())
+			foreach (AbstractPhysicalObject obj in player.GetAllConnectedObjects())
 			{
 				if (obj is AbstractCreature && isParasiteControlled(obj as AbstractCreature) && ((obj as AbstractCreature).vars().inborderden || ((obj as AbstractCreature).InDen && config.UICreatureDens.Value)) && (obj as AbstractCreature).vars().controller.ReadyForWinJolly)
 				{
@@ -627,7 +627,7 @@ public partial class Main : BaseUnityPlugin
 			// Every player must be either in a den room or have its host or a carried controlled
 			// creature in a den. It must also be ready, either itself or through a grabbing,
 			// in-room or carried controlled creature. A single failure blocks hibernation.
-			if ((crit.Room is RoomStuff.TemporaryRooms.AbstractDenRoom || (isParasitizing(crit) ? crit.vars().ctrledvars.inborderden || (crit.vars().controlling.InDen && config.UICreatureDens.Value) : carriedReady)) && (isParasitizing(crit) ? (crit.realizedCreature as Player).ReadyForWinJolly : crit.realizedCreature != null && (crit.realizedCreature.grabbedByParasite() || denReady || carriedReady))) { continue; }
+			if ((player.Room is RoomStuff.TemporaryRooms.AbstractDenRoom || (isParasitizing(player) ? player.vars().ctrledvars.inborderden || (player.vars().controlling.InDen && config.UICreatureDens.Value) : carriedReady)) && (isParasitizing(player) ? (player.realizedCreature as Player).ReadyForWinJolly : player.realizedCreature != null && (player.realizedCreature.grabbedByParasite() || denReady || carriedReady))) { continue; }
             else { return false; }
         }
         return true;
