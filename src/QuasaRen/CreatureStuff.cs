@@ -204,11 +204,11 @@ namespace QuasaRen
 		{
 			// The dead state is recorded before orig runs, so a kill is credited only when
 			// Attached itself killed the prey.
-			bool alrd = ((self.grasps[0].grabbed is Creature) ? (self.grasps[0].grabbed as Creature).dead : false);
+			bool wasDead = ((self.grasps[0].grabbed is Creature) ? (self.grasps[0].grabbed as Creature).dead : false);
 			orig(self);
 			if (self.centipede != null && self.centipede.FirstSpider.isParasiteControlled())
 			{
-				if (self.grasps[0] != null && self.grasps[0].grabbed is Creature && (self.grasps[0].grabbed as Creature).State.meatLeft > 0 && (self.grasps[0].grabbed as Creature).dead && !alrd)
+				if (self.grasps[0] != null && self.grasps[0].grabbed is Creature && (self.grasps[0].grabbed as Creature).State.meatLeft > 0 && (self.grasps[0].grabbed as Creature).dead && !wasDead)
 				{
 					// Meat is set to zero after it is credited, so the same corpse cannot feed the
 					// controller twice.
@@ -321,9 +321,9 @@ namespace QuasaRen
 
 				// In AUTO jolly colour mode the mask is the body colour darkened to 89.5%;
 				// otherwise it uses the custom Mask colour.
-				Color colr = (RWCustom.Custom.rainWorld.options.jollyColorMode == Options.JollyColorMode.AUTO) ? SlugBase.DataTypes.PlayerColor.GetCustomColor(self, "Body") * 0.895f : SlugBase.DataTypes.PlayerColor.GetCustomColor(self, "Mask");
-				colr.a = 1f;
-				sLeaser.sprites[Main.barasitestartsprite[self]].color = colr;
+				Color maskColor = (RWCustom.Custom.rainWorld.options.jollyColorMode == Options.JollyColorMode.AUTO) ? SlugBase.DataTypes.PlayerColor.GetCustomColor(self, "Body") * 0.895f : SlugBase.DataTypes.PlayerColor.GetCustomColor(self, "Mask");
+				maskColor.a = 1f;
+				sLeaser.sprites[Main.barasitestartsprite[self]].color = maskColor;
 			}
 
 
@@ -501,12 +501,12 @@ namespace QuasaRen
 
 		public static bool FollowedByCamera(On.AbstractCreature.orig_FollowedByCamera orig, AbstractCreature self, int cameraNumber)
 		{
-			bool test = orig.Invoke(self, cameraNumber);
+			bool followed = orig.Invoke(self, cameraNumber);
 			if (self.isParasiteControlled())
 			{
-				Main.CustomLog("parasite followed by cam: " + test);
+				Main.CustomLog("parasite followed by cam: " + followed);
 			}
-			return test;
+			return followed;
 		}
 
 		public static void Player_RemoveFromGrasps(Player self, Creature creature)
@@ -522,7 +522,7 @@ namespace QuasaRen
 
 		public static void DLLEat(On.DaddyLongLegs.orig_Eat orig, DaddyLongLegs self, bool eu)
 		{
-			bool eatply = false;
+			bool ateController = false;
 			// The list is walked backwards, because eaten entries can be removed during the loop.
 			for (int i = self.eatObjects.Count - 1; i >= 0; i--)
 			{
@@ -551,12 +551,12 @@ namespace QuasaRen
 						absply.Room.RemoveEntity(absply);
 					
 						self.abstractCreature.controlled = true;
-						eatply = true;
+						ateController = true;
 					}
 					else if (self.eatObjects[i].chunk.owner is Creature && self.abstractCreature.isParasiteControlled())
 					{
-						Creature by = self.eatObjects[i].chunk.owner as Creature;
-						Main.CreatureConsumed(self, by, self.vars().controller);
+						Creature eaten = self.eatObjects[i].chunk.owner as Creature;
+						Main.CreatureConsumed(self, eaten, self.vars().controller);
 					}
 				}
 				else
@@ -590,14 +590,14 @@ namespace QuasaRen
 			orig(self, eu);
 			// The digestion counter is reset after orig, so eating the controller does not start
 			// digestion.
-			if (eatply) self.digestingCounter = 0;
+			if (ateController) self.digestingCounter = 0;
 		}
 
 		public static void DLLTentacleLookForCreaturesToHunt(On.DaddyTentacle.orig_LookForCreaturesToHunt orig, DaddyTentacle self)
 		{
 			// A controlled daddy looks for prey only while at least one tentacle is already
 			// grabbing.
-			if (self.daddy.isParasiteControlled() && (self.daddy as DaddyLongLegs).TentaclesWithTask(DaddyTentacle.Task.Grabbing).Count == 0)
+			if (self.daddy.isParasiteControlled() && self.daddy.TentaclesWithTask(DaddyTentacle.Task.Grabbing).Count == 0)
 			{
 				return;
 			}
