@@ -13,7 +13,7 @@ namespace QuasaRen
         {
             if (Main.isParasiteControlled(self.daddy))
             {
-                bool flag = false;
+                bool grabAttempted = false;
                 // Outside safari control, grabbing follows the usual contact rules. Under safari
                 // control, tentacles only take hold while pickup is held, so the player decides
                 // when contact becomes a grab.
@@ -34,12 +34,12 @@ namespace QuasaRen
                                 {
                                     if (self.tChunks[j].pos.DistLess(creature.bodyChunks[k].pos, self.tChunks[j].rad + creature.bodyChunks[k].rad + 4f))
                                     {
-                                        if ((self.daddy as DaddyLongLegs).eyesClosed < 1 || UnityEngine.Random.value < 0.05f)
+                                        if (self.daddy.eyesClosed < 1 || UnityEngine.Random.value < 0.05f)
                                         {
-                                            ((self.daddy as DaddyLongLegs).AI as DaddyAI).tracker.SeeCreature(creature.abstractCreature);
+                                            self.daddy.AI.tracker.SeeCreature(creature.abstractCreature);
                                             if (self.daddy.graphicsModule != null)
                                             {
-                                                Tracker.CreatureRepresentation creatureRepresentation = ((self.daddy as DaddyLongLegs).AI as DaddyAI).tracker.RepresentationForObject(creature, false);
+                                                Tracker.CreatureRepresentation creatureRepresentation = self.daddy.AI.tracker.RepresentationForObject(creature, false);
                                                 (self.daddy.graphicsModule as DaddyGraphics).TentOwnerFeelSomethingWithTentacle(creatureRepresentation, self.tChunks[j].pos);
                                             }
                                         }
@@ -48,7 +48,7 @@ namespace QuasaRen
                                             creature.abstractCreature.abstractAI.RealAI.tracker.SeeCreature(self.daddy.abstractCreature);
                                         }
                                         self.CollideWithCreature(j, creature.bodyChunks[k]);
-                                        bool hunt_other_creatures = false;
+                                        bool notPrey = false;
                                         try
                                         {
                                             // Only creatures this creature's AI rates with
@@ -56,16 +56,16 @@ namespace QuasaRen
                                             // throws counts the same as a non-prey result, so
                                             // failures stop contact handling with this creature
                                             // instead of being grabbed.
-                                            if (((self.daddy as DaddyLongLegs).AI as DaddyAI).DynamicRelationship(((self.daddy as DaddyLongLegs).AI as DaddyAI).tracker.RepresentationForCreature(creature.abstractCreature, true)).type != Main.eats)
+                                            if (self.daddy.AI.DynamicRelationship(self.daddy.AI.tracker.RepresentationForCreature(creature.abstractCreature, true)).type != Main.eats)
                                             {
-                                                hunt_other_creatures = true;
+                                                notPrey = true;
                                             }
                                         }
                                         catch
                                         {
-                                            hunt_other_creatures = true;
+                                            notPrey = true;
                                         }
-                                        if (hunt_other_creatures)
+                                        if (notPrey)
                                         {
                                             // This leaves only the body-chunk loop for this
                                             // tentacle chunk, so the next tentacle chunk still
@@ -79,15 +79,15 @@ namespace QuasaRen
                                         // tentacle that already holds a chunk never grabs a second
                                         // one.
                                         if ((!self.neededForLocomotion || self.task == Main.TentacleTask_Prehensile) && creature.newToRoomInvinsibility < 1 && self.grabChunk == null && j >= self.tChunks.Length - 10 &&
-                                            ((self.daddy as DaddyLongLegs).SizeClass || (self.daddy as DaddyLongLegs).digestingCounter < 1) &&
-                                            ((self.daddy as DaddyLongLegs).eyesClosed < 1 || UnityEngine.Random.value < ((self.daddy as DaddyLongLegs).SizeClass ? 0.5f : 0.15f)) &&
+                                            (self.daddy.SizeClass || self.daddy.digestingCounter < 1) &&
+                                            (self.daddy.eyesClosed < 1 || UnityEngine.Random.value < (self.daddy.SizeClass ? 0.5f : 0.15f)) &&
                                             (self.task == DaddyTentacle.Task.Hunt || self.task == Main.TentacleTask_Prehensile || !self.IsCreatureCaughtEnough(creature.abstractCreature)))
                                         {
-                                            flag = true;
+                                            grabAttempted = true;
                                             // The grab only takes hold when the relative speed is
                                             // under a limit that grows with sticky, from 1 at
                                             // sticky 0 to 8 at sticky 1. A fast-moving target
-                                            // slips free, but it still sets flag, so repeated
+                                            // slips free, but it still sets grabAttempted, so repeated
                                             // touches raise sticky.
                                             if (Vector2.Distance(self.tChunks[j].vel, creature.bodyChunks[k].vel) >= Mathf.Lerp(1f, 8f, self.sticky))
                                             {
@@ -107,25 +107,25 @@ namespace QuasaRen
                                             {
                                                 break;
                                             }
-                                            Tracker.CreatureRepresentation creatureRepresentation2 = ((self.daddy as DaddyLongLegs).AI as DaddyAI).tracker.RepresentationForObject(creature, false);
-                                            if (creatureRepresentation2 == null || ((self.daddy as DaddyLongLegs).AI as DaddyAI).DynamicRelationship(creatureRepresentation2).type != CreatureTemplate.Relationship.Type.Eats)
+                                            Tracker.CreatureRepresentation creatureRepresentation2 = self.daddy.AI.tracker.RepresentationForObject(creature, false);
+                                            if (creatureRepresentation2 == null || self.daddy.AI.DynamicRelationship(creatureRepresentation2).type != CreatureTemplate.Relationship.Type.Eats)
                                             {
                                                 break;
                                             }
-                                            bool flag3 = false;
+                                            bool alreadyHunted = false;
                                             int l = 0;
                                             // No two tentacles chase the same representation. The
                                             // task switches only when no sibling already hunts
                                             // this creature.
-                                            while (l < (self.daddy as DaddyLongLegs).tentacles.Length && !flag3)
+                                            while (l < self.daddy.tentacles.Length && !alreadyHunted)
                                             {
-                                                if ((self.daddy as DaddyLongLegs).tentacles[l].huntCreature == creatureRepresentation2)
+                                                if (self.daddy.tentacles[l].huntCreature == creatureRepresentation2)
                                                 {
-                                                    flag3 = true;
+                                                    alreadyHunted = true;
                                                 }
                                                 l++;
                                             }
-                                            if (!flag3)
+                                            if (!alreadyHunted)
                                             {
                                                 self.huntCreature = creatureRepresentation2;
                                                 if (self.checkSound != null)
@@ -151,7 +151,7 @@ namespace QuasaRen
                 // Sticky rises by 1/30 per touching frame and falls by 1/60 otherwise, clamped to
                 // [0, 1]. Going from empty to full takes 30 frames of contact, and full to empty
                 // takes 60 frames without it.
-                if (flag)
+                if (grabAttempted)
                 {
                     self.sticky = Mathf.Min(1f, self.sticky + 0.033333335f);
                     return;
@@ -164,8 +164,8 @@ namespace QuasaRen
         }
         public static void TentacleChunkUpdate(On.Tentacle.TentacleChunk.orig_Update orig, Tentacle.TentacleChunk self)
         {
-            var floatattraction = self.tp.alignToSegmentSpeed;
-            var floatbacktrack = self.tp.backtrackSpeed;
+            var savedAlignSpeed = self.tp.alignToSegmentSpeed;
+            var savedBacktrackSpeed = self.tp.backtrackSpeed;
             // The tentacle properties may be shared, so the saved values are restored in finally
             // even if the original update throws. That keeps the zeroed speeds from leaking to
             // other tentacles.
@@ -173,7 +173,7 @@ namespace QuasaRen
             {
                 // While aimed, the tentacle must not be pulled back toward its segments or toward
                 // a stored grab point, or the player's steering would be undone every frame.
-                if (self.tentacle is DaddyTentacle dadyTentacle && dadyTentacle.task == Main.TentacleTask_Prehensile)
+                if (self.tentacle is DaddyTentacle daddyTentacle && daddyTentacle.task == Main.TentacleTask_Prehensile)
                 {
                     self.tentacle.floatGrabDest = null;
                     self.tentacle.tProps.alignToSegmentSpeed = 0f;
@@ -184,8 +184,8 @@ namespace QuasaRen
             finally
             {
 
-                self.tentacle.tProps.alignToSegmentSpeed = floatattraction;
-                self.tentacle.tProps.backtrackSpeed = floatbacktrack;
+                self.tentacle.tProps.alignToSegmentSpeed = savedAlignSpeed;
+                self.tentacle.tProps.backtrackSpeed = savedBacktrackSpeed;
             }
 
         }
@@ -204,13 +204,13 @@ namespace QuasaRen
                 }
                 else
                 {
-                    var SiblingTentacles = (self.daddy as DaddyLongLegs).TentaclesWithTask(DaddyTentacle.Task.Grabbing);
+                    var grabbingTentacles = self.daddy.TentaclesWithTask(DaddyTentacle.Task.Grabbing);
                     Creature grabbed;
                     // Once any sibling tentacle is grabbing a creature, the aimed tentacle
                     // switches to hunting that same creature, so it helps hold the catch.
-                    if (SiblingTentacles.Count != 0 && SiblingTentacles[0].grabChunk != null && (grabbed = (SiblingTentacles[0].grabChunk.owner as Creature)) != null)
+                    if (grabbingTentacles.Count != 0 && grabbingTentacles[0].grabChunk != null && (grabbed = (grabbingTentacles[0].grabChunk.owner as Creature)) != null)
                     {
-                        self.huntCreature = ((self.daddy as DaddyLongLegs).AI as DaddyAI).tracker.RepresentationForCreature(grabbed.abstractCreature, true);
+                        self.huntCreature = self.daddy.AI.tracker.RepresentationForCreature(grabbed.abstractCreature, true);
                         self.SwitchTask(DaddyTentacle.Task.Hunt);
                     }
                     else
@@ -218,17 +218,17 @@ namespace QuasaRen
 
                         self.neededForLocomotion = false;
                         self.floatGrabDest = default;
-                        var dadybetsi = new Vector2(self.daddy.inputWithDiagonals.Value.x, self.daddy.inputWithDiagonals.Value.y).normalized;
+                        var steerDir = new Vector2(self.daddy.inputWithDiagonals.Value.x, self.daddy.inputWithDiagonals.Value.y).normalized;
                         // Each input axis is zeroed when the tile next to the tip in that
                         // direction is solid, so the tip is not driven into walls. The other axis
                         // still applies, which lets the tip slide along a surface.
                         if (self.room.GetTile(self.room.GetTilePosition(self.Tip.pos) + new IntVector2(self.daddy.inputWithDiagonals.Value.x, 0)).Solid)
                         {
-                            dadybetsi.x = 0;
+                            steerDir.x = 0;
                         }
                         if (self.room.GetTile(self.room.GetTilePosition(self.Tip.pos) + new IntVector2(0, self.daddy.inputWithDiagonals.Value.y)).Solid)
                         {
-                            dadybetsi.y = 0;
+                            steerDir.y = 0;
                         }
                         if (self.daddy.inputWithDiagonals.Value.AnyDirectionalInput)
                         {
@@ -240,7 +240,7 @@ namespace QuasaRen
                             {
                                 if (i == self.tChunks.Length - 1)
                                 {
-                                    self.tChunks[i].vel += dadybetsi * 45f;
+                                    self.tChunks[i].vel += steerDir * 45f;
                                 }
                                 else
                                 {
@@ -282,22 +282,22 @@ namespace QuasaRen
                 self.AI.Update();
             }
             catch { }
-            // num is the move force, num2 the tile distance counted as arrived, num3 the gravity
-            // factor, and num4 how fast moveDirection turns.
-            float num = 0.6f;
-            int num2 = 3;
-            float num3 = 1.2f;
-            float num4 = 0.2f;
+            // arrivedDistance is the tile distance counted as arrived, and turnRate how fast
+            // moveDirection turns.
+            float moveForce = 0.6f;
+            int arrivedDistance = 3;
+            float gravityFactor = 1.2f;
+            float turnRate = 0.2f;
             if (self.HDmode)
             {
-                num = 0.5f;
-                num2 = 3;
-                num3 = 1.1f;
-                num4 = 1f;
+                moveForce = 0.5f;
+                arrivedDistance = 3;
+                gravityFactor = 1.1f;
+                turnRate = 1f;
             }
             Vector2? target = null;
             MovementConnection movementConnection = default(MovementConnection);
-            bool flag22 = false;
+            bool squeezeAtEntrance = false;
             // Under control, stuckPos is cleared every frame, so the stuck counter below is always
             // run and then reset.
             if (self.safariControlled)
@@ -305,21 +305,21 @@ namespace QuasaRen
                 self.stuckPos = null;
                 if (self.isHD)
                 {
-                    num = 0.45f;
+                    moveForce = 0.45f;
                 }
                 else if (self.abstractCreature.creatureTemplate.type == CreatureTemplate.Type.BrotherLongLegs)
                 {
-                    num = 0.35f;
+                    moveForce = 0.35f;
                 }
                 else if (self.abstractCreature.creatureTemplate.type == CreatureTemplate.Type.DaddyLongLegs)
                 {
-                    num = 0.25f;
+                    moveForce = 0.25f;
                 }
                 MovementConnection.MovementType movementType = MovementConnection.MovementType.Standard;
                 foreach (BodyChunk bodyChunk2 in self.bodyChunks)
                 {
                     // A body chunk on a shortcut entrance makes the move a shortcut. A shortcut
-                    // entrance or a narrow open tile one tile away makes it a squeeze. flag22
+                    // entrance or a narrow open tile one tile away makes it a squeeze. squeezeAtEntrance
                     // records whether that neighbor was the entrance itself, and the later
                     // squeezeFac limit depends on it.
                     if (self.room.GetTile(bodyChunk2.pos).Terrain == global::Room.Tile.TerrainType.ShortcutEntrance)
@@ -330,11 +330,11 @@ namespace QuasaRen
                     {
                         for (int l = 0; l < RWCustom.Custom.fourDirections.Length; l++)
                         {
-                            bool flag20 = self.room.GetTile(bodyChunk2.pos + RWCustom.Custom.fourDirections[l].ToVector2() * 20f).Terrain == global::Room.Tile.TerrainType.ShortcutEntrance;
-                            if (flag20 || (!self.room.GetTile(bodyChunk2.pos + RWCustom.Custom.fourDirections[l].ToVector2() * 20f).Solid && self.room.aimap.getAItile(bodyChunk2.pos + RWCustom.Custom.fourDirections[l].ToVector2() * 20f).narrowSpace))
+                            bool entranceNearby = self.room.GetTile(bodyChunk2.pos + RWCustom.Custom.fourDirections[l].ToVector2() * 20f).Terrain == global::Room.Tile.TerrainType.ShortcutEntrance;
+                            if (entranceNearby || (!self.room.GetTile(bodyChunk2.pos + RWCustom.Custom.fourDirections[l].ToVector2() * 20f).Solid && self.room.aimap.getAItile(bodyChunk2.pos + RWCustom.Custom.fourDirections[l].ToVector2() * 20f).narrowSpace))
                             {
                                 movementType = MovementConnection.MovementType.BigCreatureShortCutSqueeze;
-                                flag22 = flag20;
+                                squeezeAtEntrance = entranceNearby;
                                 break;
                             }
                         }
@@ -344,27 +344,27 @@ namespace QuasaRen
                 {
                     if (self.inputWithDiagonals.Value.x != 0 || self.inputWithDiagonals.Value.y != 0)
                     {
-                        bool flag19 = false;
+                        bool carryingCreature = false;
                         for (int n = 0; n < self.tentacles.Length; n++)
                         {
                             if (self.tentacles[n].grabChunk != null && self.tentacles[n].grabChunk.owner is Creature)
                             {
-                                flag19 = true;
+                                carryingCreature = true;
                                 break;
                             }
                         }
                         // Carrying a creature cuts move force to 0.75 of its value, and aiming a
                         // tentacle cuts it to 0.2. Both set full support so the body does not fall
                         // while fewer legs walk.
-                        if (flag19)
+                        if (carryingCreature)
                         {
                             self.unconditionalSupport = 1f;
-                            num *= 0.75f;
+                            moveForce *= 0.75f;
                         }
                         else if ((self.TentaclesWithTask(Main.TentacleTask_Prehensile)).Count > 0) //This beautiful if statement ruins the good looks of the thing.
                         {
                             self.unconditionalSupport = 1f;
-                            num *= 0.2f;
+                            moveForce *= 0.2f;
                         }
                         // The target is two tiles (40 units) from the main chunk in the input
                         // direction. The connection cost of 2 has no effect on the push.
@@ -417,28 +417,28 @@ namespace QuasaRen
                     self.unconditionalSupport = 1f;
                     if (self.isHD)
                     {
-                        num3 = global::UnityEngine.Mathf.InverseLerp(0f, 3f, (float)legsGrabbing);
+                        gravityFactor = global::UnityEngine.Mathf.InverseLerp(0f, 3f, (float)legsGrabbing);
                     }
                     else if (legsGrabbing > self.tentacles.Length / 2)
                     {
-                        num3 = 1f;
+                        gravityFactor = 1f;
                     }
                     else
                     {
                         // The ratio is computed in integers before the cast, so it is 0 unless
                         // legsGrabbing reaches half the tentacle count; with 10 tentacles and 3
                         // grabbing legs this gives 0.5 + Lerp(0, 0.5, 0) = 0.5.
-                        num3 = 0.5f + global::UnityEngine.Mathf.Lerp(0f, 0.5f, (float)(legsGrabbing / (self.tentacles.Length / 2)));
+                        gravityFactor = 0.5f + global::UnityEngine.Mathf.Lerp(0f, 0.5f, (float)(legsGrabbing / (self.tentacles.Length / 2)));
                     }
                 }
                 else if (legsGrabbing < self.tentacles.Length / 2)
                 {
                     // As above, the integer ratio is 0 below half, so a moving creature with too
                     // few gripping legs gets 0.6 of its gravity factor; with 12 tentacles and 4
-                    // gripping legs, num3 goes from 1.2 to 0.72.
-                    num3 *= global::UnityEngine.Mathf.Lerp(0.6f, 1f, (float)(legsGrabbing / (self.tentacles.Length / 2)));
+                    // gripping legs, gravityFactor goes from 1.2 to 0.72.
+                    gravityFactor *= global::UnityEngine.Mathf.Lerp(0.6f, 1f, (float)(legsGrabbing / (self.tentacles.Length / 2)));
                 }
-                // Jump removes support and sets every tentacle hunting. num3 = -1 turns gravity
+                // Jump removes support and sets every tentacle hunting. gravityFactor = -1 turns gravity
                 // upward, so the creature rises while jump is held.
                 if (self.inputWithDiagonals != null && self.inputWithDiagonals.Value.jmp)
                 {
@@ -449,7 +449,7 @@ namespace QuasaRen
                         self.tentacles[r].neededForLocomotion = false;
                         self.tentacles[r].SwitchTask(DaddyTentacle.Task.Hunt);
                     }
-                    num3 = -1f;
+                    gravityFactor = -1f;
                 }
             }
             if (!self.stuckPos.HasValue)
@@ -475,7 +475,7 @@ namespace QuasaRen
                     }
                 }
                 int num8 = 0;
-                if ((Custom.ManhattanDistance(self.abstractCreature.pos, self.AI.pathFinder.GetEffectualDestination) > num2 || self.notFollowingPathToCurrentGoalCounter > 100) && legsGrabbing > 0)
+                if ((Custom.ManhattanDistance(self.abstractCreature.pos, self.AI.pathFinder.GetEffectualDestination) > arrivedDistance || self.notFollowingPathToCurrentGoalCounter > 100) && legsGrabbing > 0)
                 {
                     // Up to 80 past tiles are kept, newest first. Only entries 40 and older are
                     // compared, so more than 30 old positions within 4 tiles means the creature is
@@ -619,10 +619,10 @@ namespace QuasaRen
                 {
                     // Negative support is used as it is, which keeps the upward pull from jump.
                     // Otherwise it is moved 69% toward 1 before the gravity factor is applied.
-                    bodyChunk3.vel.y = bodyChunk3.vel.y + (self.gravity - self.buoyancy * self.bodyChunks[z].submersion) * ((num11 >= 0f) ? global::UnityEngine.Mathf.Lerp(num11, 1f, 0.69f) : num11) * num3;
+                    bodyChunk3.vel.y = bodyChunk3.vel.y + (self.gravity - self.buoyancy * self.bodyChunks[z].submersion) * ((num11 >= 0f) ? global::UnityEngine.Mathf.Lerp(num11, 1f, 0.69f) : num11) * gravityFactor;
                 }
             }
-            if (self.squeezeFac > 0.7f && !flag22)
+            if (self.squeezeFac > 0.7f && !squeezeAtEntrance)
             {
                 self.squeezeFac = 0.7f;
             }
@@ -631,18 +631,18 @@ namespace QuasaRen
             {
                 num12 = global::UnityEngine.Mathf.Lerp(num12, 1f, 0.5f);
             }
-            if (!self.safariControlled && global::RWCustom.Custom.ManhattanDistance(self.abstractCreature.pos, self.AI.pathFinder.GetEffectualDestination) < num2)
+            if (!self.safariControlled && global::RWCustom.Custom.ManhattanDistance(self.abstractCreature.pos, self.AI.pathFinder.GetEffectualDestination) < arrivedDistance)
             {
                 for (int aa = 0; aa < self.bodyChunks.Length; aa++)
                 {
-                    self.bodyChunks[aa].vel += global::UnityEngine.Vector2.ClampMagnitude(self.room.MiddleOfTile(self.AI.pathFinder.GetEffectualDestination) - self.bodyChunks[0].pos, 30f) / 30f * num * num12;
+                    self.bodyChunks[aa].vel += global::UnityEngine.Vector2.ClampMagnitude(self.room.MiddleOfTile(self.AI.pathFinder.GetEffectualDestination) - self.bodyChunks[0].pos, 30f) / 30f * moveForce * num12;
                 }
             }
-            else if (self.safariControlled && target != null && global::RWCustom.Custom.ManhattanDistance(self.abstractCreature.pos, RWCustom.Custom.MakeWorldCoordinate(new IntVector2((int)target.Value.x / 20, (int)target.Value.y / 20), self.abstractCreature.Room.index)) < num2)
+            else if (self.safariControlled && target != null && global::RWCustom.Custom.ManhattanDistance(self.abstractCreature.pos, RWCustom.Custom.MakeWorldCoordinate(new IntVector2((int)target.Value.x / 20, (int)target.Value.y / 20), self.abstractCreature.Room.index)) < arrivedDistance)
             {
                 for (int ad = 0; ad < self.bodyChunks.Length; ad++)
                 {
-                    self.bodyChunks[ad].vel += global::UnityEngine.Vector2.ClampMagnitude(self.room.MiddleOfTile((int)target.Value.x / 20, (int)target.Value.y / 20) - self.bodyChunks[0].pos, 30f) / 30f * num * num12;
+                    self.bodyChunks[ad].vel += global::UnityEngine.Vector2.ClampMagnitude(self.room.MiddleOfTile((int)target.Value.x / 20, (int)target.Value.y / 20) - self.bodyChunks[0].pos, 30f) / 30f * moveForce * num12;
                 }
             }
             else
@@ -688,7 +688,7 @@ namespace QuasaRen
                 for (int i3 = 0; i3 < self.bodyChunks.Length; i3++)
                 {
                     BodyChunk aa = self.bodyChunks[i3];
-                    aa.vel = aa.vel + RWCustom.Custom.DirVec(self.bodyChunks[0].pos, self.room.MiddleOfTile(followedConnection.DestTile)) * (self.squeeze ? 0.35f : num) * num12 * (self.squeeze ? 2f : 1f); // << pathing
+                    aa.vel = aa.vel + RWCustom.Custom.DirVec(self.bodyChunks[0].pos, self.room.MiddleOfTile(followedConnection.DestTile)) * (self.squeeze ? 0.35f : moveForce) * num12 * (self.squeeze ? 2f : 1f); // << pathing
                 }
                 MovementConnection movementConnection2 = followedConnection;
                 Vector2 vector2 = global::RWCustom.Custom.DirVec(movementConnection2.StartTile.ToVector2(), movementConnection2.DestTile.ToVector2());
@@ -703,7 +703,7 @@ namespace QuasaRen
                         self.squeeze = true;
                     }
                 }
-                self.moveDirection = (self.moveDirection + vector2.normalized * num4).normalized;
+                self.moveDirection = (self.moveDirection + vector2.normalized * turnRate).normalized;
                 if (self.safariControlled && movementConnection.type == MovementConnection.MovementType.BigCreatureShortCutSqueeze)
                 {
                     self.squeeze = true;
@@ -712,8 +712,8 @@ namespace QuasaRen
             }
             else
             {
-                // With no connection, the direction drifts downward by num/10 each frame.
-                self.moveDirection = (self.moveDirection + new Vector2(0f, -(num / 10f))).normalized;
+                // With no connection, the direction drifts downward by moveForce/10 each frame.
+                self.moveDirection = (self.moveDirection + new Vector2(0f, -(moveForce / 10f))).normalized;
             }
         }
         /// <summary>
