@@ -29,9 +29,9 @@ namespace QuasaRen
                 // be removed from that same room afterwards.
                 AbstractRoom room = self.room.abstractRoom;
                 self.RemoveFromRoom();
-                if (self.graphicsModule != null) foreach (RoomCamera.SpriteLeaser i in self.graphicsModule.GetSpriteLeasers())
+                if (self.graphicsModule != null) foreach (RoomCamera.SpriteLeaser sLeaser in self.graphicsModule.GetSpriteLeasers())
                     {
-                        i.CleanSpritesAndRemove();
+                        sLeaser.CleanSpritesAndRemove();
                     }
                 room.RemoveEntity(self.abstractCreature);
             }
@@ -40,26 +40,26 @@ namespace QuasaRen
                 // A parasite never builds up danger grasp time, so being held does not count down
                 // towards a struggle or death.
                 if (Main.isParasite(self)) { self.dangerGraspTime = 0; }
-                bool juststopped = false;
+                bool pacifiedForUpdate = false;
                 // A slugpup held by a controlled creature is treated as pacified for this one
                 // update, unless it is already used to that creature or already has a danger
                 // grasp.
                 if (self.isSlugpup && self.AI != null && self.grabbedByParasite())
                 {
-                    Creature.Grasp slug = null;
-                    foreach (Creature.Grasp i in self.grabbedBy)
+                    Creature.Grasp parasiteGrasp = null;
+                    foreach (Creature.Grasp grasp in self.grabbedBy)
                     {
-                        if (i != null && !i.discontinued && Main.isParasiteControlled(i.grabber))
+                        if (grasp != null && !grasp.discontinued && Main.isParasiteControlled(grasp.grabber))
                         {
-                            slug = i;
+                            parasiteGrasp = grasp;
                             break;
                         }
                     }
-                    if (slug != null && !self.SlugNPCUsedtoParasite(slug.grabber) && self.dangerGrasp == null)
+                    if (parasiteGrasp != null && !self.SlugNPCUsedtoParasite(parasiteGrasp.grabber) && self.dangerGrasp == null)
                     {
-                        self.dangerGrasp = slug;
+                        self.dangerGrasp = parasiteGrasp;
                         self.dangerGrasp.pacifying = true;
-                        juststopped = true;
+                        pacifiedForUpdate = true;
                         // Counts towards getting used to the parasite; the flag is whether the
                         // pup's main chunk moved more than 0.65 units since the last update.
                         self.vars().usedToParasiteTick((self.mainBodyChunk.pos - self.mainBodyChunk.lastPos).magnitude > 0.65f);
@@ -68,18 +68,18 @@ namespace QuasaRen
                 orig(self, eu);
                 // The temporary danger grasp only covers the original update and is cleared right
                 // after it, so it never outlives this call.
-                if (juststopped) { self.dangerGrasp.pacifying = false; self.dangerGrasp = null; self.dangerGraspTime = 0; }
+                if (pacifiedForUpdate) { self.dangerGrasp.pacifying = false; self.dangerGrasp = null; self.dangerGraspTime = 0; }
                 // Records the last position every update, so it is current whenever the player
                 // comes back out of a creature.
                 Main.plylastplacesinceoutofcreature[self.abstractCreature] = self.abstractCreature.pos;
                 // Default host type for the story start, used when no creature lock applies.
-                CreatureTemplate.Type temp = Main.thefungus ? CreatureTemplate.Type.BlueLizard : CreatureTemplate.Type.CyanLizard;
+                CreatureTemplate.Type hostType = Main.thefungus ? CreatureTemplate.Type.BlueLizard : CreatureTemplate.Type.CyanLizard;
 
                 // With a creature lock, a free, living parasite outside void sea mode is put
                 // straight into a new creature of the locked type.
                 if (Main.isParasite(self) && Main.hasCreatureLock() && !Main.isParasitizing(self) && !self.dead && !self.vars().voidseamode)
                 {
-                    temp = Main.getCreatureLock();
+                    hostType = Main.getCreatureLock();
                     // Waits until the player has been in the room for more than 40 updates before
                     // swapping it for the locked creature.
                     if (self.vars().timeinroom > 40)
@@ -95,17 +95,17 @@ namespace QuasaRen
 
                         // The entity ID adds the player number to the configured lock ID, so every
                         // player in co-op gets a different host ID.
-                        AbstractCreature abstractCreature = new AbstractCreature(self.room.world, StaticWorld.GetCreatureTemplate(temp), null, self.room.GetWorldCoordinate(new IntVector2(61, 13)), new EntityID(-1, Main.config.creatureLockID.Value + self.playerState.playerNumber));
+                        AbstractCreature abstractCreature = new AbstractCreature(self.room.world, StaticWorld.GetCreatureTemplate(hostType), null, self.room.GetWorldCoordinate(new IntVector2(61, 13)), new EntityID(-1, Main.config.creatureLockID.Value + self.playerState.playerNumber));
                         self.room.abstractRoom.AddEntity(abstractCreature);
                         abstractCreature.controlled = true;
                         self.vars().setControlled(abstractCreature);
                         RoomCamera c = Main.GetMyCameraOrUnused(self.abstractCreature);
                         if (c != null) { c.followAbstractCreature = abstractCreature; }
-                        AbstractRoom h = self.abstractCreature.Room;
+                        AbstractRoom playerRoom = self.abstractCreature.Room;
                         // The player leaves the room before the host is realized, so the two never
                         // exist in the room at the same time.
                         self.RemoveFromRoom();
-                        h.RemoveEntity(self.abstractCreature);
+                        playerRoom.RemoveEntity(self.abstractCreature);
                         abstractCreature.RealizeInRoom();
                         // Resetting the room timer keeps a second host from being spawned on the
                         // next update.
@@ -143,15 +143,15 @@ namespace QuasaRen
                                             }
 
 
-                                            AbstractCreature abstractCreature = new AbstractCreature(self.room.world, StaticWorld.GetCreatureTemplate(temp), null, self.room.GetWorldCoordinate(new IntVector2(61, 13)), new EntityID(-1, Main.config.creatureLockID.Value + self.playerState.playerNumber));
+                                            AbstractCreature abstractCreature = new AbstractCreature(self.room.world, StaticWorld.GetCreatureTemplate(hostType), null, self.room.GetWorldCoordinate(new IntVector2(61, 13)), new EntityID(-1, Main.config.creatureLockID.Value + self.playerState.playerNumber));
                                             self.room.abstractRoom.AddEntity(abstractCreature);
                                             abstractCreature.controlled = true;
                                             self.vars().setControlled(abstractCreature);
                                             RoomCamera c = Main.GetMyCameraOrUnused(self.abstractCreature);
                                             if (c != null) { c.followAbstractCreature = abstractCreature; }
-                                            AbstractRoom i = self.abstractCreature.Room;
+                                            AbstractRoom playerRoom = self.abstractCreature.Room;
                                             self.RemoveFromRoom();
-                                            i.RemoveEntity(self.abstractCreature);
+                                            playerRoom.RemoveEntity(self.abstractCreature);
                                             abstractCreature.RealizeInRoom();
                                         }
                                         else
@@ -222,8 +222,8 @@ namespace QuasaRen
                 {
                     grabbers.Add(j.grabber);
                 }
-            bool boolean = orig(self, obj, graspUsed, chunkGrabbed, shareability, dominance, overrideEquallyDominant, pacifying);
-            if (boolean)
+            bool grabbed = orig(self, obj, graspUsed, chunkGrabbed, shareability, dominance, overrideEquallyDominant, pacifying);
+            if (grabbed)
             {
                 // A controlled creature grabbed with a pacifying grasp drops everything it holds;
                 // scavengers and players keep their grasps.
@@ -235,7 +235,7 @@ namespace QuasaRen
                     j.GrabbedObjectSnatched(obj, self);
                 }
             }
-            return boolean;
+            return grabbed;
         }
 
         /// <summary>
@@ -282,10 +282,10 @@ namespace QuasaRen
                     // spawn.
                     if (i[0] == "PARASITIZEDENTITY" && Main.malnourishedCreaturesToSpawn.Count <= 0)
                     {
-                        bool isCycleNumberDesired = int.TryParse(i[1], out int capturedCycle);
+                        bool hasCycle = int.TryParse(i[1], out int capturedCycle);
                         // An entry is used only when its cycle parses, equals the current cycle
                         // and it has at least 8 fields.
-                        if (isCycleNumberDesired && capturedCycle == self.cycleNumber && (i.Length >= 8))
+                        if (hasCycle && capturedCycle == self.cycleNumber && (i.Length >= 8))
                         {
                             Main.CustomLog("QUEUEING PARASITIZED ENTITY! CYCLE: " + capturedCycle.ToString());
                             //valid one
@@ -448,7 +448,7 @@ namespace QuasaRen
         public static void IsEnteringDen(On.AbstractCreature.orig_IsEnteringDen orig, AbstractCreature self, WorldCoordinate den)
         {
             PlayerState trueplayerstate = null;
-            bool iscontrolled = Main.isParasiteControlled(self);
+            bool wasControlled = Main.isParasiteControlled(self);
 
 
 
@@ -516,7 +516,7 @@ namespace QuasaRen
             self.vars().denpos = den;
             // Only a creature that was controlled both at the start and now, in a story session,
             // takes the custom path.
-            if (iscontrolled && Main.isParasiteControlled(self) && Main.game.IsStorySession)
+            if (wasControlled && Main.isParasiteControlled(self) && Main.game.IsStorySession)
             {
                 Main.CustomLog("PARASITE ENTERING DEN");
                 // The creature only moves when the den is in another room or node.
@@ -863,11 +863,11 @@ namespace QuasaRen
         public static void ThrowToGetFree(On.Player.orig_ThrowToGetFree orig, Player self, bool eu)
         {
             // Whether a grasp was held is read before the original throw, which can release it.
-            bool b = (self.grasps[0] != null || self.grasps[1] != null);
+            bool wasHolding = (self.grasps[0] != null || self.grasps[1] != null);
             orig(self, eu);
             // Breaking free while holding something takes 120 from the counter of getting used to
             // the parasite.
-            if (b) (self as Creature).vars().usedToParasiteCounter -= 120;
+            if (wasHolding) self.vars().usedToParasiteCounter -= 120;
         }
 
         /// <summary>
@@ -913,12 +913,12 @@ namespace QuasaRen
             {
                 // The passage tracker access sits in its own method, so a failure when it can't be
                 // reached stays inside the outer try.
-                setPassageTrackerRoom1(creature);
+                setPassageTrackerRoomDirect(creature);
             }
             catch {}
         }
         
-        public static void setPassageTrackerRoom1(Creature creature)
+        public static void setPassageTrackerRoomDirect(Creature creature)
         {
             try
             {
