@@ -80,7 +80,7 @@ namespace QuasaRen
         /// </summary>
         public static void TentaclePlantUpdate(On.TentaclePlant.orig_Update orig, TentaclePlant self, bool eu)
         {
-            bool a = false;
+            bool retractOverride = false;
             if (self.isParasiteControlled() && self.Consious
                 && self.inputWithDiagonals != null)
             {
@@ -112,7 +112,7 @@ namespace QuasaRen
                 }
                 if (self.vars().controller.input[0].jmp)
                 {
-                    a = true;
+                    retractOverride = true;
                     self.extended = Mathf.Max(0f, self.extended - 0.016666668f);
                     // Only a fully retracted plant enters the shortcut at its base.
                     if (self.extended == 0f)
@@ -125,7 +125,7 @@ namespace QuasaRen
             // orig's own change to extended, so the retraction set above is the one that sticks.
             float cacheExtended = self.extended;
             orig(self, eu);
-            if (a)
+            if (retractOverride)
             {
                 self.extended = cacheExtended;
             }
@@ -274,20 +274,20 @@ namespace QuasaRen
                     // out of its room. Any exception in this part is swallowed.
                     try
                     {
-                        if ((c as Player).mushroomCounter > 0)
+                        if (c.mushroomCounter > 0)
                         {
-                            if (!(c as Player).inShortcut) (c as Player).mushroomCounter--;
-                            (c as Player).mushroomEffect = Custom.LerpAndTick((c as Player).mushroomEffect, 1f, 0.05f, 0.025f);
+                            if (!c.inShortcut) c.mushroomCounter--;
+                            c.mushroomEffect = Custom.LerpAndTick(c.mushroomEffect, 1f, 0.05f, 0.025f);
                             if (ModManager.CoopAvailable)
                             {
                                 // In co-op the mushroom effect is shared, with each living player
                                 // taking the larger value.
-                                foreach (AbstractCreature abstractCreature in (c as Player).abstractCreature.world.game.AlivePlayers)
+                                foreach (AbstractCreature abstractCreature in c.abstractCreature.world.game.AlivePlayers)
                                 {
                                     if (abstractCreature.realizedCreature != null)
                                     {
                                         (abstractCreature.realizedCreature as Player).mushroomEffect =
-                                            Mathf.Max((c as Player).mushroomEffect,
+                                            Mathf.Max(c.mushroomEffect,
                                             (abstractCreature.realizedCreature as Player).mushroomEffect);
                                     }
                                 }
@@ -295,18 +295,18 @@ namespace QuasaRen
                         }
                         else
                         {
-                            (c as Player).mushroomEffect = Custom.LerpAndTick((c as Player).mushroomEffect, 0f, 0.025f, 0.0142857144f);
+                            c.mushroomEffect = Custom.LerpAndTick(c.mushroomEffect, 0f, 0.025f, 0.0142857144f);
                         }
                         if (c.Adrenaline > 0f)
                         {
-                            if ((c as Player).adrenalineEffect == null)
+                            if (c.adrenalineEffect == null)
                             {
-                                (c as Player).adrenalineEffect = new AdrenalineEffect((Player)c);
-                                self.room.AddObject((c as Player).adrenalineEffect);
+                                c.adrenalineEffect = new AdrenalineEffect(c);
+                                self.room.AddObject(c.adrenalineEffect);
                             }
-                            else if ((c as Player).adrenalineEffect!.slatedForDeletetion)
+                            else if (c.adrenalineEffect!.slatedForDeletetion)
                             {
-                                (c as Player).adrenalineEffect = null;
+                                c.adrenalineEffect = null;
                             }
                         }
                     }
@@ -316,15 +316,15 @@ namespace QuasaRen
                     {
                         // The karma flower spot needs solid ground under chunk 1, two free tiles
                         // above it, no deep water or worm grass, no narrow space and no shelter.
-                        if ((c as Player).PlaceKarmaFlower && !self.dead && self.grabbedBy.Count == 0 && self.IsTileSolid(1, 0, -1) && !self.room.GetTile(self.bodyChunks[1].pos).DeepWater && !self.IsTileSolid(1, 0, 0) && !self.IsTileSolid(1, 0, 1) && !self.room.GetTile(self.bodyChunks[1].pos).wormGrass && (!self.room.readyForAI || !self.room.aimap.getAItile(self.room.GetTilePosition(self.bodyChunks[1].pos)).narrowSpace) && !self.room.abstractRoom.shelter)
+                        if (c.PlaceKarmaFlower && !self.dead && self.grabbedBy.Count == 0 && self.IsTileSolid(1, 0, -1) && !self.room.GetTile(self.bodyChunks[1].pos).DeepWater && !self.IsTileSolid(1, 0, 0) && !self.IsTileSolid(1, 0, 1) && !self.room.GetTile(self.bodyChunks[1].pos).wormGrass && (!self.room.readyForAI || !self.room.aimap.getAItile(self.room.GetTilePosition(self.bodyChunks[1].pos)).narrowSpace) && !self.room.abstractRoom.shelter)
                         {
-                            (c as Player).karmaFlowerGrowPos = new WorldCoordinate?(self.room.GetWorldCoordinate(self.bodyChunks[1].pos));
+                            c.karmaFlowerGrowPos = new WorldCoordinate?(self.room.GetWorldCoordinate(self.bodyChunks[1].pos));
                             foreach (AbstractCreature abstractCreature2 in self.room.game.Players)
                             {
                                 Creature realizedCreature = abstractCreature2.realizedCreature;
                                 if (realizedCreature != null && realizedCreature.dead)
                                 {
-                                    (abstractCreature2.realizedCreature as Player).karmaFlowerGrowPos = (c as Player).karmaFlowerGrowPos;
+                                    (abstractCreature2.realizedCreature as Player).karmaFlowerGrowPos = c.karmaFlowerGrowPos;
                                 }
                             }
                         }
@@ -338,11 +338,11 @@ namespace QuasaRen
                             game.cameras[0].hud.karmaMeter.ClearScavengerFlash();
                             // Displayed karma is clamped to 0..9, and the cap shown is never below
                             // that karma.
-                            int karmadig = Mathf.Clamp(Main.game.GetStorySession.saveState.deathPersistentSaveData.karma + Main.getExtraKarma(), 0, 9);
-                            IntVector2 newkarmameter = new IntVector2(karmadig, Mathf.Max(((Player)c).KarmaCap, karmadig));
+                            int karma = Mathf.Clamp(Main.game.GetStorySession.saveState.deathPersistentSaveData.karma + Main.getExtraKarma(), 0, 9);
+                            IntVector2 newkarmameter = new IntVector2(karma, Mathf.Max(c.KarmaCap, karma));
                             if (newkarmameter != game.cameras[0].hud.karmaMeter.displayKarma)
                             {
-                                game.cameras[0].hud.karmaMeter.displayKarma = new IntVector2(karmadig, Mathf.Max(((Player)c).KarmaCap, karmadig));
+                                game.cameras[0].hud.karmaMeter.displayKarma = new IntVector2(karma, Mathf.Max(c.KarmaCap, karma));
                                 game.cameras[0].hud.karmaMeter.karmaSprite.element = Futile.atlasManager.GetElementWithName(HUD.KarmaMeter.KarmaSymbolSprite(true, game.cameras[0].hud.karmaMeter.displayKarma));
                                 game.cameras[0].hud.karmaMeter.forceVisibleCounter = 40;
                             }
@@ -365,14 +365,14 @@ namespace QuasaRen
 
                         // Every co-op player except the first mirrors the first player's food,
                         // clamped to its own maximum.
-                        if ((c as Player).playerState.playerNumber != 0)
+                        if (c.playerState.playerNumber != 0)
                         {
                             PlayerState playerState = (PlayerState)Main.game.Players[0].state;
-                            (c as Player).playerState.foodInStomach = Mathf.Max(Mathf.Min(playerState.foodInStomach, (c as Player).MaxFoodInStomach), 0);
-                            (c as Player).playerState.quarterFoodPoints = playerState.quarterFoodPoints;
+                            c.playerState.foodInStomach = Mathf.Max(Mathf.Min(playerState.foodInStomach, c.MaxFoodInStomach), 0);
+                            c.playerState.quarterFoodPoints = playerState.quarterFoodPoints;
                         }
                     }
-                    if (self.inputWithDiagonals != null) (c as Player).mapInput = self.inputWithDiagonals.Value;
+                    if (self.inputWithDiagonals != null) c.mapInput = self.inputWithDiagonals.Value;
 
                     c.Hypothermia = 0f;
 
@@ -400,7 +400,7 @@ namespace QuasaRen
                     for (int j = 0; j < Main.game.cameras.Length; j++)
                     {
                         // Any camera that followed the host now follows the creature.
-                        if (Main.game.cameras[j].followAbstractCreature == ((Creature)c).abstractCreature)
+                        if (Main.game.cameras[j].followAbstractCreature == c.abstractCreature)
                         {
                             Main.game.cameras[j].followAbstractCreature = self.abstractCreature;
                         }
@@ -410,8 +410,8 @@ namespace QuasaRen
                     // it with jump takes food from the host. Holding grab cancels the transfer.
                     if ((self.room.abstractRoom is RoomStuff.TemporaryRooms.AbstractDenRoom) && (c.input[0].thrw || c.input[0].jmp) && c.input[0].mp && !c.input[0].pckp)
                     {
-                        ((Player)c).abstractCreature.world.game.cameras[0].hud.foodMeter.visibleCounter = 80;
-                        ((Player)c).abstractCreature.world.game.cameras[0].hud.foodMeter.RefuseFood();
+                        c.abstractCreature.world.game.cameras[0].hud.foodMeter.visibleCounter = 80;
+                        c.abstractCreature.world.game.cameras[0].hud.foodMeter.RefuseFood();
                         vars.takefood += vars.takefoodrate;
                         // Min(0.00075, 0.035) is always 0.00075, so the rate grows by 0.00075 per
                         // tick. Takefood sums that growing rate and first reaches 1 after about 52
@@ -426,7 +426,7 @@ namespace QuasaRen
                             {
                                 c.playerState.foodInStomach++;
                                 vars.food--;
-                                // Filling the host's stomach resets its quarter points. Line 363
+                                // Filling the host's stomach resets its quarter points. The branch below
                                 // does the same for the creature's own food.
                                 if (!(c.FoodInStomach < c.MaxFoodInStomach)) c.playerState.quarterFoodPoints = 0;
                             }
@@ -450,7 +450,7 @@ namespace QuasaRen
                         vars.takefood = 0f;
                         vars.takefoodrate = 0f;
                     }
-                    // Sleep readiness is only raised here. Once it is set, the branch at line 445
+                    // Sleep readiness is only raised here. Once it is set, the else branch below
                     // takes over.
                     if (!c.ReadyForWinJolly && !c.ReadyForStarveJolly)
                     {
@@ -460,7 +460,7 @@ namespace QuasaRen
                             vars.forceSleepCounter = 0;
                             if (vars.mpheld != 0)
                             {
-                                ((Player)c).abstractCreature.world.game.cameras[0].hud.foodMeter.visibleCounter = 80;
+                                c.abstractCreature.world.game.cameras[0].hud.foodMeter.visibleCounter = 80;
                                 if (self.myFoodMeter() != null)
                                 {
                                     self.myFoodMeter()!.visibleCounter = 80;
@@ -522,7 +522,7 @@ namespace QuasaRen
                         }
                         else
                         {
-                            ((Player)c).forceSleepCounter = 0;
+                            c.forceSleepCounter = 0;
                             vars.forceSleepCounter = 0;
                         }
                     }
@@ -631,7 +631,7 @@ namespace QuasaRen
         public static int HowManyOfThisCritterShouldRespawn(On.WorldLoader.orig_HowManyOfThisCritterShouldRespawn orig, WorldLoader self, int spawnerNumber, int max)
         {
             World.CreatureSpawner? spawner = null;
-            var number = orig(self, spawnerNumber, max);
+            var respawnCount = orig(self, spawnerNumber, max);
             foreach (World.CreatureSpawner creaturespawner in self.spawners)
             {
                 if (creaturespawner.SpawnerID == spawnerNumber)
@@ -648,10 +648,10 @@ namespace QuasaRen
                 {
                     WorldCoordinate crittertospawnpos = creaturetospawn.startpos;
                     string[] critterArray = Regex.Split(creaturetospawn.savedmaincreaturedata, "<cA>");
-                    CreatureTemplate.Type fist = new CreatureTemplate.Type(critterArray[0]);
+                    CreatureTemplate.Type critterType = new CreatureTemplate.Type(critterArray[0]);
                     // The saved room and node are parsed only for a known creature type. Otherwise
                     // the stored startpos is used.
-                    if (fist.Index != -1)
+                    if (critterType.Index != -1)
                     {
                         string[] pos = critterArray[2].Split('.');
                         int? nullableRoom = BackwardsCompatibilityRemix.ParseRoomIndex(pos[0]); //Updated to a dictionary based room index system to retain backwards compatibility for leftover unspawned creatures from morerooms remix
@@ -667,7 +667,7 @@ namespace QuasaRen
                         (self.game.session as StoryGameSession)!.saveState.respawnCreatures.Add(spawnerNumber);
                         if (spawner is World.SimpleSpawner)
                         {
-                            self.creatureStats[(spawner as World.SimpleSpawner)!.creatureType.Index + 4] += number;
+                            self.creatureStats[(spawner as World.SimpleSpawner)!.creatureType.Index + 4] += respawnCount;
                         }
 
                         // Returning 0 means no creature of this spawner is placed this cycle.
@@ -675,7 +675,7 @@ namespace QuasaRen
                     }
                 }
             }
-            return number;
+            return respawnCount;
         }
 
         /// <summary>
@@ -700,8 +700,8 @@ namespace QuasaRen
                 {
                     WorldCoordinate crittertospawnpos = creaturetospawn.startpos;
                     string[] critterArray = Regex.Split(creaturetospawn.savedmaincreaturedata, "<cA>");
-                    CreatureTemplate.Type fist = new CreatureTemplate.Type(critterArray[0]);
-                    if (fist.Index != -1)
+                    CreatureTemplate.Type critterType = new CreatureTemplate.Type(critterArray[0]);
+                    if (critterType.Index != -1)
                     {
                         string[] pos = critterArray[2].Split('.');
                         int? nullableRoom = BackwardsCompatibilityRemix.ParseRoomIndex(pos[0]); //Updated to a dictionary based room index system to retain backwards compatibility for leftover unspawned creatures from morerooms remix
