@@ -37,14 +37,14 @@ namespace QuasaRen
                         self.controlRegion.drawDebugPos = self.bodyChunks[1].pos;
                         self.controlRegion.Update(self.inputWithDiagonals);
                         Vector2 vector = self.bodyChunks[0].pos - self.bodyChunks[1].pos;
-                        float num = Custom.Dist(vector, self.controlRegion.pos);
+                        float controlDrift = Custom.Dist(vector, self.controlRegion.pos);
                         // The control point is only pulled back once it drifts more than 60 units
                         // from the body line. At 260 units the lerp factor reaches its cap of 0.2;
                         // at 160 units it is 0.1.
-                        if (num > 60f)
+                        if (controlDrift > 60f)
                         {
-                            self.controlRegion.pos.x = Mathf.Lerp(self.controlRegion.pos.x, vector.x, Mathf.Lerp(0f, 0.2f, (num - 60f) / 200f));
-                            self.controlRegion.pos.y = Mathf.Lerp(self.controlRegion.pos.y, vector.y, Mathf.Lerp(0f, 0.2f, (num - 60f) / 200f));
+                            self.controlRegion.pos.x = Mathf.Lerp(self.controlRegion.pos.x, vector.x, Mathf.Lerp(0f, 0.2f, (controlDrift - 60f) / 200f));
+                            self.controlRegion.pos.y = Mathf.Lerp(self.controlRegion.pos.y, vector.y, Mathf.Lerp(0f, 0.2f, (controlDrift - 60f) / 200f));
                         }
                         // Jump cancels any hunt and wake-up and drops whatever is held, so the
                         // mimic settles back onto its pole.
@@ -74,7 +74,7 @@ namespace QuasaRen
                         // stuck-out pole, 40 units per tile position.
                         if (self.huntCounter <= 0)
                         {
-                            self.controlRegion.pos = self.stickOutDir * (float)self.tilePositions.Length * 40f;
+                            self.controlRegion.pos = self.stickOutDir * self.tilePositions.Length * 40f;
                         }
                     }
                     if (self.huntCounter > 100)
@@ -100,10 +100,10 @@ namespace QuasaRen
                     }
                     // The snap distance grows from 5 (free standing) or 20 up to 30 as
                     // getToGoalForce goes from 0.7 to 1.
-                    float num2 = Custom.LerpMap(self.getToGoalForce, 0.7f, 1f, self.freeStanding ? 5f : 20f, 30f);
+                    float snapDistance = Custom.LerpMap(self.getToGoalForce, 0.7f, 1f, self.freeStanding ? 5f : 20f, 30f);
                     if (self.tipAttached)
                     {
-                        if (!self.freeStanding || (Custom.DistLess(self.mainBodyChunk.pos, self.tipPos, num2) && self.mainBodyChunk.vel.magnitude < num2))
+                        if (!self.freeStanding || (Custom.DistLess(self.mainBodyChunk.pos, self.tipPos, snapDistance) && self.mainBodyChunk.vel.magnitude < snapDistance))
                         {
                             self.mainBodyChunk.pos = self.tipPos;
                             self.mainBodyChunk.vel *= 0f;
@@ -122,7 +122,7 @@ namespace QuasaRen
                         {
                             self.getToGoalForce = Mathf.Min(4f, self.getToGoalForce + 0.22714286f);
                         }
-                        if (Custom.DistLess(self.mainBodyChunk.pos, self.tipPos, num2))
+                        if (Custom.DistLess(self.mainBodyChunk.pos, self.tipPos, snapDistance))
                         {
                             self.tipAttached = true;
                         }
@@ -152,7 +152,7 @@ namespace QuasaRen
                         self.mimic = Custom.LerpAndTick(self.mimic, 0f, 0.01f, 0.0125f);
                     }
 
-                    self.tentacle.idealLength = (float)self.tilePositions.Length * 40f * Mathf.Lerp(1f, 0.75f, (1f - self.getToGoalForce) * (1f - self.mimic));
+                    self.tentacle.idealLength = self.tilePositions.Length * 40f * Mathf.Lerp(1f, 0.75f, (1f - self.getToGoalForce) * (1f - self.mimic));
                     List<IntVector2> p = null;
                     if (self.huntChunk != null && !self.tipAttached)
                     {
@@ -517,26 +517,25 @@ namespace QuasaRen
         #region SLUGNPC
         static public void SlugNPCMove(On.MoreSlugcats.SlugNPCAI.orig_Move orig, SlugNPCAI self)
         {
-            Player.InputPackage a = default;
+            Player.InputPackage input = default;
             // A slugpup held by a non-player copies the holder's movement input and never grabs;
             // while wiggling it pushes away from the holder and jumps 95% of the time.
             if (self.behaviorType == SlugNPCAI.BehaviorType.BeingHeld && self.cat.grabbedBy[0].grabber is not Player)
             {
                 Creature grabber = self.cat.grabbedBy[0].grabber;
-                a.x = grabber.inputWithDiagonals.HasValue ? grabber.inputWithDiagonals.Value.x : 0;
-                a.y = grabber.inputWithDiagonals.HasValue ? grabber.inputWithDiagonals.Value.y : 0;
-                a.jmp = grabber.inputWithDiagonals.HasValue ? grabber.inputWithDiagonals.Value.jmp : false;
-                a.pckp = false;
+                input.x = grabber.inputWithDiagonals.HasValue ? grabber.inputWithDiagonals.Value.x : 0;
+                input.y = grabber.inputWithDiagonals.HasValue ? grabber.inputWithDiagonals.Value.y : 0;
+                input.jmp = grabber.inputWithDiagonals.HasValue ? grabber.inputWithDiagonals.Value.jmp : false;
+                input.pckp = false;
                 self.grabTarget = null;
                 self.catchPoles = false;
                 if (self.heldWiggle > 0)
                 {
-                    int x = (int)Mathf.Sign(self.cat.mainBodyChunk.pos.x - self.cat.grabbedBy[0].grabber.mainBodyChunk.pos.x);
-                    a.x = x;
-                    a.jmp = Random.value < 0.95f;
+                    input.x = (int)Mathf.Sign(self.cat.mainBodyChunk.pos.x - self.cat.grabbedBy[0].grabber.mainBodyChunk.pos.x);
+                    input.jmp = Random.value < 0.95f;
                     self.cat.slowMovementStun = 10;
                 }
-                self.cat.input[0] = a;
+                self.cat.input[0] = input;
             }
             else orig(self);
         }
@@ -570,7 +569,7 @@ namespace QuasaRen
         {
             // The player simulation is undone even when orig throws, and the exception is passed
             // on.
-            bool SimulatingPlayer = self.cat.SlugNPCUsedtoParasite() && self.simulatePlayerInRoom(false); // Workaround to simulate being a player in the SlugNPCAI Update
+            bool simulatingPlayer = self.cat.SlugNPCUsedtoParasite() && self.simulatePlayerInRoom(false); // Workaround to simulate being a player in the SlugNPCAI Update
             try
             {
                 orig(self);
@@ -578,11 +577,11 @@ namespace QuasaRen
             }
             catch (SystemException ex)
             {
-                self.simulatePlayerReset(SimulatingPlayer);
+                self.simulatePlayerReset(simulatingPlayer);
                 Main.CustomLog("Exception? " + ex);
                 throw;
             }
-            self.simulatePlayerReset(SimulatingPlayer);
+            self.simulatePlayerReset(simulatingPlayer);
         }
         #endregion
 
@@ -605,7 +604,7 @@ namespace QuasaRen
         }
         #endregion
 
-        #region ABSRACTCREATURE
+        #region ABSTRACTCREATURE
         static public bool DrainWorldDenFlooded(On.AbstractCreature.orig_DrainWorldDenFlooded orig, AbstractCreature self)
         {
             // Controlled creatures are never drained out of flooded dens.
@@ -613,7 +612,7 @@ namespace QuasaRen
             return orig(self);
         }
         #endregion
-        #region IUSERABELONGSTRACKER
+        #region IUSEARELATIONSHIPTRACKER
         static public CreatureTemplate.Relationship SlugNPCOverrideRelationship(On.MoreSlugcats.SlugNPCAI.orig_IUseARelationshipTracker_UpdateDynamicRelationship orig, SlugNPCAI self, RelationshipTracker.DynamicRelationship dRelation)
         {
             CreatureTemplate.Relationship ogRelationship = orig(self, dRelation);
@@ -694,12 +693,12 @@ namespace QuasaRen
                         if (playerEnts[i].pos.room == self.room.abstractRoom.index && playerEnts[i].realizedCreature is not null && (playerEnts[i].realizedCreature as Player).onBack is null && !(playerEnts[i].realizedCreature as Player).isGrabbedNonExclusive() && Custom.DistLess(playerEnts[i].realizedCreature.mainBodyChunk.pos, self.antlers.pos, self.antlers.rad))
                         {
                             (playerEnts[i].realizedCreature as Player).wantToGrab = 0;
-                            bool NotInPlayerAntlers = true;
-                            for (int j = 0; j < self.playersInAntlers.Count && NotInPlayerAntlers; j++)
+                            bool notInAntlers = true;
+                            for (int j = 0; j < self.playersInAntlers.Count && notInAntlers; j++)
                             {
-                                NotInPlayerAntlers = self.playersInAntlers[j].player != (playerEnts[i].realizedCreature as Player);
+                                notInAntlers = self.playersInAntlers[j].player != (playerEnts[i].realizedCreature as Player);
                             }
-                            if (NotInPlayerAntlers)
+                            if (notInAntlers)
                             {
                                 if ((playerEnts[i].realizedCreature as Player).playerInAntlers is not null)
                                 {
