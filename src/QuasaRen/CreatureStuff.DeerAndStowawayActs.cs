@@ -71,7 +71,7 @@ static partial class CreatureStuff
 				self.eatCounter = 0;
 			}
 		}
-		bool flag = false;
+		bool edgePush = false;
 		if (self.AI.AllowMovementBetweenRooms)
 		{
 			self.enterRoomForcePush = Mathf.Max(0f, self.enterRoomForcePush - 0.001f);
@@ -82,7 +82,7 @@ static partial class CreatureStuff
 			{
 				if (ModManager.MMF && MoreSlugcats.MMF.cfgDeerBehavior.Value)
 				{
-					flag = true;
+					edgePush = true;
 					self.flipDir = Mathf.Lerp(self.flipDir, 1f, 0.5f);
 					self.AI.restingCounter = 0;
 					self.resting = 0f;
@@ -110,7 +110,7 @@ static partial class CreatureStuff
 			{
 				if (ModManager.MMF && MoreSlugcats.MMF.cfgDeerBehavior.Value)
 				{
-					flag = true;
+					edgePush = true;
 					self.flipDir = Mathf.Lerp(self.flipDir, -1f, 0.5f);
 					self.AI.restingCounter = 0;
 					self.resting = 0f;
@@ -134,22 +134,22 @@ static partial class CreatureStuff
 		}
 		// stayStill needs the destination in this room and under 4 tiles away; with the MMF deer
 		// option it also requires low unstuck force and no edge push this frame.
-		self.stayStill = (self.room.IsPositionInsideBoundries(self.abstractCreature.pos.Tile) && self.AI.pathFinder.GetEffectualDestination.room == self.room.abstractRoom.index && Custom.ManhattanDistance(self.abstractCreature.pos, self.AI.pathFinder.GetEffectualDestination) < 4) && (!(ModManager.MMF && MoreSlugcats.MMF.cfgDeerBehavior.Value) || (self.GetUnstuckForce < 0.9f && !flag));
-		bool flag2 = false;
+		self.stayStill = (self.room.IsPositionInsideBoundries(self.abstractCreature.pos.Tile) && self.AI.pathFinder.GetEffectualDestination.room == self.room.abstractRoom.index && Custom.ManhattanDistance(self.abstractCreature.pos, self.AI.pathFinder.GetEffectualDestination) < 4) && (!(ModManager.MMF && MoreSlugcats.MMF.cfgDeerBehavior.Value) || (self.GetUnstuckForce < 0.9f && !edgePush));
+		bool canRest = false;
 		if (self.stayStill && self.AI.pathFinder.DestInRoom)
 		{
-			flag2 = true;
+			canRest = true;
 			// Resting is only allowed if the floor at the destination and 2 tiles either side is
 			// at most 5 tiles below.
 			for (int k = -1; k < 2; k++)
 			{
 				if (self.room.aimap.getAItile(self.AI.pathFinder.GetEffectualDestination.Tile + new IntVector2(k * 2, 0)).floorAltitude > 5)
 				{
-					flag2 = false;
+					canRest = false;
 				}
 			}
 		}
-		if (flag2)
+		if (canRest)
 		{
 			// Resting rises to full in 60 frames and decays over 160, so lying down is quicker
 			// than standing up.
@@ -283,14 +283,14 @@ static partial class CreatureStuff
 		// chunk, tripled at full unstuck force.
 		for (int m = 0; m < 5; m++)
 		{
-			float num2 = (float)m / 5f;
+			float chunkFraction = (float)m / 5f;
 			self.bodyChunks[m].vel *= Mathf.Lerp(1f, self.stayStill ? 0.7f : 0.92f, support);
 			self.bodyChunks[m].vel *= 1f - self.resting * 0.5f;
 			if (m < 4)
 			{
-				self.bodyChunks[m].vel.y = self.bodyChunks[m].vel.y + self.gravity * Mathf.Lerp(1.3f, 2.5f, Mathf.Sin(Mathf.Pow(num2, 1.7f) * 3.1415927f)) * Mathf.Lerp(support * Custom.LerpMap(self.room.aimap.getClampedAItile(self.bodyChunks[m].pos).smoothedFloorAltitude, 14f, 18f, 1f, 0.5f) * Custom.LerpMap(self.moveDirection.y, -1f, 1f, 0.5f, 1f), 0.65f, self.CloseToEdge);
+				self.bodyChunks[m].vel.y = self.bodyChunks[m].vel.y + self.gravity * Mathf.Lerp(1.3f, 2.5f, Mathf.Sin(Mathf.Pow(chunkFraction, 1.7f) * Mathf.PI)) * Mathf.Lerp(support * Custom.LerpMap(self.room.aimap.getClampedAItile(self.bodyChunks[m].pos).smoothedFloorAltitude, 14f, 18f, 1f, 0.5f) * Custom.LerpMap(self.moveDirection.y, -1f, 1f, 0.5f, 1f), 0.65f, self.CloseToEdge);
 			}
-			self.bodyChunks[m].vel += self.moveDirection * Mathf.Lerp(0.35f, 0f, num2) * forwardPower * Mathf.Lerp(1f, 3f, self.GetUnstuckForce);
+			self.bodyChunks[m].vel += self.moveDirection * Mathf.Lerp(0.35f, 0f, chunkFraction) * forwardPower * Mathf.Lerp(1f, 3f, self.GetUnstuckForce);
 		}
 		self.mainBodyChunk.vel.y = self.mainBodyChunk.vel.y + self.gravity * 1.2f * self.resting;
 		// When controlled, the random unstuck shake applies only while a direction is held.
@@ -350,18 +350,18 @@ static partial class CreatureStuff
             else if (self.AI.behavior == MoreSlugcats.StowawayBugAI.Behavior.Attacking || self.placedDirection.y > 0.3f)
             {
                 self.mawOpen = true;
-                // flag stays true only when no head is fired or cooling down; otherwise a volley
+                // allHeadsReady stays true only when no head is fired or cooling down; otherwise a volley
                 // still starts 40% of frames, at most one head per frame because of the break.
-                bool flag = true;
+                bool allHeadsReady = true;
                 for (int i = 0; i < self.heads.Length; i++)
                 {
                     if (self.headFired[i] || self.headCooldown[i] > 0f)
                     {
-                        flag = false;
+                        allHeadsReady = false;
                         break;
                     }
                 }
-                if (self.mawOpen && (flag || UnityEngine.Random.value < 0.4f))
+                if (self.mawOpen && (allHeadsReady || UnityEngine.Random.value < 0.4f))
                 {
                     for (int i = 0; i < self.heads.Length; i++)
                     {
