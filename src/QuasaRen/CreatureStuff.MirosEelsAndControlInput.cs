@@ -53,18 +53,18 @@ namespace QuasaRen
             {
                 // Pushes the beak forward by the snap direction before the bite check, so targets
                 // just ahead of the head count as hit.
-                Vector2 a = Custom.DirVec(self.neck.Tip.pos, self.Head.pos);
-                self.neck.Tip.vel -= a * 10f;
-                self.neck.Tip.pos += a * 20f;
-                self.Head.pos += a * 20f;
-                int num = 0;
-                BodyChunk bodyChunk = getNearestCreatureBodyChunkTo(self.room, self.Head, 40f, false, false, a * 10f);
+                Vector2 snapDir = Custom.DirVec(self.neck.Tip.pos, self.Head.pos);
+                self.neck.Tip.vel -= snapDir * 10f;
+                self.neck.Tip.pos += snapDir * 20f;
+                self.Head.pos += snapDir * 20f;
+                int snapResult = 0;
+                BodyChunk bodyChunk = getNearestCreatureBodyChunkTo(self.room, self.Head, 40f, false, false, snapDir * 10f);
                 if (bodyChunk != null)
                 {
                     Creature creature = bodyChunk.owner as Creature;
-                    // num gives the snap result for the sound below: 0 is a miss, 1 is an item or
+                    // snapResult picks the sound below: 0 is a miss, 1 is an item or
                     // non-player creature, 2 is a player.
-                    num = ((!(creature is Player)) ? 1 : 2);
+                    snapResult = ((!(creature is Player)) ? 1 : 2);
                     // Players are only hurt when the config allows creatures to harm players.
                     // Other creatures are always bitten.
                     if (!(creature is Player) || config.creaturesHarmPlayers.Value) creature.Violence(self.Head, Custom.DirVec(self.Head.pos, bodyChunk.pos) * 11f, bodyChunk, null, Creature.DamageType.Bite, 1.5f, 30f);
@@ -80,10 +80,10 @@ namespace QuasaRen
                 }
                 else
                 {
-                    var obj = getNearestPlayerItemToChunk(self.room, self.Head, 40f, a * 10f);
+                    var obj = getNearestPlayerItemToChunk(self.room, self.Head, 40f, snapDir * 10f);
                     if (obj != null)
                     {
-                        num = 1;
+                        snapResult = 1;
                         self.Grab(obj, 0, 0, Creature.Grasp.Shareability.CanOnlyShareWithNonExclusive, 1f, true, true);
                         self.AI.creatureLooker.LookAtNothing();
                         self.jawOpen = 0.15f;
@@ -91,15 +91,15 @@ namespace QuasaRen
                     }
                 }
 
-                if (num == 0)
+                if (snapResult == 0)
                 {
                     self.room.PlaySound(SoundID.Miros_Beak_Snap_Miss, self.Head);
                     // On a miss into a solid or beam tile, the beak latches onto that tile's
                     // center. It does not change an existing latch.
-                    if (!self.vars().mirosbirdGrabbedTerrain.HasValue && (self.room.GetTile(self.Head.pos + a * 10f).Solid || self.room.GetTile(self.Head.pos + a * 10f).AnyBeam))
-                        self.vars().mirosbirdGrabbedTerrain = self.room.MiddleOfTile(self.Head.pos + a * 10f);
+                    if (!self.vars().mirosbirdGrabbedTerrain.HasValue && (self.room.GetTile(self.Head.pos + snapDir * 10f).Solid || self.room.GetTile(self.Head.pos + snapDir * 10f).AnyBeam))
+                        self.vars().mirosbirdGrabbedTerrain = self.room.MiddleOfTile(self.Head.pos + snapDir * 10f);
                 }
-                else if (num == 1)
+                else if (snapResult == 1)
                 {
                     self.room.PlaySound(SoundID.Miros_Beak_Snap_Hit_Other, self.Head);
                 }
@@ -371,9 +371,9 @@ namespace QuasaRen
                 if(self.inputWithoutDiagonals.HasValue){
                     var variables = self.vars();
                     if(iscontrolled){
-                    var i = variables.controller.input[0];
+                    var input = variables.controller.input[0];
 
-                        if (i.x == 0 && i.y == 0 && !i.jmp && !i.thrw && !i.pckp) {
+                        if (input.x == 0 && input.y == 0 && !input.jmp && !input.thrw && !input.pckp) {
                             variables.controller.touchedNoInputCounter++;
                             }
                             else {
@@ -387,18 +387,18 @@ namespace QuasaRen
                             self.room.game.GetStorySession.saveState.deathPersistentSaveData.SetTutorialValue(ParasiteBurstTutorial,true);
                         }
                         if(self is Lizard){
-                            var l = self as Lizard;
-                            if(i.mp){
-                                l.EnterAnimation(Lizard.Animation.FightingStance,false);
+                            var lizard = self as Lizard;
+                            if(input.mp){
+                                lizard.EnterAnimation(Lizard.Animation.FightingStance,false);
                             }
                         }
                         if(self.Template.grasps > 0 && self.grasps != null){
                             Creature.Grasp grasp;
                             if(self is Centipede){
-                                var b = self as Centipede;
+                                var centipede = self as Centipede;
                                 // Centipedes eat with the grasp at their forward end, which
                                 // depends on bodyDirection.
-                                grasp = self.grasps[b.bodyDirection ? 0 : 1];
+                                grasp = self.grasps[centipede.bodyDirection ? 0 : 1];
                             }
                             else{
                                 grasp = self.grasps[0];
@@ -412,7 +412,7 @@ namespace QuasaRen
                             //Feed to self
                             if(self is Scavenger){
                                 var g = self.graphicsModule as ScavengerGraphics;
-                                (self).bodyChunks[2].vel += Custom.DirVec((self).bodyChunks[2].pos, (obj as PhysicalObject).firstChunk.pos) * 2f;
+                                self.bodyChunks[2].vel += Custom.DirVec(self.bodyChunks[2].pos, (obj as PhysicalObject).firstChunk.pos) * 2f;
                                 if(g != null){
                                     g.hands[0].pos = g.drawPositions[g.headDrawPos, 1];
 							        g.hands[0].mode = Limb.Mode.Dangle;
@@ -423,9 +423,9 @@ namespace QuasaRen
                             // runs, the player's room is set to the host's room and camera 0
                             // follows the player; both are put back afterwards so the player is
                             // never left in a room.
-                            bool foll = game.cameras[0].followAbstractCreature == self.abstractCreature;
+                            bool cameraOnHost = game.cameras[0].followAbstractCreature == self.abstractCreature;
                             variables.controller.room = self.room;
-                            if(foll){
+                            if(cameraOnHost){
                                 game.cameras[0].followAbstractCreature = variables.controller.abstractCreature;
                             }
                             // Any exception from the edible's bite logic is swallowed, so the
@@ -434,7 +434,7 @@ namespace QuasaRen
                             obj.BitByPlayer(variables.fakegrasp.SimulateGrasp(variables.controller,obj as PhysicalObject),true);
                             }
                             catch{}
-                            if(foll){
+                            if(cameraOnHost){
                                 game.cameras[0].followAbstractCreature = self.abstractCreature;
                             }
                             variables.controller.room = null;
@@ -448,7 +448,7 @@ namespace QuasaRen
                             self.mainBodyChunk.vel += Custom.RNV()*(self is Scavenger ? 1.35f : 2f);
 
                             if(self is Scavenger){
-                                (self as Scavenger).bodyChunks[2].vel += Custom.DirVec((self as Scavenger).bodyChunks[2].pos, prey.mainBodyChunk.pos) * 3f;
+                                self.bodyChunks[2].vel += Custom.DirVec(self.bodyChunks[2].pos, prey.mainBodyChunk.pos) * 3f;
                                 grasp.grabbedChunk.vel += Custom.RNV()*1.5f;
                             }
                             if(self is MirosBird){
@@ -477,17 +477,17 @@ namespace QuasaRen
 
                             if(variables.pckpheld > 40){
 
-                            // meatdone is true while meat is left and the host can still benefit:
+                            // canKeepEating is true while meat is left and the host can still benefit:
                             // it has no HealthState, or its health is below 1.
-                            bool meatdone = prey.State.meatLeft > 0 && ((!(self.State is HealthState))||(self.State is HealthState && (self.State as HealthState).health < 1f));
-                            // rloop is true when eating should stop: the prey is dead and either
+                            bool canKeepEating = prey.State.meatLeft > 0 && ((!(self.State is HealthState))||(self.State is HealthState && (self.State as HealthState).health < 1f));
+                            // stopEating is true when eating should stop: the prey is dead and either
                             // has no meat left, or (without bellyPlus) both the player's stomach
                             // and the host's food are full.
-                            bool rloop = prey.dead && ((prey.State.meatLeft <= 0 || (!bellyPlus && variables.controller.FoodInStomach >= variables.controller.MaxFoodInStomach && !(variables.food < variables.maxFood) )));
+                            bool stopEating = prey.dead && ((prey.State.meatLeft <= 0 || (!bellyPlus && variables.controller.FoodInStomach >= variables.controller.MaxFoodInStomach && !(variables.food < variables.maxFood) )));
                             // Checked every 60 frames of holding: the grasp is released and the
                             // counter resets. Small enough fully eaten prey is swallowed only in
                             // den rooms or arena sessions.
-                            if(variables.pckpheld % 60 == 0 && rloop && !meatdone){
+                            if(variables.pckpheld % 60 == 0 && stopEating && !canKeepEating){
                                 variables.pckpheld = 0;
                                 self.ReleaseGrasp(grasp.graspUsed);
                                 
@@ -514,7 +514,7 @@ namespace QuasaRen
                                 // Every 15 frames (when pckpheld % 15 == 3) a bite is taken. If
                                 // the prey is still alive, the first bite kills it and releases
                                 // it, then returns so no meat is taken that frame.
-                                if(variables.pckpheld % 15 == 3 && (!rloop | meatdone) ){
+                                if(variables.pckpheld % 15 == 3 && (!stopEating | canKeepEating) ){
                                     if(!prey.dead){
                                         prey.SetKillTag(self.abstractCreature);
                                         prey.Die();
@@ -553,7 +553,7 @@ namespace QuasaRen
                         }
                     // Burst: Jump, Map and Pick up held together. bursttime counts up each frame
                     // while held and is reset to 0 as soon as any of the three is released.
-                    if(i.mp && i.pckp && i.jmp && !hasCreatureLock()){
+                    if(input.mp && input.pckp && input.jmp && !hasCreatureLock()){
 
 
                         // Fast path: taken when the player has at least enough food to hibernate,
