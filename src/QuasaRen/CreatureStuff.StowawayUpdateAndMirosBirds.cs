@@ -21,7 +21,7 @@ namespace QuasaRen
 							(self.graphicsModule as MoreSlugcats.StowawayBugGraphics).digestPrey = 0f;
 						}
 					}
-					float num = 30f;
+					float biteRange = 30f;
 					if (!self.Consious) {
 						if (!self.dead && self.AI.behavior == MoreSlugcats.StowawayBugAI.Behavior.Sleeping) {
 							self.AI.behavior = MoreSlugcats.StowawayBugAI.Behavior.Idle;
@@ -41,7 +41,7 @@ namespace QuasaRen
 						for (int l = 0; l < self.heads.Length; l++) {
 							// Cooldown falls by 0.1 per tick, so a reset to 12 to 20 takes 120 to
 							// 200 ticks to run out.
-							self.headCooldown[l] -= (float) 1 / 10f;
+							self.headCooldown[l] -= 1f / 10f;
 							if (self.headFired[l] && self.heads[l].retractFac < 1f && self.spitCooldown <=0) {
 								if (self.grasps[l] == null) {
 									self.heads[l].retractFac = Mathf.Min(1f, self.heads[l].retractFac + 0.0055f);
@@ -58,7 +58,7 @@ namespace QuasaRen
 							}
 						}
 					}
-					bool flag = false;
+					bool preyAtMaw = false;
 					for (int m = 0; m < self.heads.Length; m++) {
 						if (self.heads[m].retractFac != 1f) {
 							self.heads[m].limp = true;
@@ -120,11 +120,11 @@ namespace QuasaRen
 								self.AI.tracker.SeeCreature((self.grasps[m].grabbed as Creature).abstractCreature);
 								self.anyTentaclePulled = true;
 								self.Carry(eu, m);
-								// flag records that at least one held creature has been pulled
+								// preyAtMaw records that at least one held creature has been pulled
 								// within 30 units of the maw, which is what lets the bite below
 								// deal damage.
-								if (Vector2.Distance(self.heads[m].Tip.pos, self.bodyChunks[1].pos) < num) {
-									flag = true;
+								if (Vector2.Distance(self.heads[m].Tip.pos, self.bodyChunks[1].pos) < biteRange) {
+									preyAtMaw = true;
 								}
 								// A held player escapes once its wiggle beats 0.25 plus a random
 								// value in [0,1], so wiggle above 1.25 always frees it.
@@ -160,9 +160,9 @@ namespace QuasaRen
 						for (int num3 = UnityEngine.Random.Range(1, 5); num3 > 0; num3--) {
 							self.room.AddObject(new WaterDrip(self.bodyChunks[1].pos, Custom.DirVec(self.firstChunk.pos, self.bodyChunks[1].pos) * 10f + Custom.RNV(), true));
 						}
-						if (flag) {
+						if (preyAtMaw) {
 							for (int r = 0; r < self.heads.Length; r++) {
-								if (self.grasps[r] != null && Vector2.Distance(self.heads[r].Tip.pos, self.bodyChunks[1].pos) < num) {
+								if (self.grasps[r] != null && Vector2.Distance(self.heads[r].Tip.pos, self.bodyChunks[1].pos) < biteRange) {
 									(self.grasps[r].grabbed as Creature).Violence(self.firstChunk, null, self.grasps[r].grabbedChunk, null, Creature.DamageType.Bite, 4f, 200f);
 									// A dead catch is handed to the eat list, all grasps are
 									// dropped and a 120-tick digest timer starts; when that timer
@@ -197,13 +197,13 @@ namespace QuasaRen
 					self.anyTentaclePulled = false;
 					for (int tentaclesi = 0; tentaclesi < self.tentacles.Length; tentaclesi++) {
 						for (int tentaclej = 0; tentaclej < self.tentacles[tentaclesi].GetLength(0); tentaclej++) {
-							// num5 runs from 0 at the root to 1 at the tip and sets how strongly
+							// alongTentacle runs from 0 at the root to 1 at the tip and sets how strongly
 							// underwater drag applies along the tentacle.
-							float num5 = (float)tentaclej / (float)(self.tentacles[tentaclesi].GetLength(0) - 1);
+							float alongTentacle = (float)tentaclej / (float)(self.tentacles[tentaclesi].GetLength(0) - 1);
 							self.tentacles[tentaclesi][tentaclej, 1] = self.tentacles[tentaclesi][tentaclej, 0];
 							self.tentacles[tentaclesi][tentaclej, 0] += self.tentacles[tentaclesi][tentaclej, 2];
 							if (self.room.PointSubmerged(self.tentacles[tentaclesi][tentaclej, 0])) {
-								self.tentacles[tentaclesi][tentaclej, 2] *= Custom.LerpMap(self.tentacles[tentaclesi][tentaclej, 2].magnitude, 1f, 10f, 1f, 0.5f, Mathf.Lerp(1.4f, 0.4f, num5));
+								self.tentacles[tentaclesi][tentaclej, 2] *= Custom.LerpMap(self.tentacles[tentaclesi][tentaclej, 2].magnitude, 1f, 10f, 1f, 0.5f, Mathf.Lerp(1.4f, 0.4f, alongTentacle));
 								self.tentacles[tentaclesi][tentaclej, 2] += Custom.RNV() * 0.2f;
 							}
 							else {
@@ -221,14 +221,14 @@ namespace QuasaRen
 							if (tentacle_j > 0) {
 								Vector2 vector = self.tentacles[tentaclesi][tentacle_j, 0] - self.tentacles[tentaclesi][tentacle_j - 1, 0];
 								Vector2 normalized = vector.normalized;
-								float num6 = Vector2.Distance(self.tentacles[tentaclesi][tentacle_j, 0], self.tentacles[tentaclesi][tentacle_j - 1, 0]);
+								float pointDist = Vector2.Distance(self.tentacles[tentaclesi][tentacle_j, 0], self.tentacles[tentaclesi][tentacle_j - 1, 0]);
 								// Each pair of neighbouring points is pushed halfway toward
 								// spacing t, which is 10 units when tentacles are out and 1 when
 								// fully withdrawn.
-								self.tentacles[tentaclesi][tentacle_j, 0] += normalized * (t - num6) * 0.5f;
-								self.tentacles[tentaclesi][tentacle_j, 2] += normalized * (t - num6) * 0.5f;
-								self.tentacles[tentaclesi][tentacle_j - 1, 0] -= normalized * (t - num6) * 0.5f;
-								self.tentacles[tentaclesi][tentacle_j - 1, 2] -= normalized * (t - num6) * 0.5f;
+								self.tentacles[tentaclesi][tentacle_j, 0] += normalized * (t - pointDist) * 0.5f;
+								self.tentacles[tentaclesi][tentacle_j, 2] += normalized * (t - pointDist) * 0.5f;
+								self.tentacles[tentaclesi][tentacle_j - 1, 0] -= normalized * (t - pointDist) * 0.5f;
+								self.tentacles[tentaclesi][tentacle_j - 1, 2] -= normalized * (t - pointDist) * 0.5f;
 								if (tentacle_j > 1) {
 									vector = self.tentacles[tentaclesi][tentacle_j, 0] - self.tentacles[tentaclesi][tentacle_j - 2, 0];
 									normalized = vector.normalized;
@@ -264,16 +264,16 @@ namespace QuasaRen
 							}
 						}
 					}
-					float num9 = 0.008f;
+					float dripChance = 0.008f;
 					if (self.AI.activeThisCycle) {
-						num9 = 0.095f;
+						dripChance = 0.095f;
 					}
 					if (self.mawOpen) {
-						num9 = 0.2f;
+						dripChance = 0.2f;
 					}
-					if (UnityEngine.Random.value < num9) {
-						float num10 = self.mawOpen ? 15f : 2f;
-						Vector2 vector3 = self.bodyChunks[1].pos + Custom.RNV() * num10;
+					if (UnityEngine.Random.value < dripChance) {
+						float dripSpread = self.mawOpen ? 15f : 2f;
+						Vector2 vector3 = self.bodyChunks[1].pos + Custom.RNV() * dripSpread;
 						self.room.AddObject(new WaterDrip(vector3, new Vector2(0f, 1f), true));
 					}
 					// The upward push grows with placedDirection.y, from none at 0.01 up to full
@@ -304,7 +304,7 @@ namespace QuasaRen
 					if (self.inputWithDiagonals.Value.thrw && !self.lastInputWithDiagonals.Value.thrw) {
 						for (int j = 0; j < self.grasps.Length; j++) {
 							if (self.grasps[j] != null && self.grasps[j].grabbed != null) {
-								self.room.socialEventRecognizer.CreaturePutItemOnGround(self.grasps[j].grabbed, self.vars().controller as Creature);
+								self.room.socialEventRecognizer.CreaturePutItemOnGround(self.grasps[j].grabbed, self.vars().controller);
 								self.vars().ParasiticDroppedItem(self, self.room, self.grasps[j].grabbed);
 							}
 						}
@@ -363,11 +363,11 @@ namespace QuasaRen
 					aim = self.vars().aim.normalized;
 				}
 				for (int j = 0; j < self.neck.tChunks.Length; j++) {
-					float num = (float)j / (float)(self.neck.tChunks.Length - 1);
+					float neckFraction = (float)j / (float)(self.neck.tChunks.Length - 1);
 					self.neck.tChunks[j].vel *= 0.95f;
 					self.neck.tChunks[j].vel.y -= self.neck.limp ? 0.7f : 0.1f;
 					if (self.neck.backtrackFrom == -1f || self.neck.backtrackFrom > (float)j) {
-						self.neck.tChunks[j].vel += Custom.DirVec(self.bodyChunks[0].pos, self.bodyChunks[1].pos) * Mathf.Lerp(3f, 1f, num);
+						self.neck.tChunks[j].vel += Custom.DirVec(self.bodyChunks[0].pos, self.bodyChunks[1].pos) * Mathf.Lerp(3f, 1f, neckFraction);
 					}
 					self.neck.tChunks[j].vel -= self.neck.connectedChunk.vel;
 					self.neck.tChunks[j].vel *= 0.75f;
@@ -379,13 +379,13 @@ namespace QuasaRen
 				float num2 = (self.neck.backtrackFrom != -1f) ? 0f : 0.5f;
 				if(self.grasps[0]==null) {
 					Vector2 normalized = Extensions.vars(self).mirosbirdGrabbedTerrain is Vector2 vector ? (vector - self.Head.pos).normalized : Custom.DirVec(self.bodyChunks[4].pos, self.neck.tChunks[self.neck.tChunks.Length - 1].pos);
-					float num3 = Vector2.Distance(self.bodyChunks[4].pos, self.neck.tChunks[self.neck.tChunks.Length - 1].pos);
+					float headGap = Vector2.Distance(self.bodyChunks[4].pos, self.neck.tChunks[self.neck.tChunks.Length - 1].pos);
 					// This pulls the head toward a 6-unit gap from the last neck chunk; while
 					// hanging from terrain the pull points at the grabbed point.
-					self.bodyChunks[4].pos -= (6f - num3) * normalized * (1f - num2);
-					self.bodyChunks[4].vel -= (6f - num3) * normalized * (1f - num2);
-					self.neck.tChunks[self.neck.tChunks.Length - 1].pos += (6f - num3) * normalized * num2;
-					self.neck.tChunks[self.neck.tChunks.Length - 1].vel += (6f - num3) * normalized * num2;
+					self.bodyChunks[4].pos -= (6f - headGap) * normalized * (1f - num2);
+					self.bodyChunks[4].vel -= (6f - headGap) * normalized * (1f - num2);
+					self.neck.tChunks[self.neck.tChunks.Length - 1].pos += (6f - headGap) * normalized * num2;
+					self.neck.tChunks[self.neck.tChunks.Length - 1].vel += (6f - headGap) * normalized * num2;
 					self.bodyChunks[4].vel += Custom.DirVec(self.neck.tChunks[self.neck.tChunks.Length - 2].pos, self.bodyChunks[4].pos) * 6f * (1f - num2);
 					self.bodyChunks[4].vel += Custom.DirVec(self.neck.tChunks[self.neck.tChunks.Length - 1].pos, self.bodyChunks[4].pos) * 6f * (1f - num2);
 					self.neck.tChunks[self.neck.tChunks.Length - 1].vel -= Custom.DirVec(self.neck.tChunks[self.neck.tChunks.Length - 2].pos, self.bodyChunks[4].pos) * 6f * num2;
@@ -401,15 +401,15 @@ namespace QuasaRen
 				// rises; at an average run mode of 0.5, the 6th power gives only about 1.6 percent
 				// of that shortening.
 				Vector2 vector2 = self.mainBodyChunk.pos + aim * 400f;
-				float x = (self.legs[0].runMode + self.legs[1].runMode) / 2f;
-				self.neck.retractFac = Mathf.Lerp(0.5f, 0.8f, x);
-				vector2 = Vector2.Lerp(vector2, self.mainBodyChunk.pos + aim * 200f, Mathf.Pow(x, 6f));
+				float runMode = (self.legs[0].runMode + self.legs[1].runMode) / 2f;
+				self.neck.retractFac = Mathf.Lerp(0.5f, 0.8f, runMode);
+				vector2 = Vector2.Lerp(vector2, self.mainBodyChunk.pos + aim * 200f, Mathf.Pow(runMode, 6f));
 				if (self.Blinded) {
 					vector2 = self.mainBodyChunk.pos + Custom.RNV() * UnityEngine.Random.value * 400f;
 				}
 				// The neck grab point is moved only when no terrain is held, and the target is
 				// either within 220 units and visible, or the bird is running above 0.5.
-				if (Extensions.vars(self).mirosbirdGrabbedTerrain is null && (Custom.DistLess(vector2, self.mainBodyChunk.pos, 220f) && self.room.VisualContact(vector2, self.Head.pos) || x > 0.5f)) {
+				if (Extensions.vars(self).mirosbirdGrabbedTerrain is null && (Custom.DistLess(vector2, self.mainBodyChunk.pos, 220f) && self.room.VisualContact(vector2, self.Head.pos) || runMode > 0.5f)) {
 					List<IntVector2> list = null;
 					self.neck.MoveGrabDest(vector2, ref list);
 				}
