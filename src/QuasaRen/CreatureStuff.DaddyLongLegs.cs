@@ -380,16 +380,16 @@ namespace QuasaRen
                     if (self.inputWithDiagonals.Value.pckp && (self.TentaclesWithTask(DaddyTentacle.Task.Grabbing)).Count == 0 && (self.TentaclesWithTask(Main.TentacleTask_Prehensile)).Count < 2)
                     {
                         DaddyTentacle daddyTentacle = null;
-                        float num6 = float.MaxValue;
+                        float nearestTipDist = float.MaxValue;
                         foreach (DaddyTentacle daddyTentacle2 in self.tentacles)
                         {
                             // The chosen tentacle is the one whose tip is nearest to a point 600
                             // units along the aim from the body middle. Tentacles that are already
                             // aimed are skipped.
-                            if (daddyTentacle2.task != Main.TentacleTask_Prehensile && daddyTentacle2.Tip.pos.DistLess(self.MiddleOfBody + self.vars().aim * 600f, num6))
+                            if (daddyTentacle2.task != Main.TentacleTask_Prehensile && daddyTentacle2.Tip.pos.DistLess(self.MiddleOfBody + self.vars().aim * 600f, nearestTipDist))
                             {
                                 daddyTentacle = daddyTentacle2;
-                                num6 = Custom.Dist(daddyTentacle2.Tip.pos, self.MiddleOfBody + self.vars().aim * 600f);
+                                nearestTipDist = Custom.Dist(daddyTentacle2.Tip.pos, self.MiddleOfBody + self.vars().aim * 600f);
                             }
                         }
                         if (daddyTentacle != null)
@@ -474,7 +474,7 @@ namespace QuasaRen
                         }
                     }
                 }
-                int num8 = 0;
+                int circlingCount = 0;
                 if ((Custom.ManhattanDistance(self.abstractCreature.pos, self.AI.pathFinder.GetEffectualDestination) > arrivedDistance || self.notFollowingPathToCurrentGoalCounter > 100) && legsGrabbing > 0)
                 {
                     // Up to 80 past tiles are kept, newest first. Only entries 40 and older are
@@ -489,11 +489,11 @@ namespace QuasaRen
                     {
                         if (Custom.DistLess(self.abstractCreature.pos.Tile, self.pastPositions[t], 4f))
                         {
-                            num8++;
+                            circlingCount++;
                         }
                     }
                 }
-                if (num8 > 30)
+                if (circlingCount > 30)
                 {
                     self.stuckCounter++;
                 }
@@ -524,102 +524,102 @@ namespace QuasaRen
             // free tentacle lets go and looks for a new climb hold.
             if ((legsGrabbing > self.tentacles.Length / 2 && self.moving) || self.stuckCounter > 100)
             {
-                float num9 = float.MinValue;
-                int num10 = -1;
+                float bestReleaseScore = float.MinValue;
+                int bestRelease = -1;
                 for (int v = 0; v < self.tentacles.Length; v++)
                 {
-                    if (self.tentacles[v].atGrabDest && self.tentacles[v].huntCreature == null && self.tentacles[v].ReleaseScore() > num9)
+                    if (self.tentacles[v].atGrabDest && self.tentacles[v].huntCreature == null && self.tentacles[v].ReleaseScore() > bestReleaseScore)
                     {
-                        num9 = self.tentacles[v].ReleaseScore();
-                        num10 = v;
+                        bestReleaseScore = self.tentacles[v].ReleaseScore();
+                        bestRelease = v;
                     }
                 }
-                if (num10 > -1)
+                if (bestRelease > -1)
                 {
                     List<IntVector2> list = null;
-                    self.tentacles[num10].UpdateClimbGrabPos(ref list);
+                    self.tentacles[bestRelease].UpdateClimbGrabPos(ref list);
                 }
             }
-            float num11 = 0f;
-            float num12 = 0f;
+            float support = 0f;
+            float pathPull = 0f;
             for (int w = 0; w < self.tentacles.Length; w++)
             {
-                // num11 is average support: the square root of gripping chunks, moved toward 1 for
-                // tentacles at their grab point. num12 is how well the holds point along
+                // support averages the square root of gripping chunks, moved toward 1 for
+                // tentacles at their grab point. pathPull is how well the holds point along
                 // moveDirection.
-                float num13 = global::UnityEngine.Mathf.Pow(self.tentacles[w].chunksGripping, 0.5f);
+                float tentacleSupport = global::UnityEngine.Mathf.Pow(self.tentacles[w].chunksGripping, 0.5f);
                 if (self.tentacles[w].atGrabDest && self.tentacles[w].grabDest != null)
                 {
-                    num12 += global::UnityEngine.Mathf.Pow(global::UnityEngine.Mathf.InverseLerp(global::RWCustom.Custom.LerpMap((float)self.stuckCounter, 0f, 100f, -0.1f, -1f), 0.85f, global::UnityEngine.Vector2.Dot((self.tentacles[w].floatGrabDest.Value - self.mainBodyChunk.pos).normalized, self.moveDirection)), 0.8f) / self.tentacles.Length;
-                    num13 = global::UnityEngine.Mathf.Lerp(num13, 1f, 0.75f);
+                    pathPull += global::UnityEngine.Mathf.Pow(global::UnityEngine.Mathf.InverseLerp(global::RWCustom.Custom.LerpMap((float)self.stuckCounter, 0f, 100f, -0.1f, -1f), 0.85f, global::UnityEngine.Vector2.Dot((self.tentacles[w].floatGrabDest.Value - self.mainBodyChunk.pos).normalized, self.moveDirection)), 0.8f) / self.tentacles.Length;
+                    tentacleSupport = global::UnityEngine.Mathf.Lerp(tentacleSupport, 1f, 0.75f);
                 }
-                num11 += num13 / self.tentacles.Length;
+                support += tentacleSupport / self.tentacles.Length;
             }
             // As stuckCounter rises from 100 to 200, the exponent falls from 0.8 to 0.1. That
             // lifts weak pull toward 1 so a stuck creature still moves.
-            num12 = global::UnityEngine.Mathf.Pow(num12 * num11, global::RWCustom.Custom.LerpMap((float)self.stuckCounter, 100f, 200f, 0.8f, 0.1f));
-            num11 = global::UnityEngine.Mathf.Pow(num11, 0.3f);
-            num12 = global::UnityEngine.Mathf.Max(num12, self.squeezeFac);
-            num11 = global::UnityEngine.Mathf.Max(num11, self.squeezeFac);
+            pathPull = global::UnityEngine.Mathf.Pow(pathPull * support, global::RWCustom.Custom.LerpMap((float)self.stuckCounter, 100f, 200f, 0.8f, 0.1f));
+            support = global::UnityEngine.Mathf.Pow(support, 0.3f);
+            pathPull = global::UnityEngine.Mathf.Max(pathPull, self.squeezeFac);
+            support = global::UnityEngine.Mathf.Max(support, self.squeezeFac);
             // Full unconditional support forces both values to at least 1, so control mode always
             // moves and holds up the body fully.
-            num11 = global::UnityEngine.Mathf.Max(num11, self.unconditionalSupport);
-            num12 = global::UnityEngine.Mathf.Max(num12, self.unconditionalSupport);
-            float num14 = 0f;
+            support = global::UnityEngine.Mathf.Max(support, self.unconditionalSupport);
+            pathPull = global::UnityEngine.Mathf.Max(pathPull, self.unconditionalSupport);
+            float locomotionShare = 0f;
             for (int x = 0; x < self.tentacles.Length; x++)
             {
                 if (self.tentacles[x].neededForLocomotion)
                 {
-                    num14 += 1f / (float)self.tentacles.Length;
+                    locomotionShare += 1f / (float)self.tentacles.Length;
                 }
             }
             // When support is below the share of legs not needed for walking, the best free
             // tentacle is drafted into walking. Grabbing, hunting and examining ones rank lower,
             // at 0.01, 0.1 and 0.6 of their score. Once support is over 0.85, a random tentacle is
             // freed.
-            if (num11 < 1f - num14)
+            if (support < 1f - locomotionShare)
             {
-                float num15 = float.MinValue;
-                int num16 = global::UnityEngine.Random.Range(0, self.tentacles.Length);
+                float bestDraftScore = float.MinValue;
+                int draftIndex = global::UnityEngine.Random.Range(0, self.tentacles.Length);
                 for (int y = 0; y < self.tentacles.Length; y++)
                 {
                     if (!self.tentacles[y].neededForLocomotion)
                     {
-                        float num17 = 1000f / global::UnityEngine.Mathf.Lerp(self.tentacles[y].idealLength * self.room.aimap.getTerrainProximity(self.tentacles[y].Tip.pos), 200f, 0.8f);
+                        float draftScore = 1000f / global::UnityEngine.Mathf.Lerp(self.tentacles[y].idealLength * self.room.aimap.getTerrainProximity(self.tentacles[y].Tip.pos), 200f, 0.8f);
                         if (self.tentacles[y].task == DaddyTentacle.Task.Grabbing)
                         {
-                            num17 *= 0.01f;
+                            draftScore *= 0.01f;
                         }
                         if (self.tentacles[y].task == DaddyTentacle.Task.Hunt)
                         {
-                            num17 *= 0.1f;
+                            draftScore *= 0.1f;
                         }
                         if (self.tentacles[y].task == DaddyTentacle.Task.ExamineSound)
                         {
-                            num17 *= 0.6f;
+                            draftScore *= 0.6f;
                         }
-                        if (num17 > num15)
+                        if (draftScore > bestDraftScore)
                         {
-                            num15 = num17;
-                            num16 = y;
+                            bestDraftScore = draftScore;
+                            draftIndex = y;
                         }
                     }
                 }
-                self.tentacles[num16].neededForLocomotion = true;
+                self.tentacles[draftIndex].neededForLocomotion = true;
             }
-            else if (num11 > 0.85f)
+            else if (support > 0.85f)
             {
                 self.tentacles[global::UnityEngine.Random.Range(0, self.tentacles.Length)].neededForLocomotion = false;
             }
             for (int z = 0; z < self.bodyChunks.Length; z++)
             {
-                self.bodyChunks[z].vel *= global::UnityEngine.Mathf.Lerp(1f, global::UnityEngine.Mathf.Lerp(0.95f, 0.8f, self.squeezeFac), num11);
+                self.bodyChunks[z].vel *= global::UnityEngine.Mathf.Lerp(1f, global::UnityEngine.Mathf.Lerp(0.95f, 0.8f, self.squeezeFac), support);
                 BodyChunk bodyChunk3 = self.bodyChunks[z];
                 if (!self.squeeze)
                 {
                     // Negative support is used as it is, which keeps the upward pull from jump.
                     // Otherwise it is moved 69% toward 1 before the gravity factor is applied.
-                    bodyChunk3.vel.y = bodyChunk3.vel.y + (self.gravity - self.buoyancy * self.bodyChunks[z].submersion) * ((num11 >= 0f) ? global::UnityEngine.Mathf.Lerp(num11, 1f, 0.69f) : num11) * gravityFactor;
+                    bodyChunk3.vel.y = bodyChunk3.vel.y + (self.gravity - self.buoyancy * self.bodyChunks[z].submersion) * ((support >= 0f) ? global::UnityEngine.Mathf.Lerp(support, 1f, 0.69f) : support) * gravityFactor;
                 }
             }
             if (self.squeezeFac > 0.7f && !squeezeAtEntrance)
@@ -627,22 +627,22 @@ namespace QuasaRen
                 self.squeezeFac = 0.7f;
             }
             MovementConnection followedConnection = default(MovementConnection);
-            if (num12 > 0f)
+            if (pathPull > 0f)
             {
-                num12 = global::UnityEngine.Mathf.Lerp(num12, 1f, 0.5f);
+                pathPull = global::UnityEngine.Mathf.Lerp(pathPull, 1f, 0.5f);
             }
             if (!self.safariControlled && global::RWCustom.Custom.ManhattanDistance(self.abstractCreature.pos, self.AI.pathFinder.GetEffectualDestination) < arrivedDistance)
             {
                 for (int aa = 0; aa < self.bodyChunks.Length; aa++)
                 {
-                    self.bodyChunks[aa].vel += global::UnityEngine.Vector2.ClampMagnitude(self.room.MiddleOfTile(self.AI.pathFinder.GetEffectualDestination) - self.bodyChunks[0].pos, 30f) / 30f * moveForce * num12;
+                    self.bodyChunks[aa].vel += global::UnityEngine.Vector2.ClampMagnitude(self.room.MiddleOfTile(self.AI.pathFinder.GetEffectualDestination) - self.bodyChunks[0].pos, 30f) / 30f * moveForce * pathPull;
                 }
             }
             else if (self.safariControlled && target != null && global::RWCustom.Custom.ManhattanDistance(self.abstractCreature.pos, RWCustom.Custom.MakeWorldCoordinate(new IntVector2((int)target.Value.x / 20, (int)target.Value.y / 20), self.abstractCreature.Room.index)) < arrivedDistance)
             {
                 for (int ad = 0; ad < self.bodyChunks.Length; ad++)
                 {
-                    self.bodyChunks[ad].vel += global::UnityEngine.Vector2.ClampMagnitude(self.room.MiddleOfTile((int)target.Value.x / 20, (int)target.Value.y / 20) - self.bodyChunks[0].pos, 30f) / 30f * moveForce * num12;
+                    self.bodyChunks[ad].vel += global::UnityEngine.Vector2.ClampMagnitude(self.room.MiddleOfTile((int)target.Value.x / 20, (int)target.Value.y / 20) - self.bodyChunks[0].pos, 30f) / 30f * moveForce * pathPull;
                 }
             }
             else
@@ -688,7 +688,7 @@ namespace QuasaRen
                 for (int i3 = 0; i3 < self.bodyChunks.Length; i3++)
                 {
                     BodyChunk aa = self.bodyChunks[i3];
-                    aa.vel = aa.vel + RWCustom.Custom.DirVec(self.bodyChunks[0].pos, self.room.MiddleOfTile(followedConnection.DestTile)) * (self.squeeze ? 0.35f : moveForce) * num12 * (self.squeeze ? 2f : 1f); // << pathing
+                    aa.vel = aa.vel + RWCustom.Custom.DirVec(self.bodyChunks[0].pos, self.room.MiddleOfTile(followedConnection.DestTile)) * (self.squeeze ? 0.35f : moveForce) * pathPull * (self.squeeze ? 2f : 1f); // << pathing
                 }
                 MovementConnection movementConnection2 = followedConnection;
                 Vector2 vector2 = global::RWCustom.Custom.DirVec(movementConnection2.StartTile.ToVector2(), movementConnection2.DestTile.ToVector2());
