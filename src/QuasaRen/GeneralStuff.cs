@@ -70,7 +70,7 @@ namespace QuasaRen
                 )
             {
                 Main.npctransporttutorial = true;
-                bool isRealized = false;
+                bool foundEntrance = false;
                 List<IntVector2> positions = [];
                 IntVector2 startpos = default;
                 foreach (ShortcutData sho in room.shortcuts)
@@ -81,11 +81,11 @@ namespace QuasaRen
                     }
                     if (sho.shortCutType == ShortcutData.Type.NPCTransportation && sho.StartTile == shortCut.StartTile)
                     {
-                        isRealized = true;
+                        foundEntrance = true;
                         startpos = sho.StartTile;
                     }
                 }
-                if (isRealized)
+                if (foundEntrance)
                 {
                     float minormax = creature.inputWithDiagonals.Value.jmp ? float.MinValue : float.MaxValue;
                     foreach (IntVector2 pos in positions)
@@ -143,14 +143,14 @@ namespace QuasaRen
             {
                 return Main.isParasiteControlled(self.betweenRoomsWaitingLobby[index].creature);
             });
-            ILLabel toscavinv = c.DefineLabel();
-            c.Emit(OpCodes.Brtrue_S, toscavinv);
+            ILLabel skipCameraFollow = c.DefineLabel();
+            c.Emit(OpCodes.Brtrue_S, skipCameraFollow);
             // The brtrue jumps nine instructions ahead, past the matched FollowedByCamera sequence
             // and the code after it, so parasite-controlled creatures in the waiting lobby skip
             // that camera-follow branch; the offset is tied to the exact instruction layout of the
             // matched method.
             c.Index += 9;
-            c.MarkLabel(toscavinv);
+            c.MarkLabel(skipCameraFollow);
             
         }
 
@@ -177,7 +177,7 @@ namespace QuasaRen
             {
                 Main.frog.LogInfo("PARASITE OPCODE MISMATCH FOR BRFALSE_S OPCODE!");
             }
-            object targ = c.Next.Operand;
+            object branchTarget = c.Next.Operand;
             c.Index -= 5;
 
             // Branches to the same target when abstractAI itself is null, because the original
@@ -187,7 +187,7 @@ namespace QuasaRen
             c.Emit<ShortcutHandler.Vessel>(OpCodes.Ldfld, "creature");
             c.Emit<Creature>(OpCodes.Callvirt, "get_abstractCreature");
             c.Emit<AbstractCreature>(OpCodes.Ldfld, "abstractAI");
-            c.Emit(OpCodes.Brfalse_S, targ);
+            c.Emit(OpCodes.Brfalse_S, branchTarget);
         }
         
 
@@ -325,8 +325,8 @@ namespace QuasaRen
                     self.rads[0, 0] *= 0.96f;
                     self.circles[0].color = 1;
                 }
-                float num = 0.65f + 0.35f * Mathf.Sin((float)self.meter.timeCounter / 20f * 3.1415927f * 2f);
-                self.circles[0].fade = self.plopped ? self.meter.fade * num : 0f;
+                float pulse = 0.65f + 0.35f * Mathf.Sin(self.meter.timeCounter / 20f * Mathf.PI * 2f);
+                self.circles[0].fade = self.plopped ? self.meter.fade * pulse : 0f;
             }
         }
         #endregion
@@ -393,8 +393,8 @@ namespace QuasaRen
                     // modding menu.
                     return !(menu is not Menu.ModdingMenu && menu.manager.currentMainLoop is RainWorldGame && Main.isParasiteControlled((menu.manager.currentMainLoop as RainWorldGame).cameras[0].followAbstractCreature));
                 });
-                ILLabel labely = cur.DefineLabel();
-                cur.Emit(OpCodes.Brtrue_S, labely);
+                ILLabel keepDefaultText = cur.DefineLabel();
+                cur.Emit(OpCodes.Brtrue_S, keepDefaultText);
                 cur.Emit(OpCodes.Ldarg_0);
                 cur.Emit(OpCodes.Ldarg_1);
                 cur.Emit(OpCodes.Ldarg_0);
@@ -419,7 +419,7 @@ namespace QuasaRen
                 // Local indices 1, 2 and 3 are taken to hold the pick-up, jump and throw labels in
                 // the original constructor.
                 cur.Emit(OpCodes.Stloc, localindex);
-                cur.MarkLabel(labely);
+                cur.MarkLabel(keepDefaultText);
             };
             applyHook(c, "Pick up / Eat", 1);
             applyHook(c, "Jump", 2);
@@ -443,16 +443,16 @@ namespace QuasaRen
             // forward eight to land after the instructions that build the tips line, where the
             // extra line is appended.
             c.Index -= 1;
-            object targ = c.Next.Operand;
+            object tipsLocal = c.Next.Operand;
             c.Index += 8;
 
-            c.Emit(OpCodes.Ldloc_S, targ);
+            c.Emit(OpCodes.Ldloc_S, tipsLocal);
             c.EmitDelegate<Func<string, string>>((string local) =>
             {
                 Main.CustomLog(local);
                 return local + "  - the fungus strikes once more\r\n";
             });
-            c.Emit(OpCodes.Stloc_S, targ);
+            c.Emit(OpCodes.Stloc_S, tipsLocal);
         }
 
         public static void ControlMapctor(On.Menu.ControlMap.orig_ctor orig, Menu.ControlMap self, Menu.Menu menu, Menu.MenuObject owner, Vector2 pos, Options.ControlSetup.Preset preset, bool showPickupInstructions)
@@ -542,10 +542,10 @@ namespace QuasaRen
         {
             if (self.representedCreature.realizedCreature != null && self.representedCreature.realizedCreature is Player && Main.isParasitizing(self.representedCreature.realizedCreature as Player))
             {
-                AbstractCreature aligner = self.representedCreature.vars().controlling;
+                AbstractCreature host = self.representedCreature.vars().controlling;
                 // A parasite is only visible to an AI when the creature it controls is realized in
                 // the same room as the AI; otherwise visual contact is forced off.
-                if (!(aligner.realizedCreature != null && self.parent.AI.creature.Room != null && aligner.realizedCreature.room == self.parent.AI.creature.Room.realizedRoom)) 
+                if (!(host.realizedCreature != null && self.parent.AI.creature.Room != null && host.realizedCreature.room == self.parent.AI.creature.Room.realizedRoom)) 
                 { 
                     self.visualContact = false;
                 }
@@ -576,7 +576,7 @@ namespace QuasaRen
             {
                 // The scavenger tracker sees the parasite in place of its host: the host is
                 // swapped out of the room's creature list for the call and swapped back after it.
-                List<AbstractCreature> parasitescurrentlyused = [];
+                List<AbstractCreature> swappedParasites = [];
                 foreach (AbstractCreature ply in self.AI.creature.world.game.Players)
                 {
                     // Skips players already in the list so the same entry is not added twice and
@@ -585,14 +585,14 @@ namespace QuasaRen
                     {
                         self.AI.creature.Room.creatures.Add(ply);
                         self.AI.creature.Room.creatures.Remove(ply.vars().controlling);
-                        parasitescurrentlyused.Add(ply);
+                        swappedParasites.Add(ply);
                     }
                 }
                 orig(self);
-                foreach(AbstractCreature remover in parasitescurrentlyused)
+                foreach(AbstractCreature parasite in swappedParasites)
                 {
-                    self.AI.creature.Room.creatures.Add(remover.vars().controlling);
-                    self.AI.creature.Room.creatures.Remove(remover);
+                    self.AI.creature.Room.creatures.Add(parasite.vars().controlling);
+                    self.AI.creature.Room.creatures.Remove(parasite);
                 }
             }
         }
@@ -639,31 +639,31 @@ namespace QuasaRen
 
         public static void RainMeterUpdate(On.HUD.RainMeter.orig_Update orig, HUD.RainMeter self)
         {
-            Player cptr = self.hud.owner as Player;
-            if (!Main.isParasitizing(cptr))
+            Player player = self.hud.owner as Player;
+            if (!Main.isParasitizing(player))
             {
                 orig.Invoke(self);
                 return;
             }
 
-            AbstractCreature ply = cptr.vars().controlling;
-            if (ply == null)
+            AbstractCreature host = player.vars().controlling;
+            if (host == null)
             {
                 orig.Invoke(self);
                 return;
             }
-            Creature realplayer = ply.realizedCreature;
+            Creature realHost = host.realizedCreature;
 
             // All timings below follow the rain meter of the host creature's room rather than the
             // parasite's; the circle formulas mirror the game's own meter.
-            bool disableRain = realplayer != null && null != realplayer.room && (realplayer.room.game.setupValues).disableRain;
-            if (ModManager.MSC && realplayer != null && realplayer.room != null && self.hud.map.RegionName == "HR")
+            bool disableRain = realHost != null && null != realHost.room && (realHost.room.game.setupValues).disableRain;
+            if (ModManager.MSC && realHost != null && realHost.room != null && self.hud.map.RegionName == "HR")
             {
                 self.halfTimeShown = true;
             }
             self.lastPos = self.pos;
             self.pos = self.hud.karmaMeter.pos;
-            if (!self.halfTimeShown && !disableRain && realplayer != null && realplayer.room != null && realplayer.room.world.rainCycle.AmountLeft < 0.5f && realplayer.room.roomSettings.DangerType != RoomRain.DangerType.None && (!ModManager.MMF || !realplayer.room.world.rainCycle.RegionHidesTimer))
+            if (!self.halfTimeShown && !disableRain && realHost != null && realHost.room != null && realHost.room.world.rainCycle.AmountLeft < 0.5f && realHost.room.roomSettings.DangerType != RoomRain.DangerType.None && (!ModManager.MMF || !realHost.room.world.rainCycle.RegionHidesTimer))
             {
                 self.halfTimeBlink = 220;
                 self.halfTimeShown = true;
@@ -689,19 +689,19 @@ namespace QuasaRen
             if ((self.hud.karmaMeter.fade > 0f && self.Show) || self.remainVisibleCounter > 0)
             {
                 self.fade = Mathf.Min(1f, self.fade + 0.033333335f);
-                if (ModManager.MMF && MoreSlugcats.MMF.cfgTickTock.Value && realplayer != null && realplayer.room != null && self.hud.owner.RevealMap && realplayer.room.world.rainCycle.AmountLeft > 0f && !realplayer.room.world.rainCycle.RegionHidesTimer)
+                if (ModManager.MMF && MoreSlugcats.MMF.cfgTickTock.Value && realHost != null && realHost.room != null && self.hud.owner.RevealMap && realHost.room.world.rainCycle.AmountLeft > 0f && !realHost.room.world.rainCycle.RegionHidesTimer)
                 {
                     self.tickCounter++;
                     // With 240 ticks per period, a tick sounds at counter 240, 480 and so on, and
                     // a tock halfway, at 120, 360 and so on.
                     if (self.tickCounter % 240 == 0)
                     {
-                        realplayer.room.PlaySound(MoreSlugcats.MMFEnums.MMFSoundID.Tick, 0f, 0.85f, 1f);
+                        realHost.room.PlaySound(MoreSlugcats.MMFEnums.MMFSoundID.Tick, 0f, 0.85f, 1f);
                         self.tickPulse = 1f;
                     }
                     if (self.tickCounter % 240 == 120)
                     {
-                        realplayer.room.PlaySound(MoreSlugcats.MMFEnums.MMFSoundID.Tock, 0f, 0.85f, 1f);
+                        realHost.room.PlaySound(MoreSlugcats.MMFEnums.MMFSoundID.Tock, 0f, 0.85f, 1f);
                         self.tickPulse = 1f;
                     }
                 }
@@ -726,11 +726,11 @@ namespace QuasaRen
             {
                 self.fRain = 1f;
             }
-            else if (realplayer != null && realplayer.room != null)
+            else if (realHost != null && realHost.room != null)
             {
-                self.fRain = realplayer.room.world.rainCycle.AmountLeft;
+                self.fRain = realHost.room.world.rainCycle.AmountLeft;
             }
-            bool hideWhenNothreat = ModManager.MMF && MoreSlugcats.MMF.cfgHideRainMeterNoThreat.Value && realplayer != null && realplayer.room != null && realplayer.room.world.rainCycle.RegionHidesTimer && realplayer.room.roomSettings.GetEffectAmount(RoomSettings.RoomEffect.Type.DayNight) == 0f;
+            bool hideWhenNothreat = ModManager.MMF && MoreSlugcats.MMF.cfgHideRainMeterNoThreat.Value && realHost != null && realHost.room != null && realHost.room.world.rainCycle.RegionHidesTimer && realHost.room.roomSettings.GetEffectAmount(RoomSettings.RoomEffect.Type.DayNight) == 0f;
             for (int i = 0; i < self.circles.Length; i++)
             {
                 self.circles[i].Update();
@@ -806,10 +806,10 @@ namespace QuasaRen
         #region dyingmusic
         public static Player getRealizedPlayerFollowedByCamera(Main.orig_getRealizedPlayerFollowedByCamera orig, RainWorldGame game)
         {
-            AbstractCreature pk = game.cameras[0].followAbstractCreature;
-            if (Main.isParasiteControlled(pk))
+            AbstractCreature followed = game.cameras[0].followAbstractCreature;
+            if (Main.isParasiteControlled(followed))
             {
-                return pk.vars().controller;
+                return followed.vars().controller;
             }
             else return orig.Invoke(game);
         }
@@ -892,7 +892,7 @@ namespace QuasaRen
             orig.Invoke(self);
             for (int i = 0; i < self.room.shortcuts.Length; i++)
             {
-                bool datwork = false;
+                bool restyled = false;
                 if (self.room.shortcuts[i].shortCutType == ShortcutData.Type.NPCTransportation)
                 {
                     if (self.entranceSprites[i, 0] != null)
@@ -904,7 +904,7 @@ namespace QuasaRen
                         self.entranceSprites[i, 0] = new("ShortcutNPCTransport");
                     }
                     self.entranceSprites[i, 0].scale = 1.35f;
-                    datwork = true;
+                    restyled = true;
                 }
                 else if (self.room.shortcuts[i].shortCutType == ShortcutData.Type.RegionTransportation)
                 {
@@ -917,7 +917,7 @@ namespace QuasaRen
                         self.entranceSprites[i, 0] = new("ShortcutRegionTransport");
                     }
                     self.entranceSprites[i, 0].scale = 1.35f;
-                    datwork = true;
+                    restyled = true;
                 }
                 else if (self.room.shortcuts[i].shortCutType == ShortcutData.Type.CreatureHole)
                 {
@@ -930,20 +930,20 @@ namespace QuasaRen
                         self.entranceSprites[i, 0] = new("ShortcutCreatureDen");
                     }
                     self.entranceSprites[i, 0].scale = 1.35f;
-                    datwork = true;
+                    restyled = true;
                 }
 
-                if (datwork && self.entranceSprites[i, 0] != null)
+                if (restyled && self.entranceSprites[i, 0] != null)
                 {
                     if (self.entranceSprites[i, 0].element.name != "ShortcutGate")
                     {
                         self.entranceSprites[i, 0].rotation = Custom.AimFromOneVectorToAnother(new Vector2(0f, 0f), -self.room.ShorcutEntranceHoleDirection(self.room.shortcuts[i].StartTile).ToVector2());
                     }
                     self.entranceSpriteLocations[i] = self.room.MiddleOfTile(self.room.shortcuts[i].StartTile) + self.room.ShorcutEntranceHoleDirection(self.room.shortcuts[i].StartTile).ToVector2() * 15f;
-                    bool shortcutInWater = ModManager.MMF && MoreSlugcats.MMF.cfgShowUnderwaterShortcuts.Value;
-                    if (shortcutInWater || (self.room.water && self.room.waterInFrontOfTerrain && self.room.PointSubmerged(self.entranceSpriteLocations[i] + new Vector2(0f, 5f))))
+                    bool showUnderwater = ModManager.MMF && MoreSlugcats.MMF.cfgShowUnderwaterShortcuts.Value;
+                    if (showUnderwater || (self.room.water && self.room.waterInFrontOfTerrain && self.room.PointSubmerged(self.entranceSpriteLocations[i] + new Vector2(0f, 5f))))
                     {
-                        self.camera.ReturnFContainer((shortcutInWater) ? "GrabShaders" : "Items").AddChild(self.entranceSprites[i, 0]);
+                        self.camera.ReturnFContainer((showUnderwater) ? "GrabShaders" : "Items").AddChild(self.entranceSprites[i, 0]);
                     }
                     else
                     {
@@ -1014,8 +1014,8 @@ namespace QuasaRen
                 }
                 // Without movement vision, markers fade to black from full white at the host's
                 // position to zero 270 units away; at 135 units they are half bright.
-                float num = (Main.game.Players[0].vars().ctrledreal != null && Main.game.Players[0].vars().ctrledreal.room != null) ? Mathf.InverseLerp(270f, 0f, (self.entranceSpriteLocations[i] - Vector2.Lerp(Main.game.Players[0].vars().ctrledreal.mainBodyChunk.lastPos, Main.game.Players[0].vars().ctrledreal.mainBodyChunk.pos, timeStacker)).magnitude) : 0f;
-                self.entranceSprites[i, 0].color = Color.white * num;
+                float brightness = (Main.game.Players[0].vars().ctrledreal != null && Main.game.Players[0].vars().ctrledreal.room != null) ? Mathf.InverseLerp(270f, 0f, (self.entranceSpriteLocations[i] - Vector2.Lerp(Main.game.Players[0].vars().ctrledreal.mainBodyChunk.lastPos, Main.game.Players[0].vars().ctrledreal.mainBodyChunk.pos, timeStacker)).magnitude) : 0f;
+                self.entranceSprites[i, 0].color = Color.white * brightness;
             }
             if (Main.movementBasedVision) return;
             foreach (KeyValuePair<int, FSprite> key in self.sprites)
@@ -1049,9 +1049,9 @@ namespace QuasaRen
             orig.Invoke(self, cam);
             foreach (AbstractCreature ply in Main.game.Players)
             {
-                PlayerHudStuff newly = new(self, ply);
-                Main.hudstuff.Add(newly);
-                self.AddPart(newly);
+                PlayerHudStuff playerHud = new(self, ply);
+                Main.hudstuff.Add(playerHud);
+                self.AddPart(playerHud);
             }
             Main.vultureRoomPicker = new(self);
             self.AddPart(Main.vultureRoomPicker);
@@ -1071,9 +1071,9 @@ namespace QuasaRen
             orig.Invoke(self, session);
             foreach (AbstractCreature ply in Main.game.Players)
             {
-                PlayerHudStuff newly = new(self, ply);
-                Main.hudstuff.Add(newly);
-                self.AddPart(newly);
+                PlayerHudStuff playerHud = new(self, ply);
+                Main.hudstuff.Add(playerHud);
+                self.AddPart(playerHud);
             }
         }
         #endregion
@@ -1094,15 +1094,15 @@ namespace QuasaRen
             }
             else
             {
-                IDrawable drawie = self.drawableObject;
+                IDrawable drawable = self.drawableObject;
                 // Under blindness only gates, creatures, physical objects and shelter doors are
                 // drawn, all flat-coloured; every other drawable is hidden.
-                if (drawie is RegionGate || drawie is GraphicsModule || drawie is PhysicalObject || drawie is ShelterDoor)
+                if (drawable is RegionGate || drawable is GraphicsModule || drawable is PhysicalObject || drawable is ShelterDoor)
                 {
                     PhysicalObject pObj = self.drawableObject is GraphicsModule ? (self.drawableObject as GraphicsModule).owner : self.drawableObject as PhysicalObject;
                     Color col = Main.black;
-                    bool isbeinggrabbed = pObj != null && pObj.grabbedByParasite();
-                    bool graspedThing = isbeinggrabbed;
+                    bool heldByParasite = pObj != null && pObj.grabbedByParasite();
+                    bool graspedThing = heldByParasite;
                     if (!graspedThing && pObj is Creature && (pObj as Creature).grasps != null)
                     {
                         foreach (Creature.Grasp grasp in (pObj as Creature).grasps)
@@ -1122,7 +1122,7 @@ namespace QuasaRen
                             ? (pObj is Creature && Main.isParasiteControlled(pObj as Creature)
                                 ? Color.Lerp(Main.black, Main.movement, 0.75f)
                                 : (graspedThing
-                                    ? ((isbeinggrabbed) ? Main.darkyellow : Main.darkred)
+                                    ? ((heldByParasite) ? Main.darkyellow : Main.darkred)
                                     : Color.Lerp(Main.black, Main.movement, Vector2.Distance(Main.AverageLastPos(pObj), Main.AveragePos(pObj)) / 9f - (Main.game.Players[0].vars().ctrledreal is Centipede ? Vector2.Distance(Main.AverageLastPos(Main.game.Players[0].vars().ctrledreal), Main.AveragePos(Main.game.Players[0].vars().ctrledreal)) / 9f : 0f))))
                             : Main.black;
 
@@ -1216,12 +1216,12 @@ namespace QuasaRen
 
             c.Emit(OpCodes.Ldarg_0);
             c.Emit(OpCodes.Ldloc, 0);
-            c.EmitDelegate((RegionGate gate, List<AbstractCreature> plys) =>
+            c.EmitDelegate((RegionGate gate, List<AbstractCreature> players) =>
             {
                 foreach (AbstractCreature ply in gate.room.game.Players)
                 {
                     if (Main.isParasitizing(ply) && ply.vars().controlling.Room == gate.room.abstractRoom)
-                        plys.Add(ply);
+                        players.Add(ply);
                 }
             });
         }
@@ -1339,9 +1339,9 @@ namespace QuasaRen
             orig.Invoke(self, ID, subjectCreature, objectCreature, involvedItem);
             // Events involving a controlled creature are passed again to AIs that react to
             // parasites, with the controller in the host's place.
-            bool subContra = Main.isParasiteControlled(subjectCreature) && subjectCreature.vars().controller != null;
-            bool objContra = Main.isParasiteControlled(objectCreature) && objectCreature.vars().controller != null;
-            if (subContra || objContra)
+            bool subjectControlled = Main.isParasiteControlled(subjectCreature) && subjectCreature.vars().controller != null;
+            bool objectControlled = Main.isParasiteControlled(objectCreature) && objectCreature.vars().controller != null;
+            if (subjectControlled || objectControlled)
             {
                 for (int i = 0; i < self.room.abstractRoom.creatures.Count; i++)
                 {
@@ -1351,7 +1351,7 @@ namespace QuasaRen
                         && self.room.abstractRoom.creatures[i].abstractAI.RealAI is IReactToSocialEvents
                         && self.room.abstractRoom.creatures[i].abstractAI.RealAI.canReactToParasiteEvents())
                     {
-                        (self.room.abstractRoom.creatures[i].abstractAI.RealAI as IReactToSocialEvents).SocialEvent(ID, subContra ? subjectCreature.vars().controller : subjectCreature, objContra ? objectCreature.vars().controller : objectCreature, involvedItem);
+                        (self.room.abstractRoom.creatures[i].abstractAI.RealAI as IReactToSocialEvents).SocialEvent(ID, subjectControlled ? subjectCreature.vars().controller : subjectCreature, objectControlled ? objectCreature.vars().controller : objectCreature, involvedItem);
                     }
                 }
             }
@@ -1386,8 +1386,8 @@ namespace QuasaRen
             string ret = orig.Invoke(critter, pos);
             // Parasite variables are appended after a single <cB> separator, added only when the
             // original string does not already end with one.
-            string addition = ret.EndsWith("<cB>") ? "" : "<cB>";
-            return ret + (critter.vars() != null ? (addition + critter.vars().ToString()) : "");
+            string separator = ret.EndsWith("<cB>") ? "" : "<cB>";
+            return ret + (critter.vars() != null ? (separator + critter.vars().ToString()) : "");
         }
 
         public static void CreatureStateLoadFromString(On.CreatureState.orig_LoadFromString orig, CreatureState self, string[] s)
@@ -1445,9 +1445,9 @@ namespace QuasaRen
                     if (Main.malnourishedCreaturesToSpawn.Count > 0)
                     {
                         Main.CustomLog("QUEUEING UP MALNOURISHED CREATURES!");
-                        foreach (Main.SavedCreatureData cres in Main.malnourishedCreaturesToSpawn)
+                        foreach (Main.SavedCreatureData saved in Main.malnourishedCreaturesToSpawn)
                         {
-                            Main.creaturesToSpawn.Add(cres);
+                            Main.creaturesToSpawn.Add(saved);
                         }
                     }
                     Main.malnourishedCreaturesToSpawn.Clear();
