@@ -114,22 +114,22 @@ namespace QuasaRen
             if (game == null) return false;
             bool hasSwapped = false;
             if (game.Players.Count >0){
-                foreach (AbstractCreature cscug in game.Players)
+                foreach (AbstractCreature player in game.Players)
                 {
-                    if (cscug != null && isParasitizing(cscug) && self.creature.Room.realizedRoom != null && vars(cscug).controlling.Room != null && vars(cscug).controlling.Room == self.creature.Room && cscug.realizedCreature != null)
+                    if (player != null && isParasitizing(player) && self.creature.Room.realizedRoom != null && vars(player).controlling.Room != null && vars(player).controlling.Room == self.creature.Room && player.realizedCreature != null)
                     {
-                        for (int i2 = 0; i2 < self.creature.Room.creatures.Count; i2++)
+                        for (int i = 0; i < self.creature.Room.creatures.Count; i++)
                         {
                             // The empty branch skips the slot unless it holds the controlled
                             // creature, the player itself is not in a room, and, when knowledge
                             // counts, this AI knows the creature is a parasite.
-                            if (!(self.creature.Room.creatures[i2] == vars(cscug).controlling && self.creature.Room.creatures[i2] != cscug && cscug.realizedCreature.room == null) || (takeKnowledgeIntoAccount && vars(self.creature).KnowsItsParasite(vars(cscug).controlling) == false))
+                            if (!(self.creature.Room.creatures[i] == vars(player).controlling && self.creature.Room.creatures[i] != player && player.realizedCreature.room == null) || (takeKnowledgeIntoAccount && vars(self.creature).KnowsItsParasite(vars(player).controlling) == false))
                             {
                             }
                             else
                             {
-                                self.creature.Room.creatures[i2] = cscug;
-                                cscug.realizedCreature.room = self.creature.Room.realizedRoom;
+                                self.creature.Room.creatures[i] = player;
+                                player.realizedCreature.room = self.creature.Room.realizedRoom;
                                 hasSwapped = true;
                             }
                         }
@@ -142,26 +142,26 @@ namespace QuasaRen
         /// Reverses simulatePlayerInRoom. Nothing is done unless a swap actually happened, so the
         /// creature lists are not rewritten on every call.
         /// </summary>
-        public static void simulatePlayerReset(this ArtificialIntelligence self, bool shouldcontinue)
+        public static void simulatePlayerReset(this ArtificialIntelligence self, bool swapped)
         {
-            if (game == null || shouldcontinue == false)
+            if (game == null || swapped == false)
             {
                 return;
             }
-            if (shouldcontinue == true)
+            if (swapped == true)
             {
-                foreach (AbstractCreature cscug in game.Players)
+                foreach (AbstractCreature player in game.Players)
                 {
-                    if (cscug != null && isParasitizing(cscug) && cscug.realizedCreature != null)
+                    if (player != null && isParasitizing(player) && player.realizedCreature != null)
                     {
-                        if (self.creature.Room.creatures.Contains(cscug))
+                        if (self.creature.Room.creatures.Contains(player))
                         {
-                            self.creature.Room.creatures[self.creature.Room.creatures.IndexOf(cscug)] = vars(cscug).controlling;
+                            self.creature.Room.creatures[self.creature.Room.creatures.IndexOf(player)] = vars(player).controlling;
                         }
                         // The player's room is cleared again even when it was not found in this
                         // list. Leaving it set would make a hidden player look like it is present
                         // in a room.
-                        cscug.realizedCreature.room = null;
+                        player.realizedCreature.room = null;
                     }
                 }
             }
@@ -178,10 +178,10 @@ namespace QuasaRen
             {
                 return false;
             }
-            float num = Vector2.Distance(a, b);
-            for (float dist = 20f; dist < num; dist += 20f)
+            float length = Vector2.Distance(a, b);
+            for (float dist = 20f; dist < length; dist += 20f)
             {
-                Room.Tile t = self.GetTile(Vector2.Lerp(a, b, dist / num));
+                Room.Tile t = self.GetTile(Vector2.Lerp(a, b, dist / length));
                 if (t.SolidOutOfBoundsCheck(self, chunk, lastPos))
                 {
                     return false;
@@ -202,7 +202,7 @@ namespace QuasaRen
         /// </summary>
         public static DaddyTentacle OtherTentacleWithTask(this DaddyTentacle t)
         {
-            foreach (DaddyTentacle t2 in (t.daddy as DaddyLongLegs).tentacles)
+            foreach (DaddyTentacle t2 in t.daddy.tentacles)
                 if (t2 != t && t2.task == t.task)
                     return t2;
             return t;
@@ -243,7 +243,7 @@ namespace QuasaRen
         {
             if (dressMySlugcat)
             {
-                return self.DressMySlugcatHasData1();
+                return self.DressMySlugcatHasCustomSprites();
             }
             return false; // can't possibly be true if the mod isn't enabled
         }
@@ -251,7 +251,7 @@ namespace QuasaRen
         /// Kept from inlining so the other mod's type is only loaded when that mod is enabled.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static bool DressMySlugcatHasData1(this PlayerGraphics self)
+        public static bool DressMySlugcatHasCustomSprites(this PlayerGraphics self)
         {
             return DressMySlugcat.Customization.For(self.player, false).CustomSprites.Count != 0;
         }
@@ -369,8 +369,8 @@ namespace QuasaRen
         public static List<AbstractCreature> getCreaturesOfThisTemplate(this AbstractRoom room, CreatureTemplate.Type template)
         {
             List<AbstractCreature> crits = new List<AbstractCreature>();
-            foreach (AbstractCreature cript in room.creatures){
-                if (cript.creatureTemplate.type == template){ crits.Add(cript); }
+            foreach (AbstractCreature crit in room.creatures){
+                if (crit.creatureTemplate.type == template){ crits.Add(crit); }
             }
             return crits;
         }
@@ -379,18 +379,18 @@ namespace QuasaRen
             // Returns null for a negative or out-of-range node, or for a connection that does not
             // lead to a room.
             if (data.destNode < 0 || room.abstractRoom.connections.Length <= 0 || data.destNode >= room.abstractRoom.connections.Length){return null;}
-            int aroompos = room.abstractRoom.connections[data.destNode];	
-            if (aroompos < 0)
+            int roomIndex = room.abstractRoom.connections[data.destNode];	
+            if (roomIndex < 0)
             {
                 return null;
             }
-            return room.world.GetAbstractRoom(aroompos);
+            return room.world.GetAbstractRoom(roomIndex);
         }
         public static bool RoomIsNotConnectedToAnyRooms(this AbstractRoom room)
         {
             int connects = 0;
-            foreach (int lkjkf in room.connections){
-                if (room.world.GetAbstractRoom(lkjkf) != null) connects++;
+            foreach (int connection in room.connections){
+                if (room.world.GetAbstractRoom(connection) != null) connects++;
             }
             return connects == 0;
         }
@@ -402,10 +402,10 @@ namespace QuasaRen
         public static List<AbstractRoom> AllConnectedRooms(this AbstractRoom room, List<AbstractRoom> checkedrooms = null){
             if (checkedrooms == null) checkedrooms = new List<AbstractRoom>();
             for(int i = 0; i < room.connections.Length; i++){
-                AbstractRoom ara = room.world.GetAbstractRoom(room.connections[i]);
-                if (ara != null && checkedrooms.Contains(ara) == false){
-                    checkedrooms.Add(ara);
-                    ara.AllConnectedRooms(checkedrooms);
+                AbstractRoom connectedRoom = room.world.GetAbstractRoom(room.connections[i]);
+                if (connectedRoom != null && checkedrooms.Contains(connectedRoom) == false){
+                    checkedrooms.Add(connectedRoom);
+                    connectedRoom.AllConnectedRooms(checkedrooms);
                 }
             }
             return checkedrooms;
@@ -429,12 +429,12 @@ namespace QuasaRen
             return false;
         }
         public static float averageRadius(this PhysicalObject self){
-            float avrad = 0;
-            foreach (BodyChunk chunks in self.bodyChunks)
+            float radiusSum = 0;
+            foreach (BodyChunk chunk in self.bodyChunks)
             {
-                avrad += chunks.rad;
+                radiusSum += chunk.rad;
             }
-            return (avrad/self.bodyChunks.Length);
+            return (radiusSum/self.bodyChunks.Length);
         }
         /// <summary>
         /// Returns null when the species has no fixed limit, and the food meter then derives one
@@ -490,11 +490,11 @@ namespace QuasaRen
             // bigspiders: 5
             // miros birds: 7
             // generally speaking if it grows, then it can be measured like fruit. these fixed values are for creatures which never grow beyond a specific size
-            int bannedFoodPipsCount;
+            int maxFoodPipsCount;
             int? fixedMaxFood = self.maxFood();
             if (fixedMaxFood.HasValue)
             {
-                bannedFoodPipsCount = fixedMaxFood.Value;
+                maxFoodPipsCount = fixedMaxFood.Value;
             }
             else
             {
@@ -506,18 +506,18 @@ namespace QuasaRen
                 float resistanceFac = self.Template.baseDamageResistance / 2f;
                 sizeFac = sizeFac > 1f ? (sizeFac - 1f) * 2.5f + 1f : sizeFac;
                 resistanceFac = resistanceFac > 1f ? (resistanceFac - 1f) * 0.65f + 1f : resistanceFac;
-                bannedFoodPipsCount = Mathf.Min((int)(self.bodyChunks.Length + self.TotalMass * 0.8f * sizeFac * resistanceFac), 10);
+                maxFoodPipsCount = Mathf.Min((int)(self.bodyChunks.Length + self.TotalMass * 0.8f * sizeFac * resistanceFac), 10);
             }
             // The lowered limit is interpolated by malnourishedFac, from the scaled-down value at
             // 0 up to the full value at 1.
-            int loweredFoodPipsCount = (int)Mathf.Lerp(bannedFoodPipsCount * getCreatureMaxFoodMul(self), bannedFoodPipsCount, vars(self).malnourishedFac);
-            return new int[] {bannedFoodPipsCount, loweredFoodPipsCount};
+            int loweredFoodPipsCount = (int)Mathf.Lerp(maxFoodPipsCount * getCreatureMaxFoodMul(self), maxFoodPipsCount, vars(self).malnourishedFac);
+            return new int[] {maxFoodPipsCount, loweredFoodPipsCount};
         }
         public static bool ChunkInBiteRadius(this Lizard self, BodyChunk chunk)
         {
             // the bite radius for lizards varies between lizard species, so rather than hardcoding them like in the original code they instead use the lizardParams data to determine how far the bite can reach because in LizardGraphics the LizardParams are responsible for the jaw sizes seemingly
             float biteRange = 35f * self.lizardParams.headSize;
-            Vector2 dir = ((PhysicalObject)self).graphicsModule != null ? Custom.DirVec(self.mainBodyChunk.pos, ((LizardGraphics)((PhysicalObject)self).graphicsModule).head.pos) : self.mainBodyChunk.Rotation;
+            Vector2 dir = self.graphicsModule != null ? Custom.DirVec(self.mainBodyChunk.pos, ((LizardGraphics)self.graphicsModule).head.pos) : self.mainBodyChunk.Rotation;
             Vector2 dir2 = Custom.DirVec(self.mainBodyChunk.pos, chunk.pos);
             // A chunk counts as inside the bite when it is within range. It must also be either
             // very close, within 30 percent of the range, or inside the jaw opening cone. The
@@ -549,14 +549,14 @@ namespace QuasaRen
             return null;
         }
         public static List<CreatureFoodMeter> CreatureFoodMeters(this HUD.HUD self){
-            List<CreatureFoodMeter> metrs = new List<CreatureFoodMeter>();
+            List<CreatureFoodMeter> meters = new List<CreatureFoodMeter>();
             foreach (HUD.HudPart part in self.parts)
             {
                 if (part is CreatureFoodMeter) {
-                    metrs.Add((part as CreatureFoodMeter));
+                    meters.Add((part as CreatureFoodMeter));
                 }
             }
-            return metrs;
+            return meters;
         }
         public static int CreatureFoodMeterCount(this HUD.HUD self){
             return self.CreatureFoodMeters().Count;
@@ -595,13 +595,13 @@ namespace QuasaRen
             // The check fails only for an AI slug that knows nothing about the parasite, is not a
             // friend of one, and is not yet used to it. Even then, it passes when the slug is not
             // afraid of the given creature.
-            bool shouldwork = !(slug.AI != null && vars(slug).knowsAboutParasite == false && !((slug.AI.friendTracker.friend is Player) && Main.isParasite(slug.AI.friendTracker.friend as Player)) && vars(slug).usedToParasite == false) || (creature != null && slug.Template.CreatureRelationship(creature).type != afraid);
-            if (shouldwork && vars(slug).usedToParasite == false){
+            bool accepts = !(slug.AI != null && vars(slug).knowsAboutParasite == false && !((slug.AI.friendTracker.friend is Player) && Main.isParasite(slug.AI.friendTracker.friend as Player)) && vars(slug).usedToParasite == false) || (creature != null && slug.Template.CreatureRelationship(creature).type != afraid);
+            if (accepts && vars(slug).usedToParasite == false){
                 vars(slug).usedToParasite = true;
             }
             // Returns whether this slugcat NPC accepts the parasite. The first time it does,
             // usedToParasite is set permanently, so later checks pass.
-            return shouldwork;
+            return accepts;
         }
         /// <summary>
         /// When the owner has no controller, overlap is forced on. Without overlap, the player
@@ -628,8 +628,8 @@ namespace QuasaRen
                     continue;
                 }
                 RoomCamera camera = game.cameras[i];
-                var stupid = (obj is IDrawable?((IDrawable)(obj as IDrawable)):((IDrawable)(obj.graphicsModule))); //  yes it's explicit but C# was complaining about casting here
-                camera.MoveObjectToContainer(stupid, game.cameras[i].ReturnFContainer(down ? "Background" : "Midground"));
+                var drawable = (obj is IDrawable?(obj as IDrawable):((IDrawable)(obj.graphicsModule))); //  yes it's explicit but C# was complaining about casting here
+                camera.MoveObjectToContainer(drawable, game.cameras[i].ReturnFContainer(down ? "Background" : "Midground"));
             }
         }
         public static bool isGrabbed(this Creature self, bool pacified = false)
@@ -645,11 +645,11 @@ namespace QuasaRen
         }
         public static Spear NearestSpearInMeleeRange(this Scavenger self)
         {
-            foreach (List<PhysicalObject> abc in self.room.physicalObjects)
+            foreach (List<PhysicalObject> layer in self.room.physicalObjects)
             {
-                foreach (PhysicalObject cba in abc)
+                foreach (PhysicalObject obj in layer)
                 {
-                    if (cba is Spear && (cba as Spear).mode == Weapon.Mode.Thrown && (RWCustom.Custom.DistLess(cba.firstChunk.pos, self.bodyChunks[0].pos, 100f)) && (self.grasps[0] == null || self.grasps[0].grabbed != cba) && posInAngle(self.bodyChunks[0].pos, vars(self).aim.normalized, 88f, cba.firstChunk.pos)) return cba as Spear;
+                    if (obj is Spear && (obj as Spear).mode == Weapon.Mode.Thrown && (RWCustom.Custom.DistLess(obj.firstChunk.pos, self.bodyChunks[0].pos, 100f)) && (self.grasps[0] == null || self.grasps[0].grabbed != obj) && posInAngle(self.bodyChunks[0].pos, vars(self).aim.normalized, 88f, obj.firstChunk.pos)) return obj as Spear;
                 }
             }
             return null;
@@ -682,9 +682,9 @@ namespace QuasaRen
         }
         public static bool AnyFly(this global::Vulture vul)
         {
-            foreach (VultureTentacle vulsib in vul.tentacles)
+            foreach (VultureTentacle tentacle in vul.tentacles)
             {
-                if (vulsib.mode == VultureTentacle.Mode.Fly)
+                if (tentacle.mode == VultureTentacle.Mode.Fly)
                 {
                     return true;
                 }
@@ -712,13 +712,13 @@ namespace QuasaRen
             // and then restored to null.
             self.dead = false;
             self.stun = 0;
-            bool sosmb = self.standStillOnMapButton;
+            bool standStill = self.standStillOnMapButton;
             self.room = controlled.abstractCreature.Room.realizedRoom;
             // The stand-still-on-map flag is turned off for the read, so holding map does not zero
             // the creature's movement. The original value is put back straight after.
             self.standStillOnMapButton = false;
             self.checkInput();
-            self.standStillOnMapButton = sosmb;
+            self.standStillOnMapButton = standStill;
             self.room = null;
             // The last-frame input is stored before the new input is written, so the creature can
             // tell presses from holds.
@@ -859,26 +859,26 @@ namespace QuasaRen
                 // Spawns creatures that were held by parasitized creatures when the game was
                 // saved, but only into the room and region they were saved in. An empty region
                 // name matches any region.
-                foreach(SavedCreatureData buggyboy in creaturesToSpawn)
+                foreach(SavedCreatureData saved in creaturesToSpawn)
                 {
-                    if (buggyboy.savedcreaturedata != null && buggyboy.savedcreaturedata.ItemCount() > 0)
+                    if (saved.savedcreaturedata != null && saved.savedcreaturedata.ItemCount() > 0)
                     {
-                        foreach (string carried in buggyboy.savedcreaturedata)
+                        foreach (string carried in saved.savedcreaturedata)
                         {
                             AbstractCreature crit = SaveState.AbstractCreatureFromString(room.world, carried, false, default);
                             if (crit != null)
                             {
-                                if (buggyboy.room != room.index){
+                                if (saved.room != room.index){
                                     continue;
                                 }
-                                if (buggyboy.regionname != "" && buggyboy.regionname != room.world.region.name)
+                                if (saved.regionname != "" && saved.regionname != room.world.region.name)
                                 {
                                     continue;
                                 }
-                                crit.pos = buggyboy.startpos;
+                                crit.pos = saved.startpos;
                                 crit.state.CycleTick();
                                 room.AddEntity(crit);
-                                creaturesSpawnedFromParasiteData.Add(new CreatureSpawnedFromParasite(crit, buggyboy));
+                                creaturesSpawnedFromParasiteData.Add(new CreatureSpawnedFromParasite(crit, saved));
                                 CustomLog("CREATURE GRABBED BY PARASITIZED CREATURE SPAWNED! " + crit);
                             }
                         }
@@ -924,13 +924,13 @@ namespace QuasaRen
         }
         public static float RadiusFromChunkConnections(this PhysicalObject self)
         {
-            float avgrad = 0f;
-            foreach (BodyChunk myeow in self.bodyChunks)
+            float radiusSum = 0f;
+            foreach (BodyChunk chunk in self.bodyChunks)
             {
-                avgrad += myeow.rad;
+                radiusSum += chunk.rad;
             }
             // This is 0.45 times the total of the radii, not an average.
-            return avgrad * 0.45f;
+            return radiusSum * 0.45f;
         }
         public static bool IsCompletelyBlind(this Creature self)
         {
@@ -950,9 +950,9 @@ namespace QuasaRen
         }
         public static PlayerHudStuff GetHudStuff(this Player player)
         {
-            foreach (PlayerHudStuff plyhudstuf in hudstuff)
+            foreach (PlayerHudStuff playerHud in hudstuff)
             {
-                if (plyhudstuf.player == player.abstractCreature) return plyhudstuf;
+                if (playerHud.player == player.abstractCreature) return playerHud;
             }
             return null;
         }
@@ -1090,12 +1090,12 @@ namespace QuasaRen
 
             // Everything connected to the creature, such as grasped or carried objects, is removed
             // along with it so nothing is left behind in the old room.
-            foreach(AbstractPhysicalObject conected in self.abstractCreature.GetAllConnectedObjects()){
-                if (conected.realizedObject != null)
+            foreach(AbstractPhysicalObject connected in self.abstractCreature.GetAllConnectedObjects()){
+                if (connected.realizedObject != null)
                 {
-                    conected.realizedObject.RemoveFromRoom();
+                    connected.realizedObject.RemoveFromRoom();
                 }
-                oldroom.RemoveEntity(conected);
+                oldroom.RemoveEntity(connected);
             }
             // When there is no room picker, the creature simply tries to enter a den. Otherwise it
             // is marked as in flight and the picker takes over.
@@ -1121,20 +1121,20 @@ namespace QuasaRen
         public static void EnterFromBorderExit(this Creature self, WorldCoordinate entrancePos, Room newRoom, bool moveintoden)
         {
             CustomLog((newRoom.abstractRoom.RoomIsNotConnectedToAnyRooms() ? "new room has no connections" : "new room has connections"));
-            foreach (AbstractPhysicalObject conected in self.abstractCreature.GetAllConnectedObjects())
+            foreach (AbstractPhysicalObject connected in self.abstractCreature.GetAllConnectedObjects())
             {
-                conected.pos = entrancePos;
-                newRoom.abstractRoom.AddEntity(conected);
-                if (!moveintoden && conected.realizedObject != null)
+                connected.pos = entrancePos;
+                newRoom.abstractRoom.AddEntity(connected);
+                if (!moveintoden && connected.realizedObject != null)
                 {
-                    if (conected.realizedObject is Creature creover) {
-                        creover.shortcutDelay = 360;
-                        creover.inShortcut = false;
+                    if (connected.realizedObject is Creature connectedCreature) {
+                        connectedCreature.shortcutDelay = 360;
+                        connectedCreature.inShortcut = false;
                     }
-                    conected.realizedObject.PlaceInRoom(newRoom);
+                    connected.realizedObject.PlaceInRoom(newRoom);
                     // finds the most "reasonable" camera to center there
                     if (GetMyCameraOrUnused(self.abstractCreature).followAbstractCreature == self.abstractCreature) GetMyCameraOrUnused(self.abstractCreature).mostLikelyNextCamPos = 0;
-                    if (conected is AbstractCreature crit && crit.abstractAI != null && crit.abstractAI.RealAI != null && crit.abstractAI.RealAI.pathFinder != null)
+                    if (connected is AbstractCreature crit && crit.abstractAI != null && crit.abstractAI.RealAI != null && crit.abstractAI.RealAI.pathFinder != null)
                     {
                         crit.abstractAI.RealAI.pathFinder.forbiddenEntranceCounter = 0;
                     }
@@ -1284,27 +1284,27 @@ namespace QuasaRen
         /// </summary>
         public static bool isOutOfRoom(this Creature self)
         {
-            float num = -self.bodyChunks[0].restrictInRoomRange + 1f;
+            float lowestY = -self.bodyChunks[0].restrictInRoomRange + 1f;
             if (self is global::Player && self.bodyChunks[0].restrictInRoomRange == self.bodyChunks[0].defaultRestrictInRoomRange)
             {
                 if ((self as global::Player).bodyMode == global::Player.BodyModeIndex.WallClimb)
                 {
-                    num = Mathf.Max(num, -250f);
+                    lowestY = Mathf.Max(lowestY, -250f);
                 }
                 else
                 {
-                    num = Mathf.Max(num, -500f);
+                    lowestY = Mathf.Max(lowestY, -500f);
                 }
             }
-            return self.bodyChunks[0].pos.y < num && (!self.room.water || self.room.waterInverted || self.room.defaultWaterLevel < -10) && (!self.Template.canFly || self.Stunned || self.dead) && (!(!(self is Player) && self.room.game.IsArenaSession && self.room.game.GetArenaGameSession.chMeta != null) || !self.room.game.GetArenaGameSession.chMeta.oobProtect);
+            return self.bodyChunks[0].pos.y < lowestY && (!self.room.water || self.room.waterInverted || self.room.defaultWaterLevel < -10) && (!self.Template.canFly || self.Stunned || self.dead) && (!(!(self is Player) && self.room.game.IsArenaSession && self.room.game.GetArenaGameSession.chMeta != null) || !self.room.game.GetArenaGameSession.chMeta.oobProtect);
         }
         public static List<Scavenger> ScavengersWithMe(this Scavenger self, Creature parasite = null)
         {
             List<Scavenger> scavs = new List<Scavenger>();
             if (self.room == null) return scavs;
-            foreach (AbstractCreature cript in self.room.abstractRoom.creatures)
+            foreach (AbstractCreature crit in self.room.abstractRoom.creatures)
             {
-                if (cript.realizedCreature != null && cript.realizedCreature is Scavenger && cript.realizedCreature.room == self.room && self.room.VisualContact(cript.realizedCreature.mainBodyChunk.pos, self.mainBodyChunk.pos) && (parasite == null || !vars(cript).KnowsItsParasite(parasite.abstractCreature))) scavs.Add(cript.realizedCreature as Scavenger);
+                if (crit.realizedCreature != null && crit.realizedCreature is Scavenger && crit.realizedCreature.room == self.room && self.room.VisualContact(crit.realizedCreature.mainBodyChunk.pos, self.mainBodyChunk.pos) && (parasite == null || !vars(crit).KnowsItsParasite(parasite.abstractCreature))) scavs.Add(crit.realizedCreature as Scavenger);
             }
             return scavs;
         }
@@ -1369,9 +1369,9 @@ namespace QuasaRen
             foreach (RoomCamera cam in game.cameras)
             {
                 if (cam == null) {continue;}
-                foreach (RoomCamera.SpriteLeaser sprlsr in cam.spriteLeasers)
+                foreach (RoomCamera.SpriteLeaser leaser in cam.spriteLeasers)
                 {
-                    if (sprlsr.drawableObject == drawable) foundSprites.Add(sprlsr);
+                    if (leaser.drawableObject == drawable) foundSprites.Add(leaser);
                 }
             }
             return foundSprites;
@@ -1420,7 +1420,7 @@ namespace QuasaRen
         public static void Burst(this AbstractCreature self, bool silent = false){
             Player controller = vars(self).controller;
             if(controller != null){
-                Creature entrail = self.realizedCreature;
+                Creature host = self.realizedCreature;
                 self.controlled = false;
                 if (!silent){
                     // Blood or sparks are cosmetic only, so any exception in the effect loop is
@@ -1430,23 +1430,23 @@ namespace QuasaRen
                         {
                             if (Main.bloodMod)
                             {
-                                Main.Bleed(entrail.room, entrail, Custom.RNV() * Mathf.Lerp(4f, 16f, UnityEngine.Random.value));
+                                Main.Bleed(host.room, host, Custom.RNV() * Mathf.Lerp(4f, 16f, UnityEngine.Random.value));
                             }
                             else
                             {
-                                entrail.room.AddObject(new Spark(entrail.firstChunk.pos, Custom.RNV() * Mathf.Lerp(4f, 16f, UnityEngine.Random.value), entrail.ShortCutColor(), null, 900, 4000));
+                                host.room.AddObject(new Spark(host.firstChunk.pos, Custom.RNV() * Mathf.Lerp(4f, 16f, UnityEngine.Random.value), host.ShortCutColor(), null, 900, 4000));
                             }
                         }
                     } catch{}
                 }
                 // The player's abstract creature is added back to the host's room first, so the
                 // realized player has an abstract owner there before it is placed and linked.
-                AbstractCreature oldabscrit = vars(self).controllerabstract;
-                self.Room.AddEntity(oldabscrit);
-                entrail.room.AddObject((UpdatableAndDeletable)controller);
-                oldabscrit.realizedCreature = (Creature)controller;
-                if (oldabscrit.InDen){
-                    oldabscrit.InDen = false;
+                AbstractCreature controllerAbstract = vars(self).controllerabstract;
+                self.Room.AddEntity(controllerAbstract);
+                host.room.AddObject(controller);
+                controllerAbstract.realizedCreature = controller;
+                if (controllerAbstract.InDen){
+                    controllerAbstract.InDen = false;
                 }
                 if (controller.inShortcut){
                     controller.inShortcut = false;
@@ -1454,18 +1454,18 @@ namespace QuasaRen
                 // Every chunk is snapped onto the host's main chunk, and its last positions are
                 // overwritten too. Otherwise the player would draw or collide as if it had
                 // streaked in from wherever it was stored.
-                foreach (BodyChunk chungus in controller.bodyChunks)
+                foreach (BodyChunk chunk in controller.bodyChunks)
                 {
-                    chungus.pos = entrail.mainBodyChunk.pos;
-                    chungus.lastPos = chungus.pos;
-                    chungus.lastLastPos = chungus.pos;
-                    chungus.setPos = null;
-                    chungus.vel *= 0f;
+                    chunk.pos = host.mainBodyChunk.pos;
+                    chunk.lastPos = chunk.pos;
+                    chunk.lastLastPos = chunk.pos;
+                    chunk.setPos = null;
+                    chunk.vel *= 0f;
                 }
                 // With silent, the push is zero and the stun is 0, so the player reappears in
                 // place and can act at once. Otherwise it is shoved up to 5 units in a random
                 // direction and stunned for 60 ticks.
-                Vector2 daddypush = silent ? Vector2.zero : Custom.RNV() * 5;
+                Vector2 push = silent ? Vector2.zero : Custom.RNV() * 5;
                 // Both the player state and the creature's own flags are reset. A player that was
                 // flagged dead while hidden in the host would otherwise come out dead.
                 controller.playerState.alive = true;
@@ -1480,42 +1480,42 @@ namespace QuasaRen
                 controller.graphicsModule.Reset();
                 controller.enteringShortCut = null;
                 controller.stillInStartShelter = false;
-                controller.bodyChunks[0].vel += daddypush;
-                controller.bodyChunks[1].vel += daddypush;
+                controller.bodyChunks[0].vel += push;
+                controller.bodyChunks[1].vel += push;
                 // The camera only switches to the player if it was following the host, so a camera
                 // watching something else is left alone.
-                RoomCamera altmyrecurCam = GetMyCameraOrUnused(self);
-                if (altmyrecurCam != null && altmyrecurCam.followAbstractCreature == self){
-                    altmyrecurCam.followAbstractCreature = controller.abstractCreature;
+                RoomCamera camera = GetMyCameraOrUnused(self);
+                if (camera != null && camera.followAbstractCreature == self){
+                    camera.followAbstractCreature = controller.abstractCreature;
                 }
-                if (entrail.room != null && !silent){
-                    entrail.room.PlaySound(SoundID.Daddy_Digestion_Init, 0f, 1f, 1f);
+                if (host.room != null && !silent){
+                    host.room.PlaySound(SoundID.Daddy_Digestion_Init, 0f, 1f, 1f);
                 }
                 // A jump module that the host was only given while it was controlled is taken away
                 // again here.
-                if(entrail is Lizard && vars(entrail).lizardHasJumpModule == false){
-                    (entrail as Lizard).jumpModule = null;
+                if(host is Lizard && vars(host).lizardHasJumpModule == false){
+                    (host as Lizard).jumpModule = null;
                 }
-                for (int microsoft = 0; microsoft < 5; microsoft++)
+                for (int i = 0; i < 5; i++)
                 {
-                    entrail.room.AddObject(new BurstNerves(entrail.room, entrail, controller, daddypush, microsoft > 2));
+                    host.room.AddObject(new BurstNerves(host.room, host, controller, push, i > 2));
                 }
                 // Both sides of the link are cleared, the host's controller and the player's
                 // controlled creature. Clearing only one would leave the other still pointing at a
                 // stale link.
                 vars(self).clearController();
                 vars(controller).clearControlled();
-                vars(entrail).ParasiticReveal(entrail, entrail.room, 1f);
+                vars(host).ParasiticReveal(host, host.room, 1f);
                 // Blind hosts and hosts with movement-based vision had their palette changed.
                 // Re-entering the same room reloads the normal palette, but only when there is a
                 // single player, since camera 0 is assumed to belong to that player.
-                if ((entrail.IsCompletelyBlind() || entrail.MovementBasedVision()) && game.Players.Count == 1){
+                if ((host.IsCompletelyBlind() || host.MovementBasedVision()) && game.Players.Count == 1){
                     game.cameras[0].ChangeRoom(game.cameras[0].room, 0); // reloads the palettes
                 }
                 // Leaving a scavenger host in story mode ends any scavenger karma display, so the
                 // meter is redrawn with the player's own karma and cap and forced visible for 40
                 // ticks.
-                if (entrail is Scavenger && game.IsStorySession){
+                if (host is Scavenger && game.IsStorySession){
                     game.cameras[0].hud.karmaMeter.DropScavengerFlash();
                     game.cameras[0].hud.karmaMeter.displayKarma = new IntVector2(controller.Karma, controller.KarmaCap);
                     game.cameras[0].hud.karmaMeter.karmaSprite.element = Futile.atlasManager.GetElementWithName(HUD.KarmaMeter.KarmaSymbolSprite(true, game.cameras[0].hud.karmaMeter.displayKarma));
