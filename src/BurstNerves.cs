@@ -9,7 +9,7 @@ using System.Runtime.CompilerServices;
 using BepInEx;
 
 /// <summary>
-/// Strand of points tied from the player's body to the maggot; each point row holds [pos, lastPos,
+/// Strand of points tied from the player's body to the host; each point row holds [pos, lastPos,
 /// vel, (life, lifespan)].
 /// </summary>
 public class BurstNerves : CosmeticSprite {
@@ -17,8 +17,8 @@ public class BurstNerves : CosmeticSprite {
 
     public Vector2 randrotation = Custom.RNV();
 
-    Creature maggot;
-    Player spider;
+    Creature host;
+    Player player;
     bool nervetissue;
 
     Color fogColor;
@@ -35,26 +35,26 @@ public class BurstNerves : CosmeticSprite {
     Vector2 plychunkpos {
         get {
             if(_plychunk1 == null || _plychunk2 == null) {
-                _plychunk1 = spider.bodyChunks[0];
-                _plychunk2 = spider.bodyChunks[1];
+                _plychunk1 = player.bodyChunks[0];
+                _plychunk2 = player.bodyChunks[1];
                 _plychunkfac = UnityEngine.Random.value;
             }
             return Vector2.Lerp(_plychunk1.pos, _plychunk2.pos, _plychunkfac);
         }
     }
 
-    public BurstNerves(Room room, Creature maggot, Player spider, Vector2 shootVel, bool nervetissue) {
+    public BurstNerves(Room room, Creature host, Player player, Vector2 shootVel, bool nervetissue) {
         this.room = room;
-        this.maggot = maggot;
-        this.spider = spider;
+        this.host = host;
+        this.player = player;
         this.nervetissue = nervetissue;
 
         // Needs at least 4 points because Update writes points[3] and the tail updates index
         // count-3; Range with ints gives 10 to 19.
         this.points = new Vector2[UnityEngine.Random.Range(1 * 10, 1 * 20), 4];
         for (int i = 0; i < this.points.GetLength(0); i++) {
-            this.points[i, 0] = spider.mainBodyChunk.pos + Custom.RNV();
-            this.points[i, 1] = spider.mainBodyChunk.pos;
+            this.points[i, 0] = player.mainBodyChunk.pos + Custom.RNV();
+            this.points[i, 1] = player.mainBodyChunk.pos;
             this.points[i, 2] = (shootVel * 0.3f) * UnityEngine.Random.value + Custom.RNV() * UnityEngine.Random.value * 1.5f;
             // Life starts at 2 and drops by 1/y each tick, so with y from 150 to 200 a free point
             // lasts about 300 to 400 ticks.
@@ -76,7 +76,7 @@ public class BurstNerves : CosmeticSprite {
     public override void Update(bool eu) {
         base.Update(eu);
 
-        bool flag = true;
+        bool allDead = true;
 
         for (int j = 0; j < this.points.GetLength(0); j++) {
             this.points[j, 1] = this.points[j, 0];
@@ -123,7 +123,7 @@ public class BurstNerves : CosmeticSprite {
             this.points[j, 3].x -= 1f / this.points[j, 3].y;
             // The strand is destroyed only once every point has used up its own life.
             if (this.points[j, 3].x > 0f) {
-                flag = false;
+                allDead = false;
             }
         }
 
@@ -132,28 +132,28 @@ public class BurstNerves : CosmeticSprite {
         if(LifeOfSegment(0) > 0f) {
             this.points[0, 0] = plychunkpos;
             this.points[0, 2] *= 0f;
-            this.points[1, 2] += Custom.DirVec(plychunkpos, plychunkpos + this.randrotation + this.spider.mainBodyChunk.Rotation) * 1f;
-            this.points[3, 2] += Custom.DirVec(plychunkpos, plychunkpos + this.randrotation + this.spider.mainBodyChunk.Rotation) * 0.45f;
+            this.points[1, 2] += Custom.DirVec(plychunkpos, plychunkpos + this.randrotation + this.player.mainBodyChunk.Rotation) * 1f;
+            this.points[3, 2] += Custom.DirVec(plychunkpos, plychunkpos + this.randrotation + this.player.mainBodyChunk.Rotation) * 0.45f;
             // Detaching from the player: life drops one per tick when the next segment is dead,
             // the player enters a shortcut or leaves the room.
-            if (LifeOfSegment(1) <= 0f || spider.enteringShortCut != null || spider.room != room) {
+            if (LifeOfSegment(1) <= 0f || player.enteringShortCut != null || player.room != room) {
                 this.points[0, 3].x--;
             }
         }
-        // Same pinning for the tail on the maggot, which lets go when it is deleted or leaves the
+        // Same pinning for the tail on the host, which lets go when it is deleted or leaves the
         // room.
         if(LifeOfSegment(this.points.GetLength(0) - 1) > 0f) {
-            Vector2 rotationVector = (this.maggot.mainBodyChunk.Rotation + this.randrotation).normalized;
-            this.points[this.points.GetLength(0) - 1, 0] = maggot.mainBodyChunk.pos;
+            Vector2 rotationVector = (this.host.mainBodyChunk.Rotation + this.randrotation).normalized;
+            this.points[this.points.GetLength(0) - 1, 0] = host.mainBodyChunk.pos;
             this.points[this.points.GetLength(0) - 1, 2] *= 0f;
-            this.points[this.points.GetLength(0) - 2, 2] += Custom.DirVec(maggot.mainBodyChunk.pos, maggot.mainBodyChunk.pos - rotationVector) * 2f;
-            this.points[this.points.GetLength(0) - 3, 2] += Custom.DirVec(maggot.mainBodyChunk.pos, maggot.mainBodyChunk.pos - rotationVector) * 0.25f;
-            if (maggot.slatedForDeletetion || maggot.room != room) {
+            this.points[this.points.GetLength(0) - 2, 2] += Custom.DirVec(host.mainBodyChunk.pos, host.mainBodyChunk.pos - rotationVector) * 2f;
+            this.points[this.points.GetLength(0) - 3, 2] += Custom.DirVec(host.mainBodyChunk.pos, host.mainBodyChunk.pos - rotationVector) * 0.25f;
+            if (host.slatedForDeletetion || host.room != room) {
                 this.points[this.points.GetLength(0) - 1, 3].x--;
             }
         }
 
-        if(flag) {
+        if(allDead) {
             Destroy();
         }
     }
@@ -173,8 +173,8 @@ public class BurstNerves : CosmeticSprite {
 
         // The head is drawn from just off the anchor so the first quad has a direction even when
         // attached.
-        if (LifeOfSegment(0) > 0 && spider != null) {
-            vector = Vector2.Lerp(this.plychunkpos + this.spider.mainBodyChunk.Rotation - this.randrotation, plychunkpos, timeStacker);
+        if (LifeOfSegment(0) > 0 && player != null) {
+            vector = Vector2.Lerp(this.plychunkpos + this.player.mainBodyChunk.Rotation - this.randrotation, plychunkpos, timeStacker);
         } else {
             vector = Vector2.Lerp(points[0, 1], points[0, 0], timeStacker);
         }
@@ -200,8 +200,8 @@ public class BurstNerves : CosmeticSprite {
             if (k == 0 && LifeOfSegment(0) > 0) {
                 vector2 = vector;
             } else if(k == this.points.GetLength(0)-1 && LifeOfSegment(k) > 0) {
-                Vector2 rotationVector = this.maggot.mainBodyChunk.Rotation + this.randrotation;
-                vector2 = Vector2.Lerp(maggot.mainBodyChunk.lastPos - rotationVector, maggot.mainBodyChunk.pos - rotationVector, timeStacker);
+                Vector2 rotationVector = this.host.mainBodyChunk.Rotation + this.randrotation;
+                vector2 = Vector2.Lerp(host.mainBodyChunk.lastPos - rotationVector, host.mainBodyChunk.pos - rotationVector, timeStacker);
             }    
 
             Vector2 a = Custom.PerpendicularVector(vector2, vector);
