@@ -74,16 +74,16 @@ namespace QuasaRen
         
         public override void Update()
         {
-            // flag holds when there is a realized player who is currently parasitizing; every
+            // parasitizing holds when there is a realized player who is in a host; every
             // later block that reads player.vars() relies on it or on a fresh isParasitizing
             // check.
-            bool flag = player != null && player.realizedCreature != null && Main.isParasitizing(player);
+            bool parasitizing = player != null && player.realizedCreature != null && Main.isParasitizing(player);
             float fluidness = 0f;
-            bool flag2 = false;
-            if (flag)
+            bool movementVision = false;
+            if (parasitizing)
             {
                 Creature creature = player.vars().ctrledreal;
-                Vector2 vector2 = player.realizedCreature.mainBodyChunk.pos - Main.game.cameras[0].pos;
+                Vector2 bodyScreenPos = player.realizedCreature.mainBodyChunk.pos - Main.game.cameras[0].pos;
 
                 // Only centipedes feed fluidness; the distance between average last and current
                 // positions is divided by 9, so a body moving 4.5 units per tick gives 0.5 and the
@@ -91,24 +91,24 @@ namespace QuasaRen
                 if (creature is not null and Centipede cnt && cnt.room is not null)
 					fluidness = Vector2.Distance(Main.AverageLastPos(creature), Main.AveragePos(creature)) / 9f;
 
-				movementvisionbackground.SetPosition(vector2);
+				movementvisionbackground.SetPosition(bodyScreenPos);
                 
 				if (creature is not null)
                 {
-					flag2 = creature.MovementBasedVision();
+					movementVision = creature.MovementBasedVision();
                     if (creature.CreatureLight() != 0f)
                     {
                         hologram.isVisible = true;
-                        hologram.SetPosition(vector2);
+                        hologram.SetPosition(bodyScreenPos);
                         hologram.scale = creature.CreatureLight();
 
-                        bool flag3 = creature.IsCompletelyBlind();
+                        bool blind = creature.IsCompletelyBlind();
                         // The glow shows either in a room darker than 0.15 at the body for a
                         // conscious, unblinded host, or always for a completely blind one.
                         // Darkness is read only after creature.room is checked for null on the
                         // first branch.
-                        if ((creature.Consious && !creature.Blinded && creature.room is not null && creature.room.Darkness(creature.mainBodyChunk.pos) > 0.15f) || flag3)
-                            hologram.alpha = Main.Approach(hologram.alpha, flag3 ? 0.35f : flag3 ? 0.68f : creature.room.Darkness(creature.mainBodyChunk.pos) * 0.68f, 0.045f, 0.095f);
+                        if ((creature.Consious && !creature.Blinded && creature.room is not null && creature.room.Darkness(creature.mainBodyChunk.pos) > 0.15f) || blind)
+                            hologram.alpha = Main.Approach(hologram.alpha, blind ? 0.35f : blind ? 0.68f : creature.room.Darkness(creature.mainBodyChunk.pos) * 0.68f, 0.045f, 0.095f);
                         else 
                             hologram.alpha = Mathf.Max(hologram.alpha - 0.11f, 0f);
                     }
@@ -138,7 +138,7 @@ namespace QuasaRen
 					// sounds exist only while the host is completely blind. Its sprite is taken
 					// out of the container before the list entry goes, otherwise it would stay on
 					// screen with nothing updating it.
-					if (visualizeSound.Update() || flag == false || !Main.isParasitizing(player) || (player.vars().ctrledreal != null && !player.vars().ctrledreal.IsCompletelyBlind()))
+					if (visualizeSound.Update() || parasitizing == false || !Main.isParasitizing(player) || (player.vars().ctrledreal != null && !player.vars().ctrledreal.IsCompletelyBlind()))
 					{
 						visualizeSound.sprite.RemoveFromContainer();
 						visualizeSounds.Remove(visualizeSound);
@@ -148,7 +148,7 @@ namespace QuasaRen
 
 			// The movement-vision overlay fills the whole screen, so it is shown only in a
 			// single-player game; with more players it would cover everyone's view.
-			if (flag2 && Main.game.Players.Count == 1)
+			if (movementVision && Main.game.Players.Count == 1)
             {
                 movementvisionbackground.isVisible = true;
                 movementvisionbackground.alpha = 1f - fluidness;
@@ -163,7 +163,7 @@ namespace QuasaRen
             {
                 // A touch sensation is created only for hosts that have tentacles, heads or ends
                 // to track. Centipedes qualify only while their vision is movement-based.
-                if (flag && player.vars().ctrledreal is not null 
+                if (parasitizing && player.vars().ctrledreal is not null 
                     && ((player.vars().ctrledreal is DaddyLongLegs or StowawayBug or TentaclePlant) || (player.vars().ctrledreal is Centipede && player.vars().ctrledreal.MovementBasedVision())))
                 {
                     touchSensation = new(this, player.vars().ctrledreal);
@@ -174,7 +174,7 @@ namespace QuasaRen
                 // This must stay the exact negation of the creation test above. If it drifts, the
                 // sensation is either rebuilt every tick or kept for a host whose parts the
                 // constructor never allocated sprites for.
-                if (!(flag && (player.vars().ctrledreal is DaddyLongLegs or StowawayBug or TentaclePlant || (player.vars().ctrledreal is Centipede && player.vars().ctrledreal.MovementBasedVision()))))
+                if (!(parasitizing && (player.vars().ctrledreal is DaddyLongLegs or StowawayBug or TentaclePlant || (player.vars().ctrledreal is Centipede && player.vars().ctrledreal.MovementBasedVision()))))
                 {
                     // The sprites are removed before the reference is dropped, because the
                     // container still holds them and would otherwise keep drawing them.
@@ -191,7 +191,7 @@ namespace QuasaRen
             {
 
             }
-            else if (flag)
+            else if (parasitizing)
             {
                 ShortcutHandler.ShortCutVessel shortCutVessel = null;
                 // A controlled body travelling through a shortcut has no room position, so the
@@ -205,10 +205,10 @@ namespace QuasaRen
                     }
                 }
 
-                Creature creature2 = player.vars().ctrledreal;
+                Creature host = player.vars().ctrledreal;
                 // The arrow is hidden when there is no body, or when the body is neither in a
                 // shortcut nor in the room the camera is showing.
-                if (creature2 is null || (shortCutVessel is null && (creature2.room is null || creature2.room != Main.game.cameras[0].room)))
+                if (host is null || (shortCutVessel is null && (host.room is null || host.room != Main.game.cameras[0].room)))
                 {
                     arrow.alpha = 0f;
                     gradient.alpha = 0f;
@@ -217,18 +217,18 @@ namespace QuasaRen
                 }
                 else
                 {
-                    Vector2 vector = (shortCutVessel is not null ? Main.game.cameras[0].room.MiddleOfTile(shortCutVessel.pos) : creature2.mainBodyChunk.pos) - Main.game.cameras[0].pos;
+                    Vector2 arrowPos = (shortCutVessel is not null ? Main.game.cameras[0].room.MiddleOfTile(shortCutVessel.pos) : host.mainBodyChunk.pos) - Main.game.cameras[0].pos;
                     // Checks run top edge first, then right, then left, so a corner target gets
                     // the top-edge rotation. The 30 px margin matches the clamp below.
-                    if (vector.y > Main.game.rainWorld.screenSize.y - 30f)
+                    if (arrowPos.y > Main.game.rainWorld.screenSize.y - 30f)
                     {
                         arrow.rotation = 180f;
                     }
-                    else if (vector.x > Main.game.rainWorld.screenSize.x - 30f)
+                    else if (arrowPos.x > Main.game.rainWorld.screenSize.x - 30f)
                     {
                         arrow.rotation = -90f;
                     }
-                    else if (vector.x < 30f)
+                    else if (arrowPos.x < 30f)
                     {
                         arrow.rotation = 90f;
                     }
@@ -237,13 +237,13 @@ namespace QuasaRen
                         arrow.rotation = 0f;
                         // In the middle of the screen the arrow points down from above the target:
                         // 45 px above a body, 15 px above a shortcut tile.
-                        vector += new Vector2(0f, shortCutVessel is not null ? 15f : 45f);
+                        arrowPos += new Vector2(0f, shortCutVessel is not null ? 15f : 45f);
                     }
-                    vector = Main.Vector2Clamp(vector, new Vector2(30f, 30f), new Vector2(Main.game.rainWorld.screenSize.x - 30f, Main.game.rainWorld.screenSize.y - 30f));
-                    arrow.SetPosition(vector);
+                    arrowPos = Main.Vector2Clamp(arrowPos, new Vector2(30f, 30f), new Vector2(Main.game.rainWorld.screenSize.x - 30f, Main.game.rainWorld.screenSize.y - 30f));
+                    arrow.SetPosition(arrowPos);
                     arrow.color = player.realizedCreature.ShortCutColor();
                     arrow.isVisible = true;
-                    gradient.SetPosition(vector);
+                    gradient.SetPosition(arrowPos);
                     gradient.color = arrow.color;
                     gradient.isVisible = true;
                     arrow.alpha = Mathf.Min(arrow.alpha + 0.01f, 1f);
@@ -369,11 +369,11 @@ namespace QuasaRen
                 if (source.slatedForDeletetion || room != Main.game.cameras[0].room || source.room != Main.game.cameras[0].room) return true;
                 else
                 {
-                    Vector2 cenpos = Main.AveragePos(source);
-                    pos = cenpos;
+                    Vector2 center = Main.AveragePos(source);
+                    pos = center;
                     sprite.scale = source.RadiusFromChunkConnections() * 0.65f;
                     if (visualizerIsMoving) sprite.alpha = 0f;
-                    else sprite.alpha = Vector2.Distance(Main.AverageLastPos(source), cenpos) / 9f;
+                    else sprite.alpha = Vector2.Distance(Main.AverageLastPos(source), center) / 9f;
                     return false;
                 }
             }
@@ -471,9 +471,9 @@ namespace QuasaRen
                     sprites[0].SetPosition(Vector2.Lerp(cnt.bodyChunks[0].lastPos, cnt.bodyChunks[0].pos, timeStacker) - Main.game.cameras[0].pos);
                     sprites[1].SetPosition(Vector2.Lerp(cnt.bodyChunks[cnt.bodyChunks.Length - 1].lastPos, cnt.bodyChunks[cnt.bodyChunks.Length - 1].pos, timeStacker) - Main.game.cameras[0].pos);
                 }
-                else if (creature is TentaclePlant ow)
+                else if (creature is TentaclePlant plant)
                 {
-                    sprites[0].SetPosition(Vector2.Lerp(ow.mainBodyChunk.lastPos, ow.mainBodyChunk.pos, timeStacker) - Main.game.cameras[0].pos);
+                    sprites[0].SetPosition(Vector2.Lerp(plant.mainBodyChunk.lastPos, plant.mainBodyChunk.pos, timeStacker) - Main.game.cameras[0].pos);
                 }
 
                 if (grabbedSensations.Count != 0)
@@ -586,11 +586,11 @@ namespace QuasaRen
 						}
 					}
                 }
-                else if (creature is TentaclePlant ow)
+                else if (creature is TentaclePlant plant)
                 {
-                    sprites[0].SetPosition(ow.mainBodyChunk.pos);
+                    sprites[0].SetPosition(plant.mainBodyChunk.pos);
                     sprites[0].color = Color.Lerp(Color.white, Color.red, 0.5f);
-					if (ow.Consious && ow.room != null && ow.grasps[0] != null)
+					if (plant.Consious && plant.room != null && plant.grasps[0] != null)
 					{
 						sprites[0].alpha = Mathf.Min(sprites[0].alpha + 0.1f, 1f);
 						sprites[0].scale = 13f;
