@@ -144,7 +144,7 @@ namespace QuasaRen {
                 // reaches its full 18 at frame 535 (75/150 × 2 = 1).
                 if (self.inActionCounter > 460)
                 {
-                    float t = Mathf.Lerp(0f, 1f, ((float)self.inActionCounter - 460f) / 150f);
+                    float t = Mathf.Lerp(0f, 1f, (self.inActionCounter - 460f) / 150f);
                     self.myProjectionCircle.radius = 18f * Mathf.Clamp(t * 2f, 0f, 1f);
                     self.myProjectionCircle.pos = new Vector2(self.player.mainBodyChunk.pos.x - 10f, self.player.mainBodyChunk.pos.y);
                 }
@@ -356,7 +356,7 @@ namespace QuasaRen {
                     self.pearlPickupReaction = false;
                 }
             }
-            bool roomSetNull = false;
+            bool roomBorrowed = false;
 
             if (self.player != null)
             {
@@ -365,7 +365,7 @@ namespace QuasaRen {
                     if (self.player.vars().ctrledreal != null)
                     {
                         self.player.room = self.player.vars().ctrledreal.room;
-                        roomSetNull = true;
+                        roomBorrowed = true;
                     }
                 }
                 // The push runs during mark giving between frames 30 and 300. For the DM oracle
@@ -376,7 +376,7 @@ namespace QuasaRen {
                     // of 40 and divided by 40, so its length is at most 1, then scaled by 2.8. It
                     // ramps in from frame 30 to 160. At frame 95 the ramp is 0.5, so at most 1.4
                     // velocity is added per frame.
-                    Vector2 a = Vector2.ClampMagnitude(self.oracle.room.MiddleOfTile(24, 14) - self.player.mainBodyChunk.pos, 40f) / 40f * 2.8f * Mathf.InverseLerp(30f, 160f, (float)self.inActionCounter);
+                    Vector2 push = Vector2.ClampMagnitude(self.oracle.room.MiddleOfTile(24, 14) - self.player.mainBodyChunk.pos, 40f) / 40f * 2.8f * Mathf.InverseLerp(30f, 160f, self.inActionCounter);
                     if (ModManager.CoopAvailable)
                     {
                         // In co-op every parasitizing player's host is pushed. Otherwise
@@ -385,7 +385,7 @@ namespace QuasaRen {
                         {
                             if (Main.isParasitizing(item))
                             {
-                                item.vars().ctrledreal.mainBodyChunk.vel += a;
+                                item.vars().ctrledreal.mainBodyChunk.vel += push;
                                 // The host is stunned again every frame, so it stays stunned until
                                 // the push ends.
                                 if (self.inActionCounter < 300)
@@ -399,7 +399,7 @@ namespace QuasaRen {
                     {
                         if (Main.isParasitizing(self.player))
                         {
-                            self.player.vars().ctrledreal.mainBodyChunk.vel += a;
+                            self.player.vars().ctrledreal.mainBodyChunk.vel += push;
                             if (self.inActionCounter < 300)
                             {
                                 self.player.vars().ctrledreal.Stun(20);
@@ -412,7 +412,7 @@ namespace QuasaRen {
             orig.Invoke(self, eu);
             // The room is cleared only when it was borrowed above and the player is still
             // parasitizing. A player who left the host during the update keeps the room.
-            if (roomSetNull && Main.isParasitizing(self.player))
+            if (roomBorrowed && Main.isParasitizing(self.player))
             {
                 self.player.room = null;
             }
