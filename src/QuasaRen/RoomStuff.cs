@@ -240,19 +240,19 @@ namespace QuasaRen
                                                 plr.realizedCreature.RemoveFromRoom();
                                                 if (plr.realizedCreature.graphicsModule != null) self.drawableObjects.Remove(plr.realizedCreature.graphicsModule);
                                             }
-                                            RoomCamera rm = Main.GetMyCameraOrUnused(plr);
-                                            if (rm != null && rm.followAbstractCreature == plr)
+                                            RoomCamera camera = Main.GetMyCameraOrUnused(plr);
+                                            if (camera != null && camera.followAbstractCreature == plr)
                                             {
-                                                rm.followAbstractCreature = mainCreatureData;
+                                                camera.followAbstractCreature = mainCreatureData;
                                             }
                                             plr.remainInDenCounter = 150;
                                         }
                                     }
                                 }
-                                RoomCamera rm2 = Main.GetMyCameraOrUnused(parasite);
-                                if (rm2 != null && rm2.followAbstractCreature == parasite)
+                                RoomCamera parasiteCamera = Main.GetMyCameraOrUnused(parasite);
+                                if (parasiteCamera != null && parasiteCamera.followAbstractCreature == parasite)
                                 {
-                                    rm2.followAbstractCreature = mainCreatureData;
+                                    parasiteCamera.followAbstractCreature = mainCreatureData;
                                 }
                                 // The parasite's own body is removed from the room and the world,
                                 // since the player is now represented by the controlled creature.
@@ -307,9 +307,9 @@ namespace QuasaRen
         {
             try
             {
-                if (Main.game.world.GetAbstractRoom(targetRoom) is TemporaryRooms.AbstractDenRoom cri)
+                if (Main.game.world.GetAbstractRoom(targetRoom) is TemporaryRooms.AbstractDenRoom denRoom)
                 {
-                    return cri.denNode;
+                    return denRoom.denNode;
                 }
             }
             catch { }
@@ -468,9 +468,9 @@ namespace QuasaRen
                     Main.game.world.firstRoomIndex + Main.game.world.abstractRooms.Length, -1, -1, -1, node);
                 // Line 9 of the room file holds the connectivity map and line 1 the layout passed
                 // to InitNodes. A room file with fewer lines throws here.
-                string[] array3 = File.ReadAllLines(WorldLoader.FindRoomFile(denRoom.roomCopyName, false, ".txt"));
-                denRoom.InitNodes(RoomPreprocessor.StringToConnMap(array3[9]),
-                    array3[1]);
+                string[] roomFileLines = File.ReadAllLines(WorldLoader.FindRoomFile(denRoom.roomCopyName, false, ".txt"));
+                denRoom.InitNodes(RoomPreprocessor.StringToConnMap(roomFileLines[9]),
+                    roomFileLines[1]);
                 denRoom.world = Main.game.world;
                 Main.tempDenRooms[room][node] = denRoom;
                 var rooms = Main.game.world.abstractRooms.ToList();
@@ -499,7 +499,7 @@ namespace QuasaRen
                     // Scans for the first shortcut entrance, walks out of it to the far wall, then
                     // slides left if it opened upward and down to the floor. The result is the
                     // spawn tile. If no entrance is found, (15,25) is used.
-                    IntVector2 intVector = new IntVector2(15, 25);
+                    IntVector2 spawnTile = new IntVector2(15, 25);
                     for (int x = 0; x < denRoom.realizedRoom.TileWidth; x++)
                     {
                         for (int y = 0; y < denRoom.realizedRoom.TileHeight; y++)
@@ -510,22 +510,22 @@ namespace QuasaRen
                                 {
                                     if (denRoom.realizedRoom.GetTile(x + Custom.fourDirections[j].x, y + Custom.fourDirections[j].y).Terrain != Tile.TerrainType.Solid)
                                     {
-                                        Vector2 vector = Custom.fourDirections[j].ToVector2();
-                                        intVector = new IntVector2(x, y);
-                                        while (!(denRoom.realizedRoom.GetTile(intVector + Custom.fourDirections[j]).Terrain == Tile.TerrainType.Solid))
+                                        Vector2 direction = Custom.fourDirections[j].ToVector2();
+                                        spawnTile = new IntVector2(x, y);
+                                        while (!(denRoom.realizedRoom.GetTile(spawnTile + Custom.fourDirections[j]).Terrain == Tile.TerrainType.Solid))
                                         {
-                                            intVector += Custom.fourDirections[j];
+                                            spawnTile += Custom.fourDirections[j];
                                         }
-                                        if (vector.y == 1f)
+                                        if (direction.y == 1f)
                                         {
-                                            while (!(denRoom.realizedRoom.GetTile(intVector + new IntVector2(-1, 0)).Terrain == Tile.TerrainType.Solid))
+                                            while (!(denRoom.realizedRoom.GetTile(spawnTile + new IntVector2(-1, 0)).Terrain == Tile.TerrainType.Solid))
                                             {
-                                                intVector.x--;
+                                                spawnTile.x--;
                                             }
                                         }
-                                        while (!(denRoom.realizedRoom.GetTile(intVector + new IntVector2(0, -1)).Terrain == Tile.TerrainType.Solid))
+                                        while (!(denRoom.realizedRoom.GetTile(spawnTile + new IntVector2(0, -1)).Terrain == Tile.TerrainType.Solid))
                                         {
-                                            intVector.y--;
+                                            spawnTile.y--;
                                         }
                                         break;
                                     }
@@ -539,7 +539,7 @@ namespace QuasaRen
                     }
                     for (int k = 0; k < denRoom.entities.Count; k++)
                     {
-                        denRoom.entities[k].pos.Tile = intVector;
+                        denRoom.entities[k].pos.Tile = spawnTile;
                     }
                 }
             }
