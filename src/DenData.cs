@@ -17,7 +17,7 @@ public class DenData
     public List<AbstractPhysicalObject> objects = new List<AbstractPhysicalObject>();
     public List<AbstractCreature> creatures = new List<AbstractCreature>();
 
-    AbstractRoom accessroom;
+    AbstractRoom roomOverride;
 
     public DenData(WorldCoordinate pos, string roomname, string regionname)
     {
@@ -63,18 +63,18 @@ public class DenData
     {
         // An index out of range returns null and leaves the den unchanged.
         if (i < 0 || !(i < creatures.Count)) { return null; }
-        AbstractCreature awc = creatures[i];
+        AbstractCreature creature = creatures[i];
         creatures.RemoveAt(i);
-        Room.creatures.Add(awc);
-        Room.entitiesInDens.Add(awc);
+        Room.creatures.Add(creature);
+        Room.entitiesInDens.Add(creature);
         // The creature is put back into the room lists before it is realized. It only joins a
         // realized room if the room is loaded now.
-        awc.Realize();
+        creature.Realize();
         if (Room.realizedRoom != null)
         {
-            awc.realizedCreature.NewRoom(Room.realizedRoom);
+            creature.realizedCreature.NewRoom(Room.realizedRoom);
         }
-        return awc;
+        return creature;
     }
     public AbstractPhysicalObject obtainObject(int i) {
 
@@ -170,12 +170,12 @@ public class DenData
                     foreach (string crit in crits)
                     {
                         if (crit == "") { continue; }
-                        AbstractCreature awc = SaveState.AbstractCreatureFromString(world, crit, false, new WorldCoordinate());
-                        if (awc != null)
+                        AbstractCreature creature = SaveState.AbstractCreatureFromString(world, crit, false, new WorldCoordinate());
+                        if (creature != null)
                         {
-                            createdCreatures.Add(awc);
+                            createdCreatures.Add(creature);
                             // Each loaded creature's state gets one cycle tick.
-                            awc.state.CycleTick();
+                            creature.state.CycleTick();
                         }
                     }
                 }
@@ -244,12 +244,12 @@ public class DenData
     {
         get{
             // A room set from outside takes priority over looking the room up by position.
-            if (accessroom != null) { return accessroom; }
+            if (roomOverride != null) { return roomOverride; }
             return game.world.GetAbstractRoom(pos.room);
         }
         set
         {
-            accessroom = value;
+            roomOverride = value;
         }
     }
 
