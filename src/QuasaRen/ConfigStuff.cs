@@ -41,7 +41,7 @@ namespace QuasaRen
 		/// Reddish tint shared by the red tab's button, its heading, and every checkbox and label
 		/// flagged as cheat.
 		/// </summary>
-		public Color cheatclr = new Color(0.85f, 0.35f, 0.4f);
+		public Color cheatColor = new Color(0.85f, 0.35f, 0.4f);
 
 		public ConfigStuff(Main modInstance)
 		{
@@ -81,7 +81,7 @@ namespace QuasaRen
 		{
 			OpTab opTab = new OpTab(this, "Options");
 			OpTab opTab2 = new OpTab(this, "Red Options");
-			opTab2.colorButton = cheatclr;
+			opTab2.colorButton = cheatColor;
 			// Tab order here is display order: index 0 is the ordinary tab and index 1 is the red
 			// one.
 			Tabs = new OpTab[2] { opTab, opTab2 };
@@ -114,7 +114,7 @@ namespace QuasaRen
 			// Running y position for the red tab; each row moves 30 units down, giving 500, 470,
 			// ... 290 for the eight rows.
 			float num = 500f;
-			// Passing true marks the row as a balance change and tints it with cheatclr.
+			// Passing true marks the row as a balance change and tints it with cheatColor.
 			CheckBox(controlOnConsumption, 25f, num, "Control on death", "Allows you to take control of creatures after being killed / consumed", true);
 			num -= 30f;
 			CheckBox(dllCanBePossessed, 25f, num, "Restricted creatures can be controlled", "Allows you to take control of certain creatures after being consumed by them (Requires Control on death for some)", true);
@@ -150,14 +150,14 @@ namespace QuasaRen
 		{
 			OpCheckBox opCheckBox = new OpCheckBox(configurable, posX, posY);
 			// The label sits 40 units right of the box so the text clears the checkbox.
-			OpLabel ol = new OpLabel(posX + 40f, posY, name, false);
+			OpLabel label = new OpLabel(posX + 40f, posY, name, false);
 			opCheckBox.description = description;
 			elements.Add(opCheckBox);
-			elements.Add(ol);
+			elements.Add(label);
 			if (cheat)
 			{
-				opCheckBox.colorEdge = cheatclr;
-				ol.color = cheatclr;
+				opCheckBox.colorEdge = cheatColor;
+				label.color = cheatColor;
 			}
 		}
 
@@ -166,7 +166,7 @@ namespace QuasaRen
 			OpLabel item = new OpLabel(posX, posY, text, true);
 			if (cheat)
 			{
-				item.color = cheatclr;
+				item.color = cheatColor;
 			}
 			elements.Add(item);
 		}
