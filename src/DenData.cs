@@ -148,25 +148,25 @@ public class DenData
             List<AbstractCreature> createdCreatures = new List<AbstractCreature>();
             List<AbstractPhysicalObject> createdObjects = new List<AbstractPhysicalObject>();
             // The sections can come in any order. An unknown key is passed over.
-            string[] array = Regex.Split(data, "<den>");
-            foreach (string datum in array)
+            string[] sections = Regex.Split(data, "<den>");
+            foreach (string datum in sections)
             {
-                string[] array2 = Regex.Split(datum, "<denB>");
-                if (array2[0] == "Pos")
+                string[] keyAndValue = Regex.Split(datum, "<denB>");
+                if (keyAndValue[0] == "Pos")
                 {
-                    denCoordinate = WorldCoordinate.FromString(array2[1]);
+                    denCoordinate = WorldCoordinate.FromString(keyAndValue[1]);
                 }
-                else if (array2[0] == "Room")
+                else if (keyAndValue[0] == "Room")
                 {
-                    denRoomName = array2[1];
+                    denRoomName = keyAndValue[1];
                 }
-                else if (array2[0] == "Region")
+                else if (keyAndValue[0] == "Region")
                 {
-                    denRegionName = array2[1];
+                    denRegionName = keyAndValue[1];
                 }
-                else if (array2[0] == "Crits")
+                else if (keyAndValue[0] == "Crits")
                 {
-                    string[] crits = Regex.Split(array2[1], "<denCR>");
+                    string[] crits = Regex.Split(keyAndValue[1], "<denCR>");
                     foreach (string crit in crits)
                     {
                         if (crit == "") { continue; }
@@ -179,9 +179,9 @@ public class DenData
                         }
                     }
                 }
-                else if (array2[0] == "Objs")
+                else if (keyAndValue[0] == "Objs")
                 {
-                    string[] objs = Regex.Split(array2[1], "<denOB>");
+                    string[] objs = Regex.Split(keyAndValue[1], "<denOB>");
                     foreach (string obj in objs)
                     {
                         if (obj == "") { continue; }
