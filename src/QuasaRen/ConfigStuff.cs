@@ -29,7 +29,7 @@ namespace QuasaRen
 		public readonly Configurable<bool> vultureGates;
 		public readonly Configurable<bool> vultureAllRoomExits;
 		public readonly Configurable<bool> mirosBirdRoomTransition;
-		public readonly Configurable<bool> nostrongbiteforces;
+		public readonly Configurable<bool> noStrongBiteForces;
 		public readonly Configurable<bool> controlOnConsumption;
 		public readonly Configurable<bool> safariVultureFlight;
 		public readonly Configurable<bool> infiniteControlTime;
@@ -64,7 +64,7 @@ namespace QuasaRen
 			mirosBirdRoomTransition = config.Bind<bool>("mirosBirdRoomTransition", false, ConfigDescription());
 			controlOnConsumption = config.Bind<bool>("controlOnConsumption", false, ConfigDescription());
 			safariVultureFlight = config.Bind<bool>("safariVultureFlight", false, ConfigDescription());
-			nostrongbiteforces = config.Bind<bool>("nostrongbiteforces", false, ConfigDescription());
+			noStrongBiteForces = config.Bind<bool>("nostrongbiteforces", false, ConfigDescription());
 			infiniteControlTime = config.Bind<bool>("infiniteControlTime", false, ConfigDescription());
 			freeControl = config.Bind<bool>("freeControl", false, ConfigDescription());
 			noFriendlyFire = config.Bind<bool>("noFriendlyFire", false, ConfigDescription());
@@ -125,7 +125,7 @@ namespace QuasaRen
 			num -= 30f;
 			CheckBox(mirosBirdRoomTransition, 25f, num, "Miros birds can use Room Transitions", "Toggles whether Miros birds can use room transitions", true);
 			num -= 30f;
-			CheckBox(nostrongbiteforces, 25f, num, "No Strong Bite Forces", "Toggles whether creatures with powerful enough bite forces can kill you (Requires Control on death)", true);
+			CheckBox(noStrongBiteForces, 25f, num, "No Strong Bite Forces", "Toggles whether creatures with powerful enough bite forces can kill you (Requires Control on death)", true);
 			num -= 30f;
 			CheckBox(infiniteControlTime, 25f, num, "Infinite Control Time", "Disables creature sickness after numerous cycles of using one, allowing for continuous use", true);
 			num -= 30f;
