@@ -17,7 +17,7 @@ public class DenData
     public List<AbstractPhysicalObject> objects = new List<AbstractPhysicalObject>();
     public List<AbstractCreature> creatures = new List<AbstractCreature>();
 
-    AbstractRoom accessroom;
+    AbstractRoom roomOverride;
 
     public DenData(WorldCoordinate pos, string roomname, string regionname)
     {
@@ -63,18 +63,18 @@ public class DenData
     {
         // An index out of range returns null and leaves the den unchanged.
         if (i < 0 || !(i < creatures.Count)) { return null; }
-        AbstractCreature awc = creatures[i];
+        AbstractCreature creature = creatures[i];
         creatures.RemoveAt(i);
-        Room.creatures.Add(awc);
-        Room.entitiesInDens.Add(awc);
+        Room.creatures.Add(creature);
+        Room.entitiesInDens.Add(creature);
         // The creature is put back into the room lists before it is realized. It only joins a
         // realized room if the room is loaded now.
-        awc.Realize();
+        creature.Realize();
         if (Room.realizedRoom != null)
         {
-            awc.realizedCreature.NewRoom(Room.realizedRoom);
+            creature.realizedCreature.NewRoom(Room.realizedRoom);
         }
-        return awc;
+        return creature;
     }
     public AbstractPhysicalObject obtainObject(int i) {
 
@@ -148,40 +148,40 @@ public class DenData
             List<AbstractCreature> createdCreatures = new List<AbstractCreature>();
             List<AbstractPhysicalObject> createdObjects = new List<AbstractPhysicalObject>();
             // The sections can come in any order. An unknown key is passed over.
-            string[] array = Regex.Split(data, "<den>");
-            foreach (string datum in array)
+            string[] sections = Regex.Split(data, "<den>");
+            foreach (string datum in sections)
             {
-                string[] array2 = Regex.Split(datum, "<denB>");
-                if (array2[0] == "Pos")
+                string[] keyAndValue = Regex.Split(datum, "<denB>");
+                if (keyAndValue[0] == "Pos")
                 {
-                    denCoordinate = WorldCoordinate.FromString(array2[1]);
+                    denCoordinate = WorldCoordinate.FromString(keyAndValue[1]);
                 }
-                else if (array2[0] == "Room")
+                else if (keyAndValue[0] == "Room")
                 {
-                    denRoomName = array2[1];
+                    denRoomName = keyAndValue[1];
                 }
-                else if (array2[0] == "Region")
+                else if (keyAndValue[0] == "Region")
                 {
-                    denRegionName = array2[1];
+                    denRegionName = keyAndValue[1];
                 }
-                else if (array2[0] == "Crits")
+                else if (keyAndValue[0] == "Crits")
                 {
-                    string[] crits = Regex.Split(array2[1], "<denCR>");
+                    string[] crits = Regex.Split(keyAndValue[1], "<denCR>");
                     foreach (string crit in crits)
                     {
                         if (crit == "") { continue; }
-                        AbstractCreature awc = SaveState.AbstractCreatureFromString(world, crit, false, new WorldCoordinate());
-                        if (awc != null)
+                        AbstractCreature creature = SaveState.AbstractCreatureFromString(world, crit, false, new WorldCoordinate());
+                        if (creature != null)
                         {
-                            createdCreatures.Add(awc);
+                            createdCreatures.Add(creature);
                             // Each loaded creature's state gets one cycle tick.
-                            awc.state.CycleTick();
+                            creature.state.CycleTick();
                         }
                     }
                 }
-                else if (array2[0] == "Objs")
+                else if (keyAndValue[0] == "Objs")
                 {
-                    string[] objs = Regex.Split(array2[1], "<denOB>");
+                    string[] objs = Regex.Split(keyAndValue[1], "<denOB>");
                     foreach (string obj in objs)
                     {
                         if (obj == "") { continue; }
@@ -244,12 +244,12 @@ public class DenData
     {
         get{
             // A room set from outside takes priority over looking the room up by position.
-            if (accessroom != null) { return accessroom; }
+            if (roomOverride != null) { return roomOverride; }
             return game.world.GetAbstractRoom(pos.room);
         }
         set
         {
-            accessroom = value;
+            roomOverride = value;
         }
     }
 
