@@ -16,7 +16,7 @@ internal static class CamScrollHooks
             Main.setupHook(typeof(RoomCameraMod).GetMethod("AddFadeTransition", BindingFlags.Static | BindingFlags.Public), typeof(CamScrollHooks).GetMethod("AddFadeTransition", BindingFlags.Static | BindingFlags.Public));
         } catch (Exception e)
         {
-            Main.frog.LogInfo(e);
+            Main.logger.LogInfo(e);
             Main.CustomLog(e);
         }
     }

@@ -336,11 +336,11 @@ namespace QuasaRen
 
         public static void DropCarriedObject(On.AbstractCreature.orig_DropCarriedObject orig, AbstractCreature self, int graspIndex){
             // When an uncontrolled creature is in its den, meat from creatures it has gripped is
-            // added to foo before dropping.
+            // added to storedFood before dropping.
             if(!isParasiteControlled(self) && self.InDen){
                 foreach (var item in self.stuckObjects){
                     if(item is AbstractPhysicalObject.CreatureGripStick && item.B is AbstractCreature){
-                    self.vars().foo += (item.B as AbstractCreature).state.meatLeft;
+                    self.vars().storedFood += (item.B as AbstractCreature).state.meatLeft;
                     }
                 }
             }

@@ -714,7 +714,7 @@ namespace QuasaRen
         {
             if (Main.isParasiteControlled(self.abstractCreature))
             {
-                if (newRoom.abstractRoom is RoomStuff.TemporaryRooms.AbstractDenRoom) Main.dentutotiraltrigger = true;
+                if (newRoom.abstractRoom is RoomStuff.TemporaryRooms.AbstractDenRoom) Main.denTutorialTrigger = true;
                 // Leaving a shortcut clears the controller's exits to be discovered; a den room
                 // also sets the den tutorial trigger.
                 self.vars().controller.exitsToBeDiscovered = null;

@@ -70,7 +70,7 @@ namespace QuasaRen
 			// eating path, and the original grab update is skipped for that frame.
 			for (int i = 0; i < 2; i++)
 			{
-				if (self.input[0].pckp && self.grasps[i] != null && self.grasps[i].grabbed is Creature && (((self.grasps[i].grabbed as Creature).canForceParasitize() || (self.grasps[i].grabbed as Creature).canParasitizedMeatless())))
+				if (self.input[0].pckp && self.grasps[i] != null && self.grasps[i].grabbed is Creature && (((self.grasps[i].grabbed as Creature).canForceParasitize() || (self.grasps[i].grabbed as Creature).canParasitizeMeatless())))
 				{
 					self.eatMeat++;
 					self.EatMeatUpdate(i);
@@ -255,7 +255,7 @@ namespace QuasaRen
 		{
 			// The old sprite index is dropped first, so a reinitialised graphics object never
 			// keeps a stale index into a new sprite array.
-			Main.barasitestartsprite.Remove(self);
+			Main.parasiteStartSprite.Remove(self);
 			Main.CustomLog("roogm "+ self.owner.room);
 			orig(self, sLeaser, rCam);
 			// On cycle 0 of a story session, outside fungus mode, with a parasite campaign
@@ -264,13 +264,13 @@ namespace QuasaRen
 			{
 				// Two sprites are added after the existing ones: the mask is at the stored index
 				// and the camera light is at index + 1.
-				Main.barasitestartsprite[self] = sLeaser.sprites.Length;
+				Main.parasiteStartSprite[self] = sLeaser.sprites.Length;
 				sLeaser.sprites = sLeaser.sprites.ExtendSprites(2);
 
-				sLeaser.sprites[Main.barasitestartsprite[self]] = new FSprite("HeadA0ParasiteMask");
-				sLeaser.sprites[Main.barasitestartsprite[self] + 1] = new FSprite("FaceA0CamLight");
-				sLeaser.sprites[Main.barasitestartsprite[self]].isVisible = false;
-				sLeaser.sprites[Main.barasitestartsprite[self] + 1].isVisible = false;
+				sLeaser.sprites[Main.parasiteStartSprite[self]] = new FSprite("HeadA0ParasiteMask");
+				sLeaser.sprites[Main.parasiteStartSprite[self] + 1] = new FSprite("FaceA0CamLight");
+				sLeaser.sprites[Main.parasiteStartSprite[self]].isVisible = false;
+				sLeaser.sprites[Main.parasiteStartSprite[self] + 1].isVisible = false;
 				self.AddToContainer(sLeaser, rCam, null);
 			}
 		}
@@ -283,7 +283,7 @@ namespace QuasaRen
 				sLeaser.sprites[9].color = Color.white;
 				return;
 			}
-			if (!(self.player.isParasite() && !self.DressMySlugcatHasData()) || !Main.barasitestartsprite.ContainsKey(self)){orig(self, sLeaser, rCam, timeStacker, camPos); return; }
+			if (!(self.player.isParasite() && !self.DressMySlugcatHasData()) || !Main.parasiteStartSprite.ContainsKey(self)){orig(self, sLeaser, rCam, timeStacker, camPos); return; }
 
 
 			// Blinking is suppressed so the face sprite keeps a name that maps to a CamLight
@@ -301,29 +301,29 @@ namespace QuasaRen
 			FSprite maskspr = sLeaser.sprites[3];
 			if (Main.validmasksprites.ContainsAlt(maskspr.element.name) || Main.validpupmasksprites.ContainsAlt(maskspr.element.name))
 			{
-				sLeaser.sprites[Main.barasitestartsprite[self]].SetPosition(maskspr.GetPosition());
-				sLeaser.sprites[Main.barasitestartsprite[self]].isVisible = maskspr.isVisible;
-				sLeaser.sprites[Main.barasitestartsprite[self]].alpha = maskspr.alpha;
-				sLeaser.sprites[Main.barasitestartsprite[self]].scaleX = maskspr.scaleX;
-				sLeaser.sprites[Main.barasitestartsprite[self]].scaleY = maskspr.scaleY;
+				sLeaser.sprites[Main.parasiteStartSprite[self]].SetPosition(maskspr.GetPosition());
+				sLeaser.sprites[Main.parasiteStartSprite[self]].isVisible = maskspr.isVisible;
+				sLeaser.sprites[Main.parasiteStartSprite[self]].alpha = maskspr.alpha;
+				sLeaser.sprites[Main.parasiteStartSprite[self]].scaleX = maskspr.scaleX;
+				sLeaser.sprites[Main.parasiteStartSprite[self]].scaleY = maskspr.scaleY;
 
 				if (Main.validpupmasksprites.ContainsAlt(maskspr.element.name))
 				{
 					// Pup head names have their first five characters replaced with "HeadA", so
 					// the pup mask reuses the adult mask art.
-					sLeaser.sprites[Main.barasitestartsprite[self]].element = Futile.atlasManager.GetElementWithName("HeadA" + maskspr.element.name.Substring(5) + "ParasiteMask");
+					sLeaser.sprites[Main.parasiteStartSprite[self]].element = Futile.atlasManager.GetElementWithName("HeadA" + maskspr.element.name.Substring(5) + "ParasiteMask");
 				}
 				else
 				{
-					sLeaser.sprites[Main.barasitestartsprite[self]].element = Futile.atlasManager.GetElementWithName(maskspr.element.name + "ParasiteMask");
+					sLeaser.sprites[Main.parasiteStartSprite[self]].element = Futile.atlasManager.GetElementWithName(maskspr.element.name + "ParasiteMask");
 				}
-				sLeaser.sprites[Main.barasitestartsprite[self]].rotation = maskspr.rotation;
+				sLeaser.sprites[Main.parasiteStartSprite[self]].rotation = maskspr.rotation;
 
 				// In AUTO jolly colour mode the mask is the body colour darkened to 89.5%;
 				// otherwise it uses the custom Mask colour.
 				Color maskColor = (RWCustom.Custom.rainWorld.options.jollyColorMode == Options.JollyColorMode.AUTO) ? SlugBase.DataTypes.PlayerColor.GetCustomColor(self, "Body") * 0.895f : SlugBase.DataTypes.PlayerColor.GetCustomColor(self, "Mask");
 				maskColor.a = 1f;
-				sLeaser.sprites[Main.barasitestartsprite[self]].color = maskColor;
+				sLeaser.sprites[Main.parasiteStartSprite[self]].color = maskColor;
 			}
 
 
@@ -334,22 +334,22 @@ namespace QuasaRen
 				// shown for ticks 25–49.
 				if (self.player.vars().timeinroom % 50 < 25)
 				{
-					sLeaser.sprites[Main.barasitestartsprite[self] + 1].isVisible = false;
+					sLeaser.sprites[Main.parasiteStartSprite[self] + 1].isVisible = false;
 				}
 				else
 				{
-					sLeaser.sprites[Main.barasitestartsprite[self] + 1].SetPosition(frsprite.GetPosition());
-					sLeaser.sprites[Main.barasitestartsprite[self] + 1].isVisible = frsprite.isVisible;
-					sLeaser.sprites[Main.barasitestartsprite[self] + 1].alpha = frsprite.alpha;
-					sLeaser.sprites[Main.barasitestartsprite[self] + 1].scaleX = frsprite.scaleX;
-					sLeaser.sprites[Main.barasitestartsprite[self] + 1].scaleY = frsprite.scaleY;
+					sLeaser.sprites[Main.parasiteStartSprite[self] + 1].SetPosition(frsprite.GetPosition());
+					sLeaser.sprites[Main.parasiteStartSprite[self] + 1].isVisible = frsprite.isVisible;
+					sLeaser.sprites[Main.parasiteStartSprite[self] + 1].alpha = frsprite.alpha;
+					sLeaser.sprites[Main.parasiteStartSprite[self] + 1].scaleX = frsprite.scaleX;
+					sLeaser.sprites[Main.parasiteStartSprite[self] + 1].scaleY = frsprite.scaleY;
 					// Names containing "PFace" lose their first character before "CamLight" is
 					// appended, so they resolve to the same light art.
-					sLeaser.sprites[Main.barasitestartsprite[self] + 1].element = Futile.atlasManager.GetElementWithName((frsprite.element.name.Contains("PFace")? frsprite.element.name.Substring(1) : frsprite.element.name) + "CamLight");
-					sLeaser.sprites[Main.barasitestartsprite[self] + 1].rotation = frsprite.rotation;
-					sLeaser.sprites[Main.barasitestartsprite[self] + 1].anchorX = frsprite.anchorX;
-					sLeaser.sprites[Main.barasitestartsprite[self] + 1].anchorY = frsprite.anchorY;
-					sLeaser.sprites[Main.barasitestartsprite[self] + 1].color = SlugBase.DataTypes.PlayerColor.GetCustomColor(self, "Eye Light");
+					sLeaser.sprites[Main.parasiteStartSprite[self] + 1].element = Futile.atlasManager.GetElementWithName((frsprite.element.name.Contains("PFace")? frsprite.element.name.Substring(1) : frsprite.element.name) + "CamLight");
+					sLeaser.sprites[Main.parasiteStartSprite[self] + 1].rotation = frsprite.rotation;
+					sLeaser.sprites[Main.parasiteStartSprite[self] + 1].anchorX = frsprite.anchorX;
+					sLeaser.sprites[Main.parasiteStartSprite[self] + 1].anchorY = frsprite.anchorY;
+					sLeaser.sprites[Main.parasiteStartSprite[self] + 1].color = SlugBase.DataTypes.PlayerColor.GetCustomColor(self, "Eye Light");
 				}
 			}
 
@@ -358,17 +358,17 @@ namespace QuasaRen
 		public static void PlayerGraphicsAddToContainer(On.PlayerGraphics.orig_AddToContainer orig, PlayerGraphics self, RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam, FContainer newContatiner)
 		{
 			orig(self,sLeaser,rCam, newContatiner);
-			if (self.player.isParasite() && Main.barasitestartsprite.ContainsKey(self)) {
+			if (self.player.isParasite() && Main.parasiteStartSprite.ContainsKey(self)) {
 				if (newContatiner == null)
 				{
 					newContatiner = rCam.ReturnFContainer("Midground");
 				}
-				newContatiner.AddChild(sLeaser.sprites[Main.barasitestartsprite[self]]);
-				newContatiner.AddChild(sLeaser.sprites[Main.barasitestartsprite[self] + 1]);
+				newContatiner.AddChild(sLeaser.sprites[Main.parasiteStartSprite[self]]);
+				newContatiner.AddChild(sLeaser.sprites[Main.parasiteStartSprite[self] + 1]);
 				// The mask is placed behind the face and the light in front of it; this must run
 				// after AddChild, so the nodes share the face's container.
-				sLeaser.sprites[Main.barasitestartsprite[self]].MoveBehindOtherNode(sLeaser.sprites[9]);
-				sLeaser.sprites[Main.barasitestartsprite[self]+1].MoveInFrontOfOtherNode(sLeaser.sprites[9]);
+				sLeaser.sprites[Main.parasiteStartSprite[self]].MoveBehindOtherNode(sLeaser.sprites[9]);
+				sLeaser.sprites[Main.parasiteStartSprite[self]+1].MoveInFrontOfOtherNode(sLeaser.sprites[9]);
 			}
 		}
 

@@ -964,7 +964,7 @@ namespace QuasaRen
         {
             return isParasiteControlled(check) == false && (check is global::Deer || (check.dead ? false : (check.State is HealthState ? (check.State as HealthState).health <= 0f : false)));
         }
-        public static bool canParasitizedMeatless(this Creature check)
+        public static bool canParasitizeMeatless(this Creature check)
         {
             return isParasiteControlled(check) == false && vars(check).wasrevived == false && ((check is global::Deer || check is global::Spider || check is global::BigEel || check is MoreSlugcats.StowawayBug || check is TempleGuard));
         }
@@ -976,7 +976,7 @@ namespace QuasaRen
             if (isParasiteControlled(grabCheck) && grabCheck is global::Vulture && isGrabbed(ply, false) == false){
                 return new bool[] { true, true };
             }
-            if (isParasite(ply) && (grabCheck.canForceParasitize() || (grabCheck.dead && grabCheck.canParasitizedMeatless()))){
+            if (isParasite(ply) && (grabCheck.canForceParasitize() || (grabCheck.dead && grabCheck.canParasitizeMeatless()))){
                 return new bool[] { true, false };
             }
             return new bool[2];

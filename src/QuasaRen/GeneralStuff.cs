@@ -131,7 +131,7 @@ namespace QuasaRen
                 i => i.MatchLdcI4(0),
                 i => i.MatchCallvirt<AbstractCreature>("FollowedByCamera")))
             {
-                Main.frog.LogInfo("PARASITE FAILED TO MATCH ILCURSOR FOR SHORTCUT HANDLER!");
+                Main.logger.LogInfo("PARASITE FAILED TO MATCH ILCURSOR FOR SHORTCUT HANDLER!");
                 return;
             }
 
@@ -166,7 +166,7 @@ namespace QuasaRen
                             i => i.OpCode == OpCodes.Brfalse_S
                         ))
             {
-                Main.frog.LogInfo("PARASITE FAILED TO MATCH ILCURSOR FOR FLYING CREATURE ARRIVED IN REALIZED ROOM!");
+                Main.logger.LogInfo("PARASITE FAILED TO MATCH ILCURSOR FOR FLYING CREATURE ARRIVED IN REALIZED ROOM!");
                 return;
             }
 
@@ -175,7 +175,7 @@ namespace QuasaRen
             c.Index += 5;
             if (c.Next.OpCode != OpCodes.Brfalse_S)
             {
-                Main.frog.LogInfo("PARASITE OPCODE MISMATCH FOR BRFALSE_S OPCODE!");
+                Main.logger.LogInfo("PARASITE OPCODE MISMATCH FOR BRFALSE_S OPCODE!");
             }
             object branchTarget = c.Next.Operand;
             c.Index -= 5;
@@ -201,7 +201,7 @@ namespace QuasaRen
                 i => i.OpCode == OpCodes.Ldloc_S,
                 i => i.MatchCall<ScavengersWorldAI>("ResetSquadCooldown")))
             {
-                Main.frog.LogInfo("PARASITE FAILED TO MATCH ILCURSOR FOR SCAV WORLD AI UPDATE!");
+                Main.logger.LogInfo("PARASITE FAILED TO MATCH ILCURSOR FOR SCAV WORLD AI UPDATE!");
                 return;
             }
             // Local 0 is taken to be the scavenger whose squad mission was just set; the delegate
@@ -278,7 +278,7 @@ namespace QuasaRen
                 i => i.MatchStloc(0)
                 ))
             {
-                Main.frog.LogInfo("PARASITE FAILED TO MATCH ILCURSOR FOR SAVESTATE BRINGUPTODATE!");
+                Main.logger.LogInfo("PARASITE FAILED TO MATCH ILCURSOR FOR SAVESTATE BRINGUPTODATE!");
                 return;
             }
 

@@ -23,7 +23,7 @@ namespace QuasaRen
             }
             catch (Exception e)
             {
-                Main.frog.LogInfo(e);
+                Main.logger.LogInfo(e);
                 Main.CustomLog(e);
             }
         }

@@ -427,7 +427,7 @@ namespace QuasaRen
             {
                 // Only SystemException and its subclasses are caught and logged; other exception
                 // types still propagate out of ApplyHooks.
-                frog.LogError(e);
+                logger.LogError(e);
             }
             
 

@@ -521,7 +521,7 @@ namespace QuasaRen
             creaturesSpawnedFromParasiteData.Clear();
             lastColors.Clear();
             lastTriColors.Clear();
-            barasitestartsprite.Clear();
+            parasiteStartSprite.Clear();
             tempDenRooms.Clear();
             travellingCreatures.Clear();
             validShelterDens.Clear();

@@ -532,7 +532,7 @@ public partial class Main : BaseUnityPlugin
             {
                 setTutorial(ParasiteNPCTransport, true);
             }
-            if (dentutotiraltrigger && !isTutorialSet(DenTutorial) && PlyTutorialMessage( "Hold map to hibernate in creature dens. A starve cycle will trigger if held for longer without proper food", 90, 240))
+            if (denTutorialTrigger && !isTutorialSet(DenTutorial) && PlyTutorialMessage( "Hold map to hibernate in creature dens. A starve cycle will trigger if held for longer without proper food", 90, 240))
             {
                 setTutorial(DenTutorial, true);
             }

@@ -105,10 +105,10 @@ namespace QuasaRen
             if (self.eatMeat > 70)
             {
                 // Revival proceeds when the held creature is alive with meat left, or dead with
-                // meat left, or force-parasitizable; canParasitizedMeatless overrides all of that.
+                // meat left, or force-parasitizable; canParasitizeMeatless overrides all of that.
                 // A dead creature with no meat that cannot be force-parasitized is refused.
                 if (self.grasps[graspIndex].grabbed is Creature
-                    && (!((!(self.grasps[graspIndex].grabbed as Creature).dead || (self.grasps[graspIndex].grabbed as Creature).State.meatLeft <= 0) && !(self.grasps[graspIndex].grabbed as Creature).canForceParasitize()) || (self.grasps[graspIndex].grabbed as Creature).canParasitizedMeatless()))
+                    && (!((!(self.grasps[graspIndex].grabbed as Creature).dead || (self.grasps[graspIndex].grabbed as Creature).State.meatLeft <= 0) && !(self.grasps[graspIndex].grabbed as Creature).canForceParasitize()) || (self.grasps[graspIndex].grabbed as Creature).canParasitizeMeatless()))
                 {
                     // Unrevivable hosts reset the eat counter and stun the player for 60 ticks, so
                     // the attempt restarts from zero instead of retrying every tick past 70.
@@ -499,7 +499,7 @@ namespace QuasaRen
         public static bool npctransporttutorial = false;
         public static bool POMmod = false;
         public static bool shelterdoorclosing = false;
-        public static bool dentutotiraltrigger = false;
+        public static bool denTutorialTrigger = false;
         public static bool overrideHypothermiaValue = false;
         public static bool onInitHooks = false;
         public static bool hooksApplied = false;
@@ -564,7 +564,7 @@ namespace QuasaRen
         public static List<DenData> activeDens = new List<DenData>();
         public static Dictionary<FSprite, Color> lastColors = new Dictionary<FSprite, Color>();
         public static Dictionary<TriangleMesh, Dictionary<int, Color>> lastTriColors = new Dictionary<TriangleMesh, Dictionary<int, Color>>();
-        public static Dictionary<PlayerGraphics, int> barasitestartsprite = new Dictionary<PlayerGraphics, int>();
+        public static Dictionary<PlayerGraphics, int> parasiteStartSprite = new Dictionary<PlayerGraphics, int>();
         public static string loadedDenRegion = "";
         public static string wantsToLoadDenRegion = "";
         internal static LizardStuff.LizardCtrlTongueTracer lizTongueTracer = new LizardStuff.LizardCtrlTongueTracer();
@@ -613,7 +613,7 @@ namespace QuasaRen
             public Vector2 dllprehensilepos = Vector2.zero;
             public int previousroom = -1;
             public int timeinroom = 0;
-            public int unconsioustime = 0;
+            public int unconscioustime = 0;
             public int pckpheld = 0;
             public int mpheld = 0;
             public int forceSleepCounter = 0;
@@ -647,14 +647,14 @@ namespace QuasaRen
             public float malbreath = 0f;
             public bool foodLoaded = false;
             public int fooddecrement = 0;
-            public int foo = 0;
+            public int storedFood = 0;
             public int quarterfood = 0;
             public int malnourished = 0;
             public int pacifyingGraspTimer = 0;
             /// <summary>
             /// Fixed at 20 slots; creatures beyond that cannot be recorded when leaving a den.
             /// </summary>
-            public AbstractCreature[] grabentitysonexitden = new AbstractCreature[20];
+            public AbstractCreature[] grabentitiesonexitden = new AbstractCreature[20];
             public bool inden = false;
             public bool inborderden = false;
             public WorldCoordinate denpos;

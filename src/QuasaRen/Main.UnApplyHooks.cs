@@ -327,9 +327,9 @@ public partial class Main : BaseUnityPlugin
         }
         catch (SystemException ex)
         {
-            // The exception is logged through the frog logger and not rethrown, so the caller
+            // The exception is logged through the logger and not rethrown, so the caller
             // treats the unload as finished.
-            frog.LogError(ex);
+            logger.LogError(ex);
         }
     }
     #endregion UN-HOOKS!

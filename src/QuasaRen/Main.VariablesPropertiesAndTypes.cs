@@ -68,7 +68,7 @@ namespace QuasaRen
                 get
                 {
 
-                    return foo;
+                    return storedFood;
                 }
                 set
                 {
@@ -79,7 +79,7 @@ namespace QuasaRen
                     // The value is clamped to the current host's limits. Writes are ignored while
                     // the host is not realized, because maxFood would read as 0 and wipe the
                     // stored food.
-                    foo = Mathf.Clamp(value, 0, maxFood);
+                    storedFood = Mathf.Clamp(value, 0, maxFood);
                 }
             }
 

@@ -38,9 +38,9 @@ public partial class Main
                 chunkConnectionsLastPosWVisual = new Vector2?[self.bodyChunkConnections.Length, 3];
             }
             if (!self.Consious)
-                unconsioustime++;
+                unconscioustime++;
             else
-                unconsioustime = 0;
+                unconscioustime = 0;
 
             // The carry slot count depends on species: 3 for vultures, 2 for lizards and 1 for
             // scavengers. Other species that can carry slugcats get no array here.
@@ -208,11 +208,11 @@ public partial class Main
             }
             // Entities queued for grabbing on leaving a den are processed once and their slots are
             // cleared.
-            if(grabentitysonexitden.ItemCount() > 0)
+            if(grabentitiesonexitden.ItemCount() > 0)
             {
-                for(int i = 0; i < grabentitysonexitden.Length; i++)
+                for(int i = 0; i < grabentitiesonexitden.Length; i++)
                 {
-                    AbstractCreature a = grabentitysonexitden[i];
+                    AbstractCreature a = grabentitiesonexitden[i];
                     if(a == null || a.realizedCreature == null)
                         continue;
 
@@ -221,7 +221,7 @@ public partial class Main
                     // remaining per-tick work wait until the next tick.
                     if(a.realizedCreature.isGrabbed(false))
                     {
-                        grabentitysonexitden[i] = null;
+                        grabentitiesonexitden[i] = null;
                         return;
                     }
 
@@ -242,7 +242,7 @@ public partial class Main
                         bdchnk.HardSetPosition(self.mainBodyChunk.pos);
                     }
                     
-                    grabentitysonexitden[i] = null;
+                    grabentitiesonexitden[i] = null;
                 }
             }
             SlugcatCarryUpdate(self, eu);
@@ -680,7 +680,7 @@ public partial class Main
                     {
                         // foodLoaded is set only when the number parses, so a bad entry keeps the
                         // default food.
-                        if(int.TryParse(keyValue[1], out foo))
+                        if(int.TryParse(keyValue[1], out storedFood))
                         foodLoaded = true;
                     }
                     else

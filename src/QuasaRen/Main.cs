@@ -135,7 +135,7 @@ namespace QuasaRen
             } catch (SystemException e) {
                 CustomLogException(e);
             }
-            frog = Logger;
+            logger = Logger;
             // Add hooks
             On.RainWorld.OnModsInit += Extras.WrapInit(LoadResources);
             // Both handlers run on OnModsInit in the order added, so resources are loaded before
@@ -157,7 +157,7 @@ namespace QuasaRen
             UnApplyHooks();
         }
 
-        public static ManualLogSource frog;
+        public static ManualLogSource logger;
         public static CreatureTemplate.Type[] unrevivable;
         public static SlugcatStats.Name parasitename;
         

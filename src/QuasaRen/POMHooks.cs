@@ -34,7 +34,7 @@ namespace QuasaRen
             }
             catch (Exception ex)
             {
-                Main.frog.LogInfo(ex);
+                Main.logger.LogInfo(ex);
                 Main.CustomLog(ex);
             }
         }

@@ -183,7 +183,7 @@ namespace QuasaRen
                                         mainCreatureData.vars().malnourished = Mathf.Max(mainCreatureData.vars().malnourished - 1, 0);
                                     }
                                 }
-                                mainCreatureData.vars().foo = Mathf.Max(mainCreatureData.vars().foo - mainCreatureData.vars().fooddecrement, 0);
+                                mainCreatureData.vars().storedFood = Mathf.Max(mainCreatureData.vars().storedFood - mainCreatureData.vars().fooddecrement, 0);
                                 // A meatleft of -2000 or lower means no saved value, so the
                                 // creature's own meatLeft is kept.
                                 if (mainCreatureData.state != null && creatureToSpawn.meatleft > -2000)
@@ -196,7 +196,7 @@ namespace QuasaRen
                                     {
                                         // Creatures spawned from this save entry are queued so the
                                         // controlled creature grabs them when it leaves the den.
-                                        mainCreatureData.vars().grabentitysonexitden[mainCreatureData.vars().grabentitysonexitden.ItemCount()] = creatureSpawnedFromParasite.creature;
+                                        mainCreatureData.vars().grabentitiesonexitden[mainCreatureData.vars().grabentitiesonexitden.ItemCount()] = creatureSpawnedFromParasite.creature;
                                     }
                                 }
                                 // Other non-parasitizing players in the same room follow the
@@ -227,7 +227,7 @@ namespace QuasaRen
                                             {
                                                 bodyChunk.HardSetPosition(mainCreatureData.realizedCreature.mainBodyChunk.pos);
                                             }
-                                            mainCreatureData.vars().grabentitysonexitden[mainCreatureData.vars().grabentitysonexitden.ItemCount()] = plr;
+                                            mainCreatureData.vars().grabentitiesonexitden[mainCreatureData.vars().grabentitiesonexitden.ItemCount()] = plr;
                                         }
                                         // For a den spawn, the player is pulled out of the
                                         // realized room into the den for 150 ticks, and its camera

@@ -641,7 +641,7 @@ namespace QuasaRen
             {
                 // Controls are ignored while stun is 20 or more or after 10 or more unconscious
                 // frames, and any pending snap is cancelled.
-                if (self.stun < 20 && self.vars().unconsioustime < 10)
+                if (self.stun < 20 && self.vars().unconscioustime < 10)
                 {
                     if (!self.IsMiros && self.inputWithDiagonals.Value.pckp && !self.lastInputWithDiagonals.Value.pckp && (self.grasps[0] == null || self.grasps[0].discontinued))
                     {
