@@ -54,9 +54,9 @@ namespace QuasaRen
             // whatever the normal relationship is.
             if (ModManager.Expedition && Main.game.rainWorld.ExpeditionMode && Main.isParasiteControlled(dRelation.trackerRep.representedCreature))
             {
-                foreach (Expedition.ExpeditionGame.BurdenTracker i in Expedition.ExpeditionGame.burdenTrackers)
+                foreach (Expedition.ExpeditionGame.BurdenTracker tracker in Expedition.ExpeditionGame.burdenTrackers)
                 {
-                    if (i is Expedition.ExpeditionGame.PursuedTracker && (i as Expedition.ExpeditionGame.PursuedTracker).pursuer != null && (i as Expedition.ExpeditionGame.PursuedTracker).pursuer == self.creature)
+                    if (tracker is Expedition.ExpeditionGame.PursuedTracker && (tracker as Expedition.ExpeditionGame.PursuedTracker).pursuer != null && (tracker as Expedition.ExpeditionGame.PursuedTracker).pursuer == self.creature)
                     {
                         return new CreatureTemplate.Relationship(CreatureTemplate.Relationship.Type.Attacks, 1f);
                     }
@@ -99,44 +99,44 @@ namespace QuasaRen
                     // Grasp 0 belongs to the first body chunk and grasp 1 to the last, so each end
                     // holds its own object.
                     BodyChunk bodyChunk = self.bodyChunks[g == 0 ? 0 : self.bodyChunks.Length - 1];
-                    float num = UnityEngine.Vector2.Distance(bodyChunk.pos, self.grasps[g].grabbedChunk.pos);
+                    float dist = UnityEngine.Vector2.Distance(bodyChunk.pos, self.grasps[g].grabbedChunk.pos);
                     // The grip breaks when the gap exceeds 50 plus the grabbed chunk's radius; a
                     // chunk of radius 10 lets go past 60.
-                    if (num > 50f + self.grasps[g].grabbedChunk.rad)
+                    if (dist > 50f + self.grasps[g].grabbedChunk.rad)
                     {
                         self.ReleaseGrasp(g);
                     }
                     else
                     {
-                        UnityEngine.Vector2 vector2 = RWCustom.Custom.DirVec(bodyChunk.pos, self.grasps[g].grabbedChunk.pos);
+                        UnityEngine.Vector2 pullDir = RWCustom.Custom.DirVec(bodyChunk.pos, self.grasps[g].grabbedChunk.pos);
                         float rad = self.grasps[g].grabbedChunk.rad;
-                        float num2 = 0.95f;
+                        float damping = 0.95f;
                         // The correction is split by mass: with a grabbed mass of 1 and a body
-                        // mass of 3, num3 is 0.25, so the centipede end moves a quarter of the
+                        // mass of 3, massRatio is 0.25, so the centipede end moves a quarter of the
                         // offset and the object three quarters, both damped by 0.95.
-                        float num3 = self.grasps[g].grabbedChunk.mass / (self.grasps[g].grabbedChunk.mass + bodyChunk.mass);
-                        bodyChunk.pos -= (rad - num) * vector2 * num3 * num2;
-                        bodyChunk.vel -= (rad - num) * vector2 * num3 * num2;
-                        self.grasps[g].grabbedChunk.pos += (rad - num) * vector2 * (1f - num3) * num2;
-                        self.grasps[g].grabbedChunk.vel += (rad - num) * vector2 * (1f - num3) * num2;
+                        float massRatio = self.grasps[g].grabbedChunk.mass / (self.grasps[g].grabbedChunk.mass + bodyChunk.mass);
+                        bodyChunk.pos -= (rad - dist) * pullDir * massRatio * damping;
+                        bodyChunk.vel -= (rad - dist) * pullDir * massRatio * damping;
+                        self.grasps[g].grabbedChunk.pos += (rad - dist) * pullDir * (1f - massRatio) * damping;
+                        self.grasps[g].grabbedChunk.vel += (rad - dist) * pullDir * (1f - massRatio) * damping;
                         // Holding pickup with the other end free wraps that end around the same
                         // object and charges a shock.
                         if (self.grasps[1 - g] == null && self.inputWithDiagonals.HasValue && self.inputWithDiagonals.Value.pckp)
                         {
-                            BodyChunk bodyChunk2 = self.bodyChunks[(g != 0) ? 0 : self.bodyChunks.Length - 1];
+                            BodyChunk otherEnd = self.bodyChunks[(g != 0) ? 0 : self.bodyChunks.Length - 1];
                             for (int m = 0; m < self.grasps[g].grabbed.bodyChunks.Length; m++)
                             {
-                                if (RWCustom.Custom.DistLess(bodyChunk2.pos, self.grasps[g].grabbed.bodyChunks[m].pos, bodyChunk2.rad + self.grasps[g].grabbed.bodyChunks[m].rad + 10f))
+                                if (RWCustom.Custom.DistLess(otherEnd.pos, self.grasps[g].grabbed.bodyChunks[m].pos, otherEnd.rad + self.grasps[g].grabbed.bodyChunks[m].rad + 10f))
                                 {
-                                    BodyChunk bodyChunk3 = self.grasps[g].grabbed.bodyChunks[m];
-                                    vector2 = RWCustom.Custom.DirVec(bodyChunk2.pos, bodyChunk3.pos);
-                                    rad = bodyChunk3.rad;
-                                    num2 = 0.95f;
-                                    num3 = bodyChunk3.mass / (bodyChunk3.mass + bodyChunk2.mass);
-                                    bodyChunk2.pos -= (rad - num) * vector2 * num3 * num2;
-                                    bodyChunk2.vel -= (rad - num) * vector2 * num3 * num2;
-                                    bodyChunk3.pos += (rad - num) * vector2 * (1f - num3) * num2;
-                                    bodyChunk3.vel += (rad - num) * vector2 * (1f - num3) * num2;
+                                    BodyChunk wrapChunk = self.grasps[g].grabbed.bodyChunks[m];
+                                    pullDir = RWCustom.Custom.DirVec(otherEnd.pos, wrapChunk.pos);
+                                    rad = wrapChunk.rad;
+                                    damping = 0.95f;
+                                    massRatio = wrapChunk.mass / (wrapChunk.mass + otherEnd.mass);
+                                    otherEnd.pos -= (rad - dist) * pullDir * massRatio * damping;
+                                    otherEnd.vel -= (rad - dist) * pullDir * massRatio * damping;
+                                    wrapChunk.pos += (rad - dist) * pullDir * (1f - massRatio) * damping;
+                                    wrapChunk.vel += (rad - dist) * pullDir * (1f - massRatio) * damping;
                                     // Charge builds faster on larger centipedes: size 0 needs 100
                                     // ticks of contact, size 1 only 5.
                                     self.shockCharge += 1f / UnityEngine.Mathf.Lerp(100f, 5f, self.size);
@@ -196,7 +196,7 @@ namespace QuasaRen
                 }
                 // Wing startup follows the counter over 80 to 100; a counter of 90 targets 0.5,
                 // approached by steps of 0.025 and then a 5% lerp.
-                float target = UnityEngine.Mathf.InverseLerp(80f, 100f, (float)self.flyModeCounter);
+                float target = UnityEngine.Mathf.InverseLerp(80f, 100f, self.flyModeCounter);
                 if (self.wingsStartedUp < target)
                 {
                     self.wingsStartedUp = UnityEngine.Mathf.Min(1f, self.wingsStartedUp + 0.025f);
@@ -216,23 +216,20 @@ namespace QuasaRen
                     self.wingsStartedUp = 1f;
                     for (int i = 0; i < self.bodyChunks.Length; i++)
                     {
-                        BodyChunk bodyChunk = self.bodyChunks[i];
-                        bodyChunk.vel.y = bodyChunk.vel.y + 3f;
+                        self.bodyChunks[i].vel.y += 3f;
                     }
                     if (self.abstractCreature.pos.x < -10f)
                     {
                         for (int j = 0; j < self.bodyChunks.Length; j++)
                         {
-                            BodyChunk bodyChunk2 = self.bodyChunks[j];
-                            bodyChunk2.vel.x = bodyChunk2.vel.x + 2f;
+                            self.bodyChunks[j].vel.x += 2f;
                         }
                     }
                     else if (self.abstractCreature.pos.x > self.room.TileWidth + 10)
                     {
                         for (int k = 0; k < self.bodyChunks.Length; k++)
                         {
-                            BodyChunk bodyChunk3 = self.bodyChunks[k];
-                            bodyChunk3.vel.x = bodyChunk3.vel.x - 2f;
+                            self.bodyChunks[k].vel.x -= 2f;
                         }
                     }
                     self.moveToPos = new UnityEngine.Vector2(self.room.PixelWidth / 2f, self.room.PixelHeight / 2f);
@@ -252,8 +249,8 @@ namespace QuasaRen
                 if ((self.AI.pathFinder as CentipedePather).TileClosestToGoal(self.room.GetWorldCoordinate(self.bodyChunks[self.bodyDirection ? (self.bodyChunks.Length - 1) : 0].pos), self.room.GetWorldCoordinate(self.bodyChunks[self.bodyDirection ? 0 : (self.bodyChunks.Length - 1)].pos)))
                 {
                     self.changeDirCounter++;
-                    bool flag = self.room.aimap.getTerrainProximity(self.bodyChunks[self.bodyDirection ? 0 : (self.bodyChunks.Length - 1)].pos) > 1 || self.room.aimap.getTerrainProximity(self.bodyChunks[self.bodyDirection ? (self.bodyChunks.Length - 1) : 0].pos) > 1;
-                    if (self.changeDirCounter > ((!self.Centiwing) ? ((!flag) ? 2 : 10) : (flag ? 40 : 10)))
+                    bool inOpenSpace = self.room.aimap.getTerrainProximity(self.bodyChunks[self.bodyDirection ? 0 : (self.bodyChunks.Length - 1)].pos) > 1 || self.room.aimap.getTerrainProximity(self.bodyChunks[self.bodyDirection ? (self.bodyChunks.Length - 1) : 0].pos) > 1;
+                    if (self.changeDirCounter > ((!self.Centiwing) ? ((!inOpenSpace) ? 2 : 10) : (inOpenSpace ? 40 : 10)))
                     {
                         self.bodyDirection = !self.bodyDirection;
                         self.directionChangeBlock = 40;
@@ -320,28 +317,28 @@ namespace QuasaRen
                     self.enteringShortCut = new RWCustom.IntVector2?(movementConnection.StartTile);
                     if (self.safariControlled)
                     {
-                        bool flag3 = false;
-                        List<RWCustom.IntVector2> list = new List<RWCustom.IntVector2>();
+                        bool enteringTransport = false;
+                        List<RWCustom.IntVector2> otherTransports = new List<RWCustom.IntVector2>();
                         for (int l = 0; l < self.room.shortcuts.Length; l++)
                         {
                             if (self.room.shortcuts[l].shortCutType == ShortcutData.Type.NPCTransportation && self.room.shortcuts[l].StartTile != movementConnection.StartTile)
                             {
-                                list.Add(self.room.shortcuts[l].StartTile);
+                                otherTransports.Add(self.room.shortcuts[l].StartTile);
                             }
                             if (self.room.shortcuts[l].shortCutType == ShortcutData.Type.NPCTransportation && self.room.shortcuts[l].StartTile == movementConnection.StartTile)
                             {
-                                flag3 = true;
+                                enteringTransport = true;
                             }
                         }
                         // An NPC transport entrance sends the host to a random other transport
                         // entrance in the room, or to the connection's own destination when there
                         // is no other.
-                        if (flag3)
+                        if (enteringTransport)
                         {
-                            if (list.Count > 0)
+                            if (otherTransports.Count > 0)
                             {
-                                RXRandom.Shuffle(list);
-                                self.NPCTransportationDestination = self.room.GetWorldCoordinate(list[0]);
+                                RXRandom.Shuffle(otherTransports);
+                                self.NPCTransportationDestination = self.room.GetWorldCoordinate(otherTransports[0]);
                                 return;
                             }
                             self.NPCTransportationDestination = movementConnection.destinationCoord;
@@ -362,11 +359,11 @@ namespace QuasaRen
                         self.moveToPos = self.room.MiddleOfTile(movementConnection.DestTile);
                         if (movementConnection.DestTile.x != movementConnection.StartTile.x)
                         {
-                            self.moveToPos.y = self.moveToPos.y + self.VerticalSitSurface(self.moveToPos) * 5f;
+                            self.moveToPos.y += self.VerticalSitSurface(self.moveToPos) * 5f;
                         }
                         if (movementConnection.DestTile.y != movementConnection.StartTile.y)
                         {
-                            self.moveToPos.x = self.moveToPos.x + self.HorizontalSitSurface(self.moveToPos) * 5f;
+                            self.moveToPos.x += self.HorizontalSitSurface(self.moveToPos) * 5f;
                         }
                         if (self.Centiwing || self.AquaCenti)
                         {
@@ -381,7 +378,7 @@ namespace QuasaRen
                             else
                             {
                                 MovementConnection movementConnection2 = movementConnection;
-                                bool flag4 = false;
+                                bool flyTileAhead = false;
                                 for (int n = 0; n < 10; n++)
                                 {
                                     // Controlled hosts look only at the first connection; the AI
@@ -408,9 +405,9 @@ namespace QuasaRen
                                         {
                                             self.moveToPos = self.room.MiddleOfTile(movementConnection2.DestTile);
                                         }
-                                        else if (!flag4 && !self.RatherClimbThanFly(movementConnection2.DestTile))
+                                        else if (!flyTileAhead && !self.RatherClimbThanFly(movementConnection2.DestTile))
                                         {
-                                            flag4 = true;
+                                            flyTileAhead = true;
                                         }
                                     }
                                 }
