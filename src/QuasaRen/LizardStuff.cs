@@ -70,9 +70,9 @@ namespace QuasaRen
                     // while airborne.
                     self.JawOpen = 1f;
                     Vector2 aim = self.vars().aim;
-                    self.mainBodyChunk.vel += Custom.DirVec(self.mainBodyChunk.pos, self.mainBodyChunk.pos + aim) * 1.8f * (float)self.LegsGripping;
-                    self.bodyChunks[1].vel -= Custom.DirVec(self.mainBodyChunk.pos, self.mainBodyChunk.pos + aim) * 0.9f * (float)self.LegsGripping;
-                    self.bodyChunks[2].vel -= Custom.DirVec(self.mainBodyChunk.pos, self.mainBodyChunk.pos + aim) * (self.IsWallClimber ? 0.9f : 1.1f) * (float)self.LegsGripping;
+                    self.mainBodyChunk.vel += Custom.DirVec(self.mainBodyChunk.pos, self.mainBodyChunk.pos + aim) * 1.8f * self.LegsGripping;
+                    self.bodyChunks[1].vel -= Custom.DirVec(self.mainBodyChunk.pos, self.mainBodyChunk.pos + aim) * 0.9f * self.LegsGripping;
+                    self.bodyChunks[2].vel -= Custom.DirVec(self.mainBodyChunk.pos, self.mainBodyChunk.pos + aim) * (self.IsWallClimber ? 0.9f : 1.1f) * self.LegsGripping;
                     // The original is skipped for this animation, so the stored tongue state is
                     // restored here.
                     if (tongueStateChanged) self.tongue.state = tongueStateStorage;
@@ -90,15 +90,15 @@ namespace QuasaRen
                             // jump re-aims every frame from the current aim.
                             if (!self.vars().longjump)
                             {
-                                self.vars().jumpdir = QuasaRen.LizardStuff.JumpForce(self);
+                                self.vars().jumpdir = JumpForce(self);
                             }
                             // Charge power is the fraction of the animation elapsed. For example,
                             // 30 of 45 frames gives 0.67.
-                            self.vars().cyanlizardjumppower = (float)self.timeInAnimation / (float)self.timeToRemainInAnimation;
+                            self.vars().cyanlizardjumppower = (float)self.timeInAnimation / self.timeToRemainInAnimation;
                             self.bodyChunks[1].vel *= 0.5f;
                             // The middle chunk is drawn back from the start tile against the jump
                             // direction by half a unit per frame, so the body coils before launch.
-                            self.bodyChunks[1].pos = Vector2.Lerp(self.bodyChunks[1].pos, self.room.MiddleOfTile(self.vars().jumpstartpos) - self.vars().jumpdir.normalized * (float)self.timeInAnimation * 0.5f, 0.2f);
+                            self.bodyChunks[1].pos = Vector2.Lerp(self.bodyChunks[1].pos, self.room.MiddleOfTile(self.vars().jumpstartpos) - self.vars().jumpdir.normalized * self.timeInAnimation * 0.5f, 0.2f);
                             self.bodyChunks[0].vel += self.vars().jumpdir.normalized * 1.5f;
                             self.bodyChunks[2].vel -= self.vars().jumpdir.normalized * 2f;
                             if (self.graphicsModule != null && self.Template.type == DLCSharedEnums.CreatureTemplateType.SpitLizard)
@@ -182,9 +182,9 @@ namespace QuasaRen
                                         // ledge.
                                         if (!self.AI.UnpleasantFallRisk(self.room.GetTilePosition(self.mainBodyChunk.pos)))
                                         {
-                                            self.mainBodyChunk.vel += Custom.DirVec(self.mainBodyChunk.pos, creatureCheckPos.Value) * 4f * (float)self.LegsGripping;
-                                            self.bodyChunks[1].vel -= Custom.DirVec(self.mainBodyChunk.pos, creatureCheckPos.Value) * 2f * (float)self.LegsGripping;
-                                            self.bodyChunks[2].vel -= Custom.DirVec(self.mainBodyChunk.pos, creatureCheckPos.Value) * 2f * (float)self.LegsGripping;
+                                            self.mainBodyChunk.vel += Custom.DirVec(self.mainBodyChunk.pos, creatureCheckPos.Value) * 4f * self.LegsGripping;
+                                            self.bodyChunks[1].vel -= Custom.DirVec(self.mainBodyChunk.pos, creatureCheckPos.Value) * 2f * self.LegsGripping;
+                                            self.bodyChunks[2].vel -= Custom.DirVec(self.mainBodyChunk.pos, creatureCheckPos.Value) * 2f * self.LegsGripping;
                                         }
                                         // The spit only fires once the delay counts down to zero.
                                         // Setting it to 12 after a shot paces repeated spits.
@@ -1025,7 +1025,7 @@ namespace QuasaRen
             {
                 if (!self.lizard.vars().longjump)
                 {
-                    self.lizard.vars().jumpdir = QuasaRen.LizardStuff.JumpForce(self.lizard);
+                    self.lizard.vars().jumpdir = JumpForce(self.lizard);
                 }
                 // Grasps cannot be torn away for 10 frames after launch.
                 self.lizard.vars().grabnodrop = 10;
@@ -1047,7 +1047,7 @@ namespace QuasaRen
                             self.lizard.vars().cyanlizardJumpLimit -= 2;
                             if (self.lizard.vars().cyanlizardJumpLimit < 5)
                             {
-                                self.room.PlaySound(SoundID.Fire_Spear_Ignite, self.lizard.mainBodyChunk, false, 1f - (float)self.lizard.vars().cyanlizardJumpLimit / 5f, 1f);
+                                self.room.PlaySound(SoundID.Fire_Spear_Ignite, self.lizard.mainBodyChunk, false, 1f - self.lizard.vars().cyanlizardJumpLimit / 5f, 1f);
                             }
                         }
                     }
@@ -1059,7 +1059,7 @@ namespace QuasaRen
                             self.lizard.vars().cyanlizardJumpLimit--;
                             if (self.lizard.vars().cyanlizardJumpLimit < 5)
                             {
-                                self.room.PlaySound(SoundID.Fire_Spear_Ignite, self.lizard.mainBodyChunk, false, 1f - (float)self.lizard.vars().cyanlizardJumpLimit / 5f, 1f);
+                                self.room.PlaySound(SoundID.Fire_Spear_Ignite, self.lizard.mainBodyChunk, false, 1f - self.lizard.vars().cyanlizardJumpLimit / 5f, 1f);
                             }
                         }
                     }
@@ -1135,7 +1135,7 @@ namespace QuasaRen
                 {
                     // A lerp factor of 1 snaps the chunks into a line through the start tile, 8
                     // apart along the jump direction.
-                    self.lizard.bodyChunks[k].pos = Vector2.Lerp(self.lizard.bodyChunks[k].pos, startTile + self.lizard.vars().jumpdir.normalized * (float)(1 - k) * 8f, 1f);
+                    self.lizard.bodyChunks[k].pos = Vector2.Lerp(self.lizard.bodyChunks[k].pos, startTile + self.lizard.vars().jumpdir.normalized * (1 - k) * 8f, 1f);
                 }
                 // The whole body is then shifted by jumpdir from the start tile, so the first
                 // frame already covers one step of travel.
@@ -1167,8 +1167,8 @@ namespace QuasaRen
                 self.lizard.inAllowedTerrainCounter = 0;
                 // Mid-air steering toward the aim fades from 2 to 0 between frames 10 and 60 of
                 // the jump.
-                self.lizard.bodyChunks[0].vel += Custom.DirVec(self.lizard.bodyChunks[1].pos, self.lizard.bodyChunks[1].pos + self.lizard.vars().aim) * Custom.LerpMap((float)self.jumpCounter, 10f, 60f, 2f, 0f);
-                self.lizard.bodyChunks[2].vel -= Custom.DirVec(self.lizard.bodyChunks[1].pos, self.lizard.bodyChunks[1].pos + self.lizard.vars().aim) * Custom.LerpMap((float)self.jumpCounter, 10f, 60f, 2f, 0f);
+                self.lizard.bodyChunks[0].vel += Custom.DirVec(self.lizard.bodyChunks[1].pos, self.lizard.bodyChunks[1].pos + self.lizard.vars().aim) * Custom.LerpMap(self.jumpCounter, 10f, 60f, 2f, 0f);
+                self.lizard.bodyChunks[2].vel -= Custom.DirVec(self.lizard.bodyChunks[1].pos, self.lizard.bodyChunks[1].pos + self.lizard.vars().aim) * Custom.LerpMap(self.jumpCounter, 10f, 60f, 2f, 0f);
                 bool headContact = self.room.aimap.TileAccessibleToCreature(self.room.GetTilePosition(self.lizard.bodyChunks[0].pos), self.lizard.Template);
                 bool midBodyContact = self.room.aimap.TileAccessibleToCreature(self.room.GetTilePosition(self.lizard.bodyChunks[1].pos), self.lizard.Template);
                 bool tailContact = self.room.aimap.TileAccessibleToCreature(self.room.GetTilePosition(self.lizard.bodyChunks[2].pos), self.lizard.Template);
@@ -1219,10 +1219,10 @@ namespace QuasaRen
 
                     if (self.graphicsModule != null)
                     {
-                        (self.graphicsModule as LizardGraphics).head.vel += Custom.RNV() * (vars.freezerSpitTimer < 80 ? Mathf.InverseLerp(0f, 80f, (float)vars.freezerSpitTimer) : Mathf.InverseLerp(100f, 80f, (float)vars.freezerSpitTimer));
+                        (self.graphicsModule as LizardGraphics).head.vel += Custom.RNV() * (vars.freezerSpitTimer < 80 ? Mathf.InverseLerp(0f, 80f, vars.freezerSpitTimer) : Mathf.InverseLerp(100f, 80f, vars.freezerSpitTimer));
                     }
 
-                    self.JawOpen = vars.freezerSpitTimer < 80 ? Mathf.InverseLerp(75f, 80f, (float)vars.freezerSpitTimer) : Mathf.InverseLerp(105f, 90f, (float)vars.freezerSpitTimer);
+                    self.JawOpen = vars.freezerSpitTimer < 80 ? Mathf.InverseLerp(75f, 80f, vars.freezerSpitTimer) : Mathf.InverseLerp(105f, 90f, vars.freezerSpitTimer);
 
                     self.mainBodyChunk.vel += Custom.DirVec(self.mainBodyChunk.pos, creatureCheckPos.Value) * 1f * self.LegsGripping;
                     self.bodyChunks[1].vel -= Custom.DirVec(self.mainBodyChunk.pos, creatureCheckPos.Value) * 0.5f * self.LegsGripping;
@@ -1371,7 +1371,7 @@ namespace QuasaRen
                 // Holding up, or any direction in zero gravity, while off terrain grabs a nearby
                 // climbable tile. Mid-jump this waits 3 frames, so a lizard does not regrab the
                 // wall it left.
-                if (self.inAllowedTerrainCounter < 10 && self.Submersion == 0f && self.swim <= 0f && (self.EffectiveRoomGravity == 0f ? self.inputWithDiagonals.Value.AnyDirectionalInput : (int)self.inputWithDiagonals.Value.y > 0) && self.gripPoint == null && (self.animation != Lizard.Animation.Jumping || (self.animation == Lizard.Animation.Jumping && self.jumpModule != null && self.jumpModule.jumpCounter > 3)))
+                if (self.inAllowedTerrainCounter < 10 && self.Submersion == 0f && self.swim <= 0f && (self.EffectiveRoomGravity == 0f ? self.inputWithDiagonals.Value.AnyDirectionalInput : self.inputWithDiagonals.Value.y > 0) && self.gripPoint == null && (self.animation != Lizard.Animation.Jumping || (self.animation == Lizard.Animation.Jumping && self.jumpModule != null && self.jumpModule.jumpCounter > 3)))
                 {
                     Func<IntVector2, bool> canGrip = delegate (IntVector2 tilepos)
                     {
@@ -1640,7 +1640,7 @@ namespace QuasaRen
                 {
                     for (int i = 0; i < self.bodyChunks.Length; i++)
                     {
-                        self.bodyChunks[i].terrainSqueeze = Custom.LerpMap((float)self.timeSpentTryingThisMove, 10f, 30f, 1f, 0.05f);
+                        self.bodyChunks[i].terrainSqueeze = Custom.LerpMap(self.timeSpentTryingThisMove, 10f, 30f, 1f, 0.05f);
                         self.bodyChunks[i].collideWithSlopes = (self.timeSpentTryingThisMove < 30);
                     }
                 }
@@ -1752,7 +1752,7 @@ namespace QuasaRen
                         massFactor = Mathf.InverseLerp(self.mainBodyChunk.mass * 0.5f, 0f, massFactor);
                         massFactor = Mathf.Pow(massFactor, 1.5f);
                         shake *= massFactor;
-                        self.bodyWiggleCounter = Custom.IntClamp((int)((float)self.bodyWiggleCounter * Mathf.Lerp(massFactor, 1f, 0.5f)), 0, 100);
+                        self.bodyWiggleCounter = Custom.IntClamp((int)(self.bodyWiggleCounter * Mathf.Lerp(massFactor, 1f, 0.5f)), 0, 100);
                         // A prey that cannot be shaken has a 2.5% chance each frame of ending the
                         // shake.
                         if (massFactor == 0f && UnityEngine.Random.value < 0.025f)
@@ -2025,7 +2025,7 @@ namespace QuasaRen
                 {
                     // Below half health, stun grows as health falls. For example, health 0.25
                     // scales it by 1 + 0.667 × 1.5, which is 2.
-                    st = (int)((float)st * (1f + Mathf.InverseLerp(0.75f, 0f, self.LizardState.health) * 1.5f));
+                    st = (int)(st * (1f + Mathf.InverseLerp(0.75f, 0f, self.LizardState.health) * 1.5f));
                 }
                 if (st > 5 && !self.Stunned && self.graphicsModule != null)
                 {
