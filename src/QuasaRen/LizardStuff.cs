@@ -494,7 +494,7 @@ namespace QuasaRen
                 Vector2 goalPos = self.mainBodyChunk.pos + headOffset;
                 // This relative velocity is measured before the grabbed velocity is overwritten,
                 // and is used for the tear-away check below.
-                Vector2 vectorToMove = grabbedChunk.vel - self.mainBodyChunk.vel;
+                Vector2 relativeVel = grabbedChunk.vel - self.mainBodyChunk.vel;
 
                 grabbedChunk.vel = self.mainBodyChunk.vel;
                 self.vars().grasptime++;
@@ -541,7 +541,7 @@ namespace QuasaRen
                 // The grasp breaks when the held chunk is yanked with momentum over 30, or drifts
                 // more than 70 plus its radius from the mouth. After a jump, grabnodrop suspends
                 // this check while it is non-zero.
-                if (self.enteringShortCut == null && self.vars().grabnodrop == 0 && (vectorToMove.magnitude * grabbedChunk.mass > 30f || !Custom.DistLess(goalPos, grabbedChunk.pos, 70f + grabbedChunk.rad)))
+                if (self.enteringShortCut == null && self.vars().grabnodrop == 0 && (relativeVel.magnitude * grabbedChunk.mass > 30f || !Custom.DistLess(goalPos, grabbedChunk.pos, 70f + grabbedChunk.rad)))
                 {
                     self.LoseAllGrasps();
                 }
@@ -673,7 +673,7 @@ namespace QuasaRen
             }
             else
             {
-                ILLabel MethodComplete = cursor.DefineLabel();
+                ILLabel afterOriginal = cursor.DefineLabel();
 
                 cursor.Emit(OpCodes.Ldarg_0);
                 cursor.Emit(OpCodes.Ldloc_0);
@@ -688,12 +688,12 @@ namespace QuasaRen
                     }
                     return false;
                 });
-                cursor.Emit(OpCodes.Brtrue, MethodComplete);
+                cursor.Emit(OpCodes.Brtrue, afterOriginal);
 
                 // The label goes 33 instructions past the match start, just after the vanilla
                 // recoil statement. This count must follow the original IL exactly.
                 cursor.Index += 33;
-                cursor.MarkLabel(MethodComplete);
+                cursor.MarkLabel(afterOriginal);
             }
         }
 
@@ -728,7 +728,7 @@ namespace QuasaRen
             }
             else
             {
-                ILLabel MethodComplete = cursor.DefineLabel();
+                ILLabel afterOriginal = cursor.DefineLabel();
 
                 cursor.Emit(OpCodes.Ldarg_0);
 
@@ -747,12 +747,12 @@ namespace QuasaRen
                     }
                     return false;
                 });
-                cursor.Emit(OpCodes.Brtrue, MethodComplete);
+                cursor.Emit(OpCodes.Brtrue, afterOriginal);
 
                 // 17 instructions is exactly the length of the matched original attach statement,
                 // which is skipped when the delegate returns true.
                 cursor.Index += 17;
-                cursor.MarkLabel(MethodComplete);
+                cursor.MarkLabel(afterOriginal);
             }
         }
 
@@ -767,10 +767,10 @@ namespace QuasaRen
                 vars.bitecooldown--;
             }
 
-            bool gottaDoYourJob = Main.isParasiteControlled(self);
+            bool isControlled = Main.isParasiteControlled(self);
             bool wormgrassTilesIgnored = self.abstractCreature.creatureTemplate.wormgrassTilesIgnored;
 
-            if (gottaDoYourJob || self.Template.type == CreatureTemplate.Type.RedLizard || self.Template.type == CreatureTemplate.Type.GreenLizard || self.Template.type == DLCSharedEnums.CreatureTemplateType.SpitLizard || self.Template.type == MoreSlugcats.MoreSlugcatsEnums.CreatureTemplateType.TrainLizard)
+            if (isControlled || self.Template.type == CreatureTemplate.Type.RedLizard || self.Template.type == CreatureTemplate.Type.GreenLizard || self.Template.type == DLCSharedEnums.CreatureTemplateType.SpitLizard || self.Template.type == MoreSlugcats.MoreSlugcatsEnums.CreatureTemplateType.TrainLizard)
             {
                 // Neck snapping is updated for controlled lizards and for the big-jawed lizard
                 // types even when they are uncontrolled.
@@ -801,7 +801,7 @@ namespace QuasaRen
                 }
             }
 
-            if (gottaDoYourJob)
+            if (isControlled)
             {
                 if (self.tongue != null)
                 {
@@ -1468,9 +1468,9 @@ namespace QuasaRen
 
                 int amountOfBodyChunksOnGround = 0;
 
-                foreach (BodyChunk block in self.bodyChunks)
+                foreach (BodyChunk chunk in self.bodyChunks)
                 {
-                    if (self.room.aimap.TileAccessibleToCreature(self.room.GetTilePosition(block.pos), self.Template))
+                    if (self.room.aimap.TileAccessibleToCreature(self.room.GetTilePosition(chunk.pos), self.Template))
                     {
                         amountOfBodyChunksOnGround++;
                     }
@@ -1797,7 +1797,7 @@ namespace QuasaRen
             if (Main.isParasiteControlled(self.parent))
             {
                 self.finished = true;
-                bool finishedMoving = false;
+                bool movedTooFar = false;
                 foreach (BodyPartDestination bodyPartDestination in self.destinations)
                 {
                     float headPower = 7.5f * self.parent.lizardParams.maxMusclePower;
@@ -1819,18 +1819,18 @@ namespace QuasaRen
                     if (!Custom.DistLess(self.parent.bodyChunks[bodyPartDestination.bodyPart].pos, bodyPartDestination.destination, bodyPartDestination.maxDistance))
                     {
                         self.finished = true;
-                        finishedMoving = true;
+                        movedTooFar = true;
                         break;
                     }
                 }
                 if (self.finished)
                 {
-                    if (self.step < self.totalSteps && !finishedMoving)
+                    if (self.step < self.totalSteps && !movedTooFar)
                     {
                         // Each step is chained as a new animation until totalSteps is reached.
                         self.parent.movementAnimation = new Lizard.MovementAnimation(self.parent, self.connection, self.step + 1, self.friction, self.speed);
                     }
-                    else self.parent.MovementAnimationEnded(self.connection, !finishedMoving);
+                    else self.parent.MovementAnimationEnded(self.connection, !movedTooFar);
                 }
             }
             else orig(self, speedFac);
@@ -2053,9 +2053,9 @@ namespace QuasaRen
         /// </summary>
         public static void LizardAttemptBite(On.Lizard.orig_AttemptBite orig, Lizard self, Creature creature)
         {
-            bool isLocalParasiteControlled = Main.isParasiteControlled(self);
-            bool ai_wantsToAttack = !isLocalParasiteControlled && creature != null && self.vars().wantsToAttack(creature);
-            if (isLocalParasiteControlled && self.inputWithDiagonals != null)
+            bool isControlled = Main.isParasiteControlled(self);
+            bool aiWantsToAttack = !isControlled && creature != null && self.vars().wantsToAttack(creature);
+            if (isControlled && self.inputWithDiagonals != null)
             {
                 // Nothing can be bitten while objects are swallowed.
                 if (self.vars().swallowedObjects.Count != 0)
@@ -2066,7 +2066,7 @@ namespace QuasaRen
                 Vector2? aimMouse = self.vars().controller.input[0].AnyDirectionalInput ? self.vars().aim : (Vector2?)null;
 
                 BodyChunk biteTarget;
-                bool lookPosIsPlayer = false;
+                bool approachingItem = false;
 
                 if (self.JawReadyForBite)
                 {
@@ -2112,7 +2112,7 @@ namespace QuasaRen
                         if (obj != null && ((aimMouse != null && biteDetect != null) ? Main.CloserToVectorAngle(aimMouse.Value, obj.firstChunk.pos, biteDetect.pos) : biteDetect == null))
                         {
                             biteDetect = obj.firstChunk;
-                            lookPosIsPlayer = true;
+                            approachingItem = true;
                         }
                         if (biteDetect != null)
                         {
@@ -2121,7 +2121,7 @@ namespace QuasaRen
                             // direction, to avoid jitter.
                             self.mainBodyChunk.vel += ((self.mainBodyChunk.pos - goalLookPos).magnitude > 1f ? Custom.DirVec(self.mainBodyChunk.pos, goalLookPos) : (self.mainBodyChunk.pos - goalLookPos)) * 2.3f;
                             self.bodyChunks[1].vel -= Custom.DirVec(self.mainBodyChunk.pos, goalLookPos) * 1.1f;
-                            if (self.ChunkInBiteRadius(biteDetect)) lookPosIsPlayer = false;
+                            if (self.ChunkInBiteRadius(biteDetect)) approachingItem = false;
                             if (self.graphicsModule != null && !self.inputWithDiagonals.Value.pckp) (self.graphicsModule as LizardGraphics).lookPos = ((biteDetect != null) ? biteDetect.pos : self.mainBodyChunk.pos);
                         }
                     }
@@ -2129,12 +2129,12 @@ namespace QuasaRen
                     {
                         self.biteDelay = 0;
 
-                        self.JawOpen += lookPosIsPlayer ? 0.085f : 0.15f;
+                        self.JawOpen += approachingItem ? 0.085f : 0.15f;
                         self.JawOpen = Mathf.Min(self.JawOpen, 1f);
                     }
                 }
             }
-            else if (!self.safariControlled && creature != null && ai_wantsToAttack && self.LizardState.health > 0.5f)
+            else if (!self.safariControlled && creature != null && aiWantsToAttack && self.LizardState.health > 0.5f)
             {
                 BodyChunk biteDetect = Main.getNearestBodyChunk(creature, self.mainBodyChunk.pos, false, default(Vector2));
                 // A grudge bite needs the jaw more than half open and contact within 1.125 times
