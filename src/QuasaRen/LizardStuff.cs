@@ -104,9 +104,7 @@ namespace QuasaRen
                             if (self.graphicsModule != null && self.Template.type == DLCSharedEnums.CreatureTemplateType.SpitLizard)
                             {
                                 (self.graphicsModule as LizardGraphics).showDominance = 1f;
-                                GenericBodyPart head = (self.graphicsModule as LizardGraphics).head;
-                                head.vel += Custom.DirVec(self.mainBodyChunk.pos, self.mainBodyChunk.pos + self.vars().aim) * 10f;
-                                Vector2 perpendicular = Custom.PerpendicularVector(self.bodyChunks[0].pos, self.bodyChunks[2].pos);
+                                (self.graphicsModule as LizardGraphics).head.vel += Custom.DirVec(self.mainBodyChunk.pos, self.mainBodyChunk.pos + self.vars().aim) * 10f;
                             }
                             // The jump fires 5 frames before the animation would time out, so it
                             // fires before the Standard reset in LizardAct.
@@ -975,22 +973,21 @@ namespace QuasaRen
                                 // Each limb is offset in phase by its index, so they paddle in a
                                 // wave along the body.
                                 float phase = (float)i / (float)self.limbs.Length + self.breath * 1.5f;
-                                self.limbs[i].vel += bodyDir * Mathf.Sin(phase * 3.1415927f * 2f) * 3f;
-                                if (Mathf.Sin(phase * 3.1415927f * 2f) > 0f)
+                                self.limbs[i].vel += bodyDir * Mathf.Sin(phase * Mathf.PI * 2f) * 3f;
+                                if (Mathf.Sin(phase * Mathf.PI * 2f) > 0f)
                                 {
                                     self.limbs[i].vel *= 0.7f;
                                     self.limbs[i].vel += (Custom.ClosestPointOnLine(self.drawPositions[1, 0] - bodyDir, self.drawPositions[1, 0] + bodyDir, self.limbs[i].pos) + sideDir * ((i % 2 == 0) ? -5f : 5f) - self.limbs[i].pos) / 5f;
                                 }
                                 else
                                 {
-                                    self.limbs[i].vel += sideDir * (0.5f + 0.5f * Mathf.Cos(phase * 3.1415927f * 2f)) * 1.5f * ((i % 2 == 0) ? -1f : 1f);
+                                    self.limbs[i].vel += sideDir * (0.5f + 0.5f * Mathf.Cos(phase * Mathf.PI * 2f)) * 1.5f * ((i % 2 == 0) ? -1f : 1f);
                                 }
                             }
                         }
                         else
                         {
-                            LizardLimb lizardLimb = self.limbs[i];
-                            lizardLimb.vel.x = lizardLimb.vel.x + Mathf.Sin(((float)i / (float)self.limbs.Length * (self.lizard.lizardParams.smoothenLegMovement ? 1f : 0.1f) + self.breath * 2f) * 3.1415927f * 2f) * self.lizard.swim * 0.5f;
+                            self.limbs[i].vel.x += Mathf.Sin(((float)i / self.limbs.Length * (self.lizard.lizardParams.smoothenLegMovement ? 1f : 0.1f) + self.breath * 2f) * Mathf.PI * 2f) * self.lizard.swim * 0.5f;
                         }
                     }
                 }
@@ -1002,9 +999,9 @@ namespace QuasaRen
                         Vector2 swimPerp = Custom.PerpendicularVector(Custom.DirVec(self.lizard.bodyChunks[2].pos, self.lizard.bodyChunks[0].pos));
                         // The ripple phase shifts by 0.4 per chunk and its amplitude shrinks from
                         // head to tail.
-                        self.drawPositions[0, 0] += swimPerp * Mathf.Sin(self.breath * 3.1415927f * 2f * 3f) * 3.5f * self.lizard.swim;
-                        self.drawPositions[1, 0] += swimPerp * Mathf.Sin((self.breath + 0.4f) * 3.1415927f * 2f * 3f) * 3f * self.lizard.swim;
-                        self.drawPositions[2, 0] += swimPerp * Mathf.Sin((self.breath + 0.8f) * 3.1415927f * 2f * 3f) * 2f * self.lizard.swim;
+                        self.drawPositions[0, 0] += swimPerp * Mathf.Sin(self.breath * Mathf.PI * 2f * 3f) * 3.5f * self.lizard.swim;
+                        self.drawPositions[1, 0] += swimPerp * Mathf.Sin((self.breath + 0.4f) * Mathf.PI * 2f * 3f) * 3f * self.lizard.swim;
+                        self.drawPositions[2, 0] += swimPerp * Mathf.Sin((self.breath + 0.8f) * Mathf.PI * 2f * 3f) * 2f * self.lizard.swim;
                     }
                 }
                 // A held non-creature object pins the drawn head to that object.
@@ -1772,7 +1769,7 @@ namespace QuasaRen
                 if (self.BodyWiggleFac > 0f && self.swim < 0.5f)
                 {
                     self.bodyWiggle += Mathf.Lerp(0.05f, 0.15f, self.BodyWiggleFac) * Mathf.Lerp(0.5f, 0.8f, self.lizardParams.wiggleSpeed);
-                    float wiggle = Mathf.Sin(self.bodyWiggle * 2f * 3.1415927f);
+                    float wiggle = Mathf.Sin(self.bodyWiggle * 2f * Mathf.PI);
                     Vector2 wiggleDir = Vector3.Slerp(Custom.DirVec(self.bodyChunks[1].pos, self.bodyChunks[0].pos), Custom.DirVec(self.bodyChunks[2].pos, self.bodyChunks[1].pos), 0.5f);
                     wiggleDir = Custom.PerpendicularVector(wiggleDir);
                     float wiggleForce = (self.BodyWiggleFac + 2f) / (Mathf.Pow(1f - self.lizardParams.wiggleSpeed, 2f) + 2f);
