@@ -887,10 +887,10 @@ namespace QuasaRen
             // A long jump ignores the aim and goes shallow in the facing direction. For example,
             // facing right gives (1, 0.25) before normalizing, which is about 14 degrees.
             if (self.vars().longjump) aim.Set((self.mainBodyChunk.Rotation.x < 0f) ? -1f : 1f, 0.25f);
-            Vector2 vector = aim.normalized;
-            vector.Set(vector.x, vector.y * 1.11f);
-            if (self.Template.type == CreatureTemplate.Type.RedLizard) vector *= 1.15f;
-            return vector * (self.Template.type == DLCSharedEnums.CreatureTemplateType.SpitLizard ? 20f : self.vars().longjump ? 18f : 10f);
+            Vector2 launch = aim.normalized;
+            launch.Set(launch.x, launch.y * 1.11f);
+            if (self.Template.type == CreatureTemplate.Type.RedLizard) launch *= 1.15f;
+            return launch * (self.Template.type == DLCSharedEnums.CreatureTemplateType.SpitLizard ? 20f : self.vars().longjump ? 18f : 10f);
         }
 
         public static float LizardAICurrentPlayerAggression(On.LizardAI.orig_CurrentPlayerAggression orig, LizardAI self, AbstractCreature player)
@@ -1282,14 +1282,14 @@ namespace QuasaRen
                             }
                         }
 
-                        Vector2 velocity = Custom.DegToVec(Custom.VecToDeg((self.bodyChunks[0].pos - self.bodyChunks[1].pos).normalized) + UnityEngine.Random.Range(-8, 8));
+                        Vector2 mistDir = Custom.DegToVec(Custom.VecToDeg((self.bodyChunks[0].pos - self.bodyChunks[1].pos).normalized) + UnityEngine.Random.Range(-8, 8));
 
                         
                         // The mist fades as the reserve empties, from 0.285 opacity when full to
                         // 0.025.
                         float mistOpacity = Mathf.Lerp(0.025f, 0.285f, vars.freezerIceBreath);
 
-                        if (vars.freezerIceBreath > 0f) self.room.AddObject(new FreezerMist(self.mainBodyChunk.pos, velocity * UnityEngine.Random.Range(18f, 23f), self.effectColor, HailstormSecondaryFreezerColor(self.graphicsModule as LizardGraphics), mistOpacity, self.abstractCreature, insectCoordinator, true));
+                        if (vars.freezerIceBreath > 0f) self.room.AddObject(new FreezerMist(self.mainBodyChunk.pos, mistDir * UnityEngine.Random.Range(18f, 23f), self.effectColor, HailstormSecondaryFreezerColor(self.graphicsModule as LizardGraphics), mistOpacity, self.abstractCreature, insectCoordinator, true));
 
                         
                     }
@@ -1956,8 +1956,8 @@ namespace QuasaRen
                     dmgFac *= 0.65f;
                 }
                 // The victim's stun is saved before Violence so it can be undone below.
-                int stun = (chunk.owner as Creature).stun;
-                int vultureStun = (chunk.owner is Vulture) ? (chunk.owner as Vulture).snapFrames : 0;
+                int savedStun = (chunk.owner as Creature).stun;
+                int savedSnapFrames = (chunk.owner is Vulture) ? (chunk.owner as Vulture).snapFrames : 0;
                 if (controlled)
                 {
                     self.room.PlaySound((chunk.owner is Player) ? SoundID.Lizard_Jaws_Grab_Player : SoundID.Lizard_Jaws_Grab_NPC, self.mainBodyChunk);
@@ -1980,15 +1980,15 @@ namespace QuasaRen
                     // red) do not add stun. Scavengers keep 60% of the added stun.
                     if (chunk.owner is Lizard || chunk.owner is Centipede || chunk.owner is Vulture && self.Template.type != CreatureTemplate.Type.RedLizard)
                     {
-                        (chunk.owner as Creature).stun = stun;
-                        if (vultureStun != 0)
+                        (chunk.owner as Creature).stun = savedStun;
+                        if (savedSnapFrames != 0)
                         {
-                            (chunk.owner as Vulture).snapFrames = vultureStun;
+                            (chunk.owner as Vulture).snapFrames = savedSnapFrames;
                         }
                     }
                     else if (chunk.owner is Scavenger)
                     {
-                        int addStun = (chunk.owner as Creature).stun - stun;
+                        int addStun = (chunk.owner as Creature).stun - savedStun;
                         (chunk.owner as Creature).stun -= (int)(addStun / 2.5f);
                     }
                 }
@@ -2060,7 +2060,7 @@ namespace QuasaRen
                     return;
                 }
 
-                Vector2? aimMouse = self.vars().controller.input[0].AnyDirectionalInput ? self.vars().aim : (Vector2?)null;
+                Vector2? inputAim = self.vars().controller.input[0].AnyDirectionalInput ? self.vars().aim : (Vector2?)null;
 
                 BodyChunk biteTarget;
                 bool approachingItem = false;
@@ -2073,7 +2073,7 @@ namespace QuasaRen
                     if (self.tongue != null && self.tongue.StuckToSomething && self.tongue.attached != null)
                         biteTarget = self.tongue.attached;
                     else
-                        biteTarget = !Main.config.noBiteAttraction.Value && self.inputWithDiagonals.Value.AnyDirectionalInput ? Main.getNearestCreatureBodyChunkTo(self.room, self.mainBodyChunk, self.lizardParams.attemptBiteRadius, false, false, default(Vector2), false, aimMouse, false) : null;
+                        biteTarget = !Main.config.noBiteAttraction.Value && self.inputWithDiagonals.Value.AnyDirectionalInput ? Main.getNearestCreatureBodyChunkTo(self.room, self.mainBodyChunk, self.lizardParams.attemptBiteRadius, false, false, default(Vector2), false, inputAim, false) : null;
 
                     if (biteTarget == null)
                     {
@@ -2101,14 +2101,14 @@ namespace QuasaRen
                 {
                     if (self.JawOpen > 0f)
                     {
-                        BodyChunk biteDetect = Main.getNearestCreatureBodyChunkTo(self.room, self.mainBodyChunk, self.lizardParams.attemptBiteRadius, false, false, default(Vector2), false, aimMouse, false);
+                        BodyChunk biteDetect = Main.getNearestCreatureBodyChunkTo(self.room, self.mainBodyChunk, self.lizardParams.attemptBiteRadius, false, false, default(Vector2), false, inputAim, false);
 
-                        PhysicalObject obj = Main.getNearestPlayerItemToChunk(self.room, self.mainBodyChunk, self.lizardParams.attemptBiteRadius, default(Vector2), false, aimMouse);
+                        PhysicalObject item = Main.getNearestPlayerItemToChunk(self.room, self.mainBodyChunk, self.lizardParams.attemptBiteRadius, default(Vector2), false, inputAim);
                         // An item wins over a creature when it lies closer to the aim angle, or
                         // when no creature is found without aim. This also slows the jaw opening.
-                        if (obj != null && ((aimMouse != null && biteDetect != null) ? Main.CloserToVectorAngle(aimMouse.Value, obj.firstChunk.pos, biteDetect.pos) : biteDetect == null))
+                        if (item != null && ((inputAim != null && biteDetect != null) ? Main.CloserToVectorAngle(inputAim.Value, item.firstChunk.pos, biteDetect.pos) : biteDetect == null))
                         {
-                            biteDetect = obj.firstChunk;
+                            biteDetect = item.firstChunk;
                             approachingItem = true;
                         }
                         if (biteDetect != null)
