@@ -377,7 +377,7 @@ namespace QuasaRen
                             }
                             else
                             {
-                                MovementConnection movementConnection2 = movementConnection;
+                                MovementConnection lookahead = movementConnection;
                                 bool flyTileAhead = false;
                                 for (int n = 0; n < 10; n++)
                                 {
@@ -385,7 +385,7 @@ namespace QuasaRen
                                     // path lookahead is used only without control.
                                     if (self.safariControlled)
                                     {
-                                        movementConnection2 = movementConnection;
+                                        lookahead = movementConnection;
                                         if (n > 0)
                                         {
                                             break;
@@ -393,19 +393,19 @@ namespace QuasaRen
                                     }
                                     else
                                     {
-                                        movementConnection2 = (self.AI.pathFinder as StandardPather).FollowPath(movementConnection2.destinationCoord, false);
+                                        lookahead = (self.AI.pathFinder as StandardPather).FollowPath(lookahead.destinationCoord, false);
                                     }
-                                    if (movementConnection2.destinationCoord == self.AI.pathFinder.GetDestination)
+                                    if (lookahead.destinationCoord == self.AI.pathFinder.GetDestination)
                                     {
                                         break;
                                     }
-                                    if (movementConnection2.destinationCoord.TileDefined && self.room.VisualContact(self.HeadChunk.pos, self.room.MiddleOfTile(movementConnection2.destinationCoord)))
+                                    if (lookahead.destinationCoord.TileDefined && self.room.VisualContact(self.HeadChunk.pos, self.room.MiddleOfTile(lookahead.destinationCoord)))
                                     {
                                         if (self.flying)
                                         {
-                                            self.moveToPos = self.room.MiddleOfTile(movementConnection2.DestTile);
+                                            self.moveToPos = self.room.MiddleOfTile(lookahead.DestTile);
                                         }
-                                        else if (!flyTileAhead && !self.RatherClimbThanFly(movementConnection2.DestTile))
+                                        else if (!flyTileAhead && !self.RatherClimbThanFly(lookahead.DestTile))
                                         {
                                             flyTileAhead = true;
                                         }
