@@ -70,9 +70,9 @@ namespace QuasaRen
                     // while airborne.
                     self.JawOpen = 1f;
                     Vector2 aim = self.vars().aim;
-                    self.mainBodyChunk.vel += Custom.DirVec(self.mainBodyChunk.pos, self.mainBodyChunk.pos + aim) * 1.8f * (float)self.LegsGripping;
-                    self.bodyChunks[1].vel -= Custom.DirVec(self.mainBodyChunk.pos, self.mainBodyChunk.pos + aim) * 0.9f * (float)self.LegsGripping;
-                    self.bodyChunks[2].vel -= Custom.DirVec(self.mainBodyChunk.pos, self.mainBodyChunk.pos + aim) * (self.IsWallClimber ? 0.9f : 1.1f) * (float)self.LegsGripping;
+                    self.mainBodyChunk.vel += Custom.DirVec(self.mainBodyChunk.pos, self.mainBodyChunk.pos + aim) * 1.8f * self.LegsGripping;
+                    self.bodyChunks[1].vel -= Custom.DirVec(self.mainBodyChunk.pos, self.mainBodyChunk.pos + aim) * 0.9f * self.LegsGripping;
+                    self.bodyChunks[2].vel -= Custom.DirVec(self.mainBodyChunk.pos, self.mainBodyChunk.pos + aim) * (self.IsWallClimber ? 0.9f : 1.1f) * self.LegsGripping;
                     // The original is skipped for this animation, so the stored tongue state is
                     // restored here.
                     if (tongueStateChanged) self.tongue.state = tongueStateStorage;
@@ -90,23 +90,21 @@ namespace QuasaRen
                             // jump re-aims every frame from the current aim.
                             if (!self.vars().longjump)
                             {
-                                self.vars().jumpdir = QuasaRen.LizardStuff.JumpForce(self);
+                                self.vars().jumpdir = JumpForce(self);
                             }
                             // Charge power is the fraction of the animation elapsed. For example,
                             // 30 of 45 frames gives 0.67.
-                            self.vars().cyanlizardjumppower = (float)self.timeInAnimation / (float)self.timeToRemainInAnimation;
+                            self.vars().cyanlizardjumppower = (float)self.timeInAnimation / self.timeToRemainInAnimation;
                             self.bodyChunks[1].vel *= 0.5f;
                             // The middle chunk is drawn back from the start tile against the jump
                             // direction by half a unit per frame, so the body coils before launch.
-                            self.bodyChunks[1].pos = Vector2.Lerp(self.bodyChunks[1].pos, self.room.MiddleOfTile(self.vars().jumpstartpos) - self.vars().jumpdir.normalized * (float)self.timeInAnimation * 0.5f, 0.2f);
+                            self.bodyChunks[1].pos = Vector2.Lerp(self.bodyChunks[1].pos, self.room.MiddleOfTile(self.vars().jumpstartpos) - self.vars().jumpdir.normalized * self.timeInAnimation * 0.5f, 0.2f);
                             self.bodyChunks[0].vel += self.vars().jumpdir.normalized * 1.5f;
                             self.bodyChunks[2].vel -= self.vars().jumpdir.normalized * 2f;
                             if (self.graphicsModule != null && self.Template.type == DLCSharedEnums.CreatureTemplateType.SpitLizard)
                             {
                                 (self.graphicsModule as LizardGraphics).showDominance = 1f;
-                                GenericBodyPart head = (self.graphicsModule as LizardGraphics).head;
-                                head.vel += Custom.DirVec(self.mainBodyChunk.pos, self.mainBodyChunk.pos + self.vars().aim) * 10f;
-                                Vector2 perpendicular = Custom.PerpendicularVector(self.bodyChunks[0].pos, self.bodyChunks[2].pos);
+                                (self.graphicsModule as LizardGraphics).head.vel += Custom.DirVec(self.mainBodyChunk.pos, self.mainBodyChunk.pos + self.vars().aim) * 10f;
                             }
                             // The jump fires 5 frames before the animation would time out, so it
                             // fires before the Standard reset in LizardAct.
@@ -182,9 +180,9 @@ namespace QuasaRen
                                         // ledge.
                                         if (!self.AI.UnpleasantFallRisk(self.room.GetTilePosition(self.mainBodyChunk.pos)))
                                         {
-                                            self.mainBodyChunk.vel += Custom.DirVec(self.mainBodyChunk.pos, creatureCheckPos.Value) * 4f * (float)self.LegsGripping;
-                                            self.bodyChunks[1].vel -= Custom.DirVec(self.mainBodyChunk.pos, creatureCheckPos.Value) * 2f * (float)self.LegsGripping;
-                                            self.bodyChunks[2].vel -= Custom.DirVec(self.mainBodyChunk.pos, creatureCheckPos.Value) * 2f * (float)self.LegsGripping;
+                                            self.mainBodyChunk.vel += Custom.DirVec(self.mainBodyChunk.pos, creatureCheckPos.Value) * 4f * self.LegsGripping;
+                                            self.bodyChunks[1].vel -= Custom.DirVec(self.mainBodyChunk.pos, creatureCheckPos.Value) * 2f * self.LegsGripping;
+                                            self.bodyChunks[2].vel -= Custom.DirVec(self.mainBodyChunk.pos, creatureCheckPos.Value) * 2f * self.LegsGripping;
                                         }
                                         // The spit only fires once the delay counts down to zero.
                                         // Setting it to 12 after a shot paces repeated spits.
@@ -494,7 +492,7 @@ namespace QuasaRen
                 Vector2 goalPos = self.mainBodyChunk.pos + headOffset;
                 // This relative velocity is measured before the grabbed velocity is overwritten,
                 // and is used for the tear-away check below.
-                Vector2 vectorToMove = grabbedChunk.vel - self.mainBodyChunk.vel;
+                Vector2 relativeVel = grabbedChunk.vel - self.mainBodyChunk.vel;
 
                 grabbedChunk.vel = self.mainBodyChunk.vel;
                 self.vars().grasptime++;
@@ -541,7 +539,7 @@ namespace QuasaRen
                 // The grasp breaks when the held chunk is yanked with momentum over 30, or drifts
                 // more than 70 plus its radius from the mouth. After a jump, grabnodrop suspends
                 // this check while it is non-zero.
-                if (self.enteringShortCut == null && self.vars().grabnodrop == 0 && (vectorToMove.magnitude * grabbedChunk.mass > 30f || !Custom.DistLess(goalPos, grabbedChunk.pos, 70f + grabbedChunk.rad)))
+                if (self.enteringShortCut == null && self.vars().grabnodrop == 0 && (relativeVel.magnitude * grabbedChunk.mass > 30f || !Custom.DistLess(goalPos, grabbedChunk.pos, 70f + grabbedChunk.rad)))
                 {
                     self.LoseAllGrasps();
                 }
@@ -673,7 +671,7 @@ namespace QuasaRen
             }
             else
             {
-                ILLabel MethodComplete = cursor.DefineLabel();
+                ILLabel afterOriginal = cursor.DefineLabel();
 
                 cursor.Emit(OpCodes.Ldarg_0);
                 cursor.Emit(OpCodes.Ldloc_0);
@@ -688,12 +686,12 @@ namespace QuasaRen
                     }
                     return false;
                 });
-                cursor.Emit(OpCodes.Brtrue, MethodComplete);
+                cursor.Emit(OpCodes.Brtrue, afterOriginal);
 
                 // The label goes 33 instructions past the match start, just after the vanilla
                 // recoil statement. This count must follow the original IL exactly.
                 cursor.Index += 33;
-                cursor.MarkLabel(MethodComplete);
+                cursor.MarkLabel(afterOriginal);
             }
         }
 
@@ -728,7 +726,7 @@ namespace QuasaRen
             }
             else
             {
-                ILLabel MethodComplete = cursor.DefineLabel();
+                ILLabel afterOriginal = cursor.DefineLabel();
 
                 cursor.Emit(OpCodes.Ldarg_0);
 
@@ -747,12 +745,12 @@ namespace QuasaRen
                     }
                     return false;
                 });
-                cursor.Emit(OpCodes.Brtrue, MethodComplete);
+                cursor.Emit(OpCodes.Brtrue, afterOriginal);
 
                 // 17 instructions is exactly the length of the matched original attach statement,
                 // which is skipped when the delegate returns true.
                 cursor.Index += 17;
-                cursor.MarkLabel(MethodComplete);
+                cursor.MarkLabel(afterOriginal);
             }
         }
 
@@ -767,10 +765,10 @@ namespace QuasaRen
                 vars.bitecooldown--;
             }
 
-            bool gottaDoYourJob = Main.isParasiteControlled(self);
+            bool isControlled = Main.isParasiteControlled(self);
             bool wormgrassTilesIgnored = self.abstractCreature.creatureTemplate.wormgrassTilesIgnored;
 
-            if (gottaDoYourJob || self.Template.type == CreatureTemplate.Type.RedLizard || self.Template.type == CreatureTemplate.Type.GreenLizard || self.Template.type == DLCSharedEnums.CreatureTemplateType.SpitLizard || self.Template.type == MoreSlugcats.MoreSlugcatsEnums.CreatureTemplateType.TrainLizard)
+            if (isControlled || self.Template.type == CreatureTemplate.Type.RedLizard || self.Template.type == CreatureTemplate.Type.GreenLizard || self.Template.type == DLCSharedEnums.CreatureTemplateType.SpitLizard || self.Template.type == MoreSlugcats.MoreSlugcatsEnums.CreatureTemplateType.TrainLizard)
             {
                 // Neck snapping is updated for controlled lizards and for the big-jawed lizard
                 // types even when they are uncontrolled.
@@ -801,7 +799,7 @@ namespace QuasaRen
                 }
             }
 
-            if (gottaDoYourJob)
+            if (isControlled)
             {
                 if (self.tongue != null)
                 {
@@ -889,10 +887,10 @@ namespace QuasaRen
             // A long jump ignores the aim and goes shallow in the facing direction. For example,
             // facing right gives (1, 0.25) before normalizing, which is about 14 degrees.
             if (self.vars().longjump) aim.Set((self.mainBodyChunk.Rotation.x < 0f) ? -1f : 1f, 0.25f);
-            Vector2 vector = aim.normalized;
-            vector.Set(vector.x, vector.y * 1.11f);
-            if (self.Template.type == CreatureTemplate.Type.RedLizard) vector *= 1.15f;
-            return vector * (self.Template.type == DLCSharedEnums.CreatureTemplateType.SpitLizard ? 20f : self.vars().longjump ? 18f : 10f);
+            Vector2 launch = aim.normalized;
+            launch.Set(launch.x, launch.y * 1.11f);
+            if (self.Template.type == CreatureTemplate.Type.RedLizard) launch *= 1.15f;
+            return launch * (self.Template.type == DLCSharedEnums.CreatureTemplateType.SpitLizard ? 20f : self.vars().longjump ? 18f : 10f);
         }
 
         public static float LizardAICurrentPlayerAggression(On.LizardAI.orig_CurrentPlayerAggression orig, LizardAI self, AbstractCreature player)
@@ -975,22 +973,21 @@ namespace QuasaRen
                                 // Each limb is offset in phase by its index, so they paddle in a
                                 // wave along the body.
                                 float phase = (float)i / (float)self.limbs.Length + self.breath * 1.5f;
-                                self.limbs[i].vel += bodyDir * Mathf.Sin(phase * 3.1415927f * 2f) * 3f;
-                                if (Mathf.Sin(phase * 3.1415927f * 2f) > 0f)
+                                self.limbs[i].vel += bodyDir * Mathf.Sin(phase * Mathf.PI * 2f) * 3f;
+                                if (Mathf.Sin(phase * Mathf.PI * 2f) > 0f)
                                 {
                                     self.limbs[i].vel *= 0.7f;
                                     self.limbs[i].vel += (Custom.ClosestPointOnLine(self.drawPositions[1, 0] - bodyDir, self.drawPositions[1, 0] + bodyDir, self.limbs[i].pos) + sideDir * ((i % 2 == 0) ? -5f : 5f) - self.limbs[i].pos) / 5f;
                                 }
                                 else
                                 {
-                                    self.limbs[i].vel += sideDir * (0.5f + 0.5f * Mathf.Cos(phase * 3.1415927f * 2f)) * 1.5f * ((i % 2 == 0) ? -1f : 1f);
+                                    self.limbs[i].vel += sideDir * (0.5f + 0.5f * Mathf.Cos(phase * Mathf.PI * 2f)) * 1.5f * ((i % 2 == 0) ? -1f : 1f);
                                 }
                             }
                         }
                         else
                         {
-                            LizardLimb lizardLimb = self.limbs[i];
-                            lizardLimb.vel.x = lizardLimb.vel.x + Mathf.Sin(((float)i / (float)self.limbs.Length * (self.lizard.lizardParams.smoothenLegMovement ? 1f : 0.1f) + self.breath * 2f) * 3.1415927f * 2f) * self.lizard.swim * 0.5f;
+                            self.limbs[i].vel.x += Mathf.Sin(((float)i / self.limbs.Length * (self.lizard.lizardParams.smoothenLegMovement ? 1f : 0.1f) + self.breath * 2f) * Mathf.PI * 2f) * self.lizard.swim * 0.5f;
                         }
                     }
                 }
@@ -1002,9 +999,9 @@ namespace QuasaRen
                         Vector2 swimPerp = Custom.PerpendicularVector(Custom.DirVec(self.lizard.bodyChunks[2].pos, self.lizard.bodyChunks[0].pos));
                         // The ripple phase shifts by 0.4 per chunk and its amplitude shrinks from
                         // head to tail.
-                        self.drawPositions[0, 0] += swimPerp * Mathf.Sin(self.breath * 3.1415927f * 2f * 3f) * 3.5f * self.lizard.swim;
-                        self.drawPositions[1, 0] += swimPerp * Mathf.Sin((self.breath + 0.4f) * 3.1415927f * 2f * 3f) * 3f * self.lizard.swim;
-                        self.drawPositions[2, 0] += swimPerp * Mathf.Sin((self.breath + 0.8f) * 3.1415927f * 2f * 3f) * 2f * self.lizard.swim;
+                        self.drawPositions[0, 0] += swimPerp * Mathf.Sin(self.breath * Mathf.PI * 2f * 3f) * 3.5f * self.lizard.swim;
+                        self.drawPositions[1, 0] += swimPerp * Mathf.Sin((self.breath + 0.4f) * Mathf.PI * 2f * 3f) * 3f * self.lizard.swim;
+                        self.drawPositions[2, 0] += swimPerp * Mathf.Sin((self.breath + 0.8f) * Mathf.PI * 2f * 3f) * 2f * self.lizard.swim;
                     }
                 }
                 // A held non-creature object pins the drawn head to that object.
@@ -1025,7 +1022,7 @@ namespace QuasaRen
             {
                 if (!self.lizard.vars().longjump)
                 {
-                    self.lizard.vars().jumpdir = QuasaRen.LizardStuff.JumpForce(self.lizard);
+                    self.lizard.vars().jumpdir = JumpForce(self.lizard);
                 }
                 // Grasps cannot be torn away for 10 frames after launch.
                 self.lizard.vars().grabnodrop = 10;
@@ -1047,7 +1044,7 @@ namespace QuasaRen
                             self.lizard.vars().cyanlizardJumpLimit -= 2;
                             if (self.lizard.vars().cyanlizardJumpLimit < 5)
                             {
-                                self.room.PlaySound(SoundID.Fire_Spear_Ignite, self.lizard.mainBodyChunk, false, 1f - (float)self.lizard.vars().cyanlizardJumpLimit / 5f, 1f);
+                                self.room.PlaySound(SoundID.Fire_Spear_Ignite, self.lizard.mainBodyChunk, false, 1f - self.lizard.vars().cyanlizardJumpLimit / 5f, 1f);
                             }
                         }
                     }
@@ -1059,7 +1056,7 @@ namespace QuasaRen
                             self.lizard.vars().cyanlizardJumpLimit--;
                             if (self.lizard.vars().cyanlizardJumpLimit < 5)
                             {
-                                self.room.PlaySound(SoundID.Fire_Spear_Ignite, self.lizard.mainBodyChunk, false, 1f - (float)self.lizard.vars().cyanlizardJumpLimit / 5f, 1f);
+                                self.room.PlaySound(SoundID.Fire_Spear_Ignite, self.lizard.mainBodyChunk, false, 1f - self.lizard.vars().cyanlizardJumpLimit / 5f, 1f);
                             }
                         }
                     }
@@ -1135,7 +1132,7 @@ namespace QuasaRen
                 {
                     // A lerp factor of 1 snaps the chunks into a line through the start tile, 8
                     // apart along the jump direction.
-                    self.lizard.bodyChunks[k].pos = Vector2.Lerp(self.lizard.bodyChunks[k].pos, startTile + self.lizard.vars().jumpdir.normalized * (float)(1 - k) * 8f, 1f);
+                    self.lizard.bodyChunks[k].pos = Vector2.Lerp(self.lizard.bodyChunks[k].pos, startTile + self.lizard.vars().jumpdir.normalized * (1 - k) * 8f, 1f);
                 }
                 // The whole body is then shifted by jumpdir from the start tile, so the first
                 // frame already covers one step of travel.
@@ -1167,8 +1164,8 @@ namespace QuasaRen
                 self.lizard.inAllowedTerrainCounter = 0;
                 // Mid-air steering toward the aim fades from 2 to 0 between frames 10 and 60 of
                 // the jump.
-                self.lizard.bodyChunks[0].vel += Custom.DirVec(self.lizard.bodyChunks[1].pos, self.lizard.bodyChunks[1].pos + self.lizard.vars().aim) * Custom.LerpMap((float)self.jumpCounter, 10f, 60f, 2f, 0f);
-                self.lizard.bodyChunks[2].vel -= Custom.DirVec(self.lizard.bodyChunks[1].pos, self.lizard.bodyChunks[1].pos + self.lizard.vars().aim) * Custom.LerpMap((float)self.jumpCounter, 10f, 60f, 2f, 0f);
+                self.lizard.bodyChunks[0].vel += Custom.DirVec(self.lizard.bodyChunks[1].pos, self.lizard.bodyChunks[1].pos + self.lizard.vars().aim) * Custom.LerpMap(self.jumpCounter, 10f, 60f, 2f, 0f);
+                self.lizard.bodyChunks[2].vel -= Custom.DirVec(self.lizard.bodyChunks[1].pos, self.lizard.bodyChunks[1].pos + self.lizard.vars().aim) * Custom.LerpMap(self.jumpCounter, 10f, 60f, 2f, 0f);
                 bool headContact = self.room.aimap.TileAccessibleToCreature(self.room.GetTilePosition(self.lizard.bodyChunks[0].pos), self.lizard.Template);
                 bool midBodyContact = self.room.aimap.TileAccessibleToCreature(self.room.GetTilePosition(self.lizard.bodyChunks[1].pos), self.lizard.Template);
                 bool tailContact = self.room.aimap.TileAccessibleToCreature(self.room.GetTilePosition(self.lizard.bodyChunks[2].pos), self.lizard.Template);
@@ -1219,10 +1216,10 @@ namespace QuasaRen
 
                     if (self.graphicsModule != null)
                     {
-                        (self.graphicsModule as LizardGraphics).head.vel += Custom.RNV() * (vars.freezerSpitTimer < 80 ? Mathf.InverseLerp(0f, 80f, (float)vars.freezerSpitTimer) : Mathf.InverseLerp(100f, 80f, (float)vars.freezerSpitTimer));
+                        (self.graphicsModule as LizardGraphics).head.vel += Custom.RNV() * (vars.freezerSpitTimer < 80 ? Mathf.InverseLerp(0f, 80f, vars.freezerSpitTimer) : Mathf.InverseLerp(100f, 80f, vars.freezerSpitTimer));
                     }
 
-                    self.JawOpen = vars.freezerSpitTimer < 80 ? Mathf.InverseLerp(75f, 80f, (float)vars.freezerSpitTimer) : Mathf.InverseLerp(105f, 90f, (float)vars.freezerSpitTimer);
+                    self.JawOpen = vars.freezerSpitTimer < 80 ? Mathf.InverseLerp(75f, 80f, vars.freezerSpitTimer) : Mathf.InverseLerp(105f, 90f, vars.freezerSpitTimer);
 
                     self.mainBodyChunk.vel += Custom.DirVec(self.mainBodyChunk.pos, creatureCheckPos.Value) * 1f * self.LegsGripping;
                     self.bodyChunks[1].vel -= Custom.DirVec(self.mainBodyChunk.pos, creatureCheckPos.Value) * 0.5f * self.LegsGripping;
@@ -1285,14 +1282,14 @@ namespace QuasaRen
                             }
                         }
 
-                        Vector2 velocity = Custom.DegToVec(Custom.VecToDeg((self.bodyChunks[0].pos - self.bodyChunks[1].pos).normalized) + UnityEngine.Random.Range(-8, 8));
+                        Vector2 mistDir = Custom.DegToVec(Custom.VecToDeg((self.bodyChunks[0].pos - self.bodyChunks[1].pos).normalized) + UnityEngine.Random.Range(-8, 8));
 
                         
                         // The mist fades as the reserve empties, from 0.285 opacity when full to
                         // 0.025.
                         float mistOpacity = Mathf.Lerp(0.025f, 0.285f, vars.freezerIceBreath);
 
-                        if (vars.freezerIceBreath > 0f) self.room.AddObject(new FreezerMist(self.mainBodyChunk.pos, velocity * UnityEngine.Random.Range(18f, 23f), self.effectColor, HailstormSecondaryFreezerColor(self.graphicsModule as LizardGraphics), mistOpacity, self.abstractCreature, insectCoordinator, true));
+                        if (vars.freezerIceBreath > 0f) self.room.AddObject(new FreezerMist(self.mainBodyChunk.pos, mistDir * UnityEngine.Random.Range(18f, 23f), self.effectColor, HailstormSecondaryFreezerColor(self.graphicsModule as LizardGraphics), mistOpacity, self.abstractCreature, insectCoordinator, true));
 
                         
                     }
@@ -1371,7 +1368,7 @@ namespace QuasaRen
                 // Holding up, or any direction in zero gravity, while off terrain grabs a nearby
                 // climbable tile. Mid-jump this waits 3 frames, so a lizard does not regrab the
                 // wall it left.
-                if (self.inAllowedTerrainCounter < 10 && self.Submersion == 0f && self.swim <= 0f && (self.EffectiveRoomGravity == 0f ? self.inputWithDiagonals.Value.AnyDirectionalInput : (int)self.inputWithDiagonals.Value.y > 0) && self.gripPoint == null && (self.animation != Lizard.Animation.Jumping || (self.animation == Lizard.Animation.Jumping && self.jumpModule != null && self.jumpModule.jumpCounter > 3)))
+                if (self.inAllowedTerrainCounter < 10 && self.Submersion == 0f && self.swim <= 0f && (self.EffectiveRoomGravity == 0f ? self.inputWithDiagonals.Value.AnyDirectionalInput : self.inputWithDiagonals.Value.y > 0) && self.gripPoint == null && (self.animation != Lizard.Animation.Jumping || (self.animation == Lizard.Animation.Jumping && self.jumpModule != null && self.jumpModule.jumpCounter > 3)))
                 {
                     Func<IntVector2, bool> canGrip = delegate (IntVector2 tilepos)
                     {
@@ -1468,9 +1465,9 @@ namespace QuasaRen
 
                 int amountOfBodyChunksOnGround = 0;
 
-                foreach (BodyChunk block in self.bodyChunks)
+                foreach (BodyChunk chunk in self.bodyChunks)
                 {
-                    if (self.room.aimap.TileAccessibleToCreature(self.room.GetTilePosition(block.pos), self.Template))
+                    if (self.room.aimap.TileAccessibleToCreature(self.room.GetTilePosition(chunk.pos), self.Template))
                     {
                         amountOfBodyChunksOnGround++;
                     }
@@ -1640,7 +1637,7 @@ namespace QuasaRen
                 {
                     for (int i = 0; i < self.bodyChunks.Length; i++)
                     {
-                        self.bodyChunks[i].terrainSqueeze = Custom.LerpMap((float)self.timeSpentTryingThisMove, 10f, 30f, 1f, 0.05f);
+                        self.bodyChunks[i].terrainSqueeze = Custom.LerpMap(self.timeSpentTryingThisMove, 10f, 30f, 1f, 0.05f);
                         self.bodyChunks[i].collideWithSlopes = (self.timeSpentTryingThisMove < 30);
                     }
                 }
@@ -1752,7 +1749,7 @@ namespace QuasaRen
                         massFactor = Mathf.InverseLerp(self.mainBodyChunk.mass * 0.5f, 0f, massFactor);
                         massFactor = Mathf.Pow(massFactor, 1.5f);
                         shake *= massFactor;
-                        self.bodyWiggleCounter = Custom.IntClamp((int)((float)self.bodyWiggleCounter * Mathf.Lerp(massFactor, 1f, 0.5f)), 0, 100);
+                        self.bodyWiggleCounter = Custom.IntClamp((int)(self.bodyWiggleCounter * Mathf.Lerp(massFactor, 1f, 0.5f)), 0, 100);
                         // A prey that cannot be shaken has a 2.5% chance each frame of ending the
                         // shake.
                         if (massFactor == 0f && UnityEngine.Random.value < 0.025f)
@@ -1772,7 +1769,7 @@ namespace QuasaRen
                 if (self.BodyWiggleFac > 0f && self.swim < 0.5f)
                 {
                     self.bodyWiggle += Mathf.Lerp(0.05f, 0.15f, self.BodyWiggleFac) * Mathf.Lerp(0.5f, 0.8f, self.lizardParams.wiggleSpeed);
-                    float wiggle = Mathf.Sin(self.bodyWiggle * 2f * 3.1415927f);
+                    float wiggle = Mathf.Sin(self.bodyWiggle * 2f * Mathf.PI);
                     Vector2 wiggleDir = Vector3.Slerp(Custom.DirVec(self.bodyChunks[1].pos, self.bodyChunks[0].pos), Custom.DirVec(self.bodyChunks[2].pos, self.bodyChunks[1].pos), 0.5f);
                     wiggleDir = Custom.PerpendicularVector(wiggleDir);
                     float wiggleForce = (self.BodyWiggleFac + 2f) / (Mathf.Pow(1f - self.lizardParams.wiggleSpeed, 2f) + 2f);
@@ -1797,7 +1794,7 @@ namespace QuasaRen
             if (Main.isParasiteControlled(self.parent))
             {
                 self.finished = true;
-                bool finishedMoving = false;
+                bool movedTooFar = false;
                 foreach (BodyPartDestination bodyPartDestination in self.destinations)
                 {
                     float headPower = 7.5f * self.parent.lizardParams.maxMusclePower;
@@ -1819,18 +1816,18 @@ namespace QuasaRen
                     if (!Custom.DistLess(self.parent.bodyChunks[bodyPartDestination.bodyPart].pos, bodyPartDestination.destination, bodyPartDestination.maxDistance))
                     {
                         self.finished = true;
-                        finishedMoving = true;
+                        movedTooFar = true;
                         break;
                     }
                 }
                 if (self.finished)
                 {
-                    if (self.step < self.totalSteps && !finishedMoving)
+                    if (self.step < self.totalSteps && !movedTooFar)
                     {
                         // Each step is chained as a new animation until totalSteps is reached.
                         self.parent.movementAnimation = new Lizard.MovementAnimation(self.parent, self.connection, self.step + 1, self.friction, self.speed);
                     }
-                    else self.parent.MovementAnimationEnded(self.connection, !finishedMoving);
+                    else self.parent.MovementAnimationEnded(self.connection, !movedTooFar);
                 }
             }
             else orig(self, speedFac);
@@ -1959,8 +1956,8 @@ namespace QuasaRen
                     dmgFac *= 0.65f;
                 }
                 // The victim's stun is saved before Violence so it can be undone below.
-                int stun = (chunk.owner as Creature).stun;
-                int vultureStun = (chunk.owner is Vulture) ? (chunk.owner as Vulture).snapFrames : 0;
+                int savedStun = (chunk.owner as Creature).stun;
+                int savedSnapFrames = (chunk.owner is Vulture) ? (chunk.owner as Vulture).snapFrames : 0;
                 if (controlled)
                 {
                     self.room.PlaySound((chunk.owner is Player) ? SoundID.Lizard_Jaws_Grab_Player : SoundID.Lizard_Jaws_Grab_NPC, self.mainBodyChunk);
@@ -1983,15 +1980,15 @@ namespace QuasaRen
                     // red) do not add stun. Scavengers keep 60% of the added stun.
                     if (chunk.owner is Lizard || chunk.owner is Centipede || chunk.owner is Vulture && self.Template.type != CreatureTemplate.Type.RedLizard)
                     {
-                        (chunk.owner as Creature).stun = stun;
-                        if (vultureStun != 0)
+                        (chunk.owner as Creature).stun = savedStun;
+                        if (savedSnapFrames != 0)
                         {
-                            (chunk.owner as Vulture).snapFrames = vultureStun;
+                            (chunk.owner as Vulture).snapFrames = savedSnapFrames;
                         }
                     }
                     else if (chunk.owner is Scavenger)
                     {
-                        int addStun = (chunk.owner as Creature).stun - stun;
+                        int addStun = (chunk.owner as Creature).stun - savedStun;
                         (chunk.owner as Creature).stun -= (int)(addStun / 2.5f);
                     }
                 }
@@ -2025,7 +2022,7 @@ namespace QuasaRen
                 {
                     // Below half health, stun grows as health falls. For example, health 0.25
                     // scales it by 1 + 0.667 × 1.5, which is 2.
-                    st = (int)((float)st * (1f + Mathf.InverseLerp(0.75f, 0f, self.LizardState.health) * 1.5f));
+                    st = (int)(st * (1f + Mathf.InverseLerp(0.75f, 0f, self.LizardState.health) * 1.5f));
                 }
                 if (st > 5 && !self.Stunned && self.graphicsModule != null)
                 {
@@ -2053,9 +2050,9 @@ namespace QuasaRen
         /// </summary>
         public static void LizardAttemptBite(On.Lizard.orig_AttemptBite orig, Lizard self, Creature creature)
         {
-            bool isLocalParasiteControlled = Main.isParasiteControlled(self);
-            bool ai_wantsToAttack = !isLocalParasiteControlled && creature != null && self.vars().wantsToAttack(creature);
-            if (isLocalParasiteControlled && self.inputWithDiagonals != null)
+            bool isControlled = Main.isParasiteControlled(self);
+            bool aiWantsToAttack = !isControlled && creature != null && self.vars().wantsToAttack(creature);
+            if (isControlled && self.inputWithDiagonals != null)
             {
                 // Nothing can be bitten while objects are swallowed.
                 if (self.vars().swallowedObjects.Count != 0)
@@ -2063,10 +2060,10 @@ namespace QuasaRen
                     return;
                 }
 
-                Vector2? aimMouse = self.vars().controller.input[0].AnyDirectionalInput ? self.vars().aim : (Vector2?)null;
+                Vector2? inputAim = self.vars().controller.input[0].AnyDirectionalInput ? self.vars().aim : (Vector2?)null;
 
                 BodyChunk biteTarget;
-                bool lookPosIsPlayer = false;
+                bool approachingItem = false;
 
                 if (self.JawReadyForBite)
                 {
@@ -2076,7 +2073,7 @@ namespace QuasaRen
                     if (self.tongue != null && self.tongue.StuckToSomething && self.tongue.attached != null)
                         biteTarget = self.tongue.attached;
                     else
-                        biteTarget = !Main.config.noBiteAttraction.Value && self.inputWithDiagonals.Value.AnyDirectionalInput ? Main.getNearestCreatureBodyChunkTo(self.room, self.mainBodyChunk, self.lizardParams.attemptBiteRadius, false, false, default(Vector2), false, aimMouse, false) : null;
+                        biteTarget = !Main.config.noBiteAttraction.Value && self.inputWithDiagonals.Value.AnyDirectionalInput ? Main.getNearestCreatureBodyChunkTo(self.room, self.mainBodyChunk, self.lizardParams.attemptBiteRadius, false, false, default(Vector2), false, inputAim, false) : null;
 
                     if (biteTarget == null)
                     {
@@ -2104,15 +2101,15 @@ namespace QuasaRen
                 {
                     if (self.JawOpen > 0f)
                     {
-                        BodyChunk biteDetect = Main.getNearestCreatureBodyChunkTo(self.room, self.mainBodyChunk, self.lizardParams.attemptBiteRadius, false, false, default(Vector2), false, aimMouse, false);
+                        BodyChunk biteDetect = Main.getNearestCreatureBodyChunkTo(self.room, self.mainBodyChunk, self.lizardParams.attemptBiteRadius, false, false, default(Vector2), false, inputAim, false);
 
-                        PhysicalObject obj = Main.getNearestPlayerItemToChunk(self.room, self.mainBodyChunk, self.lizardParams.attemptBiteRadius, default(Vector2), false, aimMouse);
+                        PhysicalObject item = Main.getNearestPlayerItemToChunk(self.room, self.mainBodyChunk, self.lizardParams.attemptBiteRadius, default(Vector2), false, inputAim);
                         // An item wins over a creature when it lies closer to the aim angle, or
                         // when no creature is found without aim. This also slows the jaw opening.
-                        if (obj != null && ((aimMouse != null && biteDetect != null) ? Main.CloserToVectorAngle(aimMouse.Value, obj.firstChunk.pos, biteDetect.pos) : biteDetect == null))
+                        if (item != null && ((inputAim != null && biteDetect != null) ? Main.CloserToVectorAngle(inputAim.Value, item.firstChunk.pos, biteDetect.pos) : biteDetect == null))
                         {
-                            biteDetect = obj.firstChunk;
-                            lookPosIsPlayer = true;
+                            biteDetect = item.firstChunk;
+                            approachingItem = true;
                         }
                         if (biteDetect != null)
                         {
@@ -2121,7 +2118,7 @@ namespace QuasaRen
                             // direction, to avoid jitter.
                             self.mainBodyChunk.vel += ((self.mainBodyChunk.pos - goalLookPos).magnitude > 1f ? Custom.DirVec(self.mainBodyChunk.pos, goalLookPos) : (self.mainBodyChunk.pos - goalLookPos)) * 2.3f;
                             self.bodyChunks[1].vel -= Custom.DirVec(self.mainBodyChunk.pos, goalLookPos) * 1.1f;
-                            if (self.ChunkInBiteRadius(biteDetect)) lookPosIsPlayer = false;
+                            if (self.ChunkInBiteRadius(biteDetect)) approachingItem = false;
                             if (self.graphicsModule != null && !self.inputWithDiagonals.Value.pckp) (self.graphicsModule as LizardGraphics).lookPos = ((biteDetect != null) ? biteDetect.pos : self.mainBodyChunk.pos);
                         }
                     }
@@ -2129,12 +2126,12 @@ namespace QuasaRen
                     {
                         self.biteDelay = 0;
 
-                        self.JawOpen += lookPosIsPlayer ? 0.085f : 0.15f;
+                        self.JawOpen += approachingItem ? 0.085f : 0.15f;
                         self.JawOpen = Mathf.Min(self.JawOpen, 1f);
                     }
                 }
             }
-            else if (!self.safariControlled && creature != null && ai_wantsToAttack && self.LizardState.health > 0.5f)
+            else if (!self.safariControlled && creature != null && aiWantsToAttack && self.LizardState.health > 0.5f)
             {
                 BodyChunk biteDetect = Main.getNearestBodyChunk(creature, self.mainBodyChunk.pos, false, default(Vector2));
                 // A grudge bite needs the jaw more than half open and contact within 1.125 times
