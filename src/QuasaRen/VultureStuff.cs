@@ -197,22 +197,22 @@ namespace QuasaRen
                 }
                 // The trace starts 20 units ahead of the tusk tip and covers one frame of travel,
                 // speed units long.
-                float num = 20f;
-                Vector2 vector = self.chunkPoints[0, 0] + self.shootDir * num;
-                Vector2 vector2 = self.chunkPoints[0, 0] + self.shootDir * (num + speed);
-                FloatRect? floatRect = SharedPhysics.ExactTerrainRayTrace(self.room, vector, vector2);
+                float traceOffset = 20f;
+                Vector2 traceStart = self.chunkPoints[0, 0] + self.shootDir * traceOffset;
+                Vector2 traceEnd = self.chunkPoints[0, 0] + self.shootDir * (traceOffset + speed);
+                FloatRect? floatRect = SharedPhysics.ExactTerrainRayTrace(self.room, traceStart, traceEnd);
                 Vector2 p = default(Vector2);
                 if (floatRect != null)
                 {
                     p = new Vector2(floatRect.Value.left, floatRect.Value.bottom);
                 }
-                Vector2 p3 = vector2;
-                SharedPhysics.CollisionResult collisionResult = SharedPhysics.TraceProjectileAgainstBodyChunks(self, self.room, vector, ref p3, 5f, 1, self.owner.vulture, false);
+                Vector2 p3 = traceEnd;
+                SharedPhysics.CollisionResult collisionResult = SharedPhysics.TraceProjectileAgainstBodyChunks(self, self.room, traceStart, ref p3, 5f, 1, self.owner.vulture, false);
                 // When both terrain and a creature are hit, only the nearer one is kept; the other
                 // result is cleared.
                 if (floatRect != null && (collisionResult.chunk != null))
                 {
-                    if (Vector2.Distance(vector, p) < Vector2.Distance(vector, collisionResult.collisionPoint))
+                    if (Vector2.Distance(traceStart, p) < Vector2.Distance(traceStart, collisionResult.collisionPoint))
                     {
                         collisionResult.chunk = null;
                     }
@@ -225,7 +225,7 @@ namespace QuasaRen
                 {
                     // Pulls the resting point back from the wall by 0.7 × 20 = 14 units along the
                     // shot.
-                    vector2 = p - self.shootDir * num * 0.7f;
+                    traceEnd = p - self.shootDir * traceOffset * 0.7f;
                     if (self.room.BeingViewed)
                     {
                         for (int n = 0; n < 6; n++)
@@ -241,15 +241,15 @@ namespace QuasaRen
                     // 0.65 at mode counter 1 to 0.95 at counter 8.
                     if (self.modeCounter > 0 && Vector2.Dot(self.shootDir, new Vector2(floatRect.Value.right, floatRect.Value.top)) > Custom.LerpMap(self.modeCounter, 1f, 8f, 0.65f, 0.95f))
                     {
-                        self.stuckInWallPos = new Vector2?(vector2);
-                        self.room.ScreenMovement(new Vector2?(vector2), self.shootDir * 1.2f, 0.3f);
+                        self.stuckInWallPos = new Vector2?(traceEnd);
+                        self.room.ScreenMovement(new Vector2?(traceEnd), self.shootDir * 1.2f, 0.3f);
                         self.SwitchMode(KingTusks.Tusk.Mode.StuckInWall);
-                        self.room.PlaySound(SoundID.King_Vulture_Tusk_Stick_In_Terrain, vector2);
+                        self.room.PlaySound(SoundID.King_Vulture_Tusk_Stick_In_Terrain, traceEnd);
                         self.stuck = 1f;
                     }
                     else
                     {
-                        self.room.ScreenMovement(new Vector2?(vector2), self.shootDir * 0.75f, 0.25f);
+                        self.room.ScreenMovement(new Vector2?(traceEnd), self.shootDir * 0.75f, 0.25f);
                         if (floatRect.Value.right != 0f)
                         {
                             // Bounce reverses the hit axis and amplifies it: a velocity x of 5
@@ -264,17 +264,17 @@ namespace QuasaRen
                         self.chunkPoints[0, 2] += a * 10f;
                         self.chunkPoints[1, 2] -= a * 10f;
                         self.SwitchMode(KingTusks.Tusk.Mode.Dangling);
-                        self.room.PlaySound(SoundID.King_Vulture_Tusk_Bounce_Off_Terrain, vector2);
+                        self.room.PlaySound(SoundID.King_Vulture_Tusk_Bounce_Off_Terrain, traceEnd);
                     }
                 }
                 else if (collisionResult.chunk != null)
                 {
-                    vector2 = collisionResult.collisionPoint - self.shootDir * num * 0.7f;
-                    self.chunkPoints[0, 0] = vector2 - self.shootDir * num;
-                    self.chunkPoints[1, 0] = vector2 - self.shootDir * (num + KingTusks.Tusk.length);
+                    traceEnd = collisionResult.collisionPoint - self.shootDir * traceOffset * 0.7f;
+                    self.chunkPoints[0, 0] = traceEnd - self.shootDir * traceOffset;
+                    self.chunkPoints[1, 0] = traceEnd - self.shootDir * (traceOffset + KingTusks.Tusk.length);
                     if (self.room.BeingViewed)
                     {
-                        for (int num2 = 0; num2 < 6; num2++)
+                        for (int i = 0; i < 6; i++)
                         {
                             if (Random.value < Mathf.InverseLerp(0f, 0.5f, self.room.roomSettings.CeilingDrips))
                             {
@@ -283,7 +283,7 @@ namespace QuasaRen
                         }
                     }
                     self.SwitchMode(KingTusks.Tusk.Mode.StuckInCreature);
-                    self.room.PlaySound(SoundID.King_Vulture_Tusk_Impale_Creature, vector2);
+                    self.room.PlaySound(SoundID.King_Vulture_Tusk_Impale_Creature, traceEnd);
                     self.impaleChunk = collisionResult.chunk;
                     // Impulse is scaled by inverse mass and then clamped to 50 so light chunks are
                     // not launched arbitrarily fast.
@@ -293,7 +293,7 @@ namespace QuasaRen
                     {
                         (self.impaleChunk.owner as Creature).Violence(self.owner.vulture.mainBodyChunk, null, self.impaleChunk, null, Creature.DamageType.Stab, 1.5f, 0f);
                     }
-                    self.shootDir = (Vector2)Vector3.Slerp(self.shootDir, Custom.DirVec(vector2, self.impaleChunk.pos), 0.4f);
+                    self.shootDir = (Vector2)Vector3.Slerp(self.shootDir, Custom.DirVec(traceEnd, self.impaleChunk.pos), 0.4f);
                     if (self.impaleChunk.rotationChunk != null)
                     {
                         // Stores the shot direction in the impaled chunk's local frame so the
@@ -308,16 +308,16 @@ namespace QuasaRen
                     // which apply only when nothing was hit.
                     return;
                 }
-                self.chunkPoints[0, 0] = vector2 - self.shootDir * num;
-                self.chunkPoints[1, 0] = vector2 - self.shootDir * (num + KingTusks.Tusk.length);
+                self.chunkPoints[0, 0] = traceEnd - self.shootDir * traceOffset;
+                self.chunkPoints[1, 0] = traceEnd - self.shootDir * (traceOffset + KingTusks.Tusk.length);
                 if (self.room.PointSubmerged(self.chunkPoints[0, 0]))
                 {
-                    for (int num3 = 0; num3 < 8; num3++)
+                    for (int i = 0; i < 8; i++)
                     {
-                        Vector2 vector3 = Vector2.Lerp(vector, vector2, Random.value);
-                        if (self.room.PointSubmerged(vector3))
+                        Vector2 bubblePos = Vector2.Lerp(traceStart, traceEnd, Random.value);
+                        if (self.room.PointSubmerged(bubblePos))
                         {
-                            self.room.AddObject(new Bubble(vector3, self.shootDir * Random.value * 30f + Custom.RNV() * Random.value * 15f, false, false));
+                            self.room.AddObject(new Bubble(bubblePos, self.shootDir * Random.value * 30f + Custom.RNV() * Random.value * 15f, false, false));
                         }
                     }
                 }
@@ -330,17 +330,17 @@ namespace QuasaRen
                     self.wireExtraSlack = Mathf.InverseLerp(KingTusks.Tusk.shootRange * 0.8f, KingTusks.Tusk.shootRange * 0.5f, totalLength);
                     if (self.wireExtraSlack < 1f)
                     {
-                        for (int num4 = 0; num4 < self.wire.GetLength(0); num4++)
+                        for (int i = 0; i < self.wire.GetLength(0); i++)
                         {
-                            float t = Mathf.InverseLerp(0f, (float)self.wire.GetLength(0), (float)num4);
+                            float t = Mathf.InverseLerp(0f, (float)self.wire.GetLength(0), (float)i);
                             // Wire points are pulled onto the straight line from head to tusk base
                             // more strongly as slack drops, with the cube making the pull fade
                             // quickly once slack appears.
-                            self.wire[num4, 2] += (Vector2.Lerp(self.head.pos, self.chunkPoints[1, 0], t) - self.wire[num4, 0]) * Mathf.Pow(1f - self.wireExtraSlack, 3f) / 5f;
-                            self.wire[num4, 0] += (Vector2.Lerp(self.head.pos, self.chunkPoints[1, 0], t) - self.wire[num4, 0]) * Mathf.Pow(1f - self.wireExtraSlack, 3f);
+                            self.wire[i, 2] += (Vector2.Lerp(self.head.pos, self.chunkPoints[1, 0], t) - self.wire[i, 0]) * Mathf.Pow(1f - self.wireExtraSlack, 3f) / 5f;
+                            self.wire[i, 0] += (Vector2.Lerp(self.head.pos, self.chunkPoints[1, 0], t) - self.wire[i, 0]) * Mathf.Pow(1f - self.wireExtraSlack, 3f);
                             if (t > 0.6f)
                             {
-                                self.wire[num4, 2] = Vector2.Lerp(self.wire[num4, 2], Custom.DirVec(self.wire[num4, 0], self.head.pos) * 10f, Mathf.InverseLerp(0.6f, 1f, t) * (1f - self.wireExtraSlack));
+                                self.wire[i, 2] = Vector2.Lerp(self.wire[i, 2], Custom.DirVec(self.wire[i, 0], self.head.pos) * 10f, Mathf.InverseLerp(0.6f, 1f, t) * (1f - self.wireExtraSlack));
                             }
                         }
                     }
@@ -350,7 +350,7 @@ namespace QuasaRen
                     if (totalLength > KingTusks.Tusk.shootRange)
                     {
                         self.SwitchMode(KingTusks.Tusk.Mode.Dangling);
-                        self.room.PlaySound(SoundID.King_Vulture_Tusk_Wire_End, vector2, Custom.LerpMap(totalLength, KingTusks.Tusk.shootRange, KingTusks.Tusk.shootRange + 30f, 0.5f, 1f), 1f);
+                        self.room.PlaySound(SoundID.King_Vulture_Tusk_Wire_End, traceEnd, Custom.LerpMap(totalLength, KingTusks.Tusk.shootRange, KingTusks.Tusk.shootRange + 30f, 0.5f, 1f), 1f);
                         self.head.pos += Custom.DirVec(self.head.pos, self.chunkPoints[1, 0]) * 10f;
                         self.head.vel += Custom.DirVec(self.head.pos, self.chunkPoints[1, 0]) * 10f;
                         self.chunkPoints[0, 2] = self.shootDir * speed * 0.4f;
@@ -551,42 +551,42 @@ namespace QuasaRen
                     self.neck.tChunks[j].vel += self.neck.connectedChunk.vel;
                 }
                 self.neck.limp = !self.Consious;
-                // num is 0.5 while the neck is not backtracking, splitting the correction between
+                // neckShare is 0.5 while the neck is not backtracking, splitting the correction between
                 // head and neck tip; during backtracking it is 0 and only the head moves.
-                float num = (self.neck.backtrackFrom == -1) ? 0.5f : 0f;
+                float neckShare = (self.neck.backtrackFrom == -1) ? 0.5f : 0f;
                 if (self.grasps[0] == null)
                 {
-                    Vector2 vector = Custom.DirVec(self.bodyChunks[4].pos, self.neck.tChunks[self.neck.tChunks.Length - 1].pos);
-                    float num2 = Vector2.Distance(self.bodyChunks[4].pos, self.neck.tChunks[self.neck.tChunks.Length - 1].pos);
+                    Vector2 headToNeck = Custom.DirVec(self.bodyChunks[4].pos, self.neck.tChunks[self.neck.tChunks.Length - 1].pos);
+                    float headGap = Vector2.Distance(self.bodyChunks[4].pos, self.neck.tChunks[self.neck.tChunks.Length - 1].pos);
                     // Keeps the head about 6 units from the last neck segment: at 10 units apart
-                    // with num 0.5, the head moves back 4 × 0.5 = 2 units.
-                    self.bodyChunks[4].pos -= (6f - num2) * vector * (1f - num);
-                    self.bodyChunks[4].vel -= (6f - num2) * vector * (1f - num);
-                    self.neck.tChunks[self.neck.tChunks.Length - 1].pos += (6f - num2) * vector * num;
-                    self.neck.tChunks[self.neck.tChunks.Length - 1].vel += (6f - num2) * vector * num;
-                    self.bodyChunks[4].vel += Custom.DirVec(self.neck.tChunks[self.neck.tChunks.Length - 2].pos, self.bodyChunks[4].pos) * (self.AirBorne ? 2f : 6f) * (1f - num);
-                    self.bodyChunks[4].vel += Custom.DirVec(self.neck.tChunks[self.neck.tChunks.Length - 1].pos, self.bodyChunks[4].pos) * (self.AirBorne ? 2f : 6f) * (1f - num);
-                    self.neck.tChunks[self.neck.tChunks.Length - 1].vel -= Custom.DirVec(self.neck.tChunks[self.neck.tChunks.Length - 2].pos, self.bodyChunks[4].pos) * (self.AirBorne ? 1f : 3f) * num;
-                    self.neck.tChunks[self.neck.tChunks.Length - 2].vel -= Custom.DirVec(self.neck.tChunks[self.neck.tChunks.Length - 2].pos, self.bodyChunks[4].pos) * (self.AirBorne ? 1f : 3f) * num;
+                    // with neckShare 0.5, the head moves back 4 × 0.5 = 2 units.
+                    self.bodyChunks[4].pos -= (6f - headGap) * headToNeck * (1f - neckShare);
+                    self.bodyChunks[4].vel -= (6f - headGap) * headToNeck * (1f - neckShare);
+                    self.neck.tChunks[self.neck.tChunks.Length - 1].pos += (6f - headGap) * headToNeck * neckShare;
+                    self.neck.tChunks[self.neck.tChunks.Length - 1].vel += (6f - headGap) * headToNeck * neckShare;
+                    self.bodyChunks[4].vel += Custom.DirVec(self.neck.tChunks[self.neck.tChunks.Length - 2].pos, self.bodyChunks[4].pos) * (self.AirBorne ? 2f : 6f) * (1f - neckShare);
+                    self.bodyChunks[4].vel += Custom.DirVec(self.neck.tChunks[self.neck.tChunks.Length - 1].pos, self.bodyChunks[4].pos) * (self.AirBorne ? 2f : 6f) * (1f - neckShare);
+                    self.neck.tChunks[self.neck.tChunks.Length - 1].vel -= Custom.DirVec(self.neck.tChunks[self.neck.tChunks.Length - 2].pos, self.bodyChunks[4].pos) * (self.AirBorne ? 1f : 3f) * neckShare;
+                    self.neck.tChunks[self.neck.tChunks.Length - 2].vel -= Custom.DirVec(self.neck.tChunks[self.neck.tChunks.Length - 2].pos, self.bodyChunks[4].pos) * (self.AirBorne ? 1f : 3f) * neckShare;
                 }
                 if (!self.Consious)
                 {
                     return;
                 }
-                Vector2 vector2 = self.snapAtPos;
+                Vector2 snapTarget = self.snapAtPos;
                 if (self.snapAt != null)
                 {
-                    vector2 = self.snapAt.pos;
+                    snapTarget = self.snapAt.pos;
                 }
                 if (self.ChargingSnap)
                 {
-                    self.bodyChunks[4].vel += (self.mainBodyChunk.pos + Custom.DirVec(self.mainBodyChunk.pos, vector2) * 50f - self.bodyChunks[4].pos) / 6f;
-                    self.neck.tChunks[self.neck.tChunks.Length - 1].vel -= Custom.DirVec(self.bodyChunks[4].pos, vector2) * 10f * num;
+                    self.bodyChunks[4].vel += (self.mainBodyChunk.pos + Custom.DirVec(self.mainBodyChunk.pos, snapTarget) * 50f - self.bodyChunks[4].pos) / 6f;
+                    self.neck.tChunks[self.neck.tChunks.Length - 1].vel -= Custom.DirVec(self.bodyChunks[4].pos, snapTarget) * 10f * neckShare;
                 }
                 else if (self.Snapping || ((self.inputWithoutDiagonals.Value.thrw || self.IsMiros) && self.grasps[0] == null))
                 {
-                    self.bodyChunks[4].vel += Custom.DirVec(self.bodyChunks[4].pos, vector2) * 15f;
-                    self.neck.tChunks[self.neck.tChunks.Length - 1].vel -= Custom.DirVec(self.bodyChunks[4].pos, vector2) * 15f;
+                    self.bodyChunks[4].vel += Custom.DirVec(self.bodyChunks[4].pos, snapTarget) * 15f;
+                    self.neck.tChunks[self.neck.tChunks.Length - 1].vel -= Custom.DirVec(self.bodyChunks[4].pos, snapTarget) * 15f;
                 }
                 else
                 {
@@ -601,24 +601,24 @@ namespace QuasaRen
                     {
                         self.neck.floatGrabDest = null;
                     }
-                    Vector2 vector3 = Custom.DirVec(self.bodyChunks[4].pos, a2);
+                    Vector2 aimDir = Custom.DirVec(self.bodyChunks[4].pos, a2);
                     if (self.grasps[0] == null)
                     {
-                        self.neck.tChunks[self.neck.tChunks.Length - 1].vel += vector3 * num;
-                        self.neck.tChunks[self.neck.tChunks.Length - 2].vel -= vector3 * 0.5f * num;
-                        self.bodyChunks[4].vel += vector3 * 4f * (1f - num);
+                        self.neck.tChunks[self.neck.tChunks.Length - 1].vel += aimDir * neckShare;
+                        self.neck.tChunks[self.neck.tChunks.Length - 2].vel -= aimDir * 0.5f * neckShare;
+                        self.bodyChunks[4].vel += aimDir * 4f * (1f - neckShare);
                     }
                     else
                     {
-                        self.neck.tChunks[self.neck.tChunks.Length - 1].vel += vector3 * 2f * num;
-                        self.neck.tChunks[self.neck.tChunks.Length - 2].vel -= vector3 * 2f * num;
-                        self.grasps[0].grabbedChunk.vel += vector3 / self.grasps[0].grabbedChunk.mass;
+                        self.neck.tChunks[self.neck.tChunks.Length - 1].vel += aimDir * 2f * neckShare;
+                        self.neck.tChunks[self.neck.tChunks.Length - 2].vel -= aimDir * 2f * neckShare;
+                        self.grasps[0].grabbedChunk.vel += aimDir / self.grasps[0].grabbedChunk.mass;
                     }
                     if (Custom.DistLess(self.bodyChunks[4].pos, a2, 80f))
                     {
                         for (int k = 0; k < self.neck.tChunks.Length; k++)
                         {
-                            self.neck.tChunks[k].vel -= vector3 * Mathf.InverseLerp(80f, 20f, Vector2.Distance(self.bodyChunks[4].pos, a2)) * 8f * num;
+                            self.neck.tChunks[k].vel -= aimDir * Mathf.InverseLerp(80f, 20f, Vector2.Distance(self.bodyChunks[4].pos, a2)) * 8f * neckShare;
                         }
                     }
                 }
