@@ -1476,22 +1476,22 @@ namespace QuasaRen
                 }
                 else
                 {
-                    IntVector2? intVector = self.ClosestSolid(self.room.GetTilePosition(self.desiredGrabPos), 10, 10f);
-                    if (intVector != null)
+                    IntVector2? closestSolid = self.ClosestSolid(self.room.GetTilePosition(self.desiredGrabPos), 10, 10f);
+                    if (closestSolid != null)
                     {
-                        IntVector2? intVector2 = SharedPhysics.RayTraceTilesForTerrainReturnFirstSolid(self.room, self.BasePos, intVector.Value);
-                        // intVector2 is read without a null check; this relies on the ray trace
+                        IntVector2? firstSolid = SharedPhysics.RayTraceTilesForTerrainReturnFirstSolid(self.room, self.BasePos, closestSolid.Value);
+                        // firstSolid is read without a null check; this relies on the ray trace
                         // finding a solid tile when the closest-solid search did.
-                        if (self.grabDest == null || self.GripPointAttractiveness(intVector2.Value) > self.GripPointAttractiveness(self.grabDest.Value))
+                        if (self.grabDest == null || self.GripPointAttractiveness(firstSolid.Value) > self.GripPointAttractiveness(self.grabDest.Value))
                         {
                             // The grip point is clamped to within 11 units of the tile center.
-                            Vector2 posInTile = Custom.RestrictInRect(self.FloatBase, FloatRect.MakeFromVector2(self.room.MiddleOfTile(intVector2.Value) - new Vector2(11f, 11f), self.room.MiddleOfTile(intVector2.Value) + new Vector2(11f, 11f)));
+                            Vector2 posInTile = Custom.RestrictInRect(self.FloatBase, FloatRect.MakeFromVector2(self.room.MiddleOfTile(firstSolid.Value) - new Vector2(11f, 11f), self.room.MiddleOfTile(firstSolid.Value) + new Vector2(11f, 11f)));
                             self.MoveGrabDest(posInTile, ref path);
                         }
                     }
-                    Vector2 vector = self.desiredGrabPos + Custom.DegToVec(Random.value * 360f) * Random.value * self.idealLength;
-                    int num = self.room.RayTraceTilesList(self.BasePos.x, self.BasePos.y, self.room.GetTilePosition(vector).x, self.room.GetTilePosition(vector).y, ref path);
-                    for (int i = 0; i < num; i++)
+                    Vector2 rayEnd = self.desiredGrabPos + Custom.DegToVec(Random.value * 360f) * Random.value * self.idealLength;
+                    int tileCount = self.room.RayTraceTilesList(self.BasePos.x, self.BasePos.y, self.room.GetTilePosition(rayEnd).x, self.room.GetTilePosition(rayEnd).y, ref path);
+                    for (int i = 0; i < tileCount; i++)
                     {
                         // The ray stops at the first solid tile, so beams behind walls are never
                         // chosen.
@@ -1886,44 +1886,44 @@ namespace QuasaRen
                     }
                     // Mass shares decide which side moves: a 1 mass chunk against a 1 mass head
                     // shares the correction evenly.
-                    float num = grabChunk.mass / (grabChunk.mass + self.bodyChunks[4].mass);
-                    float num2 = grabChunk.mass / (grabChunk.mass + self.bodyChunks[0].mass);
+                    float neckShare = grabChunk.mass / (grabChunk.mass + self.bodyChunks[4].mass);
+                    float bodyShare = grabChunk.mass / (grabChunk.mass + self.bodyChunks[0].mass);
                     if (self.neck.backtrackFrom != -1 || self.enteringShortCut != null)
                     {
-                        num = 0f;
-                        num2 = 0f;
+                        neckShare = 0f;
+                        bodyShare = 0f;
                     }
                     if (!Custom.DistLess(grabChunk.pos, self.neck.tChunks[self.neck.tChunks.Length - 1].pos, 20f))
                     {
                         Vector2 a3 = Custom.DirVec(grabChunk.pos, self.neck.tChunks[self.neck.tChunks.Length - 1].pos);
-                        float num3 = Vector2.Distance(grabChunk.pos, self.neck.tChunks[self.neck.tChunks.Length - 1].pos);
+                        float beakDist = Vector2.Distance(grabChunk.pos, self.neck.tChunks[self.neck.tChunks.Length - 1].pos);
                         // Single-chunk items take only 35% of the pull toward the beak.
-                        grabChunk.pos -= (20f - num3) * a3 * (1f - num) * (grabObject.bodyChunks.Length == 1 ? 0.35f : 1f);
-                        grabChunk.vel -= (20f - num3) * a3 * (1f - num) * (grabObject.bodyChunks.Length == 1 ? 0.35f : 1f);
-                        self.neck.tChunks[self.neck.tChunks.Length - 1].pos += (20f - num3) * a3 * num;
-                        self.neck.tChunks[self.neck.tChunks.Length - 1].vel += (20f - num3) * a3 * num;
+                        grabChunk.pos -= (20f - beakDist) * a3 * (1f - neckShare) * (grabObject.bodyChunks.Length == 1 ? 0.35f : 1f);
+                        grabChunk.vel -= (20f - beakDist) * a3 * (1f - neckShare) * (grabObject.bodyChunks.Length == 1 ? 0.35f : 1f);
+                        self.neck.tChunks[self.neck.tChunks.Length - 1].pos += (20f - beakDist) * a3 * neckShare;
+                        self.neck.tChunks[self.neck.tChunks.Length - 1].vel += (20f - beakDist) * a3 * neckShare;
                     }
                     if (self.enteringShortCut == null)
                     {
                         self.bodyChunks[4].pos = Vector2.Lerp(self.neck.tChunks[self.neck.tChunks.Length - 1].pos, grabChunk.pos, 0.1f);
                         self.bodyChunks[4].vel = self.neck.tChunks[self.neck.tChunks.Length - 1].vel;
                     }
-                    float num4 = 70f;
-                    if (!Custom.DistLess(self.mainBodyChunk.pos, grabChunk.pos, num4))
+                    float maxBodyDist = 70f;
+                    if (!Custom.DistLess(self.mainBodyChunk.pos, grabChunk.pos, maxBodyDist))
                     {
                         Vector2 a4 = Custom.DirVec(grabChunk.pos, self.bodyChunks[0].pos);
-                        float num5 = Vector2.Distance(grabChunk.pos, self.bodyChunks[0].pos);
-                        grabChunk.pos -= (num4 - num5) * a4 * (1f - num2);
-                        grabChunk.vel -= (num4 - num5) * a4 * (1f - num2);
-                        self.bodyChunks[0].pos += (num4 - num5) * a4 * num2;
-                        self.bodyChunks[0].vel += (num4 - num5) * a4 * num2;
+                        float bodyDist = Vector2.Distance(grabChunk.pos, self.bodyChunks[0].pos);
+                        grabChunk.pos -= (maxBodyDist - bodyDist) * a4 * (1f - bodyShare);
+                        grabChunk.vel -= (maxBodyDist - bodyDist) * a4 * (1f - bodyShare);
+                        self.bodyChunks[0].pos += (maxBodyDist - bodyDist) * a4 * bodyShare;
+                        self.bodyChunks[0].vel += (maxBodyDist - bodyDist) * a4 * bodyShare;
                         // A strong tug (correction above 5.5) has a 60% chance per frame to break
                         // one other creature's grip on the item.
                         foreach (Creature.Grasp grasp in self.grasps[0].grabbed.grabbedBy)
                         {
                             if (grasp.grabber != self)
                             {
-                                if ((((num4 - num5) * a4 * num2).magnitude) > 5.5f)
+                                if ((((maxBodyDist - bodyDist) * a4 * bodyShare).magnitude) > 5.5f)
                                 {
                                     if (UnityEngine.Random.value > 0.4f)
                                     {
@@ -2519,20 +2519,20 @@ namespace QuasaRen
                         sLeaser.sprites[self.MaskSprite].color = new Color(sLeaser.sprites[self.MaskSprite].color.r, sLeaser.sprites[self.MaskSprite].color.g, sLeaser.sprites[self.MaskSprite].color.b, 1f);
                         sLeaser.sprites[self.MaskArrowSprite].color = sLeaser.sprites[self.vulture.vars().maskGfx.firstSprite + 3].color;
                     }
-                    float num = Custom.AimFromOneVectorToAnother(Vector2.Lerp(self.vulture.neck.tChunks[self.vulture.neck.tChunks.Length - 1].lastPos, self.vulture.neck.tChunks[self.vulture.neck.tChunks.Length - 1].pos, timeStacker), Vector2.Lerp(self.vulture.bodyChunks[4].lastPos, self.vulture.bodyChunks[4].pos, timeStacker));
+                    float headAngle = Custom.AimFromOneVectorToAnother(Vector2.Lerp(self.vulture.neck.tChunks[self.vulture.neck.tChunks.Length - 1].lastPos, self.vulture.neck.tChunks[self.vulture.neck.tChunks.Length - 1].pos, timeStacker), Vector2.Lerp(self.vulture.bodyChunks[4].lastPos, self.vulture.bodyChunks[4].pos, timeStacker));
                     // Arrow angle is offset by 22.5 degrees per step that the head graphic index
                     // is below 8.
-                    float num2 = (8 - self.headGraphic) * Mathf.Sign(num) * 22.5f;
+                    float arrowOffset = (8 - self.headGraphic) * Mathf.Sign(headAngle) * 22.5f;
                     if (!self.IsKing && hasMask && self.vulture.vars().vultureOverrideMask && self.vulture.vars().vultureMaskKing && sLeaser.sprites[self.MaskArrowSprite] != null)
                     {
                         sLeaser.sprites[self.MaskArrowSprite].x = sLeaser.sprites[self.HeadSprite].x;
                         sLeaser.sprites[self.MaskArrowSprite].y = sLeaser.sprites[self.HeadSprite].y;
-                        sLeaser.sprites[self.MaskArrowSprite].rotation = num - num2;
+                        sLeaser.sprites[self.MaskArrowSprite].rotation = headAngle - arrowOffset;
                         (sLeaser.sprites[self.MaskArrowSprite] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName("KrakenArrow" + (self.headGraphic).ToString());
-                        sLeaser.sprites[self.MaskArrowSprite].scaleX = ((num > 0f) ? -1.15f : 1.15f);
+                        sLeaser.sprites[self.MaskArrowSprite].scaleX = ((headAngle > 0f) ? -1.15f : 1.15f);
                         sLeaser.sprites[self.MaskArrowSprite].scaleY = 1.15f;
                     }
-                    sLeaser.sprites[self.MaskSprite].scaleX = (((num > 0f) ? -1f : 1f) * (self.vulture.vars().vultureMaskKing ? 1.15f : 1f));
+                    sLeaser.sprites[self.MaskSprite].scaleX = (((headAngle > 0f) ? -1f : 1f) * (self.vulture.vars().vultureMaskKing ? 1.15f : 1f));
                     sLeaser.sprites[self.MaskSprite].scaleY = ((self.vulture.vars().vultureMaskKing ? 1.15f : 1f));
 
                     // An override sprite is used only if an atlas element exists for it with the
