@@ -1630,12 +1630,12 @@ namespace QuasaRen
                             self.UpdateDesiredGrabPos();
                             // Tentacle 0 (or even-numbered tentacles on a Miros) uses body chunk 3
                             // as its reference side, the others chunk 2.
-                            bool flag = self.tentacleNumber == 0;
+                            bool isLeft = self.tentacleNumber == 0;
                             if (self.vulture.IsMiros)
                             {
-                                flag = (self.tentacleNumber % 2 == 0);
+                                isLeft = (self.tentacleNumber % 2 == 0);
                             }
-                            BodyChunk bodyChunk = flag ? self.vulture.bodyChunks[3] : self.vulture.bodyChunks[2];
+                            BodyChunk bodyChunk = isLeft ? self.vulture.bodyChunks[3] : self.vulture.bodyChunks[2];
                             self.segmentsGrippingTerrain = 0;
                             for (int n = 0; n < self.tChunks.Length; n++)
                             {
@@ -1643,9 +1643,9 @@ namespace QuasaRen
                                 if (self.attachedAtTip && (self.backtrackFrom == -1 || n < self.backtrackFrom) && self.GripTerrain(n))
                                 {
                                     self.segmentsGrippingTerrain++;
-                                    for (int num = n - 1; num > 0; num--)
+                                    for (int k = n - 1; k > 0; k--)
                                     {
-                                        self.PushChunksApart(n, num);
+                                        self.PushChunksApart(n, k);
                                     }
                                 }
                                 else
@@ -1683,11 +1683,11 @@ namespace QuasaRen
                                     // toward 90% of it by 20% of the gap per frame.
                                     if (!Custom.DistLess(self.Tip.pos, self.connectedChunk.pos, self.idealLength))
                                     {
-                                        Vector2 vector = Custom.DirVec(self.Tip.pos, self.connectedChunk.pos);
-                                        float num2 = Vector2.Distance(self.Tip.pos, self.connectedChunk.pos);
-                                        float num3 = self.idealLength * 0.9f;
-                                        self.connectedChunk.pos += vector * (num3 - num2) * 0.2f;
-                                        self.connectedChunk.vel += vector * (num3 - num2) * 0.2f;
+                                        Vector2 toBody = Custom.DirVec(self.Tip.pos, self.connectedChunk.pos);
+                                        float tipDist = Vector2.Distance(self.Tip.pos, self.connectedChunk.pos);
+                                        float targetDist = self.idealLength * 0.9f;
+                                        self.connectedChunk.pos += toBody * (targetDist - tipDist) * 0.2f;
+                                        self.connectedChunk.vel += toBody * (targetDist - tipDist) * 0.2f;
                                     }
                                     if (!Custom.DistLess(self.Tip.pos, self.connectedChunk.pos, self.idealLength * 0.9f))
                                     {
@@ -1732,7 +1732,7 @@ namespace QuasaRen
                         else if (self.mode == VultureTentacle.Mode.Fly)
                         {
 
-                            bool flag2 = false;
+                            bool touchingTerrain = false;
                             self.flyingMode += 0.05f;
                             for (int i3 = 0; i3 < self.tChunks.Length; i3++)
                             {
@@ -1744,59 +1744,59 @@ namespace QuasaRen
                                 {
                                     isLeft = (self.tentacleNumber % 2 == 0);
                                 }
-                                Vector2 vector3 = self.connectedChunk.pos - Custom.DirVec(self.connectedChunk.pos, isLeft ? self.vulture.bodyChunks[3].pos : self.vulture.bodyChunks[2].pos) * self.idealLength * self.tChunks[i3].tPos;
-                                vector3 = Vector2.Lerp(vector3, self.connectedChunk.pos + new Vector2(self.tentacleDir * self.idealLength * self.tChunks[i3].tPos, 0f), 0.5f);
-                                Vector2 vector4 = Custom.PerpendicularVector((self.connectedChunk.pos - vector3).normalized) * (isLeft ? -1f : 1f);
+                                Vector2 chunkTarget = self.connectedChunk.pos - Custom.DirVec(self.connectedChunk.pos, isLeft ? self.vulture.bodyChunks[3].pos : self.vulture.bodyChunks[2].pos) * self.idealLength * self.tChunks[i3].tPos;
+                                chunkTarget = Vector2.Lerp(chunkTarget, self.connectedChunk.pos + new Vector2(self.tentacleDir * self.idealLength * self.tChunks[i3].tPos, 0f), 0.5f);
+                                Vector2 flapDir = Custom.PerpendicularVector((self.connectedChunk.pos - chunkTarget).normalized) * (isLeft ? -1f : 1f);
                                 // The flap swings each wing chunk target sideways by up to 200–600
                                 // units, depending on amplitude.
-                                vector3 += vector4 * (self.vulture.wingFlap - 0.5f) * 2f * Mathf.Lerp(200f, 600f, self.vulture.wingFlapAmplitude);
-                                self.tChunks[i3].vel += Vector2.ClampMagnitude(vector3 - self.tChunks[i3].pos, 30f) / 30f * 5f * Mathf.Lerp(0.2f, 1f, self.vulture.wingFlapAmplitude);
+                                chunkTarget += flapDir * (self.vulture.wingFlap - 0.5f) * 2f * Mathf.Lerp(200f, 600f, self.vulture.wingFlapAmplitude);
+                                self.tChunks[i3].vel += Vector2.ClampMagnitude(chunkTarget - self.tChunks[i3].pos, 30f) / 30f * 5f * Mathf.Lerp(0.2f, 1f, self.vulture.wingFlapAmplitude);
                                 if (self.tChunks[i3].contactPoint.x != 0 || self.tChunks[i3].contactPoint.y != 0)
                                 {
-                                    flag2 = true;
+                                    touchingTerrain = true;
                                 }
                             }
-                            float num5 = 0.5f;
+                            float wingShare = 0.5f;
                             if (self.vulture.IsMiros)
                             {
                                 // Miros lift is shared across its wings: four wings give 0.35 each
                                 // instead of 0.5.
-                                num5 = 1.4f / (float)self.vulture.tentacles.Length;
+                                wingShare = 1.4f / (float)self.vulture.tentacles.Length;
                             }
                             // Lift follows flap speed: a flap change of 0.02 in a frame gives 0.46
                             // before modifiers.
-                            float num6 = (self.vulture.wingFlap - self.vulture.vars().lastwingflap) * 23f;
+                            float flapLift = (self.vulture.wingFlap - self.vulture.vars().lastwingflap) * 23f;
                             // With no flap change, lift is scaled by how near the flap is to the
                             // middle, so a held mid position still gives full lift.
-                            float num7 = (num6 == 0) ? (1f - Mathf.Abs((self.vulture.wingFlap - 0.5f) * 2f)) : 1f;
+                            float midFlapFactor = (flapLift == 0) ? (1f - Mathf.Abs((self.vulture.wingFlap - 0.5f) * 2f)) : 1f;
                             // Upstrokes keep 20% of their effect; at neutral target upward motion
                             // keeps 35%; the lower half keeps 46.5%; all are then scaled by stored
                             // upward power.
-                            if (num6 < 0f) num6 *= 0.2f;
-                            if (self.vulture.vars().desiredwingflap == 0.5f && num6 > 0f) num6 *= 0.35f;
-                            if (self.vulture.wingFlap < 0.5f) num6 *= 0.465f;
-                            num6 *= self.vulture.vars().wingpowerupwards;
-                            // Example: num5 0.5, num6 0.46, full amplitude and num7 1 gives (0.5 +
+                            if (flapLift < 0f) flapLift *= 0.2f;
+                            if (self.vulture.vars().desiredwingflap == 0.5f && flapLift > 0f) flapLift *= 0.35f;
+                            if (self.vulture.wingFlap < 0.5f) flapLift *= 0.465f;
+                            flapLift *= self.vulture.vars().wingpowerupwards;
+                            // Example: wingShare 0.5, flapLift 0.46, full amplitude and midFlapFactor 1 gives (0.5 +
                             // 0.23)² × 5.6 ≈ 2.98 upward speed.
-                            self.vulture.bodyChunks[1].vel.y += Mathf.Pow(num5 + num5 * num6, 2f) * 5.6f * Mathf.Lerp(0.5f, 1f, self.vulture.wingFlapAmplitude) * num7;
-                            self.vulture.bodyChunks[1].vel.x += (num5 + num5 * num6) * -2.6f * self.tentacleDir * Mathf.Lerp(0.5f, 1f, self.vulture.wingFlapAmplitude);
+                            self.vulture.bodyChunks[1].vel.y += Mathf.Pow(wingShare + wingShare * flapLift, 2f) * 5.6f * Mathf.Lerp(0.5f, 1f, self.vulture.wingFlapAmplitude) * midFlapFactor;
+                            self.vulture.bodyChunks[1].vel.x += (wingShare + wingShare * flapLift) * -2.6f * self.tentacleDir * Mathf.Lerp(0.5f, 1f, self.vulture.wingFlapAmplitude);
                             // Horizontal input adds push only on the wing opposite the input
                             // direction.
-                            bool flag3 = self.vulture.inputWithDiagonals.HasValue && ((self.connectedChunk == self.vulture.bodyChunks[2]) ? (self.vulture.inputWithDiagonals.Value.x > 0f) : (self.vulture.inputWithDiagonals.Value.x < 0f));
-                            if (flag3)
+                            bool inputAway = self.vulture.inputWithDiagonals.HasValue && ((self.connectedChunk == self.vulture.bodyChunks[2]) ? (self.vulture.inputWithDiagonals.Value.x > 0f) : (self.vulture.inputWithDiagonals.Value.x < 0f));
+                            if (inputAway)
                             {
-                                self.connectedChunk.vel.x += Custom.DirVec(self.connectedChunk.pos, (self.connectedChunk == self.vulture.bodyChunks[2]) ? self.vulture.bodyChunks[3].pos : self.vulture.bodyChunks[2].pos).x * num6 * 1.85f;
+                                self.connectedChunk.vel.x += Custom.DirVec(self.connectedChunk.pos, (self.connectedChunk == self.vulture.bodyChunks[2]) ? self.vulture.bodyChunks[3].pos : self.vulture.bodyChunks[2].pos).x * flapLift * 1.85f;
                             }
                             // With the other wing stunned, this wing pushes the body away from its
                             // own tip to make up for it.
                             if (self.OtherTentacle.stun > 0 && self.stun < 1)
                             {
-                                for (int num9 = 0; num9 < 4; num9++)
+                                for (int i = 0; i < 4; i++)
                                 {
-                                    self.vulture.bodyChunks[num9].vel += Custom.DirVec(self.Tip.pos, self.vulture.bodyChunks[num9].pos) * Mathf.Pow(num5 + num5 * num6, 2f) * 0.4f * Mathf.Lerp(0.5f, 1f, self.vulture.wingFlapAmplitude);
+                                    self.vulture.bodyChunks[i].vel += Custom.DirVec(self.Tip.pos, self.vulture.bodyChunks[i].pos) * Mathf.Pow(wingShare + wingShare * flapLift, 2f) * 0.4f * Mathf.Lerp(0.5f, 1f, self.vulture.wingFlapAmplitude);
                                 }
                             }
-                            if (flag2)
+                            if (touchingTerrain)
                             {
                                 self.framesOfHittingTerrain++;
                             }
