@@ -2136,16 +2136,16 @@ namespace QuasaRen
 
                         if (self.attached > 0f)
                         {
-                            Vector2 vector4 = brPos + rotationRepeat * KingTusks.Tusk.length * ((j == 0) ? 0.5f : (-0.5f));
+                            Vector2 attachPos = brPos + rotationRepeat * KingTusks.Tusk.length * ((j == 0) ? 0.5f : (-0.5f));
                             // Attached points are held within 6 units when barely attached,
                             // tightening to 1 when fully attached.
-                            float num2 = Mathf.Lerp(6f, 1f, self.attached);
+                            float holdRadius = Mathf.Lerp(6f, 1f, self.attached);
 
 
 
-                            if (!Custom.DistLess(self.chunkPoints[j, 0], vector4, num2))
+                            if (!Custom.DistLess(self.chunkPoints[j, 0], attachPos, holdRadius))
                             {
-                                Vector2 b = Custom.DirVec(self.chunkPoints[j, 0], vector4) * (Vector2.Distance(self.chunkPoints[j, 0], vector4) - num2);
+                                Vector2 b = Custom.DirVec(self.chunkPoints[j, 0], attachPos) * (Vector2.Distance(self.chunkPoints[j, 0], attachPos) - holdRadius);
                                 self.chunkPoints[j, 0] += b;
                                 self.chunkPoints[j, 2] += b;
                             }
@@ -2153,11 +2153,11 @@ namespace QuasaRen
                         }
                     }
                     // Both tusk ends move half the length error each, keeping the tusk rigid.
-                    Vector2 vector5 = Custom.DirVec(self.chunkPoints[0, 0], self.chunkPoints[1, 0]) * (Vector2.Distance(self.chunkPoints[0, 0], self.chunkPoints[1, 0]) - KingTusks.Tusk.length);
-                    self.chunkPoints[0, 0] += vector5 / 2f;
-                    self.chunkPoints[0, 2] += vector5 / 2f;
-                    self.chunkPoints[1, 0] -= vector5 / 2f;
-                    self.chunkPoints[1, 2] -= vector5 / 2f;
+                    Vector2 lengthError = Custom.DirVec(self.chunkPoints[0, 0], self.chunkPoints[1, 0]) * (Vector2.Distance(self.chunkPoints[0, 0], self.chunkPoints[1, 0]) - KingTusks.Tusk.length);
+                    self.chunkPoints[0, 0] += lengthError / 2f;
+                    self.chunkPoints[0, 2] += lengthError / 2f;
+                    self.chunkPoints[1, 0] -= lengthError / 2f;
+                    self.chunkPoints[1, 2] -= lengthError / 2f;
                 }
                 self.wireLoose = RWCustom.Custom.LerpAndTick(self.wireLoose, (self.attached > 0f) ? 0f : 1f, 0.07f, 0.033333335f);
                 if (self.lastWireLoose == 0f && self.wireLoose == 0f)
@@ -2171,17 +2171,17 @@ namespace QuasaRen
                 }
                 else
                 {
-                    float num3 = 1f;
+                    float segmentSpacing = 1f;
                     if (self.rope != null)
                     {
                         // Wire segment spacing is half the rope length per point, scaled by
                         // looseness and with up to 10 extra for slack.
-                        num3 = self.rope.totalLength / (float)self.wire.GetLength(0) * 0.5f;
+                        segmentSpacing = self.rope.totalLength / (float)self.wire.GetLength(0) * 0.5f;
                     }
-                    num3 *= self.wireLoose;
-                    num3 += 10f * self.wireExtraSlack;
-                    float num4 = Mathf.InverseLerp(self.currWireLength * 0.75f, self.currWireLength, self.rope != null ? self.rope.totalLength : Vector2.Distance(self.head.pos, self.chunkPoints[1, 0]));
-                    num4 *= 1f - self.wireExtraSlack;
+                    segmentSpacing *= self.wireLoose;
+                    segmentSpacing += 10f * self.wireExtraSlack;
+                    float tautness = Mathf.InverseLerp(self.currWireLength * 0.75f, self.currWireLength, self.rope != null ? self.rope.totalLength : Vector2.Distance(self.head.pos, self.chunkPoints[1, 0]));
+                    tautness *= 1f - self.wireExtraSlack;
                     for (int l = 0; l < self.wire.GetLength(0); l++)
                     {
                         self.wire[l, 1] = self.wire[l, 0];
@@ -2199,8 +2199,8 @@ namespace QuasaRen
                         if (self.rope != null)
                         {
                             Vector2 b2 = self.OnRopePos(Mathf.InverseLerp(0f, (float)(self.wire.GetLength(0) - 1), (float)l));
-                            self.wire[l, 2] += (b2 - self.wire[l, 0]) * (1f - self.wireExtraSlack) / Mathf.Lerp(60f, 2f, num4);
-                            self.wire[l, 0] += (b2 - self.wire[l, 0]) * (1f - self.wireExtraSlack) / Mathf.Lerp(60f, 2f, num4);
+                            self.wire[l, 2] += (b2 - self.wire[l, 0]) * (1f - self.wireExtraSlack) / Mathf.Lerp(60f, 2f, tautness);
+                            self.wire[l, 0] += (b2 - self.wire[l, 0]) * (1f - self.wireExtraSlack) / Mathf.Lerp(60f, 2f, tautness);
                             self.wire[l, 0] = Vector2.Lerp(b2, self.wire[l, 0], self.wireLoose);
                             if (self.wire[l, 3].x == 0f && self.wireLoose == 1f && Custom.DistLess(self.wire[l, 0], self.wire[l, 1], 500f))
                             {
@@ -2219,9 +2219,9 @@ namespace QuasaRen
                     }
                     for (int m = 1; m < self.wire.GetLength(0); m++)
                     {
-                        if (!Custom.DistLess(self.wire[m, 0], self.wire[m - 1, 0], num3))
+                        if (!Custom.DistLess(self.wire[m, 0], self.wire[m - 1, 0], segmentSpacing))
                         {
-                            Vector2 b3 = Custom.DirVec(self.wire[m, 0], self.wire[m - 1, 0]) * (Vector2.Distance(self.wire[m, 0], self.wire[m - 1, 0]) - num3);
+                            Vector2 b3 = Custom.DirVec(self.wire[m, 0], self.wire[m - 1, 0]) * (Vector2.Distance(self.wire[m, 0], self.wire[m - 1, 0]) - segmentSpacing);
                             self.wire[m, 0] += b3 / 2f;
                             self.wire[m, 2] += b3 / 2f;
                             self.wire[m - 1, 0] -= b3 / 2f;
@@ -2232,20 +2232,20 @@ namespace QuasaRen
                     {
                         self.AlignWireToRopeSim();
                     }
-                    Vector2 vector7 = self.owner.vulture.neck.tChunks[self.owner.vulture.neck.tChunks.Length - 1].pos;
-                    vector7 += perRotation * self.zRot.x * 15f;
-                    vector7 += perRotation * self.zRot.y * ((self.side == 0) ? -1f : 1f) * 7f;
-                    if (!Custom.DistLess(self.wire[0, 0], vector7, num3))
+                    Vector2 wireAnchor = self.owner.vulture.neck.tChunks[self.owner.vulture.neck.tChunks.Length - 1].pos;
+                    wireAnchor += perRotation * self.zRot.x * 15f;
+                    wireAnchor += perRotation * self.zRot.y * ((self.side == 0) ? -1f : 1f) * 7f;
+                    if (!Custom.DistLess(self.wire[0, 0], wireAnchor, segmentSpacing))
                     {
-                        Vector2 b5 = Custom.DirVec(self.wire[0, 0], vector7) * (Vector2.Distance(self.wire[0, 0], vector7) - num3);
+                        Vector2 b5 = Custom.DirVec(self.wire[0, 0], wireAnchor) * (Vector2.Distance(self.wire[0, 0], wireAnchor) - segmentSpacing);
                         self.wire[0, 0] += b5;
                         self.wire[0, 2] += b5;
                     }
                     
-                    vector7 = self.WireAttachPos(1f);
-                    if (!Custom.DistLess(self.wire[self.wire.GetLength(0) - 1, 0], vector7, num3))
+                    wireAnchor = self.WireAttachPos(1f);
+                    if (!Custom.DistLess(self.wire[self.wire.GetLength(0) - 1, 0], wireAnchor, segmentSpacing))
                     {
-                        Vector2 b6 = Custom.DirVec(self.wire[self.wire.GetLength(0) - 1, 0], vector7) * (Vector2.Distance(self.wire[self.wire.GetLength(0) - 1, 0], vector7) - num3);
+                        Vector2 b6 = Custom.DirVec(self.wire[self.wire.GetLength(0) - 1, 0], wireAnchor) * (Vector2.Distance(self.wire[self.wire.GetLength(0) - 1, 0], wireAnchor) - segmentSpacing);
                         self.wire[self.wire.GetLength(0) - 1, 0] += b6;
                         self.wire[self.wire.GetLength(0) - 1, 2] += b6;
                     }
@@ -2333,19 +2333,19 @@ namespace QuasaRen
                 }
                 if (self.attached == 0f)
                 {
-                    Vector2 vector8 = (self.impaleChunk != null) ? self.impaleChunk.pos : self.chunkPoints[1, 0];
+                    Vector2 ropeEnd = (self.impaleChunk != null) ? self.impaleChunk.pos : self.chunkPoints[1, 0];
                     // The rope is built only once the head has line of sight to the tusk end.
-                    if (self.rope == null && self.room.VisualContact(self.head.pos, vector8))
+                    if (self.rope == null && self.room.VisualContact(self.head.pos, ropeEnd))
                     {
-                        self.rope = new Rope(self.room, self.head.pos, vector8, 1f);
+                        self.rope = new Rope(self.room, self.head.pos, ropeEnd, 1f);
                     }
                     if (self.rope != null)
                     {
-                        self.rope.Update(self.head.pos, vector8);
+                        self.rope.Update(self.head.pos, ropeEnd);
                         if (self.rope.totalLength > self.currWireLength)
                         {
                             self.wireExtraSlack = Mathf.Max(0f, self.wireExtraSlack - 0.1f);
-                            float num5 = self.stuck;
+                            float lastStuck = self.stuck;
                             // Over-length rope loosens a wall tusk, faster the more it is
                             // stretched and after 30 frames; a held item adds 0.1 per frame.
                             self.stuck -= Mathf.InverseLerp(30f, 90f, (float)self.modeCounter) * Random.value / Custom.LerpMap(self.rope.totalLength / self.currWireLength, 1f, 1.3f, 120f, 10f, 0.7f);
@@ -2353,49 +2353,49 @@ namespace QuasaRen
                             {
                                 self.stuck -= 0.1f;
                             }
-                            if (self.mode == KingTusks.Tusk.Mode.StuckInWall && self.stuck <= 0f && num5 > 0f)
+                            if (self.mode == KingTusks.Tusk.Mode.StuckInWall && self.stuck <= 0f && lastStuck > 0f)
                             {
                                 self.room.PlaySound(SoundID.King_Vulture_Tusk_Out_Of_Terrain, self.chunkPoints[0, 0], 1f, 1f);
                             }
                             float totalMass = self.head.mass / (0.1f + self.head.mass);
-                            float num7 = self.rope.totalLength - self.currWireLength;
+                            float overLength = self.rope.totalLength - self.currWireLength;
                             if (self.mode == KingTusks.Tusk.Mode.StuckInWall)
                             {
-                                Vector2 vector9 = Custom.DirVec(self.head.pos, self.rope.AConnect) * num7;
-                                self.head.pos += vector9 * self.elasticity;
-                                self.head.vel += vector9 * self.elasticity;
+                                Vector2 wallPull = Custom.DirVec(self.head.pos, self.rope.AConnect) * overLength;
+                                self.head.pos += wallPull * self.elasticity;
+                                self.head.vel += wallPull * self.elasticity;
                             }
                             else if (self.mode == KingTusks.Tusk.Mode.StuckInCreature && self.impaleChunk != null)
                             {
                                 // Tension is split by mass between head and impaled chunk.
                                 totalMass = self.head.mass / (self.impaleChunk.mass + self.head.mass);
-                                Vector2 vector10 = Custom.DirVec(self.head.pos, self.rope.AConnect) * num7;
-                                self.head.pos += vector10 * (1f - totalMass) * self.elasticity;
-                                self.head.vel += vector10 * (1f - totalMass) * self.elasticity;
-                                vector10 = Custom.DirVec(self.impaleChunk.pos, self.rope.BConnect) * num7;
-                                self.impaleChunk.pos += vector10 * totalMass * self.elasticity;
-                                self.impaleChunk.vel += vector10 * totalMass * self.elasticity;
+                                Vector2 creaturePull = Custom.DirVec(self.head.pos, self.rope.AConnect) * overLength;
+                                self.head.pos += creaturePull * (1f - totalMass) * self.elasticity;
+                                self.head.vel += creaturePull * (1f - totalMass) * self.elasticity;
+                                creaturePull = Custom.DirVec(self.impaleChunk.pos, self.rope.BConnect) * overLength;
+                                self.impaleChunk.pos += creaturePull * totalMass * self.elasticity;
+                                self.impaleChunk.vel += creaturePull * totalMass * self.elasticity;
                             }
                             else
                             {
-                                Vector2 vector11 = Custom.DirVec(self.head.pos, self.rope.AConnect) * num7;
-                                self.head.pos += vector11 * (1f - totalMass) * self.elasticity;
-                                self.head.vel += vector11 * (1f - totalMass) * self.elasticity;
-                                vector11 = Custom.DirVec(self.chunkPoints[1, 0], self.rope.BConnect) * num7;
-                                self.chunkPoints[1, 0] += vector11 * totalMass * self.elasticity;
-                                self.chunkPoints[1, 2] += vector11 * totalMass * self.elasticity;
+                                Vector2 tuskPull = Custom.DirVec(self.head.pos, self.rope.AConnect) * overLength;
+                                self.head.pos += tuskPull * (1f - totalMass) * self.elasticity;
+                                self.head.vel += tuskPull * (1f - totalMass) * self.elasticity;
+                                tuskPull = Custom.DirVec(self.chunkPoints[1, 0], self.rope.BConnect) * overLength;
+                                self.chunkPoints[1, 0] += tuskPull * totalMass * self.elasticity;
+                                self.chunkPoints[1, 2] += tuskPull * totalMass * self.elasticity;
                             }
                         }
                     }
                     // While stuck, the head is kept within 75% of the neck length from the body.
                     if (self.StuckInAnything && !Custom.DistLess(self.head.pos, self.vulture.bodyChunks[0].pos, self.vulture.neck.idealLength * 0.75f))
                     {
-                        Vector2 vector12 = Custom.DirVec(self.head.pos, self.vulture.bodyChunks[0].pos) * (Vector2.Distance(self.head.pos, self.vulture.bodyChunks[0].pos) - self.vulture.neck.idealLength * 0.75f);
-                        float num8 = self.head.mass / (self.vulture.bodyChunks[0].mass + self.head.mass);
-                        self.head.pos += vector12 * (1f - num8);
-                        self.head.vel += vector12 * (1f - num8);
-                        self.vulture.bodyChunks[0].pos -= vector12 * num8;
-                        self.vulture.bodyChunks[0].vel -= vector12 * num8;
+                        Vector2 correction = Custom.DirVec(self.head.pos, self.vulture.bodyChunks[0].pos) * (Vector2.Distance(self.head.pos, self.vulture.bodyChunks[0].pos) - self.vulture.neck.idealLength * 0.75f);
+                        float bodyShare = self.head.mass / (self.vulture.bodyChunks[0].mass + self.head.mass);
+                        self.head.pos += correction * (1f - bodyShare);
+                        self.head.vel += correction * (1f - bodyShare);
+                        self.vulture.bodyChunks[0].pos -= correction * bodyShare;
+                        self.vulture.bodyChunks[0].vel -= correction * bodyShare;
                     }
                 }
                 else
