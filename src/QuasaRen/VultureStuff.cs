@@ -890,10 +890,10 @@ namespace QuasaRen
                 }
                 if (!self.AirBorne)
                 {
-                    float num7 = 100f;
+                    float outsideMargin = 100f;
                     // On the ground but more than 100 units outside the room bounds, all tentacles
                     // switch to flying.
-                    if (self.mainBodyChunk.pos.x < -num7 || self.mainBodyChunk.pos.y < -num7 || self.mainBodyChunk.pos.x > self.room.PixelWidth + num7 || self.mainBodyChunk.pos.y > self.room.PixelHeight + num7)
+                    if (self.mainBodyChunk.pos.x < -outsideMargin || self.mainBodyChunk.pos.y < -outsideMargin || self.mainBodyChunk.pos.x > self.room.PixelWidth + outsideMargin || self.mainBodyChunk.pos.y > self.room.PixelHeight + outsideMargin)
                     {
                         for (int k = 0; k < self.tentacles.Length; k++)
                         {
@@ -910,14 +910,14 @@ namespace QuasaRen
                     self.wingFlap = Main.Approach(self.wingFlap, self.vars().desiredwingflap, self.inputWithDiagonals.Value.jmp ? 0.045f : 0.036f, self.inputWithDiagonals.Value.jmp ? 0.065f : 0.045f);
                     if (self.vars().desiredwingflap <= 0.5f && self.wingFlap <= 0.5f)
                     {
-                        // Upward power blends two slopes as the flap closes: at flap 0.3, num3 0.7
-                        // gives num4 1.0 and num5 0.4, so power is 1 × 0.695 + 0.4 × 0.305 ≈
+                        // Upward power blends two slopes as the flap closes: at flap 0.3, flapClosing 0.7
+                        // gives firstSlope 1.0 and secondSlope 0.4, so power is 1 × 0.695 + 0.4 × 0.305 ≈
                         // 0.817.
-                        float num3 = 1f - self.wingFlap;
-                        float num4 = Mathf.Min(num3, 0.5f) * 2f;
-                        float num5 = (Mathf.Clamp(num3, 0.5f, 1f) - 0.5f) * 2f;
-                        float num6 = 0.695f;
-                        self.vars().wingpowerupwards = num4 * num6 + num5 * (1f - num6);
+                        float flapClosing = 1f - self.wingFlap;
+                        float firstSlope = Mathf.Min(flapClosing, 0.5f) * 2f;
+                        float secondSlope = (Mathf.Clamp(flapClosing, 0.5f, 1f) - 0.5f) * 2f;
+                        float firstSlopeWeight = 0.695f;
+                        self.vars().wingpowerupwards = firstSlope * firstSlopeWeight + secondSlope * (1f - firstSlopeWeight);
                     }
                     else self.vars().wingpowerupwards *= 0.992666f;
 
@@ -1047,7 +1047,7 @@ namespace QuasaRen
                     self.hoverStill = !self.AirBorne;
                 }
                 self.neck.retractFac = Mathf.Clamp(self.neck.retractFac + 0.033333335f, 0f, 0.6f);
-                float num9 = Custom.DirVec(self.bodyChunks[0].pos, self.bodyChunks[1].pos).x;
+                float bodyDirX = Custom.DirVec(self.bodyChunks[0].pos, self.bodyChunks[1].pos).x;
                 if (self.AirBorne && self.inputWithDiagonals.Value.x != 0)
                 {
                     // Turning in the air pushes the two wing chunks in opposite perpendicular
@@ -1061,7 +1061,7 @@ namespace QuasaRen
                 {
                     if (self.AirBorne)
                     {
-                        self.bodyChunks[n].vel.x += num9 * 0.35f;
+                        self.bodyChunks[n].vel.x += bodyDirX * 0.35f;
                         // Airborne, support becomes the share of tentacles with stun below 5: with
                         // four wings and one stunned, 0.75.
                         tentaclesMagnitude = 0f;
@@ -1094,14 +1094,14 @@ namespace QuasaRen
                 {
                     foreach (BodyChunk bodyChunk in self.bodyChunks)
                     {
-                        foreach (IntVector2 intVector2 in Custom.fourDirectionsAndZero)
+                        foreach (IntVector2 offset in Custom.fourDirectionsAndZero)
                         {
                             // An exit is taken when the input points into the hole, it leads to a
                             // non-shelter room, and it is allowed by the all-exits setting, by
                             // echo influence above 0.195, or by the gate setting for gate rooms.
-                            if (self.room.GetTile(self.room.GetTilePosition(bodyChunk.pos) + intVector2).shortCut > -1 && self.room.shortcutData(self.room.GetTilePosition(bodyChunk.pos) + intVector2).shortCutType == ShortcutData.Type.RoomExit && new IntVector2(-self.inputWithoutDiagonals.Value.x, -self.inputWithDiagonals.Value.y) == self.room.ShorcutEntranceHoleDirection(self.room.GetTilePosition(bodyChunk.pos) + intVector2) && self.room.ShortcutLeadsTo(self.room.shortcutData(self.room.GetTilePosition(bodyChunk.pos) + intVector2)) != null && !self.room.ShortcutLeadsTo(self.room.shortcutData(self.room.GetTilePosition(bodyChunk.pos) + intVector2)).shelter && (Main.config.vultureAllRoomExits.Value || self.room.ShortcutLeadsTo(self.room.shortcutData(self.room.GetTilePosition(bodyChunk.pos) + intVector2)).GhostAffected() > 0.195f || (Main.config.vultureGates.Value && self.room.abstractRoom.gate) || (Main.config.vultureGates.Value && self.room.ShortcutLeadsTo(self.room.shortcutData(self.room.GetTilePosition(bodyChunk.pos) + intVector2)).gate)))
+                            if (self.room.GetTile(self.room.GetTilePosition(bodyChunk.pos) + offset).shortCut > -1 && self.room.shortcutData(self.room.GetTilePosition(bodyChunk.pos) + offset).shortCutType == ShortcutData.Type.RoomExit && new IntVector2(-self.inputWithoutDiagonals.Value.x, -self.inputWithDiagonals.Value.y) == self.room.ShorcutEntranceHoleDirection(self.room.GetTilePosition(bodyChunk.pos) + offset) && self.room.ShortcutLeadsTo(self.room.shortcutData(self.room.GetTilePosition(bodyChunk.pos) + offset)) != null && !self.room.ShortcutLeadsTo(self.room.shortcutData(self.room.GetTilePosition(bodyChunk.pos) + offset)).shelter && (Main.config.vultureAllRoomExits.Value || self.room.ShortcutLeadsTo(self.room.shortcutData(self.room.GetTilePosition(bodyChunk.pos) + offset)).GhostAffected() > 0.195f || (Main.config.vultureGates.Value && self.room.abstractRoom.gate) || (Main.config.vultureGates.Value && self.room.ShortcutLeadsTo(self.room.shortcutData(self.room.GetTilePosition(bodyChunk.pos) + offset)).gate)))
                             {
-                                self.enteringShortCut = new IntVector2?(self.room.GetTilePosition(bodyChunk.pos) + intVector2);
+                                self.enteringShortCut = new IntVector2?(self.room.GetTilePosition(bodyChunk.pos) + offset);
                                 break;
                             }
                         }
@@ -1256,61 +1256,61 @@ namespace QuasaRen
                 }
                 else if (movementConnection != default(MovementConnection))
                 {
-                    float num32 = 1f;
-                    Vector2? vector2 = null;
-                    float num33 = float.MaxValue;
-                    VultureTentacle vultureTentacle2 = null;
+                    float tautLimit = 1f;
+                    Vector2? nearestGrabDest = null;
+                    float nearestGrabDestDist = float.MaxValue;
+                    VultureTentacle nearestGrabTentacle = null;
                     List<float> list = new List<float>();
-                    float num36 = 0.55f;
+                    float idealLengthShare = 0.55f;
                     if (!self.Snapping)
                     {
-                        for (int num34 = 0; num34 < self.tentacles.Length; num34++)
+                        for (int i = 0; i < self.tentacles.Length; i++)
                         {
                             // Factor below 1 only for gripping tentacles pulled taut against the
-                            // move direction; num32 keeps the smallest across tentacles and later
+                            // move direction; tautLimit keeps the smallest across tentacles and later
                             // damps movement.
-                            float num35 = (self.tentacles[num34].mode == VultureTentacle.Mode.Fly || !self.tentacles[num34].hasAnyGrip) ? 1f : Mathf.Lerp(1f, Mathf.InverseLerp(-1f, 0f, Vector2.Dot((self.tentacles[num34].Tip.pos - self.tentacles[num34].FloatBase).normalized, self.moveDirection)), (self.tentacles[num34].Tip.pos - self.tentacles[num34].FloatBase).magnitude / self.tentacles[num34].idealLength);
-                            num32 = Mathf.Min(num32, num35);
-                            if (self.tentacles[num34].attachedAtTip)
+                            float tautFactor = (self.tentacles[i].mode == VultureTentacle.Mode.Fly || !self.tentacles[i].hasAnyGrip) ? 1f : Mathf.Lerp(1f, Mathf.InverseLerp(-1f, 0f, Vector2.Dot((self.tentacles[i].Tip.pos - self.tentacles[i].FloatBase).normalized, self.moveDirection)), (self.tentacles[i].Tip.pos - self.tentacles[i].FloatBase).magnitude / self.tentacles[i].idealLength);
+                            tautLimit = Mathf.Min(tautLimit, tautFactor);
+                            if (self.tentacles[i].attachedAtTip)
                             {
                                 // Tips below the body count half an ideal length higher, so the
                                 // merged height keeps the body between its grips.
-                                float item = self.tentacles[num34].Tip.pos.y + ((self.tentacles[num34].Tip.pos.y < self.mainBodyChunk.pos.y) ? self.tentacles[num34].idealLength : 0f) * num36;
+                                float item = self.tentacles[i].Tip.pos.y + ((self.tentacles[i].Tip.pos.y < self.mainBodyChunk.pos.y) ? self.tentacles[i].idealLength : 0f) * idealLengthShare;
                                 list.Add(item);
                             }
-                            if (!self.tentacles[num34].attachedAtTip && self.tentacles[num34].mode == VultureTentacle.Mode.Climb) self.tentacles[num34].connectedChunk.vel -= (self.tentacles[num34].Tip.pos - self.tentacles[num34].connectedChunk.pos).normalized * 0.8f / self.tentacles.Length;
-                            if (self.tentacles[num34].floatGrabDest != null && !self.tentacles[num34].hasAnyGrip && Custom.DistLess(self.mainBodyChunk.pos + self.moveDirection * 500f, self.tentacles[num34].floatGrabDest.Value, num33))
+                            if (!self.tentacles[i].attachedAtTip && self.tentacles[i].mode == VultureTentacle.Mode.Climb) self.tentacles[i].connectedChunk.vel -= (self.tentacles[i].Tip.pos - self.tentacles[i].connectedChunk.pos).normalized * 0.8f / self.tentacles.Length;
+                            if (self.tentacles[i].floatGrabDest != null && !self.tentacles[i].hasAnyGrip && Custom.DistLess(self.mainBodyChunk.pos + self.moveDirection * 500f, self.tentacles[i].floatGrabDest.Value, nearestGrabDestDist))
                             {
-                                vector2 = new Vector2?(self.tentacles[num34].floatGrabDest.Value);
-                                num33 = Custom.Dist(self.mainBodyChunk.pos + self.moveDirection * 500f, self.tentacles[num34].floatGrabDest.Value);
-                                vultureTentacle2 = self.tentacles[num34];
+                                nearestGrabDest = new Vector2?(self.tentacles[i].floatGrabDest.Value);
+                                nearestGrabDestDist = Custom.Dist(self.mainBodyChunk.pos + self.moveDirection * 500f, self.tentacles[i].floatGrabDest.Value);
+                                nearestGrabTentacle = self.tentacles[i];
                             }
                         }
                     }
-                    float num37 = 0f;
+                    float heightCorrection = 0f;
                     // Height correction from grips is used only with no vertical input.
                     if (list.Count > 0 && self.inputWithDiagonals.Value.y == 0)
                     {
-                        num37 = Main.Merge(list) - self.mainBodyChunk.pos.y;
+                        heightCorrection = Main.Merge(list) - self.mainBodyChunk.pos.y;
                     }
-                    Vector2 vector3 = default(Vector2);
-                    if (vector2 != null)
+                    Vector2 grabDestPull = default(Vector2);
+                    if (nearestGrabDest != null)
                     {
-                        vector3 = (vector2.Value + new Vector2(0f, ((vector2.Value.y < self.mainBodyChunk.pos.y) ? vultureTentacle2.idealLength : (-vultureTentacle2.idealLength)) * num36) - self.mainBodyChunk.pos).normalized * (self.inputWithDiagonals.Value.y == 0 ? 400f : 170f);
+                        grabDestPull = (nearestGrabDest.Value + new Vector2(0f, ((nearestGrabDest.Value.y < self.mainBodyChunk.pos.y) ? nearestGrabTentacle.idealLength : (-nearestGrabTentacle.idealLength)) * idealLengthShare) - self.mainBodyChunk.pos).normalized * (self.inputWithDiagonals.Value.y == 0 ? 400f : 170f);
                     }
-                    Vector2 vector4 = Custom.DirVec(self.mainBodyChunk.pos, self.room.MiddleOfTile(movementConnection.destinationCoord) + (vector2 != null ? vector3 : new Vector2(0f, num37 * 520f)));
-                    vector4 = Vector2.Lerp(vector4, IntVector2.ClampAtOne(movementConnection.DestTile - movementConnection.StartTile).ToVector2(), 0.5f);
+                    Vector2 moveDir = Custom.DirVec(self.mainBodyChunk.pos, self.room.MiddleOfTile(movementConnection.destinationCoord) + (nearestGrabDest != null ? grabDestPull : new Vector2(0f, heightCorrection * 520f)));
+                    moveDir = Vector2.Lerp(moveDir, IntVector2.ClampAtOne(movementConnection.DestTile - movementConnection.StartTile).ToVector2(), 0.5f);
                     // The limit from taut tentacles reduces horizontal drive only partly (42.5%
                     // kept at worst) and vertical drive barely (95% kept).
-                    vector4.x *= Mathf.Lerp(num32, 1f, 0.425f);
-                    vector4.y *= Mathf.Lerp(num32, 1f, 0.95f);
+                    moveDir.x *= Mathf.Lerp(tautLimit, 1f, 0.425f);
+                    moveDir.y *= Mathf.Lerp(tautLimit, 1f, 0.95f);
                     if (self.AirBorne)
                     {
                         // Airborne, manual flight removes path-driven vertical push, so altitude
                         // comes from wing flaps alone.
                         if (Main.config.safariVultureFlight.Value == false)
                         {
-                            vector4.y = 0f;
+                            moveDir.y = 0f;
                         }
                         else if (movementConnection.destinationCoord.y > movementConnection.startCoord.y || !movementConnection.destinationCoord.TileDefined)
                         {
@@ -1326,7 +1326,7 @@ namespace QuasaRen
                     {
                         for (int num38 = 0; num38 < 4; num38++)
                         {
-                            self.bodyChunks[num38].vel += vector4 * (self.AirBorne ? 0.3f : 1.2f) * tentaclesMagnitude;
+                            self.bodyChunks[num38].vel += moveDir * (self.AirBorne ? 0.3f : 1.2f) * tentaclesMagnitude;
                         }
                     }
                     
@@ -1350,13 +1350,13 @@ namespace QuasaRen
                 {
                     float maxUtility = 0f;
                     int maxUtilityIndex = -1;
-                    for (int num2 = 0; num2 < self.thrusters.Length; num2++)
+                    for (int i = 0; i < self.thrusters.Length; i++)
                     {
-                        float num3 = self.thrusters[num2].Utility();
-                        if (num3 > maxUtility)
+                        float utility = self.thrusters[i].Utility();
+                        if (utility > maxUtility)
                         {
-                            maxUtility = num3;
-                            maxUtilityIndex = num2;
+                            maxUtility = utility;
+                            maxUtilityIndex = i;
                         }
                     }
                     // Thruster utility is scaled by fuel; above 0.05 the best thruster fires for
@@ -1382,18 +1382,18 @@ namespace QuasaRen
                 }
                 else
                 {
-                    Vector2 vector5 = self.snapAtPos;
+                    Vector2 snapTarget = self.snapAtPos;
                     if (self.snapAt != null)
                     {
-                        vector5 = self.snapAt.pos;
+                        snapTarget = self.snapAt.pos;
                     }
                     if (self.Snapping)
                     {
-                        self.mainBodyChunk.vel += Custom.DirVec(self.mainBodyChunk.pos, vector5) * 1f;
+                        self.mainBodyChunk.vel += Custom.DirVec(self.mainBodyChunk.pos, snapTarget) * 1f;
                     }
                     else if (self.ChargingSnap)
                     {
-                        self.bodyChunks[1].vel -= Custom.DirVec(self.bodyChunks[1].pos, vector5) * 0.5f;
+                        self.bodyChunks[1].vel -= Custom.DirVec(self.bodyChunks[1].pos, snapTarget) * 0.5f;
                         if (!self.AirBorne)
                         {
                             for (int num39 = 0; num39 < 4; num39++)
