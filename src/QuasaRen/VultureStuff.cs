@@ -1110,9 +1110,9 @@ namespace QuasaRen
                 if (!self.hoverStill && movementConnection != default(MovementConnection))
                 {
                     bool climbersAllGrip = true;
-                    for (int num12 = 0; num12 < self.tentacles.Length; num12++)
+                    for (int i = 0; i < self.tentacles.Length; i++)
                     {
-                        climbersAllGrip = (climbersAllGrip && (self.tentacles[num12].hasAnyGrip || self.tentacles[num12].mode != VultureTentacle.Mode.Climb));
+                        climbersAllGrip = (climbersAllGrip && (self.tentacles[i].hasAnyGrip || self.tentacles[i].mode != VultureTentacle.Mode.Climb));
                     }
                     // While hanging and every climbing tentacle grips, the furthest-reaching grip
                     // is released after 5 frames if all climb, or after 50 frames otherwise.
@@ -1133,9 +1133,9 @@ namespace QuasaRen
                         self.releaseGrippingTentacle = 0;
                     }
                     bool wingSpace = true;
-                    for (int num13 = 0; num13 < self.tentacles.Length; num13++)
+                    for (int i = 0; i < self.tentacles.Length; i++)
                     {
-                        wingSpace = (wingSpace && self.tentacles[num13].WingSpace());
+                        wingSpace = (wingSpace && self.tentacles[i].WingSpace());
                     }
                     if (!self.safariControlled && self.IsMiros && self.isLaserActive() && self.CheckTentacleModeOr(VultureTentacle.Mode.Climb))
                     {
@@ -1145,9 +1145,9 @@ namespace QuasaRen
                         }
                         else
                         {
-                            for (int num14 = 0; num14 < self.tentacles.Length; num14++)
+                            for (int i = 0; i < self.tentacles.Length; i++)
                             {
-                                self.tentacles[num14].SwitchMode(VultureTentacle.Mode.Fly);
+                                self.tentacles[i].SwitchMode(VultureTentacle.Mode.Fly);
                             }
                         }
                         self.dontSwitchModesCounter = 200;
@@ -1170,17 +1170,17 @@ namespace QuasaRen
                         }
                         else if (!self.hoverStill && self.room.aimap.getTerrainProximity(movementConnection.DestTile) > 4 && self.CheckTentacleModeOr(VultureTentacle.Mode.Climb) && (!self.safariControlled || destMode == VultureTentacle.Mode.Fly))
                         {
-                            for (int num18 = 0; num18 < self.tentacles.Length; num18++)
+                            for (int i = 0; i < self.tentacles.Length; i++)
                             {
-                                self.tentacles[num18].SwitchMode(VultureTentacle.Mode.Fly);
+                                self.tentacles[i].SwitchMode(VultureTentacle.Mode.Fly);
                             }
                             self.dontSwitchModesCounter = 200;
                         }
                         else if (self.room.aimap.getTerrainProximity(movementConnection.DestTile) <= ((self.IsMiros) ? 4 : 8) && self.room.aimap.getAItile(movementConnection.DestTile).fallRiskTile.y != -1 && self.room.aimap.getAItile(movementConnection.DestTile).fallRiskTile.y > movementConnection.DestTile.y - 10 && self.CheckTentacleModeAnd(VultureTentacle.Mode.Fly) && (!self.safariControlled || destMode == VultureTentacle.Mode.Climb))
                         {
-                            for (int num19 = 0; num19 < self.tentacles.Length; num19++)
+                            for (int i = 0; i < self.tentacles.Length; i++)
                             {
-                                self.tentacles[num19].SwitchMode(VultureTentacle.Mode.Climb);
+                                self.tentacles[i].SwitchMode(VultureTentacle.Mode.Climb);
                             }
                             self.AirBrake(30);
                             self.dontSwitchModesCounter = 200;
@@ -1188,9 +1188,9 @@ namespace QuasaRen
                     }
                     else if (self.room.aimap.getTerrainProximity(movementConnection.DestTile) <= ((self.IsMiros) ? 4 : 8) && self.room.aimap.getAItile(movementConnection.DestTile).fallRiskTile.y != -1 && self.room.aimap.getAItile(movementConnection.DestTile).fallRiskTile.y > movementConnection.DestTile.y - 10 && self.CheckTentacleModeAnd(VultureTentacle.Mode.Fly) && (!self.safariControlled || destMode == VultureTentacle.Mode.Climb))
                     {
-                        for (int num23 = 0; num23 < self.tentacles.Length; num23++)
+                        for (int i = 0; i < self.tentacles.Length; i++)
                         {
-                            self.tentacles[num23].SwitchMode(VultureTentacle.Mode.Climb);
+                            self.tentacles[i].SwitchMode(VultureTentacle.Mode.Climb);
                         }
                         self.AirBrake(30);
                         self.dontSwitchModesCounter = 200;
@@ -1202,17 +1202,17 @@ namespace QuasaRen
                     }
                 }
                 bool noGrip = true;
-                for (int num22 = 0; num22 < self.tentacles.Length; num22++)
+                for (int i = 0; i < self.tentacles.Length; i++)
                 {
-                    noGrip = (noGrip && !self.tentacles[num22].hasAnyGrip);
+                    noGrip = (noGrip && !self.tentacles[i].hasAnyGrip);
                 }
                 // Falling faster than 10 while climbing with no grip switches to flight and, when
                 // drawn, shows a color wave of 10 to 19 frames.
                 if (self.mainBodyChunk.vel.y < -10f && self.CheckTentacleModeAnd(VultureTentacle.Mode.Climb) && noGrip && self.landingBrake < 1 && (!self.safariControlled || destMode == VultureTentacle.Mode.Fly))
                 {
-                    for (int num24 = 0; num24 < self.tentacles.Length; num24++)
+                    for (int i = 0; i < self.tentacles.Length; i++)
                     {
-                        self.tentacles[num24].SwitchMode(VultureTentacle.Mode.Fly);
+                        self.tentacles[i].SwitchMode(VultureTentacle.Mode.Fly);
                     }
                     if (self.graphicsModule != null)
                     {
@@ -1221,9 +1221,9 @@ namespace QuasaRen
                 }
                 
                 bool noneFlying = true;
-                for (int num25 = 0; num25 < self.tentacles.Length; num25++)
+                for (int i = 0; i < self.tentacles.Length; i++)
                 {
-                    noneFlying = (noneFlying && self.tentacles[num25].mode != VultureTentacle.Mode.Fly);
+                    noneFlying = (noneFlying && self.tentacles[i].mode != VultureTentacle.Mode.Fly);
                 }
                 // Any flying tentacle raises flap amplitude toward 1; all climbing sets it to 0; a
                 // mix caps it at 0.5.
@@ -1324,9 +1324,9 @@ namespace QuasaRen
                     }
                     if (!self.AirBorne)
                     {
-                        for (int num38 = 0; num38 < 4; num38++)
+                        for (int i = 0; i < 4; i++)
                         {
-                            self.bodyChunks[num38].vel += moveDir * (self.AirBorne ? 0.3f : 1.2f) * tentaclesMagnitude;
+                            self.bodyChunks[i].vel += moveDir * (self.AirBorne ? 0.3f : 1.2f) * tentaclesMagnitude;
                         }
                     }
                     
