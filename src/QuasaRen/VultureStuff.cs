@@ -1248,10 +1248,10 @@ namespace QuasaRen
                         self.hoverPos = self.room.GetTilePosition(self.mainBodyChunk.pos); 
                     }
                     self.bodyChunks[1].vel.y += 0.1f * tentaclesMagnitude;
-                    for (int num30 = 0; num30 < 4; num30++)
+                    for (int i = 0; i < 4; i++)
                     {
-                        self.bodyChunks[num30].vel *= Mathf.Lerp(1f, 0.9f, tentaclesMagnitude);
-                        self.bodyChunks[num30].vel += 0.6f * tentaclesMagnitude * Vector2.ClampMagnitude(self.room.MiddleOfTile(self.hoverPos) - self.mainBodyChunk.pos, 10f) / 10f;
+                        self.bodyChunks[i].vel *= Mathf.Lerp(1f, 0.9f, tentaclesMagnitude);
+                        self.bodyChunks[i].vel += 0.6f * tentaclesMagnitude * Vector2.ClampMagnitude(self.room.MiddleOfTile(self.hoverPos) - self.mainBodyChunk.pos, 10f) / 10f;
                     }
                 }
                 else if (movementConnection != default(MovementConnection))
@@ -1340,9 +1340,9 @@ namespace QuasaRen
                     self.moveDirection = (self.moveDirection + Custom.DirVec(movementConnection.StartTile.ToVector2(), movementConnection.DestTile.ToVector2()) * 0.5f).normalized;
                 }
                 bool b6 = false;
-                for (int num41 = 0; num41 < self.tentacles.Length; num41++)
+                for (int i = 0; i < self.tentacles.Length; i++)
                 {
-                    b6 = (b6 || !self.tentacles[num41].hasAnyGrip);
+                    b6 = (b6 || !self.tentacles[i].hasAnyGrip);
                 }
                 // Thrusters fire on the ground only when not hovering, not hanging, and at least
                 // one tentacle has no grip.
