@@ -1969,97 +1969,97 @@ namespace QuasaRen
                 orig(self, aimChunk, violenceType, aimPosition);
                 return;
             }
-            float num = self.Elite ? 0f : 0.75f;
-            if (self.grasps[0] == null || self.animation != null && self.animation.id == Scavenger.ScavengerAnimation.ID.Throw || aimChunk != null && Mathf.Abs(Custom.DirVec(self.mainBodyChunk.pos, aimChunk.pos).x) < num && !self.safariControlled)
+            float minChunkHorizontal = self.Elite ? 0f : 0.75f;
+            if (self.grasps[0] == null || self.animation != null && self.animation.id == Scavenger.ScavengerAnimation.ID.Throw || aimChunk != null && Mathf.Abs(Custom.DirVec(self.mainBodyChunk.pos, aimChunk.pos).x) < minChunkHorizontal && !self.safariControlled)
             {
                 return;
             }
             bool isSpear = self.grasps[0].grabbed is Spear;
-            bool flag2 = self.AI.RealWeapon(self.grasps[0].grabbed) && violenceType != ScavengerAI.ViolenceType.Lethal && violenceType != ScavengerAI.ViolenceType.ForFun;
+            bool aimAbove = self.AI.RealWeapon(self.grasps[0].grabbed) && violenceType != ScavengerAI.ViolenceType.Lethal && violenceType != ScavengerAI.ViolenceType.ForFun;
             if (self.safariControlled)
             {
                 // While steered, the aim is far along the input direction, 20000 units. At that
                 // distance the drop compensation below becomes very large.
                 aimPosition = new Vector2?(new Vector2(self.inputWithDiagonals.Value.x, self.inputWithDiagonals.Value.y) * 20000f);
-                flag2 = false;
+                aimAbove = false;
             }
-            Vector2 vector = Vector2.zero;
+            Vector2 aimPoint = Vector2.zero;
             if (aimChunk != null)
             {
-                vector = aimChunk.pos;
-                vector += (aimChunk.lastPos - aimChunk.pos) * Vector2.Distance(self.mainBodyChunk.pos, vector) * (0.02f + 0.02f * UnityEngine.Random.value);
+                aimPoint = aimChunk.pos;
+                aimPoint += (aimChunk.lastPos - aimChunk.pos) * Vector2.Distance(self.mainBodyChunk.pos, aimPoint) * (0.02f + 0.02f * UnityEngine.Random.value);
             }
             else if (aimPosition != null)
             {
-                vector = aimPosition.Value;
+                aimPoint = aimPosition.Value;
             }
-            float num2 = self.Elite ? 1f : 1.5f;
-            float num3 = self.Elite ? 0.35f : 0.05f;
-            if (!Custom.DistLess(self.mainBodyChunk.pos, vector, 200f))
+            float dropExponent = self.Elite ? 1f : 1.5f;
+            float dropScale = self.Elite ? 0.35f : 0.05f;
+            if (!Custom.DistLess(self.mainBodyChunk.pos, aimPoint, 200f))
             {
                 // Beyond 200 units the aim is raised by distance to the power 1.5, or 1 for elite,
                 // scaled by 0.05 or 0.35 and a random factor per weapon type.
-                vector.y += Mathf.Pow(Vector2.Distance(self.mainBodyChunk.pos, vector), num2) * num3 * (isSpear ? (0.08f + UnityEngine.Random.value * 0.1f) : (0.15f + UnityEngine.Random.value * 0.2f));
+                aimPoint.y += Mathf.Pow(Vector2.Distance(self.mainBodyChunk.pos, aimPoint), dropExponent) * dropScale * (isSpear ? (0.08f + UnityEngine.Random.value * 0.1f) : (0.15f + UnityEngine.Random.value * 0.2f));
             }
             if (aimChunk != null)
             {
-                if (flag2)
+                if (aimAbove)
                 {
-                    vector.y += 50f * Mathf.Max(1f, Vector2.Distance(self.mainBodyChunk.pos, aimChunk.pos) / 400f);
+                    aimPoint.y += 50f * Mathf.Max(1f, Vector2.Distance(self.mainBodyChunk.pos, aimChunk.pos) / 400f);
                     for (int i = 0; i < aimChunk.owner.bodyChunks.Length; i++)
                     {
-                        vector.y = Mathf.Max(vector.y, aimChunk.owner.bodyChunks[i].pos.y + aimChunk.owner.bodyChunks[i].rad + 50f);
+                        aimPoint.y = Mathf.Max(aimPoint.y, aimChunk.owner.bodyChunks[i].pos.y + aimChunk.owner.bodyChunks[i].rad + 50f);
                     }
                 }
                 else
                 {
-                    Vector2? vector2 = SharedPhysics.ExactTerrainRayTracePos(self.room, aimChunk.pos, vector);
-                    if (vector2 != null)
+                    Vector2? hit = SharedPhysics.ExactTerrainRayTracePos(self.room, aimChunk.pos, aimPoint);
+                    if (hit != null)
                     {
-                        vector = Vector2.Lerp(vector2.Value, vector, 0.1f);
+                        aimPoint = Vector2.Lerp(hit.Value, aimPoint, 0.1f);
                     }
                 }
             }
-            float num4 = 0.95f;
+            float minHorizontal = 0.95f;
             if (self.Elite)
             {
-                num4 = 0.95f - Mathf.InverseLerp(150f, 600f, Vector2.Distance(self.mainBodyChunk.pos, vector)) * 0.05f;
+                minHorizontal = 0.95f - Mathf.InverseLerp(150f, 600f, Vector2.Distance(self.mainBodyChunk.pos, aimPoint)) * 0.05f;
             }
             if (self.safariControlled)
             {
                 // A steered throw that is not horizontal enough is flattened to the body's height
                 // instead of being cancelled.
-                if (Mathf.Abs(Custom.DirVec(self.mainBodyChunk.pos, vector).x) < num4)
+                if (Mathf.Abs(Custom.DirVec(self.mainBodyChunk.pos, aimPoint).x) < minHorizontal)
                 {
-                    vector.y = self.mainBodyChunk.pos.y;
+                    aimPoint.y = self.mainBodyChunk.pos.y;
                 }
             }
-            else if (Mathf.Abs(Custom.DirVec(self.mainBodyChunk.pos, vector).x) < num4 || !self.room.VisualContact(self.mainBodyChunk.pos, vector))
+            else if (Mathf.Abs(Custom.DirVec(self.mainBodyChunk.pos, aimPoint).x) < minHorizontal || !self.room.VisualContact(self.mainBodyChunk.pos, aimPoint))
             {
                 return;
             }
-            Vector2 vector3 = Vector2.zero;
+            Vector2 targetMotion = Vector2.zero;
             if (aimChunk != null)
             {
-                vector3 = aimChunk.lastPos - aimChunk.pos;
+                targetMotion = aimChunk.lastPos - aimChunk.pos;
             }
             if (violenceType != ScavengerAI.ViolenceType.Warning || !isSpear)
             {
-                vector3.x *= 0.1f;
+                targetMotion.x *= 0.1f;
             }
             float num5 = 200f;
             float num6 = 900f;
-            float num7 = 40f;
+            float maxHeightDiff = 40f;
             if (self.Elite)
             {
                 num5 = 400f;
                 num6 = 1800f;
-                num7 = 40f + Mathf.InverseLerp(150f, 600f, Vector2.Distance(self.mainBodyChunk.pos, vector)) * 60f;
+                maxHeightDiff = 40f + Mathf.InverseLerp(150f, 600f, Vector2.Distance(self.mainBodyChunk.pos, aimPoint)) * 60f;
             }
-            float num8;
-            if (flag2)
+            float reluctance;
+            if (aimAbove)
             {
-                num8 = vector3.magnitude * Mathf.Max(20f, Vector2.Distance(self.mainBodyChunk.pos, vector) - Mathf.Lerp(num5, num6, self.abstractCreature.personality.aggression)) * 0.05f;
+                reluctance = targetMotion.magnitude * Mathf.Max(20f, Vector2.Distance(self.mainBodyChunk.pos, aimPoint) - Mathf.Lerp(num5, num6, self.abstractCreature.personality.aggression)) * 0.05f;
             }
             else
             {
@@ -2072,40 +2072,40 @@ namespace QuasaRen
                 {
                     a = aimPosition.Value;
                 }
-                num8 = vector3.magnitude * Mathf.Max(10f, Vector2.Distance(self.mainBodyChunk.pos, vector) - Mathf.Lerp(num5, num6, self.abstractCreature.personality.bravery)) * 0.1f;
+                reluctance = targetMotion.magnitude * Mathf.Max(10f, Vector2.Distance(self.mainBodyChunk.pos, aimPoint) - Mathf.Lerp(num5, num6, self.abstractCreature.personality.bravery)) * 0.1f;
                 // At mid range, between 40 and 120, or 240 for elite, and close in height, a
                 // reluctance of 0 allows the throw.
-                if (Vector2.Distance(self.mainBodyChunk.pos, a) < ((!self.Elite) ? 120f : 240f) && Vector2.Distance(self.mainBodyChunk.pos, a) > 40f && Mathf.Abs(self.mainBodyChunk.pos.y - a.y) < num7)
+                if (Vector2.Distance(self.mainBodyChunk.pos, a) < ((!self.Elite) ? 120f : 240f) && Vector2.Distance(self.mainBodyChunk.pos, a) > 40f && Mathf.Abs(self.mainBodyChunk.pos.y - a.y) < maxHeightDiff)
                 {
-                    num8 = 0f;
+                    reluctance = 0f;
                 }
             }
-            float num9 = 0f;
-            int num10 = 0;
+            float willingness = 0f;
+            int realWeapons = 0;
             for (int j = 0; j < self.grasps.Length; j++)
             {
                 if (self.grasps[j] != null)
                 {
-                    num9 += self.AI.WeaponScore(self.grasps[j].grabbed, false, false);
+                    willingness += self.AI.WeaponScore(self.grasps[j].grabbed, false, false);
                     if (self.AI.RealWeapon(self.grasps[j].grabbed))
                     {
-                        num10++;
+                        realWeapons++;
                     }
                 }
             }
             if (self.grasps[0].grabbed is Rock && violenceType != ScavengerAI.ViolenceType.Warning)
             {
-                num9 *= 4f;
-                num9 += 20f;
+                willingness *= 4f;
+                willingness += 20f;
             }
-            else if (self.AI.RealWeapon(self.grasps[0].grabbed) && num10 < 2)
+            else if (self.AI.RealWeapon(self.grasps[0].grabbed) && realWeapons < 2)
             {
-                num9 *= 0.2f + 0.8f * self.abstractCreature.personality.aggression;
+                willingness *= 0.2f + 0.8f * self.abstractCreature.personality.aggression;
             }
-            num9 *= 1f + self.AI.agitation;
-            num9 *= 1f + self.abstractCreature.personality.aggression * 2f;
-            num8 *= Custom.Screen((self.State as HealthState).health, 1f - self.AI.agitation);
-            num9 *= Custom.LerpMap(Custom.Screen((self.State as HealthState).health, 1f - self.AI.agitation), 0f, 1f, 10f, 1f);
+            willingness *= 1f + self.AI.agitation;
+            willingness *= 1f + self.abstractCreature.personality.aggression * 2f;
+            reluctance *= Custom.Screen((self.State as HealthState).health, 1f - self.AI.agitation);
+            willingness *= Custom.LerpMap(Custom.Screen((self.State as HealthState).health, 1f - self.AI.agitation), 0f, 1f, 10f, 1f);
             if (self.animation != null && (self.animation.id == Scavenger.ScavengerAnimation.ID.ThrowCharge || self.animation.id == DLCSharedEnums.ScavengerAnimationID.Jumping))
             {
                 Scavenger.ThrowChargeAnimation throwChargeAnimation = self.animation as Scavenger.ThrowChargeAnimation;
@@ -2124,13 +2124,13 @@ namespace QuasaRen
                         throwChargeAnimation.discontinue = 0;
                     }
                 }
-                if (flag2)
+                if (aimAbove)
                 {
-                    vector += Custom.DirVec(self.mainBodyChunk.pos, vector) * 400f;
-                    Vector2? vector2 = SharedPhysics.ExactTerrainRayTracePos(self.room, self.mainBodyChunk.pos, vector);
-                    if (vector2 != null)
+                    aimPoint += Custom.DirVec(self.mainBodyChunk.pos, aimPoint) * 400f;
+                    Vector2? hit = SharedPhysics.ExactTerrainRayTracePos(self.room, self.mainBodyChunk.pos, aimPoint);
+                    if (hit != null)
                     {
-                        vector = vector2.Value;
+                        aimPoint = hit.Value;
                     }
                 }
                 // The charge needs 10 frames for a rock, 20 for elite and 40 otherwise, falling
@@ -2145,8 +2145,8 @@ namespace QuasaRen
                 {
                     // The steered throw direction comes from the controller's aim alone and
                     // replaces the computed aim point.
-                    vector = self.vars().aim.normalized;
-                    self.Throw(Custom.DirVec(self.mainBodyChunk.pos, vector + self.mainBodyChunk.pos));
+                    aimPoint = self.vars().aim.normalized;
+                    self.Throw(Custom.DirVec(self.mainBodyChunk.pos, aimPoint + self.mainBodyChunk.pos));
                     if (aimChunk != null)
                     {
                         Tracker.CreatureRepresentation creatureRepresentation = self.AI.tracker.RepresentationForObject(aimChunk.owner, false);
@@ -2162,7 +2162,7 @@ namespace QuasaRen
             {
                 // Only unsteered scavengers can refuse a charge, when the willingness score is
                 // below half the reluctance.
-                if (num9 < num8 / 2f && !self.safariControlled)
+                if (willingness < reluctance / 2f && !self.safariControlled)
                 {
                     return;
                 }
