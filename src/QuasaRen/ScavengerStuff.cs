@@ -112,7 +112,7 @@ namespace QuasaRen
                 // This is the weapon's height as it crosses the scavenger's x position. It decides
                 // between ducking, lifting up and dropping.
                 float crossHeight = self.CrossHeight(self.mainBodyChunk.pos.x, weapon.firstChunk.lastPos, weapon.firstChunk.pos, (weapon is Spear) ? 0.45f : 0.9f);
-                Vector2[] array = new Vector2[]
+                Vector2[] testLayout = new Vector2[]
                 {
                     self.bodyChunks[0].pos,
                     self.bodyChunks[1].pos,
@@ -127,15 +127,15 @@ namespace QuasaRen
                     {
                         for (int j = 0; j < self.bodyChunks.Length; j++)
                         {
-                            array[j].y = y + self.bodyChunks[j].rad;
+                            testLayout[j].y = y + self.bodyChunks[j].rad;
                         }
-                        if (self.OutOfDanger(weapon.firstChunk.lastPos, weapon.firstChunk.pos, array, weapon.firstChunk.rad + 5f, (weapon is Spear) ? 0.45f : 0.9f))
+                        if (self.OutOfDanger(weapon.firstChunk.lastPos, weapon.firstChunk.pos, testLayout, weapon.firstChunk.rad + 5f, (weapon is Spear) ? 0.45f : 0.9f))
                         {
                             Main.CustomLog("DUCK!");
                             self.dodgeDelay = 25;
                             for (int k = 0; k < self.bodyChunks.Length; k++)
                             {
-                                self.bodyChunks[k].pos.y = array[k].y;
+                                self.bodyChunks[k].pos.y = testLayout[k].y;
                                 self.bodyChunks[k].vel.y -= 4f * Mathf.Max(1f, 0.5f + self.dodgeSkill);
                             }
                             return;
@@ -148,31 +148,31 @@ namespace QuasaRen
                 {
                     // This weighted centre counts chunks 0 and 1 twice and chunk 2 once, giving
                     // weights 2, 2, 1 over 5.
-                    Vector2 vector = (self.bodyChunks[0].pos * 2f + self.bodyChunks[1].pos * 2f + self.bodyChunks[2].pos) / 5f;
-                    if (!self.room.GetTile(vector + new Vector2(0f, 25f)).Solid)
+                    Vector2 centre = (self.bodyChunks[0].pos * 2f + self.bodyChunks[1].pos * 2f + self.bodyChunks[2].pos) / 5f;
+                    if (!self.room.GetTile(centre + new Vector2(0f, 25f)).Solid)
                     {
-                        vector.y += 15f;
+                        centre.y += 15f;
                         for (int l = 0; l < self.bodyChunks.Length; l++)
                         {
-                            array[l] = self.bodyChunks[l].pos;
-                            if (array[l].y < vector.y)
+                            testLayout[l] = self.bodyChunks[l].pos;
+                            if (testLayout[l].y < centre.y)
                             {
                                 // Low chunks move 75% of the way up to the raised centre. Chunks
                                 // already above it are left where they are.
-                                array[l].y = Mathf.Lerp(array[l].y, vector.y, 0.75f);
+                                testLayout[l].y = Mathf.Lerp(testLayout[l].y, centre.y, 0.75f);
                             }
                         }
-                        if (self.OutOfDanger(weapon.firstChunk.lastPos, weapon.firstChunk.pos, array, weapon.firstChunk.rad + 5f, (weapon is Spear) ? 0.45f : 0.9f) && self.inputWithDiagonals.HasValue && self.inputWithDiagonals.Value.mp && !self.lastInputWithDiagonals.Value.mp)
+                        if (self.OutOfDanger(weapon.firstChunk.lastPos, weapon.firstChunk.pos, testLayout, weapon.firstChunk.rad + 5f, (weapon is Spear) ? 0.45f : 0.9f) && self.inputWithDiagonals.HasValue && self.inputWithDiagonals.Value.mp && !self.lastInputWithDiagonals.Value.mp)
                         {
                             Main.CustomLog("UP DODGE!");
                             self.dodgeDelay = 25;
                             for (int m = 0; m < self.bodyChunks.Length; m++)
                             {
-                                if (self.bodyChunks[m].pos.y < vector.y)
+                                if (self.bodyChunks[m].pos.y < centre.y)
                                 {
                                     self.bodyChunks[m].vel.y += 4f * Mathf.Max(1f, 0.5f + self.dodgeSkill);
                                 }
-                                self.bodyChunks[m].pos.y = array[m].y;
+                                self.bodyChunks[m].pos.y = testLayout[m].y;
                             }
                             return;
                         }
@@ -185,15 +185,15 @@ namespace QuasaRen
                 {
                     for (int n = 0; n < self.bodyChunks.Length; n++)
                     {
-                        array[n] = self.bodyChunks[n].pos;
-                        if (!self.room.GetTile(array[n] + new Vector2(0f, -20f)).Solid)
+                        testLayout[n] = self.bodyChunks[n].pos;
+                        if (!self.room.GetTile(testLayout[n] + new Vector2(0f, -20f)).Solid)
                         {
                             // Chunks only shift 25 down where the tile below them is free, so the
                             // tested layout never enters a wall.
-                            array[n].y -= 25f;
+                            testLayout[n].y -= 25f;
                         }
                     }
-                    if (self.OutOfDanger(weapon.firstChunk.lastPos, weapon.firstChunk.pos, array, weapon.firstChunk.rad + 5f, (weapon is Spear) ? 0.45f : 0.9f))
+                    if (self.OutOfDanger(weapon.firstChunk.lastPos, weapon.firstChunk.pos, testLayout, weapon.firstChunk.rad + 5f, (weapon is Spear) ? 0.45f : 0.9f))
                     {
                         Main.CustomLog("DROP DODGE!");
                         self.dodgeDelay = 25;
@@ -202,10 +202,10 @@ namespace QuasaRen
                         self.footingCounter = 0;
                         self.drop = true;
                         self.commitToMoveCounter = 20;
-                        for (int num4 = 0; num4 < self.bodyChunks.Length; num4++)
+                        for (int i = 0; i < self.bodyChunks.Length; i++)
                         {
-                            self.bodyChunks[num4].pos.y -= 8f;
-                            self.bodyChunks[num4].vel.y -= 4f;
+                            self.bodyChunks[i].pos.y -= 8f;
+                            self.bodyChunks[i].vel.y -= 4f;
                         }
                         return;
                     }
@@ -214,20 +214,20 @@ namespace QuasaRen
                 // ground, and there is headroom above.
                 if (self.BallisticCollision(self.bodyChunks[1].pos, weapon.firstChunk.lastPos, weapon.firstChunk.pos, self.bodyChunks[1].rad + weapon.firstChunk.rad + 5f, (weapon is Spear) ? 0.45f : 0.9f) && framesToReach < 6f && self.room.GetTile(self.bodyChunks[1].pos + new Vector2(0f, -self.bodyChunks[1].rad - 10f)).Solid && !self.room.GetTile(self.mainBodyChunk.pos + new Vector2(0f, 20f)).Solid)
                 {
-                    for (int num5 = 0; num5 < self.bodyChunks.Length; num5++)
+                    for (int i = 0; i < self.bodyChunks.Length; i++)
                     {
                         // With a dodge skill of 1, the tested layout is 16 above the current one,
                         // while the real move below lifts by 18.
-                        array[num5] = self.bodyChunks[num5].pos + new Vector2(0f, 13f + self.dodgeSkill * 3f);
+                        testLayout[i] = self.bodyChunks[i].pos + new Vector2(0f, 13f + self.dodgeSkill * 3f);
                     }
-                    if (self.OutOfDanger(weapon.firstChunk.lastPos, weapon.firstChunk.pos, array, weapon.firstChunk.rad + 5f, (weapon is Spear) ? 0.45f : 0.9f) && self.inputWithDiagonals.HasValue && self.inputWithDiagonals.Value.mp && !self.lastInputWithDiagonals.Value.mp)
+                    if (self.OutOfDanger(weapon.firstChunk.lastPos, weapon.firstChunk.pos, testLayout, weapon.firstChunk.rad + 5f, (weapon is Spear) ? 0.45f : 0.9f) && self.inputWithDiagonals.HasValue && self.inputWithDiagonals.Value.mp && !self.lastInputWithDiagonals.Value.mp)
                     {
                         Main.CustomLog("HOP!");
                         self.dodgeDelay = 25;
                         self.footingCounter = 0;
-                        for (int num6 = 0; num6 < self.bodyChunks.Length; num6++)
+                        for (int i = 0; i < self.bodyChunks.Length; i++)
                         {
-                            self.bodyChunks[num6].pos.y += 15f + self.dodgeSkill * 3f;
+                            self.bodyChunks[i].pos.y += 15f + self.dodgeSkill * 3f;
                         }
                         // Each chunk gets a different upward speed, so the middle chunk leads the
                         // hop. With a skill of 1 the factor is 1.5, giving 3, 10.5 and 4.5.
