@@ -308,10 +308,10 @@ namespace QuasaRen
                     {
                         a = self.room.MiddleOfTile(self.shortcutComingUp.startCoord);
                     }
-                    float num = (self.animation != null && self.animation is Scavenger.AttentiveAnimation) ? 12f : 5f;
+                    float pullCap = (self.animation != null && self.animation is Scavenger.AttentiveAnimation) ? 12f : 5f;
                     // Chunk 2 is pulled toward the look point by at most 12 during an attentive
                     // animation and at most 5 otherwise. The weight is divided by the same cap.
-                    self.WeightedPush(2, 0, Vector2.ClampMagnitude(a - self.bodyChunks[2].pos, num), 0.8f / num);
+                    self.WeightedPush(2, 0, Vector2.ClampMagnitude(a - self.bodyChunks[2].pos, pullCap), 0.8f / pullCap);
                     self.GetUnstuckRoutine();
                     MovementConnection follow = default(MovementConnection);
                     int followFreeChunk = -1;
@@ -1900,16 +1900,16 @@ namespace QuasaRen
                         }
                         else
                         {
-                            float num = 40f;
-                            if (!Custom.DistLess(self.mainBodyChunk.pos, item.firstChunk.pos, num))
+                            float holdDist = 40f;
+                            if (!Custom.DistLess(self.mainBodyChunk.pos, item.firstChunk.pos, holdDist))
                             {
-                                float num2 = item.firstChunk.mass / (item.firstChunk.mass + self.mainBodyChunk.mass);
+                                float itemMassShare = item.firstChunk.mass / (item.firstChunk.mass + self.mainBodyChunk.mass);
                                 Vector2 a = Custom.DirVec(item.firstChunk.pos, self.mainBodyChunk.pos);
-                                float num3 = Vector2.Distance(item.firstChunk.pos, self.mainBodyChunk.pos);
-                                item.firstChunk.pos -= (num - num3) * a * (1f - num2);
-                                item.firstChunk.vel -= (num - num3) * a * (1f - num2);
-                                self.mainBodyChunk.pos += (num - num3) * a * num2 * 0.45f;
-                                self.mainBodyChunk.vel += (num - num3) * a * num2 * 0.45f;
+                                float dist = Vector2.Distance(item.firstChunk.pos, self.mainBodyChunk.pos);
+                                item.firstChunk.pos -= (holdDist - dist) * a * (1f - itemMassShare);
+                                item.firstChunk.vel -= (holdDist - dist) * a * (1f - itemMassShare);
+                                self.mainBodyChunk.pos += (holdDist - dist) * a * itemMassShare * 0.45f;
+                                self.mainBodyChunk.vel += (holdDist - dist) * a * itemMassShare * 0.45f;
                             }
                             if (self.graphicsModule != null)
                             {
@@ -1933,19 +1933,19 @@ namespace QuasaRen
                         else
                         {
                             ScavengerGraphics scavengerGraphics = self.graphicsModule as ScavengerGraphics;
-                            Vector2 vector = scavengerGraphics.ItemPosition(i);
+                            Vector2 handPos = scavengerGraphics.ItemPosition(i);
                             BodyChunk firstChunk = item.firstChunk;
                             // Spears and the main-hand item are snapped to the hand position.
                             // Other items are sprung toward a 5-unit offset from it.
                             if (item is Spear || i == 0)
                             {
-                                firstChunk.MoveFromOutsideMyUpdate(eu, vector);
+                                firstChunk.MoveFromOutsideMyUpdate(eu, handPos);
                                 firstChunk.vel *= 0f;
                             }
                             else
                             {
-                                firstChunk.vel += Custom.DirVec(vector, firstChunk.pos) * (5f - Vector2.Distance(vector, firstChunk.pos));
-                                firstChunk.pos += Custom.DirVec(vector, firstChunk.pos) * (5f - Vector2.Distance(vector, firstChunk.pos));
+                                firstChunk.vel += Custom.DirVec(handPos, firstChunk.pos) * (5f - Vector2.Distance(handPos, firstChunk.pos));
+                                firstChunk.pos += Custom.DirVec(handPos, firstChunk.pos) * (5f - Vector2.Distance(handPos, firstChunk.pos));
                             }
                             if (item is Weapon)
                             {
