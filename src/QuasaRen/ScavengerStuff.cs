@@ -786,25 +786,25 @@ namespace QuasaRen
                         {
                             if (self.moving)
                             {
-                                Vector2 vector = self.room.MiddleOfTile(follow.destinationCoord);
+                                Vector2 swimTarget = self.room.MiddleOfTile(follow.destinationCoord);
                                 if (Mathf.Abs(self.mainBodyChunk.vel.x) > 5f)
                                 {
                                     self.mainBodyChunk.vel.x *= 0.8f;
                                 }
                                 if (self.SwimTile(follow.DestTile))
                                 {
-                                    vector.y = self.room.FloatWaterLevel(vector);
-                                    self.mainBodyChunk.vel += Custom.DirVec(self.mainBodyChunk.pos, vector) * 0.25f;
+                                    swimTarget.y = self.room.FloatWaterLevel(swimTarget);
+                                    self.mainBodyChunk.vel += Custom.DirVec(self.mainBodyChunk.pos, swimTarget) * 0.25f;
                                 }
                                 else
                                 {
-                                    self.mainBodyChunk.vel += Custom.DirVec(self.mainBodyChunk.pos, vector) * 1.25f;
+                                    self.mainBodyChunk.vel += Custom.DirVec(self.mainBodyChunk.pos, swimTarget) * 1.25f;
                                 }
-                                if (Mathf.Abs(self.mainBodyChunk.pos.x - vector.x) < 5f)
+                                if (Mathf.Abs(self.mainBodyChunk.pos.x - swimTarget.x) < 5f)
                                 {
                                     self.flip *= 0.9f;
                                 }
-                                else if (self.mainBodyChunk.pos.x < vector.x)
+                                else if (self.mainBodyChunk.pos.x < swimTarget.x)
                                 {
                                     self.flip = Mathf.Min(self.flip + 0.07f, 1f);
                                 }
@@ -894,29 +894,29 @@ namespace QuasaRen
                                 {
                                     break;
                                 }
-                                Vector2 vector2 = self.room.MiddleOfTile(self.connections[i].destinationCoord + new IntVector2(0, -1));
-                                vector2 += Custom.DirVec(self.mainBodyChunk.pos, vector2) * 40f;
-                                Vector2? vector3 = SharedPhysics.ExactTerrainRayTracePos(self.room, self.mainBodyChunk.pos, vector2);
-                                if (self.KnucklePosLegal(vector3))
+                                Vector2 rayEnd = self.room.MiddleOfTile(self.connections[i].destinationCoord + new IntVector2(0, -1));
+                                rayEnd += Custom.DirVec(self.mainBodyChunk.pos, rayEnd) * 40f;
+                                Vector2? knuckleSpot = SharedPhysics.ExactTerrainRayTracePos(self.room, self.mainBodyChunk.pos, rayEnd);
+                                if (self.KnucklePosLegal(knuckleSpot))
                                 {
                                     // The knuckle sound is skipped within 16 units of either of
                                     // the last two sound positions. The spear and knuckle variants
                                     // alternate.
-                                    if ( self.graphicsModule != null && !Custom.DistLess(vector3.Value, (self.graphicsModule as ScavengerGraphics).lastKnuckleSoundPos, 16f) && !Custom.DistLess(vector3.Value, (self.graphicsModule as ScavengerGraphics).lastLastKnuckleSoundPos, 16f))
+                                    if ( self.graphicsModule != null && !Custom.DistLess(knuckleSpot.Value, (self.graphicsModule as ScavengerGraphics).lastKnuckleSoundPos, 16f) && !Custom.DistLess(knuckleSpot.Value, (self.graphicsModule as ScavengerGraphics).lastLastKnuckleSoundPos, 16f))
                                     {
-                                        if (self.room.GetTile(vector3.Value + new Vector2(0f, -10f)).Solid)
+                                        if (self.room.GetTile(knuckleSpot.Value + new Vector2(0f, -10f)).Solid)
                                         {
-                                            self.room.PlaySound(((self.graphicsModule as ScavengerGraphics).spearSound && self.graphicsModule != null && (self.graphicsModule as ScavengerGraphics).hands[0].spearPosAdd.magnitude > 1f) ? SoundID.Scavenger_Spear_Blunt_Hit_Ground : SoundID.Scavenger_Knuckle_Hit_Ground, vector3.Value);
+                                            self.room.PlaySound(((self.graphicsModule as ScavengerGraphics).spearSound && self.graphicsModule != null && (self.graphicsModule as ScavengerGraphics).hands[0].spearPosAdd.magnitude > 1f) ? SoundID.Scavenger_Spear_Blunt_Hit_Ground : SoundID.Scavenger_Knuckle_Hit_Ground, knuckleSpot.Value);
                                         }
                                         else
                                         {
-                                            self.room.PlaySound(SoundID.Scavenger_Grab_Terrain, vector3.Value);
+                                            self.room.PlaySound(SoundID.Scavenger_Grab_Terrain, knuckleSpot.Value);
                                         }
                                         (self.graphicsModule as ScavengerGraphics).lastLastKnuckleSoundPos = (self.graphicsModule as ScavengerGraphics).lastKnuckleSoundPos;
-                                        (self.graphicsModule as ScavengerGraphics).lastKnuckleSoundPos = vector3.Value;
+                                        (self.graphicsModule as ScavengerGraphics).lastKnuckleSoundPos = knuckleSpot.Value;
                                         (self.graphicsModule as ScavengerGraphics).spearSound = !(self.graphicsModule as ScavengerGraphics).spearSound;
                                     }
-                                    self.knucklePos = vector3;
+                                    self.knucklePos = knuckleSpot;
                                 }
                             }
                         }
@@ -940,13 +940,13 @@ namespace QuasaRen
                     {
                         // The target depth is halfway between the local water level and the room's
                         // water level. Vertical corrections are capped at ±0.5 per frame.
-                        float num17 = Mathf.Lerp(self.room.FloatWaterLevel(self.mainBodyChunk.pos), self.room.waterObject.fWaterLevel, 0.5f);
+                        float targetDepth = Mathf.Lerp(self.room.FloatWaterLevel(self.mainBodyChunk.pos), self.room.waterObject.fWaterLevel, 0.5f);
                         self.bodyChunks[1].vel.y -= self.gravity * (1f - self.bodyChunks[2].submersion);
                         self.bodyChunks[2].vel *= Mathf.Lerp(1f, 0.9f, self.mainBodyChunk.submersion);
                         self.mainBodyChunk.vel.y *= Mathf.Lerp(1f, 0.95f, self.mainBodyChunk.submersion);
                         self.bodyChunks[1].vel.y *= Mathf.Lerp(1f, 0.95f, self.bodyChunks[1].submersion);
-                        self.mainBodyChunk.vel.y += Mathf.Clamp((num17 - self.mainBodyChunk.pos.y) / 14f, -0.5f, 0.5f);
-                        self.bodyChunks[1].vel.y += Mathf.Clamp((num17 - self.bodyChunkConnections[0].distance - self.bodyChunks[1].pos.y) / 14f, -0.5f, 0.5f);
+                        self.mainBodyChunk.vel.y += Mathf.Clamp((targetDepth - self.mainBodyChunk.pos.y) / 14f, -0.5f, 0.5f);
+                        self.bodyChunks[1].vel.y += Mathf.Clamp((targetDepth - self.bodyChunkConnections[0].distance - self.bodyChunks[1].pos.y) / 14f, -0.5f, 0.5f);
                     }
                     if (self.notFollowingPathToCurrentGoalCounter < 200 && self.AI.pathFinder.GetEffectualDestination != self.AI.pathFinder.GetDestination)
                     {
@@ -956,7 +956,7 @@ namespace QuasaRen
                     {
                         self.notFollowingPathToCurrentGoalCounter--;
                     }
-                    int num18 = 0;
+                    int nearPastTiles = 0;
                     if (self.moving || self.notFollowingPathToCurrentGoalCounter > 100)
                     {
                         // The last 60 tiles are kept. Counting those from index 30 onward that lie
@@ -972,11 +972,11 @@ namespace QuasaRen
                         {
                             if (Custom.DistLess(self.abstractCreature.pos.Tile, self.pastPositions[num19], 4f))
                             {
-                                num18++;
+                                nearPastTiles++;
                             }
                         }
                     }
-                    if (num18 > 20)
+                    if (nearPastTiles > 20)
                     {
                         self.stuckCounter++;
                     }
