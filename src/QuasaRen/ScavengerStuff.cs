@@ -1166,20 +1166,20 @@ namespace QuasaRen
                             {
                                 (self.scavenger.grasps[0].grabbed as Weapon).abstractPhysicalObject.world.game.GetArenaGameSession.arenaSitting.players[0].parries++;
                             }
-                            Vector2 vector = Vector2.Lerp(spear.firstChunk.lastPos, (self.scavenger.grasps[0].grabbed as Weapon).firstChunk.lastPos, 0.5f);
+                            Vector2 clashPos = Vector2.Lerp(spear.firstChunk.lastPos, (self.scavenger.grasps[0].grabbed as Weapon).firstChunk.lastPos, 0.5f);
                             int sparkCount = 7;
                             // There are 7 sparks, and the outward speed is also multiplied by 7.
                             // This gives 14 to 49 units per frame.
                             for (int i = 0; i < sparkCount; i++)
                             {
-                                (self.scavenger.grasps[0].grabbed as Weapon).room.AddObject(new Spark(vector + Custom.DegToVec(UnityEngine.Random.value * 360f) * 5f * UnityEngine.Random.value, Custom.DegToVec(UnityEngine.Random.value * 360f) * Mathf.Lerp(2f, 7f, UnityEngine.Random.value) * sparkCount, new Color(1f, 1f, 1f), null, 10, 170));
+                                (self.scavenger.grasps[0].grabbed as Weapon).room.AddObject(new Spark(clashPos + Custom.DegToVec(UnityEngine.Random.value * 360f) * 5f * UnityEngine.Random.value, Custom.DegToVec(UnityEngine.Random.value * 360f) * Mathf.Lerp(2f, 7f, UnityEngine.Random.value) * sparkCount, new Color(1f, 1f, 1f), null, 10, 170));
                             }
-                            Vector2 vector2 = Custom.DegToVec(UnityEngine.Random.value * 360f);
-                            (self.scavenger.grasps[0].grabbed as Weapon).WeaponDeflect(vector, vector2, (self.scavenger.grasps[0].grabbed as Weapon).firstChunk.vel.magnitude);
+                            Vector2 deflectDir = Custom.DegToVec(UnityEngine.Random.value * 360f);
+                            (self.scavenger.grasps[0].grabbed as Weapon).WeaponDeflect(clashPos, deflectDir, (self.scavenger.grasps[0].grabbed as Weapon).firstChunk.vel.magnitude);
                             // The two weapons are deflected in opposite directions at the striking
                             // weapon's speed.
-                            spear.WeaponDeflect(vector, -vector2, (self.scavenger.grasps[0].grabbed as Weapon).firstChunk.vel.magnitude);
-                            (self.scavenger.grasps[0].grabbed as Weapon).room.PlaySound(SoundID.Spear_Bounce_Off_Creauture_Shell, vector);
+                            spear.WeaponDeflect(clashPos, -deflectDir, (self.scavenger.grasps[0].grabbed as Weapon).firstChunk.vel.magnitude);
+                            (self.scavenger.grasps[0].grabbed as Weapon).room.PlaySound(SoundID.Spear_Bounce_Off_Creauture_Shell, clashPos);
                         }
                     }
                 }
@@ -1644,14 +1644,14 @@ namespace QuasaRen
                 self.nextSwingPos = null;
                 self.climbingUpComing = false;
                 self.commitToMoveCounter = 0;
-                Vector2 vector = self.room.MiddleOfTile(self.vars().jumpstartpos);
+                Vector2 startPos = self.room.MiddleOfTile(self.vars().jumpstartpos);
                 for (int i = 0; i < self.bodyChunks.Length; i++)
                 {
                     // A lerp factor of 1 places the chunks exactly on a line through the start
                     // point, 8 units apart along the jump direction.
-                    self.bodyChunks[i].pos = Vector2.Lerp(self.bodyChunks[i].pos, vector + self.vars().jumpdir.normalized * (float)(1 - i) * 8f, 1f);
+                    self.bodyChunks[i].pos = Vector2.Lerp(self.bodyChunks[i].pos, startPos + self.vars().jumpdir.normalized * (float)(1 - i) * 8f, 1f);
                 }
-                Vector2 b = vector + self.vars().jumpdir - self.bodyChunks[0].pos;
+                Vector2 b = startPos + self.vars().jumpdir - self.bodyChunks[0].pos;
                 for (int j = 0; j < self.bodyChunks.Length; j++)
                 {
                     self.bodyChunks[j].pos += b;
