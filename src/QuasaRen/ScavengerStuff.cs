@@ -508,9 +508,9 @@ namespace QuasaRen
                         }
                         if (self.commitToMoveCounter < 1 && self.AllowIdleMoves)
                         {
-                            for (int num7 = 0; num7 < 3; num7++)
+                            for (int i = 0; i < 3; i++)
                             {
-                                self.bodyChunks[num7].vel += Custom.DirVec(self.bodyChunks[num7].pos, self.room.MiddleOfTile(follow.destinationCoord)) * self.LittleStuck * (1f - self.ReallyStuck);
+                                self.bodyChunks[i].vel += Custom.DirVec(self.bodyChunks[i].pos, self.room.MiddleOfTile(follow.destinationCoord)) * self.LittleStuck * (1f - self.ReallyStuck);
                             }
                         }
                         if (self.animation != null && self.animation.id == Scavenger.ScavengerAnimation.ID.ThrowCharge && self.animation.Active && self.connections.Count > 0 && (self.room.MiddleOfTile(self.connections[self.connections.Count - 1].destinationCoord).x < self.mainBodyChunk.pos.x != (self.animation as Scavenger.ThrowChargeAnimation).UseTarget.x < self.mainBodyChunk.pos.x || (follow.destinationCoord.x != follow.startCoord.x && follow.destinationCoord.x < follow.startCoord.x != (self.animation as Scavenger.ThrowChargeAnimation).UseTarget.x < self.mainBodyChunk.pos.x)))
@@ -548,9 +548,9 @@ namespace QuasaRen
                             }
                             else
                             {
-                                for (int num8 = 0; num8 < Mathf.Min(5, self.connections.Count); num8++)
+                                for (int i = 0; i < Mathf.Min(5, self.connections.Count); i++)
                                 {
-                                    if (Custom.DistLess(self.mainBodyChunk.pos, self.room.MiddleOfTile(self.connections[num8].destinationCoord), 50f) && !self.SwimTile(self.connections[num8].DestTile))
+                                    if (Custom.DistLess(self.mainBodyChunk.pos, self.room.MiddleOfTile(self.connections[i].destinationCoord), 50f) && !self.SwimTile(self.connections[i].DestTile))
                                     {
                                         self.moveModeChangeCounter = 10;
                                         break;
@@ -575,12 +575,12 @@ namespace QuasaRen
                         }
                         if (self.swingPos == null && self.movMode != Scavenger.MovementMode.Swim)
                         {
-                            for (int num9 = 0; num9 < 3; num9++)
+                            for (int i = 0; i < 3; i++)
                             {
                                 // Gravity is added upward to cancel the body's weight while on
                                 // foot. Damping is skipped during an MSC jump so the jump keeps
                                 // its momentum.
-                                self.bodyChunks[num9].vel.y += self.gravity;
+                                self.bodyChunks[i].vel.y += self.gravity;
                             }
                             if (!(ModManager.MSC && self.animation != null && self.animation.id == DLCSharedEnums.ScavengerAnimationID.Jumping))
                             {
@@ -968,9 +968,9 @@ namespace QuasaRen
                         {
                             self.pastPositions.RemoveAt(self.pastPositions.Count - 1);
                         }
-                        for (int num19 = 30; num19 < self.pastPositions.Count; num19++)
+                        for (int i = 30; i < self.pastPositions.Count; i++)
                         {
-                            if (Custom.DistLess(self.abstractCreature.pos.Tile, self.pastPositions[num19], 4f))
+                            if (Custom.DistLess(self.abstractCreature.pos.Tile, self.pastPositions[i], 4f))
                             {
                                 nearPastTiles++;
                             }
@@ -993,10 +993,10 @@ namespace QuasaRen
                         self.ghostCounter++;
                         if (self.moving && self.ghostCounter > Mathf.Lerp(600f, 40f, (self.abstractCreature.abstractAI as ScavengerAbstractAI).Shyness) && follow != default(MovementConnection) && follow.type != MovementConnection.MovementType.ShortCut && follow.destinationCoord.TileDefined)
                         {
-                            for (int num20 = 0; num20 < self.bodyChunks.Length; num20++)
+                            for (int i = 0; i < self.bodyChunks.Length; i++)
                             {
-                                self.bodyChunks[num20].HardSetPosition(self.room.MiddleOfTile(follow.destinationCoord));
-                                self.bodyChunks[num20].vel *= 0f;
+                                self.bodyChunks[i].HardSetPosition(self.room.MiddleOfTile(follow.destinationCoord));
+                                self.bodyChunks[i].vel *= 0f;
                             }
                         }
                     }
