@@ -704,11 +704,11 @@ namespace QuasaRen
                             Vector2 a3 = Custom.DirVec(self.bodyChunks[followFreeChunk].pos, self.room.MiddleOfTile(follow.destinationCoord));
                             if (self.LittleStuck < 0.5f)
                             {
-                                for (int num14 = self.connections.Count - 1; num14 >= 0; num14--)
+                                for (int i = self.connections.Count - 1; i >= 0; i--)
                                 {
-                                    if (self.room.GetTilePosition(self.bodyChunks[followFreeChunk].pos).FloatDist(self.connections[num14].DestTile) < 2f && self.room.VisualContact(self.bodyChunks[followFreeChunk].pos, self.room.MiddleOfTile(self.connections[num14].DestTile)))
+                                    if (self.room.GetTilePosition(self.bodyChunks[followFreeChunk].pos).FloatDist(self.connections[i].DestTile) < 2f && self.room.VisualContact(self.bodyChunks[followFreeChunk].pos, self.room.MiddleOfTile(self.connections[i].DestTile)))
                                     {
-                                        a3 = Vector2.ClampMagnitude(self.room.MiddleOfTile(self.connections[num14].DestTile) - self.bodyChunks[followFreeChunk].pos, 5f) / 5f;
+                                        a3 = Vector2.ClampMagnitude(self.room.MiddleOfTile(self.connections[i].DestTile) - self.bodyChunks[followFreeChunk].pos, 5f) / 5f;
                                         break;
                                     }
                                 }
@@ -827,26 +827,26 @@ namespace QuasaRen
                         if (self.ReallyStuck < 0.5f && self.moving && self.movMode != Scavenger.MovementMode.StandStill && self.movMode != Scavenger.MovementMode.Swim && self.moving)
                         {
                             Vector2 a4 = Custom.DirVec(self.room.MiddleOfTile(follow.startCoord), self.room.MiddleOfTile(follow.destinationCoord + new IntVector2(0, 1)));
-                            for (int num15 = self.connections.Count - 1; num15 >= 0; num15--)
+                            for (int i = self.connections.Count - 1; i >= 0; i--)
                             {
-                                if (self.connections[num15].DestTile.FloatDist(self.occupyTile) > 3f && self.connections[num15].DestTile.FloatDist(self.occupyTile) < 7f)
+                                if (self.connections[i].DestTile.FloatDist(self.occupyTile) > 3f && self.connections[i].DestTile.FloatDist(self.occupyTile) < 7f)
                                 {
-                                    a4 = Custom.DirVec(self.bodyChunks[2].pos, self.room.MiddleOfTile(self.connections[num15].destinationCoord + new IntVector2(0, 1)));
+                                    a4 = Custom.DirVec(self.bodyChunks[2].pos, self.room.MiddleOfTile(self.connections[i].destinationCoord + new IntVector2(0, 1)));
                                     break;
                                 }
                             }
                             // The pull on chunk 2 rises to 4 when it trails behind the main body
                             // and falls to 1 when it is ahead, with an exponent of 1.5.
                             self.bodyChunks[2].vel += a4 * Custom.LerpMap(Vector2.Dot(a4, Custom.DirVec(self.mainBodyChunk.pos, self.bodyChunks[2].pos)), 1f, -1f, 1f, 4f, 1.5f);
-                            for (int num16 = 0; num16 < 3; num16++)
+                            for (int i = 0; i < 3; i++)
                             {
-                                if (follow.startCoord.x != follow.destinationCoord.x && self.bodyChunks[num16].ContactPoint.x == Custom.IntClamp(follow.destinationCoord.x - follow.startCoord.x, -1, 1) && self.AllowIdleMoves)
+                                if (follow.startCoord.x != follow.destinationCoord.x && self.bodyChunks[i].ContactPoint.x == Custom.IntClamp(follow.destinationCoord.x - follow.startCoord.x, -1, 1) && self.AllowIdleMoves)
                                 {
-                                    self.bodyChunks[num16].vel.y += Mathf.Clamp(self.room.MiddleOfTile(follow.startCoord).y - self.bodyChunks[num16].pos.y, -5f, 5f) * 0.1f;
+                                    self.bodyChunks[i].vel.y += Mathf.Clamp(self.room.MiddleOfTile(follow.startCoord).y - self.bodyChunks[i].pos.y, -5f, 5f) * 0.1f;
                                 }
-                                else if (follow.startCoord.y != follow.destinationCoord.y && self.bodyChunks[num16].ContactPoint.y == Custom.IntClamp(follow.destinationCoord.y - follow.startCoord.y, -1, 1) && self.AllowIdleMoves)
+                                else if (follow.startCoord.y != follow.destinationCoord.y && self.bodyChunks[i].ContactPoint.y == Custom.IntClamp(follow.destinationCoord.y - follow.startCoord.y, -1, 1) && self.AllowIdleMoves)
                                 {
-                                    self.bodyChunks[num16].vel.x += Mathf.Clamp(self.room.MiddleOfTile(follow.startCoord).x - self.bodyChunks[num16].pos.x, -5f, 5f) * 0.1f;
+                                    self.bodyChunks[i].vel.x += Mathf.Clamp(self.room.MiddleOfTile(follow.startCoord).x - self.bodyChunks[i].pos.x, -5f, 5f) * 0.1f;
                                 }
                             }
                         }
