@@ -112,7 +112,7 @@ namespace QuasaRen
                 // This is the weapon's height as it crosses the scavenger's x position. It decides
                 // between ducking, lifting up and dropping.
                 float crossHeight = self.CrossHeight(self.mainBodyChunk.pos.x, weapon.firstChunk.lastPos, weapon.firstChunk.pos, (weapon is Spear) ? 0.45f : 0.9f);
-                Vector2[] array = new Vector2[]
+                Vector2[] testLayout = new Vector2[]
                 {
                     self.bodyChunks[0].pos,
                     self.bodyChunks[1].pos,
@@ -127,15 +127,15 @@ namespace QuasaRen
                     {
                         for (int j = 0; j < self.bodyChunks.Length; j++)
                         {
-                            array[j].y = y + self.bodyChunks[j].rad;
+                            testLayout[j].y = y + self.bodyChunks[j].rad;
                         }
-                        if (self.OutOfDanger(weapon.firstChunk.lastPos, weapon.firstChunk.pos, array, weapon.firstChunk.rad + 5f, (weapon is Spear) ? 0.45f : 0.9f))
+                        if (self.OutOfDanger(weapon.firstChunk.lastPos, weapon.firstChunk.pos, testLayout, weapon.firstChunk.rad + 5f, (weapon is Spear) ? 0.45f : 0.9f))
                         {
                             Main.CustomLog("DUCK!");
                             self.dodgeDelay = 25;
                             for (int k = 0; k < self.bodyChunks.Length; k++)
                             {
-                                self.bodyChunks[k].pos.y = array[k].y;
+                                self.bodyChunks[k].pos.y = testLayout[k].y;
                                 self.bodyChunks[k].vel.y -= 4f * Mathf.Max(1f, 0.5f + self.dodgeSkill);
                             }
                             return;
@@ -148,31 +148,31 @@ namespace QuasaRen
                 {
                     // This weighted centre counts chunks 0 and 1 twice and chunk 2 once, giving
                     // weights 2, 2, 1 over 5.
-                    Vector2 vector = (self.bodyChunks[0].pos * 2f + self.bodyChunks[1].pos * 2f + self.bodyChunks[2].pos) / 5f;
-                    if (!self.room.GetTile(vector + new Vector2(0f, 25f)).Solid)
+                    Vector2 centre = (self.bodyChunks[0].pos * 2f + self.bodyChunks[1].pos * 2f + self.bodyChunks[2].pos) / 5f;
+                    if (!self.room.GetTile(centre + new Vector2(0f, 25f)).Solid)
                     {
-                        vector.y += 15f;
+                        centre.y += 15f;
                         for (int l = 0; l < self.bodyChunks.Length; l++)
                         {
-                            array[l] = self.bodyChunks[l].pos;
-                            if (array[l].y < vector.y)
+                            testLayout[l] = self.bodyChunks[l].pos;
+                            if (testLayout[l].y < centre.y)
                             {
                                 // Low chunks move 75% of the way up to the raised centre. Chunks
                                 // already above it are left where they are.
-                                array[l].y = Mathf.Lerp(array[l].y, vector.y, 0.75f);
+                                testLayout[l].y = Mathf.Lerp(testLayout[l].y, centre.y, 0.75f);
                             }
                         }
-                        if (self.OutOfDanger(weapon.firstChunk.lastPos, weapon.firstChunk.pos, array, weapon.firstChunk.rad + 5f, (weapon is Spear) ? 0.45f : 0.9f) && self.inputWithDiagonals.HasValue && self.inputWithDiagonals.Value.mp && !self.lastInputWithDiagonals.Value.mp)
+                        if (self.OutOfDanger(weapon.firstChunk.lastPos, weapon.firstChunk.pos, testLayout, weapon.firstChunk.rad + 5f, (weapon is Spear) ? 0.45f : 0.9f) && self.inputWithDiagonals.HasValue && self.inputWithDiagonals.Value.mp && !self.lastInputWithDiagonals.Value.mp)
                         {
                             Main.CustomLog("UP DODGE!");
                             self.dodgeDelay = 25;
                             for (int m = 0; m < self.bodyChunks.Length; m++)
                             {
-                                if (self.bodyChunks[m].pos.y < vector.y)
+                                if (self.bodyChunks[m].pos.y < centre.y)
                                 {
                                     self.bodyChunks[m].vel.y += 4f * Mathf.Max(1f, 0.5f + self.dodgeSkill);
                                 }
-                                self.bodyChunks[m].pos.y = array[m].y;
+                                self.bodyChunks[m].pos.y = testLayout[m].y;
                             }
                             return;
                         }
@@ -185,15 +185,15 @@ namespace QuasaRen
                 {
                     for (int n = 0; n < self.bodyChunks.Length; n++)
                     {
-                        array[n] = self.bodyChunks[n].pos;
-                        if (!self.room.GetTile(array[n] + new Vector2(0f, -20f)).Solid)
+                        testLayout[n] = self.bodyChunks[n].pos;
+                        if (!self.room.GetTile(testLayout[n] + new Vector2(0f, -20f)).Solid)
                         {
                             // Chunks only shift 25 down where the tile below them is free, so the
                             // tested layout never enters a wall.
-                            array[n].y -= 25f;
+                            testLayout[n].y -= 25f;
                         }
                     }
-                    if (self.OutOfDanger(weapon.firstChunk.lastPos, weapon.firstChunk.pos, array, weapon.firstChunk.rad + 5f, (weapon is Spear) ? 0.45f : 0.9f))
+                    if (self.OutOfDanger(weapon.firstChunk.lastPos, weapon.firstChunk.pos, testLayout, weapon.firstChunk.rad + 5f, (weapon is Spear) ? 0.45f : 0.9f))
                     {
                         Main.CustomLog("DROP DODGE!");
                         self.dodgeDelay = 25;
@@ -202,10 +202,10 @@ namespace QuasaRen
                         self.footingCounter = 0;
                         self.drop = true;
                         self.commitToMoveCounter = 20;
-                        for (int num4 = 0; num4 < self.bodyChunks.Length; num4++)
+                        for (int i = 0; i < self.bodyChunks.Length; i++)
                         {
-                            self.bodyChunks[num4].pos.y -= 8f;
-                            self.bodyChunks[num4].vel.y -= 4f;
+                            self.bodyChunks[i].pos.y -= 8f;
+                            self.bodyChunks[i].vel.y -= 4f;
                         }
                         return;
                     }
@@ -214,20 +214,20 @@ namespace QuasaRen
                 // ground, and there is headroom above.
                 if (self.BallisticCollision(self.bodyChunks[1].pos, weapon.firstChunk.lastPos, weapon.firstChunk.pos, self.bodyChunks[1].rad + weapon.firstChunk.rad + 5f, (weapon is Spear) ? 0.45f : 0.9f) && framesToReach < 6f && self.room.GetTile(self.bodyChunks[1].pos + new Vector2(0f, -self.bodyChunks[1].rad - 10f)).Solid && !self.room.GetTile(self.mainBodyChunk.pos + new Vector2(0f, 20f)).Solid)
                 {
-                    for (int num5 = 0; num5 < self.bodyChunks.Length; num5++)
+                    for (int i = 0; i < self.bodyChunks.Length; i++)
                     {
                         // With a dodge skill of 1, the tested layout is 16 above the current one,
                         // while the real move below lifts by 18.
-                        array[num5] = self.bodyChunks[num5].pos + new Vector2(0f, 13f + self.dodgeSkill * 3f);
+                        testLayout[i] = self.bodyChunks[i].pos + new Vector2(0f, 13f + self.dodgeSkill * 3f);
                     }
-                    if (self.OutOfDanger(weapon.firstChunk.lastPos, weapon.firstChunk.pos, array, weapon.firstChunk.rad + 5f, (weapon is Spear) ? 0.45f : 0.9f) && self.inputWithDiagonals.HasValue && self.inputWithDiagonals.Value.mp && !self.lastInputWithDiagonals.Value.mp)
+                    if (self.OutOfDanger(weapon.firstChunk.lastPos, weapon.firstChunk.pos, testLayout, weapon.firstChunk.rad + 5f, (weapon is Spear) ? 0.45f : 0.9f) && self.inputWithDiagonals.HasValue && self.inputWithDiagonals.Value.mp && !self.lastInputWithDiagonals.Value.mp)
                     {
                         Main.CustomLog("HOP!");
                         self.dodgeDelay = 25;
                         self.footingCounter = 0;
-                        for (int num6 = 0; num6 < self.bodyChunks.Length; num6++)
+                        for (int i = 0; i < self.bodyChunks.Length; i++)
                         {
-                            self.bodyChunks[num6].pos.y += 15f + self.dodgeSkill * 3f;
+                            self.bodyChunks[i].pos.y += 15f + self.dodgeSkill * 3f;
                         }
                         // Each chunk gets a different upward speed, so the middle chunk leads the
                         // hop. With a skill of 1 the factor is 1.5, giving 3, 10.5 and 4.5.
@@ -308,10 +308,10 @@ namespace QuasaRen
                     {
                         a = self.room.MiddleOfTile(self.shortcutComingUp.startCoord);
                     }
-                    float num = (self.animation != null && self.animation is Scavenger.AttentiveAnimation) ? 12f : 5f;
+                    float pullCap = (self.animation != null && self.animation is Scavenger.AttentiveAnimation) ? 12f : 5f;
                     // Chunk 2 is pulled toward the look point by at most 12 during an attentive
                     // animation and at most 5 otherwise. The weight is divided by the same cap.
-                    self.WeightedPush(2, 0, Vector2.ClampMagnitude(a - self.bodyChunks[2].pos, num), 0.8f / num);
+                    self.WeightedPush(2, 0, Vector2.ClampMagnitude(a - self.bodyChunks[2].pos, pullCap), 0.8f / pullCap);
                     self.GetUnstuckRoutine();
                     MovementConnection follow = default(MovementConnection);
                     int followFreeChunk = -1;
@@ -508,9 +508,9 @@ namespace QuasaRen
                         }
                         if (self.commitToMoveCounter < 1 && self.AllowIdleMoves)
                         {
-                            for (int num7 = 0; num7 < 3; num7++)
+                            for (int i = 0; i < 3; i++)
                             {
-                                self.bodyChunks[num7].vel += Custom.DirVec(self.bodyChunks[num7].pos, self.room.MiddleOfTile(follow.destinationCoord)) * self.LittleStuck * (1f - self.ReallyStuck);
+                                self.bodyChunks[i].vel += Custom.DirVec(self.bodyChunks[i].pos, self.room.MiddleOfTile(follow.destinationCoord)) * self.LittleStuck * (1f - self.ReallyStuck);
                             }
                         }
                         if (self.animation != null && self.animation.id == Scavenger.ScavengerAnimation.ID.ThrowCharge && self.animation.Active && self.connections.Count > 0 && (self.room.MiddleOfTile(self.connections[self.connections.Count - 1].destinationCoord).x < self.mainBodyChunk.pos.x != (self.animation as Scavenger.ThrowChargeAnimation).UseTarget.x < self.mainBodyChunk.pos.x || (follow.destinationCoord.x != follow.startCoord.x && follow.destinationCoord.x < follow.startCoord.x != (self.animation as Scavenger.ThrowChargeAnimation).UseTarget.x < self.mainBodyChunk.pos.x)))
@@ -548,9 +548,9 @@ namespace QuasaRen
                             }
                             else
                             {
-                                for (int num8 = 0; num8 < Mathf.Min(5, self.connections.Count); num8++)
+                                for (int i = 0; i < Mathf.Min(5, self.connections.Count); i++)
                                 {
-                                    if (Custom.DistLess(self.mainBodyChunk.pos, self.room.MiddleOfTile(self.connections[num8].destinationCoord), 50f) && !self.SwimTile(self.connections[num8].DestTile))
+                                    if (Custom.DistLess(self.mainBodyChunk.pos, self.room.MiddleOfTile(self.connections[i].destinationCoord), 50f) && !self.SwimTile(self.connections[i].DestTile))
                                     {
                                         self.moveModeChangeCounter = 10;
                                         break;
@@ -575,12 +575,12 @@ namespace QuasaRen
                         }
                         if (self.swingPos == null && self.movMode != Scavenger.MovementMode.Swim)
                         {
-                            for (int num9 = 0; num9 < 3; num9++)
+                            for (int i = 0; i < 3; i++)
                             {
                                 // Gravity is added upward to cancel the body's weight while on
                                 // foot. Damping is skipped during an MSC jump so the jump keeps
                                 // its momentum.
-                                self.bodyChunks[num9].vel.y += self.gravity;
+                                self.bodyChunks[i].vel.y += self.gravity;
                             }
                             if (!(ModManager.MSC && self.animation != null && self.animation.id == DLCSharedEnums.ScavengerAnimationID.Jumping))
                             {
@@ -704,11 +704,11 @@ namespace QuasaRen
                             Vector2 a3 = Custom.DirVec(self.bodyChunks[followFreeChunk].pos, self.room.MiddleOfTile(follow.destinationCoord));
                             if (self.LittleStuck < 0.5f)
                             {
-                                for (int num14 = self.connections.Count - 1; num14 >= 0; num14--)
+                                for (int i = self.connections.Count - 1; i >= 0; i--)
                                 {
-                                    if (self.room.GetTilePosition(self.bodyChunks[followFreeChunk].pos).FloatDist(self.connections[num14].DestTile) < 2f && self.room.VisualContact(self.bodyChunks[followFreeChunk].pos, self.room.MiddleOfTile(self.connections[num14].DestTile)))
+                                    if (self.room.GetTilePosition(self.bodyChunks[followFreeChunk].pos).FloatDist(self.connections[i].DestTile) < 2f && self.room.VisualContact(self.bodyChunks[followFreeChunk].pos, self.room.MiddleOfTile(self.connections[i].DestTile)))
                                     {
-                                        a3 = Vector2.ClampMagnitude(self.room.MiddleOfTile(self.connections[num14].DestTile) - self.bodyChunks[followFreeChunk].pos, 5f) / 5f;
+                                        a3 = Vector2.ClampMagnitude(self.room.MiddleOfTile(self.connections[i].DestTile) - self.bodyChunks[followFreeChunk].pos, 5f) / 5f;
                                         break;
                                     }
                                 }
@@ -786,25 +786,25 @@ namespace QuasaRen
                         {
                             if (self.moving)
                             {
-                                Vector2 vector = self.room.MiddleOfTile(follow.destinationCoord);
+                                Vector2 swimTarget = self.room.MiddleOfTile(follow.destinationCoord);
                                 if (Mathf.Abs(self.mainBodyChunk.vel.x) > 5f)
                                 {
                                     self.mainBodyChunk.vel.x *= 0.8f;
                                 }
                                 if (self.SwimTile(follow.DestTile))
                                 {
-                                    vector.y = self.room.FloatWaterLevel(vector);
-                                    self.mainBodyChunk.vel += Custom.DirVec(self.mainBodyChunk.pos, vector) * 0.25f;
+                                    swimTarget.y = self.room.FloatWaterLevel(swimTarget);
+                                    self.mainBodyChunk.vel += Custom.DirVec(self.mainBodyChunk.pos, swimTarget) * 0.25f;
                                 }
                                 else
                                 {
-                                    self.mainBodyChunk.vel += Custom.DirVec(self.mainBodyChunk.pos, vector) * 1.25f;
+                                    self.mainBodyChunk.vel += Custom.DirVec(self.mainBodyChunk.pos, swimTarget) * 1.25f;
                                 }
-                                if (Mathf.Abs(self.mainBodyChunk.pos.x - vector.x) < 5f)
+                                if (Mathf.Abs(self.mainBodyChunk.pos.x - swimTarget.x) < 5f)
                                 {
                                     self.flip *= 0.9f;
                                 }
-                                else if (self.mainBodyChunk.pos.x < vector.x)
+                                else if (self.mainBodyChunk.pos.x < swimTarget.x)
                                 {
                                     self.flip = Mathf.Min(self.flip + 0.07f, 1f);
                                 }
@@ -827,26 +827,26 @@ namespace QuasaRen
                         if (self.ReallyStuck < 0.5f && self.moving && self.movMode != Scavenger.MovementMode.StandStill && self.movMode != Scavenger.MovementMode.Swim && self.moving)
                         {
                             Vector2 a4 = Custom.DirVec(self.room.MiddleOfTile(follow.startCoord), self.room.MiddleOfTile(follow.destinationCoord + new IntVector2(0, 1)));
-                            for (int num15 = self.connections.Count - 1; num15 >= 0; num15--)
+                            for (int i = self.connections.Count - 1; i >= 0; i--)
                             {
-                                if (self.connections[num15].DestTile.FloatDist(self.occupyTile) > 3f && self.connections[num15].DestTile.FloatDist(self.occupyTile) < 7f)
+                                if (self.connections[i].DestTile.FloatDist(self.occupyTile) > 3f && self.connections[i].DestTile.FloatDist(self.occupyTile) < 7f)
                                 {
-                                    a4 = Custom.DirVec(self.bodyChunks[2].pos, self.room.MiddleOfTile(self.connections[num15].destinationCoord + new IntVector2(0, 1)));
+                                    a4 = Custom.DirVec(self.bodyChunks[2].pos, self.room.MiddleOfTile(self.connections[i].destinationCoord + new IntVector2(0, 1)));
                                     break;
                                 }
                             }
                             // The pull on chunk 2 rises to 4 when it trails behind the main body
                             // and falls to 1 when it is ahead, with an exponent of 1.5.
                             self.bodyChunks[2].vel += a4 * Custom.LerpMap(Vector2.Dot(a4, Custom.DirVec(self.mainBodyChunk.pos, self.bodyChunks[2].pos)), 1f, -1f, 1f, 4f, 1.5f);
-                            for (int num16 = 0; num16 < 3; num16++)
+                            for (int i = 0; i < 3; i++)
                             {
-                                if (follow.startCoord.x != follow.destinationCoord.x && self.bodyChunks[num16].ContactPoint.x == Custom.IntClamp(follow.destinationCoord.x - follow.startCoord.x, -1, 1) && self.AllowIdleMoves)
+                                if (follow.startCoord.x != follow.destinationCoord.x && self.bodyChunks[i].ContactPoint.x == Custom.IntClamp(follow.destinationCoord.x - follow.startCoord.x, -1, 1) && self.AllowIdleMoves)
                                 {
-                                    self.bodyChunks[num16].vel.y += Mathf.Clamp(self.room.MiddleOfTile(follow.startCoord).y - self.bodyChunks[num16].pos.y, -5f, 5f) * 0.1f;
+                                    self.bodyChunks[i].vel.y += Mathf.Clamp(self.room.MiddleOfTile(follow.startCoord).y - self.bodyChunks[i].pos.y, -5f, 5f) * 0.1f;
                                 }
-                                else if (follow.startCoord.y != follow.destinationCoord.y && self.bodyChunks[num16].ContactPoint.y == Custom.IntClamp(follow.destinationCoord.y - follow.startCoord.y, -1, 1) && self.AllowIdleMoves)
+                                else if (follow.startCoord.y != follow.destinationCoord.y && self.bodyChunks[i].ContactPoint.y == Custom.IntClamp(follow.destinationCoord.y - follow.startCoord.y, -1, 1) && self.AllowIdleMoves)
                                 {
-                                    self.bodyChunks[num16].vel.x += Mathf.Clamp(self.room.MiddleOfTile(follow.startCoord).x - self.bodyChunks[num16].pos.x, -5f, 5f) * 0.1f;
+                                    self.bodyChunks[i].vel.x += Mathf.Clamp(self.room.MiddleOfTile(follow.startCoord).x - self.bodyChunks[i].pos.x, -5f, 5f) * 0.1f;
                                 }
                             }
                         }
@@ -894,29 +894,29 @@ namespace QuasaRen
                                 {
                                     break;
                                 }
-                                Vector2 vector2 = self.room.MiddleOfTile(self.connections[i].destinationCoord + new IntVector2(0, -1));
-                                vector2 += Custom.DirVec(self.mainBodyChunk.pos, vector2) * 40f;
-                                Vector2? vector3 = SharedPhysics.ExactTerrainRayTracePos(self.room, self.mainBodyChunk.pos, vector2);
-                                if (self.KnucklePosLegal(vector3))
+                                Vector2 rayEnd = self.room.MiddleOfTile(self.connections[i].destinationCoord + new IntVector2(0, -1));
+                                rayEnd += Custom.DirVec(self.mainBodyChunk.pos, rayEnd) * 40f;
+                                Vector2? knuckleSpot = SharedPhysics.ExactTerrainRayTracePos(self.room, self.mainBodyChunk.pos, rayEnd);
+                                if (self.KnucklePosLegal(knuckleSpot))
                                 {
                                     // The knuckle sound is skipped within 16 units of either of
                                     // the last two sound positions. The spear and knuckle variants
                                     // alternate.
-                                    if ( self.graphicsModule != null && !Custom.DistLess(vector3.Value, (self.graphicsModule as ScavengerGraphics).lastKnuckleSoundPos, 16f) && !Custom.DistLess(vector3.Value, (self.graphicsModule as ScavengerGraphics).lastLastKnuckleSoundPos, 16f))
+                                    if ( self.graphicsModule != null && !Custom.DistLess(knuckleSpot.Value, (self.graphicsModule as ScavengerGraphics).lastKnuckleSoundPos, 16f) && !Custom.DistLess(knuckleSpot.Value, (self.graphicsModule as ScavengerGraphics).lastLastKnuckleSoundPos, 16f))
                                     {
-                                        if (self.room.GetTile(vector3.Value + new Vector2(0f, -10f)).Solid)
+                                        if (self.room.GetTile(knuckleSpot.Value + new Vector2(0f, -10f)).Solid)
                                         {
-                                            self.room.PlaySound(((self.graphicsModule as ScavengerGraphics).spearSound && self.graphicsModule != null && (self.graphicsModule as ScavengerGraphics).hands[0].spearPosAdd.magnitude > 1f) ? SoundID.Scavenger_Spear_Blunt_Hit_Ground : SoundID.Scavenger_Knuckle_Hit_Ground, vector3.Value);
+                                            self.room.PlaySound(((self.graphicsModule as ScavengerGraphics).spearSound && self.graphicsModule != null && (self.graphicsModule as ScavengerGraphics).hands[0].spearPosAdd.magnitude > 1f) ? SoundID.Scavenger_Spear_Blunt_Hit_Ground : SoundID.Scavenger_Knuckle_Hit_Ground, knuckleSpot.Value);
                                         }
                                         else
                                         {
-                                            self.room.PlaySound(SoundID.Scavenger_Grab_Terrain, vector3.Value);
+                                            self.room.PlaySound(SoundID.Scavenger_Grab_Terrain, knuckleSpot.Value);
                                         }
                                         (self.graphicsModule as ScavengerGraphics).lastLastKnuckleSoundPos = (self.graphicsModule as ScavengerGraphics).lastKnuckleSoundPos;
-                                        (self.graphicsModule as ScavengerGraphics).lastKnuckleSoundPos = vector3.Value;
+                                        (self.graphicsModule as ScavengerGraphics).lastKnuckleSoundPos = knuckleSpot.Value;
                                         (self.graphicsModule as ScavengerGraphics).spearSound = !(self.graphicsModule as ScavengerGraphics).spearSound;
                                     }
-                                    self.knucklePos = vector3;
+                                    self.knucklePos = knuckleSpot;
                                 }
                             }
                         }
@@ -940,13 +940,13 @@ namespace QuasaRen
                     {
                         // The target depth is halfway between the local water level and the room's
                         // water level. Vertical corrections are capped at ±0.5 per frame.
-                        float num17 = Mathf.Lerp(self.room.FloatWaterLevel(self.mainBodyChunk.pos), self.room.waterObject.fWaterLevel, 0.5f);
+                        float targetDepth = Mathf.Lerp(self.room.FloatWaterLevel(self.mainBodyChunk.pos), self.room.waterObject.fWaterLevel, 0.5f);
                         self.bodyChunks[1].vel.y -= self.gravity * (1f - self.bodyChunks[2].submersion);
                         self.bodyChunks[2].vel *= Mathf.Lerp(1f, 0.9f, self.mainBodyChunk.submersion);
                         self.mainBodyChunk.vel.y *= Mathf.Lerp(1f, 0.95f, self.mainBodyChunk.submersion);
                         self.bodyChunks[1].vel.y *= Mathf.Lerp(1f, 0.95f, self.bodyChunks[1].submersion);
-                        self.mainBodyChunk.vel.y += Mathf.Clamp((num17 - self.mainBodyChunk.pos.y) / 14f, -0.5f, 0.5f);
-                        self.bodyChunks[1].vel.y += Mathf.Clamp((num17 - self.bodyChunkConnections[0].distance - self.bodyChunks[1].pos.y) / 14f, -0.5f, 0.5f);
+                        self.mainBodyChunk.vel.y += Mathf.Clamp((targetDepth - self.mainBodyChunk.pos.y) / 14f, -0.5f, 0.5f);
+                        self.bodyChunks[1].vel.y += Mathf.Clamp((targetDepth - self.bodyChunkConnections[0].distance - self.bodyChunks[1].pos.y) / 14f, -0.5f, 0.5f);
                     }
                     if (self.notFollowingPathToCurrentGoalCounter < 200 && self.AI.pathFinder.GetEffectualDestination != self.AI.pathFinder.GetDestination)
                     {
@@ -956,7 +956,7 @@ namespace QuasaRen
                     {
                         self.notFollowingPathToCurrentGoalCounter--;
                     }
-                    int num18 = 0;
+                    int nearPastTiles = 0;
                     if (self.moving || self.notFollowingPathToCurrentGoalCounter > 100)
                     {
                         // The last 60 tiles are kept. Counting those from index 30 onward that lie
@@ -968,15 +968,15 @@ namespace QuasaRen
                         {
                             self.pastPositions.RemoveAt(self.pastPositions.Count - 1);
                         }
-                        for (int num19 = 30; num19 < self.pastPositions.Count; num19++)
+                        for (int i = 30; i < self.pastPositions.Count; i++)
                         {
-                            if (Custom.DistLess(self.abstractCreature.pos.Tile, self.pastPositions[num19], 4f))
+                            if (Custom.DistLess(self.abstractCreature.pos.Tile, self.pastPositions[i], 4f))
                             {
-                                num18++;
+                                nearPastTiles++;
                             }
                         }
                     }
-                    if (num18 > 20)
+                    if (nearPastTiles > 20)
                     {
                         self.stuckCounter++;
                     }
@@ -993,10 +993,10 @@ namespace QuasaRen
                         self.ghostCounter++;
                         if (self.moving && self.ghostCounter > Mathf.Lerp(600f, 40f, (self.abstractCreature.abstractAI as ScavengerAbstractAI).Shyness) && follow != default(MovementConnection) && follow.type != MovementConnection.MovementType.ShortCut && follow.destinationCoord.TileDefined)
                         {
-                            for (int num20 = 0; num20 < self.bodyChunks.Length; num20++)
+                            for (int i = 0; i < self.bodyChunks.Length; i++)
                             {
-                                self.bodyChunks[num20].HardSetPosition(self.room.MiddleOfTile(follow.destinationCoord));
-                                self.bodyChunks[num20].vel *= 0f;
+                                self.bodyChunks[i].HardSetPosition(self.room.MiddleOfTile(follow.destinationCoord));
+                                self.bodyChunks[i].vel *= 0f;
                             }
                         }
                     }
@@ -1166,20 +1166,20 @@ namespace QuasaRen
                             {
                                 (self.scavenger.grasps[0].grabbed as Weapon).abstractPhysicalObject.world.game.GetArenaGameSession.arenaSitting.players[0].parries++;
                             }
-                            Vector2 vector = Vector2.Lerp(spear.firstChunk.lastPos, (self.scavenger.grasps[0].grabbed as Weapon).firstChunk.lastPos, 0.5f);
+                            Vector2 clashPos = Vector2.Lerp(spear.firstChunk.lastPos, (self.scavenger.grasps[0].grabbed as Weapon).firstChunk.lastPos, 0.5f);
                             int sparkCount = 7;
                             // There are 7 sparks, and the outward speed is also multiplied by 7.
                             // This gives 14 to 49 units per frame.
                             for (int i = 0; i < sparkCount; i++)
                             {
-                                (self.scavenger.grasps[0].grabbed as Weapon).room.AddObject(new Spark(vector + Custom.DegToVec(UnityEngine.Random.value * 360f) * 5f * UnityEngine.Random.value, Custom.DegToVec(UnityEngine.Random.value * 360f) * Mathf.Lerp(2f, 7f, UnityEngine.Random.value) * sparkCount, new Color(1f, 1f, 1f), null, 10, 170));
+                                (self.scavenger.grasps[0].grabbed as Weapon).room.AddObject(new Spark(clashPos + Custom.DegToVec(UnityEngine.Random.value * 360f) * 5f * UnityEngine.Random.value, Custom.DegToVec(UnityEngine.Random.value * 360f) * Mathf.Lerp(2f, 7f, UnityEngine.Random.value) * sparkCount, new Color(1f, 1f, 1f), null, 10, 170));
                             }
-                            Vector2 vector2 = Custom.DegToVec(UnityEngine.Random.value * 360f);
-                            (self.scavenger.grasps[0].grabbed as Weapon).WeaponDeflect(vector, vector2, (self.scavenger.grasps[0].grabbed as Weapon).firstChunk.vel.magnitude);
+                            Vector2 deflectDir = Custom.DegToVec(UnityEngine.Random.value * 360f);
+                            (self.scavenger.grasps[0].grabbed as Weapon).WeaponDeflect(clashPos, deflectDir, (self.scavenger.grasps[0].grabbed as Weapon).firstChunk.vel.magnitude);
                             // The two weapons are deflected in opposite directions at the striking
                             // weapon's speed.
-                            spear.WeaponDeflect(vector, -vector2, (self.scavenger.grasps[0].grabbed as Weapon).firstChunk.vel.magnitude);
-                            (self.scavenger.grasps[0].grabbed as Weapon).room.PlaySound(SoundID.Spear_Bounce_Off_Creauture_Shell, vector);
+                            spear.WeaponDeflect(clashPos, -deflectDir, (self.scavenger.grasps[0].grabbed as Weapon).firstChunk.vel.magnitude);
+                            (self.scavenger.grasps[0].grabbed as Weapon).room.PlaySound(SoundID.Spear_Bounce_Off_Creauture_Shell, clashPos);
                         }
                     }
                 }
@@ -1644,14 +1644,14 @@ namespace QuasaRen
                 self.nextSwingPos = null;
                 self.climbingUpComing = false;
                 self.commitToMoveCounter = 0;
-                Vector2 vector = self.room.MiddleOfTile(self.vars().jumpstartpos);
+                Vector2 startPos = self.room.MiddleOfTile(self.vars().jumpstartpos);
                 for (int i = 0; i < self.bodyChunks.Length; i++)
                 {
                     // A lerp factor of 1 places the chunks exactly on a line through the start
                     // point, 8 units apart along the jump direction.
-                    self.bodyChunks[i].pos = Vector2.Lerp(self.bodyChunks[i].pos, vector + self.vars().jumpdir.normalized * (float)(1 - i) * 8f, 1f);
+                    self.bodyChunks[i].pos = Vector2.Lerp(self.bodyChunks[i].pos, startPos + self.vars().jumpdir.normalized * (float)(1 - i) * 8f, 1f);
                 }
-                Vector2 b = vector + self.vars().jumpdir - self.bodyChunks[0].pos;
+                Vector2 b = startPos + self.vars().jumpdir - self.bodyChunks[0].pos;
                 for (int j = 0; j < self.bodyChunks.Length; j++)
                 {
                     self.bodyChunks[j].pos += b;
@@ -1900,16 +1900,16 @@ namespace QuasaRen
                         }
                         else
                         {
-                            float num = 40f;
-                            if (!Custom.DistLess(self.mainBodyChunk.pos, item.firstChunk.pos, num))
+                            float holdDist = 40f;
+                            if (!Custom.DistLess(self.mainBodyChunk.pos, item.firstChunk.pos, holdDist))
                             {
-                                float num2 = item.firstChunk.mass / (item.firstChunk.mass + self.mainBodyChunk.mass);
+                                float itemMassShare = item.firstChunk.mass / (item.firstChunk.mass + self.mainBodyChunk.mass);
                                 Vector2 a = Custom.DirVec(item.firstChunk.pos, self.mainBodyChunk.pos);
-                                float num3 = Vector2.Distance(item.firstChunk.pos, self.mainBodyChunk.pos);
-                                item.firstChunk.pos -= (num - num3) * a * (1f - num2);
-                                item.firstChunk.vel -= (num - num3) * a * (1f - num2);
-                                self.mainBodyChunk.pos += (num - num3) * a * num2 * 0.45f;
-                                self.mainBodyChunk.vel += (num - num3) * a * num2 * 0.45f;
+                                float dist = Vector2.Distance(item.firstChunk.pos, self.mainBodyChunk.pos);
+                                item.firstChunk.pos -= (holdDist - dist) * a * (1f - itemMassShare);
+                                item.firstChunk.vel -= (holdDist - dist) * a * (1f - itemMassShare);
+                                self.mainBodyChunk.pos += (holdDist - dist) * a * itemMassShare * 0.45f;
+                                self.mainBodyChunk.vel += (holdDist - dist) * a * itemMassShare * 0.45f;
                             }
                             if (self.graphicsModule != null)
                             {
@@ -1933,19 +1933,19 @@ namespace QuasaRen
                         else
                         {
                             ScavengerGraphics scavengerGraphics = self.graphicsModule as ScavengerGraphics;
-                            Vector2 vector = scavengerGraphics.ItemPosition(i);
+                            Vector2 handPos = scavengerGraphics.ItemPosition(i);
                             BodyChunk firstChunk = item.firstChunk;
                             // Spears and the main-hand item are snapped to the hand position.
                             // Other items are sprung toward a 5-unit offset from it.
                             if (item is Spear || i == 0)
                             {
-                                firstChunk.MoveFromOutsideMyUpdate(eu, vector);
+                                firstChunk.MoveFromOutsideMyUpdate(eu, handPos);
                                 firstChunk.vel *= 0f;
                             }
                             else
                             {
-                                firstChunk.vel += Custom.DirVec(vector, firstChunk.pos) * (5f - Vector2.Distance(vector, firstChunk.pos));
-                                firstChunk.pos += Custom.DirVec(vector, firstChunk.pos) * (5f - Vector2.Distance(vector, firstChunk.pos));
+                                firstChunk.vel += Custom.DirVec(handPos, firstChunk.pos) * (5f - Vector2.Distance(handPos, firstChunk.pos));
+                                firstChunk.pos += Custom.DirVec(handPos, firstChunk.pos) * (5f - Vector2.Distance(handPos, firstChunk.pos));
                             }
                             if (item is Weapon)
                             {
@@ -1969,97 +1969,97 @@ namespace QuasaRen
                 orig(self, aimChunk, violenceType, aimPosition);
                 return;
             }
-            float num = self.Elite ? 0f : 0.75f;
-            if (self.grasps[0] == null || self.animation != null && self.animation.id == Scavenger.ScavengerAnimation.ID.Throw || aimChunk != null && Mathf.Abs(Custom.DirVec(self.mainBodyChunk.pos, aimChunk.pos).x) < num && !self.safariControlled)
+            float minChunkHorizontal = self.Elite ? 0f : 0.75f;
+            if (self.grasps[0] == null || self.animation != null && self.animation.id == Scavenger.ScavengerAnimation.ID.Throw || aimChunk != null && Mathf.Abs(Custom.DirVec(self.mainBodyChunk.pos, aimChunk.pos).x) < minChunkHorizontal && !self.safariControlled)
             {
                 return;
             }
             bool isSpear = self.grasps[0].grabbed is Spear;
-            bool flag2 = self.AI.RealWeapon(self.grasps[0].grabbed) && violenceType != ScavengerAI.ViolenceType.Lethal && violenceType != ScavengerAI.ViolenceType.ForFun;
+            bool aimAbove = self.AI.RealWeapon(self.grasps[0].grabbed) && violenceType != ScavengerAI.ViolenceType.Lethal && violenceType != ScavengerAI.ViolenceType.ForFun;
             if (self.safariControlled)
             {
                 // While steered, the aim is far along the input direction, 20000 units. At that
                 // distance the drop compensation below becomes very large.
                 aimPosition = new Vector2?(new Vector2(self.inputWithDiagonals.Value.x, self.inputWithDiagonals.Value.y) * 20000f);
-                flag2 = false;
+                aimAbove = false;
             }
-            Vector2 vector = Vector2.zero;
+            Vector2 aimPoint = Vector2.zero;
             if (aimChunk != null)
             {
-                vector = aimChunk.pos;
-                vector += (aimChunk.lastPos - aimChunk.pos) * Vector2.Distance(self.mainBodyChunk.pos, vector) * (0.02f + 0.02f * UnityEngine.Random.value);
+                aimPoint = aimChunk.pos;
+                aimPoint += (aimChunk.lastPos - aimChunk.pos) * Vector2.Distance(self.mainBodyChunk.pos, aimPoint) * (0.02f + 0.02f * UnityEngine.Random.value);
             }
             else if (aimPosition != null)
             {
-                vector = aimPosition.Value;
+                aimPoint = aimPosition.Value;
             }
-            float num2 = self.Elite ? 1f : 1.5f;
-            float num3 = self.Elite ? 0.35f : 0.05f;
-            if (!Custom.DistLess(self.mainBodyChunk.pos, vector, 200f))
+            float dropExponent = self.Elite ? 1f : 1.5f;
+            float dropScale = self.Elite ? 0.35f : 0.05f;
+            if (!Custom.DistLess(self.mainBodyChunk.pos, aimPoint, 200f))
             {
                 // Beyond 200 units the aim is raised by distance to the power 1.5, or 1 for elite,
                 // scaled by 0.05 or 0.35 and a random factor per weapon type.
-                vector.y += Mathf.Pow(Vector2.Distance(self.mainBodyChunk.pos, vector), num2) * num3 * (isSpear ? (0.08f + UnityEngine.Random.value * 0.1f) : (0.15f + UnityEngine.Random.value * 0.2f));
+                aimPoint.y += Mathf.Pow(Vector2.Distance(self.mainBodyChunk.pos, aimPoint), dropExponent) * dropScale * (isSpear ? (0.08f + UnityEngine.Random.value * 0.1f) : (0.15f + UnityEngine.Random.value * 0.2f));
             }
             if (aimChunk != null)
             {
-                if (flag2)
+                if (aimAbove)
                 {
-                    vector.y += 50f * Mathf.Max(1f, Vector2.Distance(self.mainBodyChunk.pos, aimChunk.pos) / 400f);
+                    aimPoint.y += 50f * Mathf.Max(1f, Vector2.Distance(self.mainBodyChunk.pos, aimChunk.pos) / 400f);
                     for (int i = 0; i < aimChunk.owner.bodyChunks.Length; i++)
                     {
-                        vector.y = Mathf.Max(vector.y, aimChunk.owner.bodyChunks[i].pos.y + aimChunk.owner.bodyChunks[i].rad + 50f);
+                        aimPoint.y = Mathf.Max(aimPoint.y, aimChunk.owner.bodyChunks[i].pos.y + aimChunk.owner.bodyChunks[i].rad + 50f);
                     }
                 }
                 else
                 {
-                    Vector2? vector2 = SharedPhysics.ExactTerrainRayTracePos(self.room, aimChunk.pos, vector);
-                    if (vector2 != null)
+                    Vector2? hit = SharedPhysics.ExactTerrainRayTracePos(self.room, aimChunk.pos, aimPoint);
+                    if (hit != null)
                     {
-                        vector = Vector2.Lerp(vector2.Value, vector, 0.1f);
+                        aimPoint = Vector2.Lerp(hit.Value, aimPoint, 0.1f);
                     }
                 }
             }
-            float num4 = 0.95f;
+            float minHorizontal = 0.95f;
             if (self.Elite)
             {
-                num4 = 0.95f - Mathf.InverseLerp(150f, 600f, Vector2.Distance(self.mainBodyChunk.pos, vector)) * 0.05f;
+                minHorizontal = 0.95f - Mathf.InverseLerp(150f, 600f, Vector2.Distance(self.mainBodyChunk.pos, aimPoint)) * 0.05f;
             }
             if (self.safariControlled)
             {
                 // A steered throw that is not horizontal enough is flattened to the body's height
                 // instead of being cancelled.
-                if (Mathf.Abs(Custom.DirVec(self.mainBodyChunk.pos, vector).x) < num4)
+                if (Mathf.Abs(Custom.DirVec(self.mainBodyChunk.pos, aimPoint).x) < minHorizontal)
                 {
-                    vector.y = self.mainBodyChunk.pos.y;
+                    aimPoint.y = self.mainBodyChunk.pos.y;
                 }
             }
-            else if (Mathf.Abs(Custom.DirVec(self.mainBodyChunk.pos, vector).x) < num4 || !self.room.VisualContact(self.mainBodyChunk.pos, vector))
+            else if (Mathf.Abs(Custom.DirVec(self.mainBodyChunk.pos, aimPoint).x) < minHorizontal || !self.room.VisualContact(self.mainBodyChunk.pos, aimPoint))
             {
                 return;
             }
-            Vector2 vector3 = Vector2.zero;
+            Vector2 targetMotion = Vector2.zero;
             if (aimChunk != null)
             {
-                vector3 = aimChunk.lastPos - aimChunk.pos;
+                targetMotion = aimChunk.lastPos - aimChunk.pos;
             }
             if (violenceType != ScavengerAI.ViolenceType.Warning || !isSpear)
             {
-                vector3.x *= 0.1f;
+                targetMotion.x *= 0.1f;
             }
             float num5 = 200f;
             float num6 = 900f;
-            float num7 = 40f;
+            float maxHeightDiff = 40f;
             if (self.Elite)
             {
                 num5 = 400f;
                 num6 = 1800f;
-                num7 = 40f + Mathf.InverseLerp(150f, 600f, Vector2.Distance(self.mainBodyChunk.pos, vector)) * 60f;
+                maxHeightDiff = 40f + Mathf.InverseLerp(150f, 600f, Vector2.Distance(self.mainBodyChunk.pos, aimPoint)) * 60f;
             }
-            float num8;
-            if (flag2)
+            float reluctance;
+            if (aimAbove)
             {
-                num8 = vector3.magnitude * Mathf.Max(20f, Vector2.Distance(self.mainBodyChunk.pos, vector) - Mathf.Lerp(num5, num6, self.abstractCreature.personality.aggression)) * 0.05f;
+                reluctance = targetMotion.magnitude * Mathf.Max(20f, Vector2.Distance(self.mainBodyChunk.pos, aimPoint) - Mathf.Lerp(num5, num6, self.abstractCreature.personality.aggression)) * 0.05f;
             }
             else
             {
@@ -2072,40 +2072,40 @@ namespace QuasaRen
                 {
                     a = aimPosition.Value;
                 }
-                num8 = vector3.magnitude * Mathf.Max(10f, Vector2.Distance(self.mainBodyChunk.pos, vector) - Mathf.Lerp(num5, num6, self.abstractCreature.personality.bravery)) * 0.1f;
+                reluctance = targetMotion.magnitude * Mathf.Max(10f, Vector2.Distance(self.mainBodyChunk.pos, aimPoint) - Mathf.Lerp(num5, num6, self.abstractCreature.personality.bravery)) * 0.1f;
                 // At mid range, between 40 and 120, or 240 for elite, and close in height, a
                 // reluctance of 0 allows the throw.
-                if (Vector2.Distance(self.mainBodyChunk.pos, a) < ((!self.Elite) ? 120f : 240f) && Vector2.Distance(self.mainBodyChunk.pos, a) > 40f && Mathf.Abs(self.mainBodyChunk.pos.y - a.y) < num7)
+                if (Vector2.Distance(self.mainBodyChunk.pos, a) < ((!self.Elite) ? 120f : 240f) && Vector2.Distance(self.mainBodyChunk.pos, a) > 40f && Mathf.Abs(self.mainBodyChunk.pos.y - a.y) < maxHeightDiff)
                 {
-                    num8 = 0f;
+                    reluctance = 0f;
                 }
             }
-            float num9 = 0f;
-            int num10 = 0;
+            float willingness = 0f;
+            int realWeapons = 0;
             for (int j = 0; j < self.grasps.Length; j++)
             {
                 if (self.grasps[j] != null)
                 {
-                    num9 += self.AI.WeaponScore(self.grasps[j].grabbed, false, false);
+                    willingness += self.AI.WeaponScore(self.grasps[j].grabbed, false, false);
                     if (self.AI.RealWeapon(self.grasps[j].grabbed))
                     {
-                        num10++;
+                        realWeapons++;
                     }
                 }
             }
             if (self.grasps[0].grabbed is Rock && violenceType != ScavengerAI.ViolenceType.Warning)
             {
-                num9 *= 4f;
-                num9 += 20f;
+                willingness *= 4f;
+                willingness += 20f;
             }
-            else if (self.AI.RealWeapon(self.grasps[0].grabbed) && num10 < 2)
+            else if (self.AI.RealWeapon(self.grasps[0].grabbed) && realWeapons < 2)
             {
-                num9 *= 0.2f + 0.8f * self.abstractCreature.personality.aggression;
+                willingness *= 0.2f + 0.8f * self.abstractCreature.personality.aggression;
             }
-            num9 *= 1f + self.AI.agitation;
-            num9 *= 1f + self.abstractCreature.personality.aggression * 2f;
-            num8 *= Custom.Screen((self.State as HealthState).health, 1f - self.AI.agitation);
-            num9 *= Custom.LerpMap(Custom.Screen((self.State as HealthState).health, 1f - self.AI.agitation), 0f, 1f, 10f, 1f);
+            willingness *= 1f + self.AI.agitation;
+            willingness *= 1f + self.abstractCreature.personality.aggression * 2f;
+            reluctance *= Custom.Screen((self.State as HealthState).health, 1f - self.AI.agitation);
+            willingness *= Custom.LerpMap(Custom.Screen((self.State as HealthState).health, 1f - self.AI.agitation), 0f, 1f, 10f, 1f);
             if (self.animation != null && (self.animation.id == Scavenger.ScavengerAnimation.ID.ThrowCharge || self.animation.id == DLCSharedEnums.ScavengerAnimationID.Jumping))
             {
                 Scavenger.ThrowChargeAnimation throwChargeAnimation = self.animation as Scavenger.ThrowChargeAnimation;
@@ -2124,13 +2124,13 @@ namespace QuasaRen
                         throwChargeAnimation.discontinue = 0;
                     }
                 }
-                if (flag2)
+                if (aimAbove)
                 {
-                    vector += Custom.DirVec(self.mainBodyChunk.pos, vector) * 400f;
-                    Vector2? vector2 = SharedPhysics.ExactTerrainRayTracePos(self.room, self.mainBodyChunk.pos, vector);
-                    if (vector2 != null)
+                    aimPoint += Custom.DirVec(self.mainBodyChunk.pos, aimPoint) * 400f;
+                    Vector2? hit = SharedPhysics.ExactTerrainRayTracePos(self.room, self.mainBodyChunk.pos, aimPoint);
+                    if (hit != null)
                     {
-                        vector = vector2.Value;
+                        aimPoint = hit.Value;
                     }
                 }
                 // The charge needs 10 frames for a rock, 20 for elite and 40 otherwise, falling
@@ -2145,8 +2145,8 @@ namespace QuasaRen
                 {
                     // The steered throw direction comes from the controller's aim alone and
                     // replaces the computed aim point.
-                    vector = self.vars().aim.normalized;
-                    self.Throw(Custom.DirVec(self.mainBodyChunk.pos, vector + self.mainBodyChunk.pos));
+                    aimPoint = self.vars().aim.normalized;
+                    self.Throw(Custom.DirVec(self.mainBodyChunk.pos, aimPoint + self.mainBodyChunk.pos));
                     if (aimChunk != null)
                     {
                         Tracker.CreatureRepresentation creatureRepresentation = self.AI.tracker.RepresentationForObject(aimChunk.owner, false);
@@ -2162,7 +2162,7 @@ namespace QuasaRen
             {
                 // Only unsteered scavengers can refuse a charge, when the willingness score is
                 // below half the reluctance.
-                if (num9 < num8 / 2f && !self.safariControlled)
+                if (willingness < reluctance / 2f && !self.safariControlled)
                 {
                     return;
                 }
