@@ -71,16 +71,16 @@ namespace QuasaRen
 								// search as soon as this head has caught something.
 								for (int n = 0; self.grasps[m] == null && n < self.room.abstractRoom.creatures.Count; n++) {
 									if (self.room.abstractRoom.creatures[n].realizedCreature != null && self.room.abstractRoom.creatures[n].realizedCreature != self && self.room.abstractRoom.creatures[n].realizedCreature.room == self.room) {
-										for (int num2 = 0; self.grasps[m] == null && num2 < self.room.abstractRoom.creatures[n].realizedCreature.bodyChunks.Length; num2++) {
-											if (Custom.DistLess(self.room.abstractRoom.creatures[n].realizedCreature.bodyChunks[num2].pos, pos, self.room.abstractRoom.creatures[n].realizedCreature.bodyChunks[num2].rad + 16f)) {
+										for (int chunkIndex = 0; self.grasps[m] == null && chunkIndex < self.room.abstractRoom.creatures[n].realizedCreature.bodyChunks.Length; chunkIndex++) {
+											if (Custom.DistLess(self.room.abstractRoom.creatures[n].realizedCreature.bodyChunks[chunkIndex].pos, pos, self.room.abstractRoom.creatures[n].realizedCreature.bodyChunks[chunkIndex].rad + 16f)) {
 												Main.CustomLog("stowaway grab creature " + self.room.abstractRoom.creatures[n]);
 												self.room.PlaySound(SoundID.Dart_Maggot_Stick_In_Creature, self.firstChunk);
 												self.headCooldown[m] = 0f;
 												self.room.AddObject(new CreatureSpasmer(self.room.abstractRoom.creatures[n].realizedCreature, false, 100));
 												// Players take no damage from the snare; other
 												// creatures take 0.2.
-												self.room.abstractRoom.creatures[n].realizedCreature.Violence(self.firstChunk, null, self.room.abstractRoom.creatures[n].realizedCreature.bodyChunks[num2], null, Creature.DamageType.Bite, self.room.abstractRoom.creatures[n].realizedCreature is Player? 0f: 0.2f, 90f);
-												self.Grab(self.room.abstractRoom.creatures[n].realizedCreature, m, num2, Creature.Grasp.Shareability.NonExclusive, 0f, false, false);
+												self.room.abstractRoom.creatures[n].realizedCreature.Violence(self.firstChunk, null, self.room.abstractRoom.creatures[n].realizedCreature.bodyChunks[chunkIndex], null, Creature.DamageType.Bite, self.room.abstractRoom.creatures[n].realizedCreature is Player? 0f: 0.2f, 90f);
+												self.Grab(self.room.abstractRoom.creatures[n].realizedCreature, m, chunkIndex, Creature.Grasp.Shareability.NonExclusive, 0f, false, false);
 											}
 										}
 									}
@@ -157,7 +157,7 @@ namespace QuasaRen
 					// graphics module accepts the bite.
 					if (self.graphicsModule != null && self.inputWithDiagonals != null && self.inputWithDiagonals.Value.pckp && self.lastInputWithDiagonals != null && !self.lastInputWithDiagonals.Value.pckp && (self.graphicsModule as MoreSlugcats.StowawayBugGraphics).Bite()) {
 						self.room.PlaySound(SoundID.Lizard_Jaws_Shut_Miss_Creature, self.firstChunk);
-						for (int num3 = UnityEngine.Random.Range(1, 5); num3 > 0; num3--) {
+						for (int drips = UnityEngine.Random.Range(1, 5); drips > 0; drips--) {
 							self.room.AddObject(new WaterDrip(self.bodyChunks[1].pos, Custom.DirVec(self.firstChunk.pos, self.bodyChunks[1].pos) * 10f + Custom.RNV(), true));
 						}
 						if (preyAtMaw) {
@@ -169,7 +169,7 @@ namespace QuasaRen
 									// reaches 0 above, digestPrey is reset.
 									if ((self.grasps[r].grabbed as Creature).dead) {
 										(self.graphicsModule as MoreSlugcats.StowawayBugGraphics).digestPrey += 0.01f;
-										for (int num4 = UnityEngine.Random.Range(4,8); num4 > 0; num4--) {
+										for (int drips = UnityEngine.Random.Range(4,8); drips > 0; drips--) {
 											self.room.AddObject(new WaterDrip(self.bodyChunks[1].pos, Vector2.zero + Custom.RNV(), true));
 										}
 										self.eatObjects.Add(new MoreSlugcats.StowawayBug.EatObject(self.grasps[r].grabbedChunk, Vector2.Distance(self.firstChunk.pos, self.grasps[r].grabbedChunk.pos)));
@@ -219,8 +219,8 @@ namespace QuasaRen
 						}
 						for (int tentacle_j = 0; tentacle_j < self.tentacles[tentaclesi].GetLength(0); tentacle_j++) {
 							if (tentacle_j > 0) {
-								Vector2 vector = self.tentacles[tentaclesi][tentacle_j, 0] - self.tentacles[tentaclesi][tentacle_j - 1, 0];
-								Vector2 normalized = vector.normalized;
+								Vector2 delta = self.tentacles[tentaclesi][tentacle_j, 0] - self.tentacles[tentaclesi][tentacle_j - 1, 0];
+								Vector2 normalized = delta.normalized;
 								float pointDist = Vector2.Distance(self.tentacles[tentaclesi][tentacle_j, 0], self.tentacles[tentaclesi][tentacle_j - 1, 0]);
 								// Each pair of neighbouring points is pushed halfway toward
 								// spacing t, which is 10 units when tentacles are out and 1 when
@@ -230,8 +230,8 @@ namespace QuasaRen
 								self.tentacles[tentaclesi][tentacle_j - 1, 0] -= normalized * (t - pointDist) * 0.5f;
 								self.tentacles[tentaclesi][tentacle_j - 1, 2] -= normalized * (t - pointDist) * 0.5f;
 								if (tentacle_j > 1) {
-									vector = self.tentacles[tentaclesi][tentacle_j, 0] - self.tentacles[tentaclesi][tentacle_j - 2, 0];
-									normalized = vector.normalized;
+									delta = self.tentacles[tentaclesi][tentacle_j, 0] - self.tentacles[tentaclesi][tentacle_j - 2, 0];
+									normalized = delta.normalized;
 									self.tentacles[tentaclesi][tentacle_j, 2] += normalized * 0.2f;
 									self.tentacles[tentaclesi][tentacle_j - 2, 2] -= normalized * 0.2f;
 								}
@@ -246,16 +246,16 @@ namespace QuasaRen
 						// Each tentacle is checked with a chance of 1 over the tentacle count, so
 						// on average about one tentacle per tick probes for nearby creatures.
 						if (UnityEngine.Random.value < 1f / (float)self.tentacles.Length) {
-							Vector2 vector2 = self.tentacles[tentaclesi][self.tentacles[tentaclesi].GetLength(0) - 1, 0];
-							for (int num7 = 0; num7 < self.room.abstractRoom.creatures.Count; num7++) {
-								if (self.room.abstractRoom.creatures[num7].realizedCreature != null && self.room.abstractRoom.creatures[num7].realizedCreature.room == self.room) {
-									for (int num8 = 0; num8 < self.room.abstractRoom.creatures[num7].realizedCreature.bodyChunks.Length; num8++) {
-										if (Custom.DistLess(self.room.abstractRoom.creatures[num7].realizedCreature.bodyChunks[num8].pos, vector2, self.room.abstractRoom.creatures[num7].realizedCreature.bodyChunks[num8].rad + 10f)) {
+							Vector2 tipPos = self.tentacles[tentaclesi][self.tentacles[tentaclesi].GetLength(0) - 1, 0];
+							for (int creatureIndex = 0; creatureIndex < self.room.abstractRoom.creatures.Count; creatureIndex++) {
+								if (self.room.abstractRoom.creatures[creatureIndex].realizedCreature != null && self.room.abstractRoom.creatures[creatureIndex].realizedCreature.room == self.room) {
+									for (int chunkIndex = 0; chunkIndex < self.room.abstractRoom.creatures[creatureIndex].realizedCreature.bodyChunks.Length; chunkIndex++) {
+										if (Custom.DistLess(self.room.abstractRoom.creatures[creatureIndex].realizedCreature.bodyChunks[chunkIndex].pos, tipPos, self.room.abstractRoom.creatures[creatureIndex].realizedCreature.bodyChunks[chunkIndex].rad + 10f)) {
 											// The controller's HUD is only told about the contact
 											// on eu ticks, so it is sent at most once per such
 											// tick.
 											if (eu && self.vars().controller.GetHudStuff() != null) {
-												self.vars().controller.GetHudStuff().HeardSound(self.room, self.room.abstractRoom.creatures[num7].realizedCreature.bodyChunks[num8].pos, self.room.abstractRoom.creatures[num7].realizedCreature.bodyChunks[num8]);
+												self.vars().controller.GetHudStuff().HeardSound(self.room, self.room.abstractRoom.creatures[creatureIndex].realizedCreature.bodyChunks[chunkIndex].pos, self.room.abstractRoom.creatures[creatureIndex].realizedCreature.bodyChunks[chunkIndex]);
 											}
 											self.anyTentaclePulled = true;
 										}
@@ -273,8 +273,8 @@ namespace QuasaRen
 					}
 					if (UnityEngine.Random.value < dripChance) {
 						float dripSpread = self.mawOpen ? 15f : 2f;
-						Vector2 vector3 = self.bodyChunks[1].pos + Custom.RNV() * dripSpread;
-						self.room.AddObject(new WaterDrip(vector3, new Vector2(0f, 1f), true));
+						Vector2 dripPos = self.bodyChunks[1].pos + Custom.RNV() * dripSpread;
+						self.room.AddObject(new WaterDrip(dripPos, new Vector2(0f, 1f), true));
 					}
 					// The upward push grows with placedDirection.y, from none at 0.01 up to full
 					// room gravity at 0.25 and above.
@@ -374,22 +374,22 @@ namespace QuasaRen
 					self.neck.tChunks[j].vel += self.neck.connectedChunk.vel;
 				}
 				self.neck.limp = !self.Consious;
-				// num2 is 0.5 normally and 0 while the neck backtracks, which moves all the
+				// neckShare is 0.5 normally and 0 while the neck backtracks, which moves all the
 				// head-to-neck correction onto the head.
-				float num2 = (self.neck.backtrackFrom != -1f) ? 0f : 0.5f;
+				float neckShare = (self.neck.backtrackFrom != -1f) ? 0f : 0.5f;
 				if(self.grasps[0]==null) {
-					Vector2 normalized = Extensions.vars(self).mirosbirdGrabbedTerrain is Vector2 vector ? (vector - self.Head.pos).normalized : Custom.DirVec(self.bodyChunks[4].pos, self.neck.tChunks[self.neck.tChunks.Length - 1].pos);
+					Vector2 normalized = Extensions.vars(self).mirosbirdGrabbedTerrain is Vector2 grabPoint ? (grabPoint - self.Head.pos).normalized : Custom.DirVec(self.bodyChunks[4].pos, self.neck.tChunks[self.neck.tChunks.Length - 1].pos);
 					float headGap = Vector2.Distance(self.bodyChunks[4].pos, self.neck.tChunks[self.neck.tChunks.Length - 1].pos);
 					// This pulls the head toward a 6-unit gap from the last neck chunk; while
 					// hanging from terrain the pull points at the grabbed point.
-					self.bodyChunks[4].pos -= (6f - headGap) * normalized * (1f - num2);
-					self.bodyChunks[4].vel -= (6f - headGap) * normalized * (1f - num2);
-					self.neck.tChunks[self.neck.tChunks.Length - 1].pos += (6f - headGap) * normalized * num2;
-					self.neck.tChunks[self.neck.tChunks.Length - 1].vel += (6f - headGap) * normalized * num2;
-					self.bodyChunks[4].vel += Custom.DirVec(self.neck.tChunks[self.neck.tChunks.Length - 2].pos, self.bodyChunks[4].pos) * 6f * (1f - num2);
-					self.bodyChunks[4].vel += Custom.DirVec(self.neck.tChunks[self.neck.tChunks.Length - 1].pos, self.bodyChunks[4].pos) * 6f * (1f - num2);
-					self.neck.tChunks[self.neck.tChunks.Length - 1].vel -= Custom.DirVec(self.neck.tChunks[self.neck.tChunks.Length - 2].pos, self.bodyChunks[4].pos) * 6f * num2;
-					self.neck.tChunks[self.neck.tChunks.Length - 2].vel -= Custom.DirVec(self.neck.tChunks[self.neck.tChunks.Length - 2].pos, self.bodyChunks[4].pos) * 6f * num2;
+					self.bodyChunks[4].pos -= (6f - headGap) * normalized * (1f - neckShare);
+					self.bodyChunks[4].vel -= (6f - headGap) * normalized * (1f - neckShare);
+					self.neck.tChunks[self.neck.tChunks.Length - 1].pos += (6f - headGap) * normalized * neckShare;
+					self.neck.tChunks[self.neck.tChunks.Length - 1].vel += (6f - headGap) * normalized * neckShare;
+					self.bodyChunks[4].vel += Custom.DirVec(self.neck.tChunks[self.neck.tChunks.Length - 2].pos, self.bodyChunks[4].pos) * 6f * (1f - neckShare);
+					self.bodyChunks[4].vel += Custom.DirVec(self.neck.tChunks[self.neck.tChunks.Length - 1].pos, self.bodyChunks[4].pos) * 6f * (1f - neckShare);
+					self.neck.tChunks[self.neck.tChunks.Length - 1].vel -= Custom.DirVec(self.neck.tChunks[self.neck.tChunks.Length - 2].pos, self.bodyChunks[4].pos) * 6f * neckShare;
+					self.neck.tChunks[self.neck.tChunks.Length - 2].vel -= Custom.DirVec(self.neck.tChunks[self.neck.tChunks.Length - 2].pos, self.bodyChunks[4].pos) * 6f * neckShare;
 				}
 				if(!self.Consious) {
 					self.neck.retractFac = 0.5f;
@@ -400,44 +400,44 @@ namespace QuasaRen
 				// The aim target sits 400 units ahead and shortens toward 200 as the run mode
 				// rises; at an average run mode of 0.5, the 6th power gives only about 1.6 percent
 				// of that shortening.
-				Vector2 vector2 = self.mainBodyChunk.pos + aim * 400f;
+				Vector2 target = self.mainBodyChunk.pos + aim * 400f;
 				float runMode = (self.legs[0].runMode + self.legs[1].runMode) / 2f;
 				self.neck.retractFac = Mathf.Lerp(0.5f, 0.8f, runMode);
-				vector2 = Vector2.Lerp(vector2, self.mainBodyChunk.pos + aim * 200f, Mathf.Pow(runMode, 6f));
+				target = Vector2.Lerp(target, self.mainBodyChunk.pos + aim * 200f, Mathf.Pow(runMode, 6f));
 				if (self.Blinded) {
-					vector2 = self.mainBodyChunk.pos + Custom.RNV() * UnityEngine.Random.value * 400f;
+					target = self.mainBodyChunk.pos + Custom.RNV() * UnityEngine.Random.value * 400f;
 				}
 				// The neck grab point is moved only when no terrain is held, and the target is
 				// either within 220 units and visible, or the bird is running above 0.5.
-				if (Extensions.vars(self).mirosbirdGrabbedTerrain is null && (Custom.DistLess(vector2, self.mainBodyChunk.pos, 220f) && self.room.VisualContact(vector2, self.Head.pos) || runMode > 0.5f)) {
+				if (Extensions.vars(self).mirosbirdGrabbedTerrain is null && (Custom.DistLess(target, self.mainBodyChunk.pos, 220f) && self.room.VisualContact(target, self.Head.pos) || runMode > 0.5f)) {
 					List<IntVector2> list = null;
-					self.neck.MoveGrabDest(vector2, ref list);
+					self.neck.MoveGrabDest(target, ref list);
 				}
 				else if (self.neck.backtrackFrom == -1f) {
 					self.neck.floatGrabDest = null;
 				}
-				Vector2 vector3 = Custom.DirVec(self.Head.pos, vector2);
+				Vector2 toTarget = Custom.DirVec(self.Head.pos, target);
 				if (self.grasps[0] == null || !(self.grasps[0].grabbed is Player)) {
-					self.neck.tChunks[self.neck.tChunks.Length - 1].vel += vector3 * num2 * 1.2f;
-					self.neck.tChunks[self.neck.tChunks.Length - 2].vel -= vector3 * 0.5f * num2;
+					self.neck.tChunks[self.neck.tChunks.Length - 1].vel += toTarget * neckShare * 1.2f;
+					self.neck.tChunks[self.neck.tChunks.Length - 2].vel -= toTarget * 0.5f * neckShare;
 					if (self.grasps[0] == null) {
-						self.Head.vel += vector3 * 6f * (1f - num2);
+						self.Head.vel += toTarget * 6f * (1f - neckShare);
 					}
 				}
-				else if (vector3.y < 0f) {
-					self.neck.tChunks[self.neck.tChunks.Length - 1].vel += vector3 * 2f * num2;
-					self.neck.tChunks[self.neck.tChunks.Length - 2].vel -= vector3 * 2f * num2;
-					self.grasps[0].grabbedChunk.vel += vector3 / self.grasps[0].grabbedChunk.mass;
+				else if (toTarget.y < 0f) {
+					self.neck.tChunks[self.neck.tChunks.Length - 1].vel += toTarget * 2f * neckShare;
+					self.neck.tChunks[self.neck.tChunks.Length - 2].vel -= toTarget * 2f * neckShare;
+					self.grasps[0].grabbedChunk.vel += toTarget / self.grasps[0].grabbedChunk.mass;
 				}
 				else {
-					self.neck.tChunks[self.neck.tChunks.Length - 1].vel += vector3 * 4f * num2;
-					self.neck.tChunks[self.neck.tChunks.Length - 2].vel -= vector3 * 4f * num2;
+					self.neck.tChunks[self.neck.tChunks.Length - 1].vel += toTarget * 4f * neckShare;
+					self.neck.tChunks[self.neck.tChunks.Length - 2].vel -= toTarget * 4f * neckShare;
 				}
 				// Near the target, the neck is slowed more the closer it gets, from nothing at 80
 				// units to full at 20; the range shrinks to 0 as the jaw opens toward 0.5.
-				if (Custom.DistLess(self.Head.pos, vector2, 80f * Mathf.InverseLerp(1f, 0.5f, self.jawOpen))) {
+				if (Custom.DistLess(self.Head.pos, target, 80f * Mathf.InverseLerp(1f, 0.5f, self.jawOpen))) {
 					for (int i = 0; i < self.neck.tChunks.Length; i++) {
-						self.neck.tChunks[i].vel -= vector3 * Mathf.InverseLerp(80f, 20f, Vector2.Distance(self.Head.pos, vector2)) * 8f * num2;
+						self.neck.tChunks[i].vel -= toTarget * Mathf.InverseLerp(80f, 20f, Vector2.Distance(self.Head.pos, target)) * 8f * neckShare;
 					}
 				}
 			}
