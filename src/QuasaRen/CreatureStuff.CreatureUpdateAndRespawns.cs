@@ -195,39 +195,39 @@ namespace QuasaRen
                             if (self.room != null && self.room.shortCutsReady)
                             {
                                 c.exitsToBeDiscovered = new List<UnityEngine.Vector2>();
-                                for (int num17 = 0; num17 < self.room.shortcuts.Length; num17++)
+                                for (int i = 0; i < self.room.shortcuts.Length; i++)
                                 {
-                                    if (self.room.shortcuts[num17].shortCutType == ShortcutData.Type.RoomExit)
+                                    if (self.room.shortcuts[i].shortCutType == ShortcutData.Type.RoomExit)
                                     {
-                                        c.exitsToBeDiscovered.Add(self.room.MiddleOfTile(self.room.shortcuts[num17].StartTile));
+                                        c.exitsToBeDiscovered.Add(self.room.MiddleOfTile(self.room.shortcuts[i].StartTile));
                                     }
                                 }
                             }
                         }
                         else if (c.exitsToBeDiscovered.Count > 0 && self.room.game.cameras[0].hud != null && self.room.game.cameras[0].hud.map != null && !self.room.CompleteDarkness(self.firstChunk.pos, 0f, 0.95f, false))
                         {
-                            int num18 = UnityEngine.Random.Range(0, c.exitsToBeDiscovered.Count);
-                            if (self.room.ViewedByAnyCamera(c.exitsToBeDiscovered[num18], -10f))
+                            int exitIndex = UnityEngine.Random.Range(0, c.exitsToBeDiscovered.Count);
+                            if (self.room.ViewedByAnyCamera(c.exitsToBeDiscovered[exitIndex], -10f))
                             {
-                                Vector2 vector3 = self.firstChunk.pos;
+                                Vector2 walkPos = self.firstChunk.pos;
                                 // Walks at most 20 steps of 50 pixels toward one random exit,
                                 // revealing small map spots along the way. An exit more than about
                                 // 1000 pixels away is not marked this tick.
-                                for (int num19 = 0; num19 < 20; num19++)
+                                for (int step = 0; step < 20; step++)
                                 {
-                                    if (Custom.DistLess(vector3, c.exitsToBeDiscovered[num18], 50f))
+                                    if (Custom.DistLess(walkPos, c.exitsToBeDiscovered[exitIndex], 50f))
                                     {
-                                        self.room.game.cameras[0].hud.map.ExternalExitDiscover((vector3 + c.exitsToBeDiscovered[num18]) / 2f, self.room.abstractRoom.index);
-                                        self.room.game.cameras[0].hud.map.ExternalOnePixelDiscover(c.exitsToBeDiscovered[num18], self.room.abstractRoom.index);
+                                        self.room.game.cameras[0].hud.map.ExternalExitDiscover((walkPos + c.exitsToBeDiscovered[exitIndex]) / 2f, self.room.abstractRoom.index);
+                                        self.room.game.cameras[0].hud.map.ExternalOnePixelDiscover(c.exitsToBeDiscovered[exitIndex], self.room.abstractRoom.index);
                                         // A reached exit is removed from the list, so each exit is
                                         // discovered once per room.
-                                        c.exitsToBeDiscovered.RemoveAt(num18);
+                                        c.exitsToBeDiscovered.RemoveAt(exitIndex);
                                         break;
                                     }
                                     else
                                     {
-                                        self.room.game.cameras[0].hud.map.ExternalSmallDiscover(vector3, self.room.abstractRoom.index);
-                                        vector3 += Custom.DirVec(vector3, c.exitsToBeDiscovered[num18]) * 50f;
+                                        self.room.game.cameras[0].hud.map.ExternalSmallDiscover(walkPos, self.room.abstractRoom.index);
+                                        walkPos += Custom.DirVec(walkPos, c.exitsToBeDiscovered[exitIndex]) * 50f;
                                     }
                                 }
                             }
@@ -248,7 +248,7 @@ namespace QuasaRen
                             {
                                 // Range(1, 3) is rolled again on every loop check, so the loop
                                 // runs once or twice.
-                                for (int num34 = 0; num34 < UnityEngine.Random.Range(1, 3); num34++)
+                                for (int i = 0; i < UnityEngine.Random.Range(1, 3); i++)
                                 {
                                     if (Main.bloodMod)
                                     {
