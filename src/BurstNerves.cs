@@ -169,60 +169,60 @@ public class BurstNerves : CosmeticSprite {
     }
 
     public override void DrawSprites(RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam, float timeStacker, Vector2 camPos) {
-        Vector2 vector;
+        Vector2 prevPointPos;
 
         // The head is drawn from just off the anchor so the first quad has a direction even when
         // attached.
         if (LifeOfSegment(0) > 0 && player != null) {
-            vector = Vector2.Lerp(this.plychunkpos + this.player.mainBodyChunk.Rotation - this.randrotation, plychunkpos, timeStacker);
+            prevPointPos = Vector2.Lerp(this.plychunkpos + this.player.mainBodyChunk.Rotation - this.randrotation, plychunkpos, timeStacker);
         } else {
-            vector = Vector2.Lerp(points[0, 1], points[0, 0], timeStacker);
+            prevPointPos = Vector2.Lerp(points[0, 1], points[0, 0], timeStacker);
         }
-        float num4 = 0f;
-        float num5 = 1f;
-        bool inDarkness = rCam.room.Darkness(vector) > 0.2f;
+        float prevHalfWidth = 0f;
+        float prevLife = 1f;
+        bool inDarkness = rCam.room.Darkness(prevPointPos) > 0.2f;
 
         for (int k = 0; k < this.points.GetLength(0); k++) {
             float t = Mathf.InverseLerp(0f, this.points.GetLength(0) - 1, k);
-            float num6 = this.LifeOfSegment(k);
+            float life = this.LifeOfSegment(k);
             // Width and colour use the weaker of the point's two segments, so a dead link fades on
             // both sides.
             if (k < this.points.GetLength(0) - 1) {
-                num6 = Mathf.Min(num6, this.LifeOfSegment(k + 1));
+                life = Mathf.Min(life, this.LifeOfSegment(k + 1));
             }
 
 
             // Half-width goes from 0 to 0.5 as life climbs from 0 to 0.3, so dying segments taper
             // away.
-            float num7 = 0.5f * Mathf.InverseLerp(0f, 0.3f, num6);
-            Vector2 vector2 = Vector2.Lerp(this.points[k, 1], this.points[k, 0], timeStacker);
+            float halfWidth = 0.5f * Mathf.InverseLerp(0f, 0.3f, life);
+            Vector2 pointPos = Vector2.Lerp(this.points[k, 1], this.points[k, 0], timeStacker);
 
             if (k == 0 && LifeOfSegment(0) > 0) {
-                vector2 = vector;
+                pointPos = prevPointPos;
             } else if(k == this.points.GetLength(0)-1 && LifeOfSegment(k) > 0) {
                 Vector2 rotationVector = this.host.mainBodyChunk.Rotation + this.randrotation;
-                vector2 = Vector2.Lerp(host.mainBodyChunk.lastPos - rotationVector, host.mainBodyChunk.pos - rotationVector, timeStacker);
+                pointPos = Vector2.Lerp(host.mainBodyChunk.lastPos - rotationVector, host.mainBodyChunk.pos - rotationVector, timeStacker);
             }    
 
-            Vector2 a = Custom.PerpendicularVector(vector2, vector);
-            ((TriangleMesh)sLeaser.sprites[0]).MoveVertice(k * 4, (vector + vector2) / (2f) - a * (num7 + num4) * (0.5f) - camPos);
-            ((TriangleMesh)sLeaser.sprites[0]).MoveVertice(k * 4 + 1, (vector + vector2) / (2f) + a * (num7 + num4) * 0.5f - camPos);
-            ((TriangleMesh)sLeaser.sprites[0]).MoveVertice(k * 4 + 2, vector2 - a * num7 - camPos);
-            ((TriangleMesh)sLeaser.sprites[0]).MoveVertice(k * 4 + 3, vector2 + a * num7 - camPos);
+            Vector2 a = Custom.PerpendicularVector(pointPos, prevPointPos);
+            ((TriangleMesh)sLeaser.sprites[0]).MoveVertice(k * 4, (prevPointPos + pointPos) / (2f) - a * (halfWidth + prevHalfWidth) * (0.5f) - camPos);
+            ((TriangleMesh)sLeaser.sprites[0]).MoveVertice(k * 4 + 1, (prevPointPos + pointPos) / (2f) + a * (halfWidth + prevHalfWidth) * 0.5f - camPos);
+            ((TriangleMesh)sLeaser.sprites[0]).MoveVertice(k * 4 + 2, pointPos - a * halfWidth - camPos);
+            ((TriangleMesh)sLeaser.sprites[0]).MoveVertice(k * 4 + 3, pointPos + a * halfWidth - camPos);
             // Alpha-like fade to fog is capped by the previous segment's life, so colour never
             // jumps brighter past a weaker link.
-            Color a2 = Color.Lerp(this.fogColor, Color.Lerp(((this.nervetissue) ? new Color(0.85f, 0.65f, 0f) : new Color(1f, 0f, 0f)), Color.Lerp(this.threadCol, new Color(1f, 1f, 1f), rCam.room.WaterShinyness(vector2, timeStacker)), 0.1f + 0.9f * Mathf.Pow(t, 0.25f + num6)), Mathf.Min(num6, num5));
+            Color a2 = Color.Lerp(this.fogColor, Color.Lerp(((this.nervetissue) ? new Color(0.85f, 0.65f, 0f) : new Color(1f, 0f, 0f)), Color.Lerp(this.threadCol, new Color(1f, 1f, 1f), rCam.room.WaterShinyness(pointPos, timeStacker)), 0.1f + 0.9f * Mathf.Pow(t, 0.25f + life)), Mathf.Min(life, prevLife));
             
-            if (inDarkness && num6 > 0) {
-                a2 = Color.Lerp(a2, this.blackColor, rCam.room.DarknessOfPoint(rCam, vector2));
+            if (inDarkness && life > 0) {
+                a2 = Color.Lerp(a2, this.blackColor, rCam.room.DarknessOfPoint(rCam, pointPos));
             }
             for (int i = 0; i < 4; i++) {
                 ((TriangleMesh)sLeaser.sprites[0]).verticeColors[k * 4 + i] = a2;
             }
 
-            vector = vector2;
-            num4 = num7;
-            num5 = num6;
+            prevPointPos = pointPos;
+            prevHalfWidth = halfWidth;
+            prevLife = life;
         }
 
         // The first quad is recoloured after the loop from fog towards black by head life.
