@@ -113,23 +113,23 @@ namespace QuasaRen
 
 			// Running y position for the red tab; each row moves 30 units down, giving 500, 470,
 			// ... 290 for the eight rows.
-			float num = 500f;
+			float y = 500f;
 			// Passing true marks the row as a balance change and tints it with cheatColor.
-			CheckBox(controlOnConsumption, 25f, num, "Control on death", "Allows you to take control of creatures after being killed / consumed", true);
-			num -= 30f;
-			CheckBox(dllCanBePossessed, 25f, num, "Restricted creatures can be controlled", "Allows you to take control of certain creatures after being consumed by them (Requires Control on death for some)", true);
-			num -= 30f;
-			CheckBox(vultureGates, 25f, num, "Vultures can use Karma Gates", "Toggles whether Vultures and their variants can use karma gates", true);
-			num -= 30f;
-			CheckBox(vultureAllRoomExits, 25f, num, "Vultures can use Room Transitions", "Toggles whether Vultures and their variants can use room transitions, requires the above option to be on", true);
-			num -= 30f;
-			CheckBox(mirosBirdRoomTransition, 25f, num, "Miros birds can use Room Transitions", "Toggles whether Miros birds can use room transitions", true);
-			num -= 30f;
-			CheckBox(noStrongBiteForces, 25f, num, "No Strong Bite Forces", "Toggles whether creatures with powerful enough bite forces can kill you (Requires Control on death)", true);
-			num -= 30f;
-			CheckBox(infiniteControlTime, 25f, num, "Infinite Control Time", "Disables creature sickness after numerous cycles of using one, allowing for continuous use", true);
-			num -= 30f;
-			CheckBox(freeControl, 25f, num, "Costless Revival", "Removes food removal of a creature when reviving one, allowing for repeated uses (does not affect reviving creatures that have been eaten)", true);
+			CheckBox(controlOnConsumption, 25f, y, "Control on death", "Allows you to take control of creatures after being killed / consumed", true);
+			y -= 30f;
+			CheckBox(dllCanBePossessed, 25f, y, "Restricted creatures can be controlled", "Allows you to take control of certain creatures after being consumed by them (Requires Control on death for some)", true);
+			y -= 30f;
+			CheckBox(vultureGates, 25f, y, "Vultures can use Karma Gates", "Toggles whether Vultures and their variants can use karma gates", true);
+			y -= 30f;
+			CheckBox(vultureAllRoomExits, 25f, y, "Vultures can use Room Transitions", "Toggles whether Vultures and their variants can use room transitions, requires the above option to be on", true);
+			y -= 30f;
+			CheckBox(mirosBirdRoomTransition, 25f, y, "Miros birds can use Room Transitions", "Toggles whether Miros birds can use room transitions", true);
+			y -= 30f;
+			CheckBox(noStrongBiteForces, 25f, y, "No Strong Bite Forces", "Toggles whether creatures with powerful enough bite forces can kill you (Requires Control on death)", true);
+			y -= 30f;
+			CheckBox(infiniteControlTime, 25f, y, "Infinite Control Time", "Disables creature sickness after numerous cycles of using one, allowing for continuous use", true);
+			y -= 30f;
+			CheckBox(freeControl, 25f, y, "Costless Revival", "Removes food removal of a creature when reviving one, allowing for repeated uses (does not affect reviving creatures that have been eaten)", true);
 			DrawAllOptions(opTab2);
 		}
 
