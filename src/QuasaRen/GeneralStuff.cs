@@ -737,13 +737,13 @@ namespace QuasaRen
                 if (self.fade > 0f || self.lastFade > 0f)
                 {
                     // With, say, 10 circles, circle 3 fills while fRain runs from 0.3 to 0.4, and
-                    // num is 3/9.
-                    float num = (float)i / (float)(self.circles.Length - 1);
-                    float num2 = Mathf.InverseLerp((float)i / (float)self.circles.Length, (float)(i + 1) / (float)self.circles.Length, self.fRain);
-                    float num3 = Mathf.InverseLerp(0.5f, 0.475f, Mathf.Abs(0.5f - Mathf.InverseLerp(0.033333335f, 1f, num2)));
+                    // circleFraction is 3/9.
+                    float circleFraction = (float)i / (float)(self.circles.Length - 1);
+                    float fill = Mathf.InverseLerp((float)i / (float)self.circles.Length, (float)(i + 1) / (float)self.circles.Length, self.fRain);
+                    float num3 = Mathf.InverseLerp(0.5f, 0.475f, Mathf.Abs(0.5f - Mathf.InverseLerp(0.033333335f, 1f, fill)));
                     if (hideWhenNothreat)
                     {
-                        self.circles[i].rad = ((3f * Mathf.Pow(self.fade, 2f)) + (Mathf.InverseLerp(0.075f, 0f, Mathf.Abs(1f - num - Mathf.Lerp((1f - self.fRain) * self.fade - 0.075f, 1.075f, Mathf.Pow(self.plop, 0.85f)))) * 2f * self.fade)) * Mathf.InverseLerp(0f, 0.033333335f, 1f);
+                        self.circles[i].rad = ((3f * Mathf.Pow(self.fade, 2f)) + (Mathf.InverseLerp(0.075f, 0f, Mathf.Abs(1f - circleFraction - Mathf.Lerp((1f - self.fRain) * self.fade - 0.075f, 1.075f, Mathf.Pow(self.plop, 0.85f)))) * 2f * self.fade)) * Mathf.InverseLerp(0f, 0.033333335f, 1f);
                         self.circles[i].thickness = 1f;
                         self.circles[i].snapGraphic = HUD.HUDCircle.SnapToGraphic.smallEmptyCircle;
                         self.circles[i].snapRad = 3f;
@@ -757,7 +757,7 @@ namespace QuasaRen
                             // below 7 leaves it, 7 to 14 forces it full.
                             num3 = Mathf.Max(num3, (self.halfTimeBlink % 15 < 7) ? 0f : 1f);
                         }
-                        self.circles[i].rad = ((2f + num3) * Mathf.Pow(self.fade, 2f) + Mathf.InverseLerp(0.075f, 0f, Mathf.Abs(1f - num - Mathf.Lerp((1f - self.fRain) * self.fade - 0.075f, 1.075f, Mathf.Pow(self.plop, 0.85f)))) * 2f * self.fade) * Mathf.InverseLerp(0f, 0.033333335f, num2);
+                        self.circles[i].rad = ((2f + num3) * Mathf.Pow(self.fade, 2f) + Mathf.InverseLerp(0.075f, 0f, Mathf.Abs(1f - circleFraction - Mathf.Lerp((1f - self.fRain) * self.fade - 0.075f, 1.075f, Mathf.Pow(self.plop, 0.85f)))) * 2f * self.fade) * Mathf.InverseLerp(0f, 0.033333335f, fill);
                         if (num3 == 0f)
                         {
                             self.circles[i].thickness = -1f;
@@ -773,7 +773,7 @@ namespace QuasaRen
                             self.circles[i].snapThickness = 1f;
                         }
                     }
-                    self.circles[i].pos = self.pos + Custom.DegToVec((1f - (float)i / (float)self.circles.Length) * 360f * Custom.SCurve(Mathf.Pow(self.fade, 1.5f - num), 0.6f)) * (self.hud.karmaMeter.Radius + 8.5f + num3 + 4f * self.tickPulse);
+                    self.circles[i].pos = self.pos + Custom.DegToVec((1f - (float)i / (float)self.circles.Length) * 360f * Custom.SCurve(Mathf.Pow(self.fade, 1.5f - circleFraction), 0.6f)) * (self.hud.karmaMeter.Radius + 8.5f + num3 + 4f * self.tickPulse);
                 }
                 else
                 {
