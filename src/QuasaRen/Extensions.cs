@@ -766,16 +766,16 @@ namespace QuasaRen
         public static void checkInput1(this Player self)
         {
             CustomLog(1);
-            for (int num = self.input.Length - 1; num > 0; num--)
+            for (int i = self.input.Length - 1; i > 0; i--)
             {
-                self.input[num] = self.input[num - 1];
+                self.input[i] = self.input[i - 1];
             }
             CustomLog(2);
-            int num2 = self.playerState.playerNumber;
+            int playerNumber = self.playerState.playerNumber;
             // In a challenge arena session, input is always read from the first player's slot.
             if (ModManager.MSC && self.abstractCreature.world.game.IsArenaSession && self.abstractCreature.world.game.GetArenaGameSession.chMeta != null)
             {
-                num2 = 0;
+                playerNumber = 0;
             }
             CustomLog(3);
             if (self.stun == 0 && !self.dead)
@@ -791,7 +791,7 @@ namespace QuasaRen
                 else
                 {
                     CustomLog(self.room);
-                    self.input[0] = RWInput.PlayerInput(num2);
+                    self.input[0] = RWInput.PlayerInput(playerNumber);
                 }
             }
             else
@@ -1062,12 +1062,12 @@ namespace QuasaRen
         }
         public static FSprite[] ExtendSprites(this FSprite[] objects, int add)
         {
-            FSprite[] array = new FSprite[objects.Length + add];
-            for (int i = 0; i < Mathf.Min(objects.Length, array.Length); i++)
+            FSprite[] extended = new FSprite[objects.Length + add];
+            for (int i = 0; i < Mathf.Min(objects.Length, extended.Length); i++)
             {
-                array[i] = objects[i];
+                extended[i] = objects[i];
             }
-            return array;
+            return extended;
         }
         /// <summary>
         /// A creature can only leave through the border after 40 ticks in the room, and only while
