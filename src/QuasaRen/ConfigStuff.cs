@@ -29,7 +29,7 @@ namespace QuasaRen
 		public readonly Configurable<bool> vultureGates;
 		public readonly Configurable<bool> vultureAllRoomExits;
 		public readonly Configurable<bool> mirosBirdRoomTransition;
-		public readonly Configurable<bool> noStrongBiteForces;
+		public readonly Configurable<bool> nostrongbiteforces;
 		public readonly Configurable<bool> controlOnConsumption;
 		public readonly Configurable<bool> safariVultureFlight;
 		public readonly Configurable<bool> infiniteControlTime;
@@ -41,7 +41,7 @@ namespace QuasaRen
 		/// Reddish tint shared by the red tab's button, its heading, and every checkbox and label
 		/// flagged as cheat.
 		/// </summary>
-		public Color cheatColor = new Color(0.85f, 0.35f, 0.4f);
+		public Color cheatclr = new Color(0.85f, 0.35f, 0.4f);
 
 		public ConfigStuff(Main modInstance)
 		{
@@ -64,7 +64,7 @@ namespace QuasaRen
 			mirosBirdRoomTransition = config.Bind<bool>("mirosBirdRoomTransition", false, ConfigDescription());
 			controlOnConsumption = config.Bind<bool>("controlOnConsumption", false, ConfigDescription());
 			safariVultureFlight = config.Bind<bool>("safariVultureFlight", false, ConfigDescription());
-			noStrongBiteForces = config.Bind<bool>("nostrongbiteforces", false, ConfigDescription());
+			nostrongbiteforces = config.Bind<bool>("nostrongbiteforces", false, ConfigDescription());
 			infiniteControlTime = config.Bind<bool>("infiniteControlTime", false, ConfigDescription());
 			freeControl = config.Bind<bool>("freeControl", false, ConfigDescription());
 			noFriendlyFire = config.Bind<bool>("noFriendlyFire", false, ConfigDescription());
@@ -81,7 +81,7 @@ namespace QuasaRen
 		{
 			OpTab opTab = new OpTab(this, "Options");
 			OpTab opTab2 = new OpTab(this, "Red Options");
-			opTab2.colorButton = cheatColor;
+			opTab2.colorButton = cheatclr;
 			// Tab order here is display order: index 0 is the ordinary tab and index 1 is the red
 			// one.
 			Tabs = new OpTab[2] { opTab, opTab2 };
@@ -114,7 +114,7 @@ namespace QuasaRen
 			// Running y position for the red tab; each row moves 30 units down, giving 500, 470,
 			// ... 290 for the eight rows.
 			float y = 500f;
-			// Passing true marks the row as a balance change and tints it with cheatColor.
+			// Passing true marks the row as a balance change and tints it with cheatclr.
 			CheckBox(controlOnConsumption, 25f, y, "Control on death", "Allows you to take control of creatures after being killed / consumed", true);
 			y -= 30f;
 			CheckBox(dllCanBePossessed, 25f, y, "Restricted creatures can be controlled", "Allows you to take control of certain creatures after being consumed by them (Requires Control on death for some)", true);
@@ -125,7 +125,7 @@ namespace QuasaRen
 			y -= 30f;
 			CheckBox(mirosBirdRoomTransition, 25f, y, "Miros birds can use Room Transitions", "Toggles whether Miros birds can use room transitions", true);
 			y -= 30f;
-			CheckBox(noStrongBiteForces, 25f, y, "No Strong Bite Forces", "Toggles whether creatures with powerful enough bite forces can kill you (Requires Control on death)", true);
+			CheckBox(nostrongbiteforces, 25f, y, "No Strong Bite Forces", "Toggles whether creatures with powerful enough bite forces can kill you (Requires Control on death)", true);
 			y -= 30f;
 			CheckBox(infiniteControlTime, 25f, y, "Infinite Control Time", "Disables creature sickness after numerous cycles of using one, allowing for continuous use", true);
 			y -= 30f;
@@ -156,8 +156,8 @@ namespace QuasaRen
 			elements.Add(label);
 			if (cheat)
 			{
-				opCheckBox.colorEdge = cheatColor;
-				label.color = cheatColor;
+				opCheckBox.colorEdge = cheatclr;
+				label.color = cheatclr;
 			}
 		}
 
@@ -166,7 +166,7 @@ namespace QuasaRen
 			OpLabel item = new OpLabel(posX, posY, text, true);
 			if (cheat)
 			{
-				item.color = cheatColor;
+				item.color = cheatclr;
 			}
 			elements.Add(item);
 		}

@@ -2051,7 +2051,7 @@ namespace QuasaRen
         public static void LizardAttemptBite(On.Lizard.orig_AttemptBite orig, Lizard self, Creature creature)
         {
             bool isControlled = Main.isParasiteControlled(self);
-            bool aiWantsToAttack = !isControlled && creature != null && self.vars().wantsToAttack(creature);
+            bool ai_wantsToAttack = !isControlled && creature != null && self.vars().wantsToAttack(creature);
             if (isControlled && self.inputWithDiagonals != null)
             {
                 // Nothing can be bitten while objects are swallowed.
@@ -2131,7 +2131,7 @@ namespace QuasaRen
                     }
                 }
             }
-            else if (!self.safariControlled && creature != null && aiWantsToAttack && self.LizardState.health > 0.5f)
+            else if (!self.safariControlled && creature != null && ai_wantsToAttack && self.LizardState.health > 0.5f)
             {
                 BodyChunk biteDetect = Main.getNearestBodyChunk(creature, self.mainBodyChunk.pos, false, default(Vector2));
                 // A grudge bite needs the jaw more than half open and contact within 1.125 times
